@@ -1,0 +1,2124 @@
+using System;
+using System.Collections.Generic;
+using StateData;
+using UnityEngine;
+
+namespace Mono.Xml
+{
+	/// <summary>
+	/// SAX-style content handler that turns each XML element into entries in the static XmlData
+	/// tables. The switch key is the ps argument; the element name only picks the row kind inside a
+	/// table. Nested tables work because a parent row always comes before its children, so a child
+	/// row goes to whatever row was stored last.
+	/// </summary>
+	internal class DefaultHandler : SmallXmlParser.IContentHandler
+	{
+		/// <summary>
+		/// Key of the last parent row stored, for example an item id, NPC id, quest id or buff id.
+		/// Child elements such as effect, attribute, limit, target, recipe, cost and gridOpenTerm
+		/// are written to the row under this key. The mall and honor shop branch reuses it for the
+		/// last group number it created.
+		/// </summary>
+		private int id;
+
+		/// <summary>
+		/// Resets the parent key at the start of each document, so a child row that shows up before
+		/// any parent in a new file looks up key 0 and not a key from the file before.
+		/// </summary>
+		public void OnStartParsing(SmallXmlParser parser)
+		{
+			this.id = 0;
+		}
+
+		public void OnEndParsing(SmallXmlParser parser)
+		{
+		}
+
+		/// <summary>
+		/// Reads one element's attributes into the table chosen by ps. Most fields use Parse, which
+		/// throws on a missing or malformed attribute. Fields read with TryParse keep 0 or the
+		/// value set just before when the attribute is absent or bad. Dictionary.Add throws on a
+		/// duplicate key unless the branch checks for it first.
+		/// </summary>
+		public void OnStartElement(string name, SmallXmlParser.IAttrList attrs, string ps)
+		{
+			// Elements with no attributes, such as the root wrapper, add nothing to any table.
+			bool flag = attrs.Length > 0;
+			if (flag)
+			{
+				switch (ps)
+				{
+				case "careerTemplate":
+				{
+					XmlData.s_careerTemplate careerTemplate = new XmlData.s_careerTemplate();
+					careerTemplate.str = float.Parse(attrs.GetValue("str"));
+					careerTemplate._int = float.Parse(attrs.GetValue("_int"));
+					careerTemplate.con = float.Parse(attrs.GetValue("con"));
+					careerTemplate.spirit = float.Parse(attrs.GetValue("spirit"));
+					careerTemplate.dex = float.Parse(attrs.GetValue("dex"));
+					// The attribute name is spelled ocRadio in the data, not ocRatio. The parser
+					// looks for that exact name, so the spelling has to match the file.
+					careerTemplate.ocRatio = float.Parse(attrs.GetValue("ocRadio"));
+					careerTemplate.maxStrengthenLevel = int.Parse(attrs.GetValue("maxStrengthenLevel"));
+					// Keyed by vocation. A second row for the same vocation throws.
+					XmlData.careerTemplate.Add((ocType)byte.Parse(attrs.GetValue("vocation")), careerTemplate);
+					break;
+				}
+				// Groups conversion rows by source attribute. Each source keeps two parallel lists
+				// in which index i of changeTarget goes with index i of targetCoe. For example,
+				// two rows for source 1 with targets 5 and 6 give changeTarget [5,6] and the
+				// matching coefficients.
+				case "attChange":
+				{
+					pAttribute pAttribute = (pAttribute)byte.Parse(attrs.GetValue("basicAtt"));
+					pAttribute pAttribute2 = (pAttribute)byte.Parse(attrs.GetValue("changeTarget"));
+					float item = float.Parse(attrs.GetValue("targetCoe1"));
+					bool flag2 = XmlData.attChange.ContainsKey(pAttribute);
+					if (flag2)
+					{
+						XmlData.attChange[pAttribute].changeTarget.Add(pAttribute2);
+						XmlData.attChange[pAttribute].targetCoe.Add(item);
+					}
+					else
+					{
+						XmlData.s_attChange s_attChange = new XmlData.s_attChange();
+						s_attChange.changeTarget = new List<pAttribute>();
+						s_attChange.changeTarget.Add(pAttribute2);
+						s_attChange.targetCoe = new List<float>();
+						s_attChange.targetCoe.Add(item);
+						XmlData.attChange.Add(pAttribute, s_attChange);
+					}
+					break;
+				}
+				case "medicineTemplate":
+				{
+					// An item row stores a new template and remembers its id. Effect rows after it
+					// fill in fields on that same template.
+					if (name == "item")
+					{
+						id = int.Parse(attrs.GetValue("id"));
+						XmlData.s_itemTemplate s_itemTemplate = new XmlData.s_itemTemplate();
+						s_itemTemplate.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
+						s_itemTemplate.typeS = byte.Parse(attrs.GetValue("sType"));
+						byte value = 0;
+						// tType is optional. When it is missing or bad, value stays 0, so typeT
+						// becomes the enum member with value 0.
+						byte.TryParse(attrs.GetValue("tType"), out value);
+						s_itemTemplate.typeT = (Item_Ttype)value;
+						s_itemTemplate.name = int.Parse(attrs.GetValue("name"));
+						s_itemTemplate.uselevel = byte.Parse(attrs.GetValue("uselevel"));
+						s_itemTemplate.sell = int.Parse(attrs.GetValue("sellMoney"));
+						s_itemTemplate.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						s_itemTemplate.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						s_itemTemplate.description = int.Parse(attrs.GetValue("description"));
+						s_itemTemplate.icon = attrs.GetValue("icon");
+						s_itemTemplate.useoc = ocType.NONE;
+						string value2 = attrs.GetValue("sceneLimit");
+						s_itemTemplate.objectLimit = (ItemLimitType)byte.Parse(attrs.GetValue("objectLimit"));
+						// A sceneLimit of 1 or 2 marks the item as usable in battle. Any other
+						// value, or none, leaves battle false.
+						bool flag3 = value2 == "2" || value2 == "1";
+						if (flag3)
+						{
+							s_itemTemplate.battle = true;
+						}
+						XmlData.itemTemplate.Add(id, s_itemTemplate);
+					}
+					else
+					{
+						bool flag4 = name == "effect";
+						if (flag4)
+						{
+							// The template is read, changed and written back. That step is needed
+							// when s_itemTemplate is a struct, because changing a copy would not
+							// reach the table. It also throws KeyNotFound if no item row came
+							// first.
+							XmlData.s_itemTemplate s_itemTemplate2 = XmlData.itemTemplate[id];
+							int.TryParse(attrs.GetValue("effectId"), out s_itemTemplate2.nEffectId);
+							s_itemTemplate2.effectValue = attrs.GetValue("effectValue");
+							XmlData.itemTemplate[id] = s_itemTemplate2;
+						}
+					}
+					break;
+				}
+				case "equipmentTemplate":
+				{
+					if (name == "item")
+					{
+						id = int.Parse(attrs.GetValue("id"));
+						XmlData.s_itemTemplate s_itemTemplate3 = new XmlData.s_itemTemplate();
+						// Equipment never stacks, so accumulate is fixed at 1 and no
+						// maxAccumulationNum is read.
+						s_itemTemplate3.accumulate = 1;
+						s_itemTemplate3.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
+						s_itemTemplate3.typeS = byte.Parse(attrs.GetValue("sType"));
+						byte value3 = 0;
+						byte.TryParse(attrs.GetValue("tType"), out value3);
+						s_itemTemplate3.typeT = (Item_Ttype)value3;
+						s_itemTemplate3.name = int.Parse(attrs.GetValue("name"));
+						s_itemTemplate3.uselevel = byte.Parse(attrs.GetValue("uselevel"));
+						s_itemTemplate3.sell = int.Parse(attrs.GetValue("sellMoney"));
+						s_itemTemplate3.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						s_itemTemplate3.bind = byte.Parse(attrs.GetValue("bindType"));
+						string value4 = attrs.GetValue("useJob");
+						// useJob is optional. When it is absent, useoc keeps its default value.
+						bool flag5 = value4 != null;
+						if (flag5)
+						{
+							s_itemTemplate3.useoc = (ocType)byte.Parse(value4);
+						}
+						s_itemTemplate3.description = int.Parse(attrs.GetValue("description"));
+						s_itemTemplate3.icon = attrs.GetValue("icon");
+						s_itemTemplate3.PR = attrs.GetValue("preinstall");
+						s_itemTemplate3.ME = attrs.GetValue("model");
+						s_itemTemplate3.MA = attrs.GetValue("chartlet");
+						s_itemTemplate3.equipmentEffect = attrs.GetValue("equipmentEffect");
+						// The attribute rows under this equipment item add into this dictionary. A
+						// repeated attrId under one item throws.
+						s_itemTemplate3.attr = new Dictionary<pAttribute, int>();
+						s_itemTemplate3.objectLimit = ItemLimitType.Player;
+						s_itemTemplate3.nMaxDurableValue = int.Parse(attrs.GetValue("durableValueUp"));
+						s_itemTemplate3.bMaxRepairFailCount = byte.Parse(attrs.GetValue("repairFailCountUp"));
+						XmlData.itemTemplate.Add(id, s_itemTemplate3);
+					}
+					else
+					{
+						bool flag6 = name == "attribute";
+						if (flag6)
+						{
+							// This indexer call changes the dictionary in place, with no
+							// write-back. That works because attr is a reference held by the
+							// stored template.
+							XmlData.itemTemplate[id].attr.Add((pAttribute)byte.Parse(attrs.GetValue("attrId")), int.Parse(attrs.GetValue("attrValue")));
+						}
+					}
+					break;
+				}
+				case "roleTemplate":
+				{
+					XmlData.s_roleTemplate s_roleTemplate = new XmlData.s_roleTemplate();
+					s_roleTemplate.skillTree = attrs.GetValue("skillTree");
+					s_roleTemplate.icon = attrs.GetValue("icon");
+					s_roleTemplate.prefab = attrs.GetValue("prefab");
+					s_roleTemplate.name = int.Parse(attrs.GetValue("name"));
+					s_roleTemplate.half = attrs.GetValue("bigIcon");
+					// common_Attack is optional. When it is absent, nCommonAttack keeps its
+					// default.
+					bool flag7 = attrs.GetValue("common_Attack") != null;
+					if (flag7)
+					{
+						s_roleTemplate.nCommonAttack = int.Parse(attrs.GetValue("common_Attack"));
+					}
+					bool flag8 = attrs.GetValue("ocIcon") != null;
+					if (flag8)
+					{
+						// ocIcon must hold at least three parts separated by '|': class icon, back
+						// icon and name icon. With fewer parts, the index throws.
+						string[] array = attrs.GetValue("ocIcon").Split(new char[]{'|'});
+						s_roleTemplate.ocIcon = array[0];
+						s_roleTemplate.backIcon = array[1];
+						s_roleTemplate.nameIcon = array[2];
+					}
+					s_roleTemplate.about = int.Parse(attrs.GetValue("professionalIntroduction"));
+					byte value5 = 0;
+					// ex is optional. When it is absent or bad, exoc becomes the ocType with value
+					// 0.
+					byte.TryParse(attrs.GetValue("ex"), out value5);
+					s_roleTemplate.exoc = (ocType)value5;
+					XmlData.roleTemplate.Add((ocType)byte.Parse(attrs.GetValue("type")), s_roleTemplate);
+					break;
+				}
+				case "monsterTemplate":
+				{
+					XmlData.s_monsterTemplate s_monsterTemplate = new XmlData.s_monsterTemplate();
+					s_monsterTemplate.name = int.Parse(attrs.GetValue("name"));
+					s_monsterTemplate.monsterType = int.Parse(attrs.GetValue("sType"));
+					float value6 = float.Parse(attrs.GetValue("byCatch"));
+					// Any nonzero byCatch value, including a negative one, makes the monster
+					// catchable.
+					bool flag9 = value6 != 0f;
+					if (flag9)
+					{
+						s_monsterTemplate.canCatch = true;
+					}
+					// element needs four '|'-separated ints in the order land, water, fire, air,
+					// for example "10|0|5|0".
+					string[] array2 = attrs.GetValue("element").Split(new char[]{'|'});
+					s_monsterTemplate.element_land = int.Parse(array2[0]);
+					s_monsterTemplate.element_water = int.Parse(array2[1]);
+					s_monsterTemplate.element_fire = int.Parse(array2[2]);
+					s_monsterTemplate.element_air = int.Parse(array2[3]);
+					s_monsterTemplate.hpR = float.Parse(attrs.GetValue("maxHP"));
+					s_monsterTemplate.mpR = float.Parse(attrs.GetValue("maxMp"));
+					s_monsterTemplate.pAtkR = float.Parse(attrs.GetValue("pAtk"));
+					s_monsterTemplate.mAtkR = float.Parse(attrs.GetValue("mAtk"));
+					s_monsterTemplate.pDefR = float.Parse(attrs.GetValue("pDef"));
+					s_monsterTemplate.mDefR = float.Parse(attrs.GetValue("mDef"));
+					s_monsterTemplate.speedR = float.Parse(attrs.GetValue("speed"));
+					// bhw is two comma-separated floats, for example "1.2,0.8" gives Vector2(1.2,
+					// 0.8).
+					string[] array3 = attrs.GetValue("bhw").Split(new char[]{','});
+					s_monsterTemplate.bhw = new Vector2(float.Parse(array3[0]), float.Parse(array3[1]));
+					s_monsterTemplate.species = int.Parse(attrs.GetValue("raceId"));
+					s_monsterTemplate.volume = float.Parse(attrs.GetValue("volume"));
+					s_monsterTemplate.commonAttack = int.Parse(attrs.GetValue("commonAttack"));
+					s_monsterTemplate.prefab = attrs.GetValue("prefab");
+					s_monsterTemplate.icon = attrs.GetValue("icon");
+					int value7 = 0;
+					int.TryParse(attrs.GetValue("fraExc"), out value7);
+					s_monsterTemplate.fraExc = value7;
+					int value8 = 0;
+					int.TryParse(attrs.GetValue("petFragment"), out value8);
+					s_monsterTemplate.petFragment = value8;
+					s_monsterTemplate.growType = int.Parse(attrs.GetValue("change"));
+					s_monsterTemplate.petTie = int.Parse(attrs.GetValue("petDepartment"));
+					// Parsed as int and then cast to byte, which keeps only the low 8 bits. A
+					// value of 256 becomes 0.
+					s_monsterTemplate.fightType = (PetFightType)((byte)int.Parse(attrs.GetValue("battleMark")));
+					s_monsterTemplate.rareRank = 0;
+					// rareRank is optional. A failed parse leaves it at 0, since TryParse writes 0
+					// on failure.
+					byte.TryParse(attrs.GetValue("rareRank"), out s_monsterTemplate.rareRank);
+					byte value9 = 0;
+					byte.TryParse(attrs.GetValue("rare"), out value9);
+					// Only an exact 1 sets isRare. Any other value, or none, leaves it false.
+					bool flag10 = value9 == 1;
+					if (flag10)
+					{
+						s_monsterTemplate.isRare = true;
+					}
+					XmlData.monsterTemplate.Add(int.Parse(attrs.GetValue("id")), s_monsterTemplate);
+					break;
+				}
+				case "mapTemplate":
+				{
+					XmlData.s_mapTemplate s_mapTemplate = new XmlData.s_mapTemplate();
+					s_mapTemplate.type = (MapType)byte.Parse(attrs.GetValue("type"));
+					s_mapTemplate.name = int.Parse(attrs.GetValue("name"));
+					s_mapTemplate.infor = attrs.GetValue("information");
+					s_mapTemplate.prefab = attrs.GetValue("resources");
+					List<int> list = new List<int>();
+					// sceneLevel is a comma list. Only the first and last entries are kept, as min
+					// and max. A single value such as "30" gives min = max = 30.
+					string[] array4 = attrs.GetValue("sceneLevel").Split(new char[]{','});
+					for (int i = 0; i < array4.Length; i++)
+					{
+						list.Add(int.Parse(array4[i]));
+					}
+					s_mapTemplate.minLevel = list[0];
+					s_mapTemplate.maxLevel = list[list.Count - 1];
+					s_mapTemplate.nSound = attrs.GetValue("sound");
+					s_mapTemplate.bSound = attrs.GetValue("bSound");
+					bool flag11 = attrs.GetValue("gateIds") != null;
+					if (flag11)
+					{
+						// gateIds and gatePositions are parallel '|' lists, so gatePositions needs
+						// at least as many entries as gateIds. Each position is "x,y,z" divided by
+						// 100. For example, "150,0,-300" gives (1.5, 0, -3).
+						string[] array5 = attrs.GetValue("gateIds").Split(new char[]{'|'});
+						string[] array6 = attrs.GetValue("gatePositions").Split(new char[]{'|'});
+						s_mapTemplate.gate = new Dictionary<int, Vector3>();
+						for (int i = 0; i < array5.Length; i++)
+						{
+							string[] array7 = array6[i].Split(new char[]{','});
+							s_mapTemplate.gate.Add(int.Parse(array5[i]), new Vector3(float.Parse(array7[0]) / 100f, float.Parse(array7[1]) / 100f, float.Parse(array7[2]) / 100f));
+						}
+					}
+					bool flag12 = attrs.GetValue("npcIds") != null;
+					if (flag12)
+					{
+						// npcIds, npcPositions and rotate are parallel '|' lists of equal length.
+						// Positions are scaled by 0.01, the same as gates.
+						string[] array8 = attrs.GetValue("npcIds").Split(new char[]{'|'});
+						string[] array9 = attrs.GetValue("npcPositions").Split(new char[]{'|'});
+						string[] array10 = attrs.GetValue("rotate").Split(new char[]{'|'});
+						s_mapTemplate.npc = new List<XmlData.s_npcInfo>();
+						for (int i = 0; i < array8.Length; i++)
+						{
+							string[] array11 = array9[i].Split(new char[]{','});
+							XmlData.s_npcInfo item2 = new XmlData.s_npcInfo
+							{
+								id = int.Parse(array8[i]),
+								vec = new Vector3(float.Parse(array11[0]), float.Parse(array11[1]), float.Parse(array11[2])) * 0.01f,
+								nRotate = int.Parse(array10[i])
+							};
+							s_mapTemplate.npc.Add(item2);
+						}
+					}
+					bool flag13 = attrs.GetValue("collectNpcIds") != null;
+					if (flag13)
+					{
+						string[] array12 = attrs.GetValue("collectNpcIds").Split(new char[]{'|'});
+						string[] array13 = attrs.GetValue("collectNpcPositions").Split(new char[]{'|'});
+						// The attribute name really is clooectRange. Ranges are scaled by 0.01
+						// like positions, so 250 gives 2.5.
+						string[] array14 = attrs.GetValue("clooectRange").Split(new char[]{'|'});
+						s_mapTemplate.collect = new List<XmlData.s_collectInfo>();
+						for (int i = 0; i < array12.Length; i++)
+						{
+							string[] array15 = array13[i].Split(new char[]{','});
+							XmlData.s_collectInfo item3 = new XmlData.s_collectInfo
+							{
+								id = int.Parse(array12[i]),
+								vec = new Vector3(float.Parse(array15[0]), float.Parse(array15[1]), float.Parse(array15[2])) * 0.01f,
+								range = float.Parse(array14[i]) * 0.01f
+							};
+							s_mapTemplate.collect.Add(item3);
+						}
+					}
+					bool flag14 = attrs.GetValue("wayPositions") != null;
+					if (flag14)
+					{
+						// A path of '|'-separated "x,y,z" points, each scaled by 0.01.
+						string[] array16 = attrs.GetValue("wayPositions").Split(new char[]{'|'});
+						s_mapTemplate.way = new List<Vector3>();
+						for (int i = 0; i < array16.Length; i++)
+						{
+							string[] array17 = array16[i].Split(new char[]{','});
+							s_mapTemplate.way.Add(new Vector3(float.Parse(array17[0]), float.Parse(array17[1]), float.Parse(array17[2])) * 0.01f);
+						}
+					}
+					s_mapTemplate.sBattleMap = attrs.GetValue("battleScenes");
+					string value17 = attrs.GetValue("worldMapAreaPosition");
+					bool flag15 = value17 != null;
+					// When worldMapAreaPosition is absent, (-1,-1) is stored as the "no world map
+					// position" value.
+					if (flag15)
+					{
+						string[] array18 = value17.Split(new char[]{','});
+						s_mapTemplate.worldPosition = new Vector2(float.Parse(array18[0]), float.Parse(array18[1]));
+					}
+					else
+					{
+						s_mapTemplate.worldPosition = new Vector2(-1f, -1f);
+					}
+					// worldTerrainScale is optional and becomes 0 when it is missing or bad.
+					int.TryParse(attrs.GetValue("worldTerrainScale"), out s_mapTemplate.nWorldTerrainScale);
+					s_mapTemplate.sAreaName = attrs.GetValue("areaName");
+					s_mapTemplate.sWorldAreaIcon = attrs.GetValue("worldAreaIcon");
+					// drop is always created, even with no attribute, so readers never see null
+					// here.
+					s_mapTemplate.drop = new List<int>();
+					string value18 = attrs.GetValue("dropItembag");
+					bool flag16 = value18 != null;
+					if (flag16)
+					{
+						// Entries look like "itemId:x|itemId:x". Only the part before ':' is kept,
+						// and duplicates are dropped. For example, "7:1|7:3|9:2" gives [7, 9].
+						string[] array19 = value18.Split(new char[]{'|'});
+						for (int i = 0; i < array19.Length; i++)
+						{
+							string[] array20 = array19[i].Split(new char[]{':'});
+							int item4 = int.Parse(array20[0]);
+							bool flag17 = !s_mapTemplate.drop.Contains(item4);
+							if (flag17)
+							{
+								s_mapTemplate.drop.Add(item4);
+							}
+						}
+					}
+					// Normal monster ids come first, then rare monster ids, in one list. Both
+					// attributes are optional.
+					s_mapTemplate.monsterId = new List<int>();
+					string value19 = attrs.GetValue("monsterId");
+					bool flag18 = value19 != null;
+					if (flag18)
+					{
+						string[] array21 = value19.Split(new char[]{','});
+						for (int i = 0; i < array21.Length; i++)
+						{
+							int item5 = int.Parse(array21[i]);
+							s_mapTemplate.monsterId.Add(item5);
+						}
+					}
+					string value20 = attrs.GetValue("rareMonsterId");
+					bool flag19 = value20 != null;
+					if (flag19)
+					{
+						string[] array22 = value20.Split(new char[]{','});
+						for (int i = 0; i < array22.Length; i++)
+						{
+							int item6 = int.Parse(array22[i]);
+							s_mapTemplate.monsterId.Add(item6);
+						}
+					}
+					XmlData.mapTemplate.Add(int.Parse(attrs.GetValue("mapId")), s_mapTemplate);
+					break;
+				}
+				case "gateTemplate":
+				{
+					XmlData.s_gateTemplate s_gateTemplate = new XmlData.s_gateTemplate();
+					s_gateTemplate.targetMapId = int.Parse(attrs.GetValue("targetMapId"));
+					// The attribute name is spelled targetPosion. Unlike map gates, this position
+					// is not divided by 100.
+					string[] array23 = attrs.GetValue("targetPosion").Split(new char[]{','});
+					s_gateTemplate.targetPosition = new Vector3(float.Parse(array23[0]), float.Parse(array23[1]), float.Parse(array23[2]));
+					s_gateTemplate.infor = int.Parse(attrs.GetValue("ps"));
+					XmlData.gateTemplate.Add(int.Parse(attrs.GetValue("gateId")), s_gateTemplate);
+					break;
+				}
+				case "mallTemplate":
+				case "honorshop":
+				{
+					// Rows for mallTemplate and honorshop share one table, grouped by group. Rows
+					// from both files with the same group number land in the same lists.
+					byte b = byte.Parse(attrs.GetValue("group"));
+					byte value25 = b;
+					// id holds the last group created. The ContainsKey check below still guards a
+					// group that appears again out of order, so rows join it and no duplicate Add
+					// happens.
+					bool flag20 = (int)value25 != id;
+					if (flag20)
+					{
+						bool flag21 = !XmlData.mallTemplate.ContainsKey((int)value25);
+						if (flag21)
+						{
+							XmlData.s_mallTemplate s_mallTemplate = new XmlData.s_mallTemplate();
+							s_mallTemplate.id = new List<int>();
+							s_mallTemplate.price = new List<int>();
+							s_mallTemplate.abatement = new List<byte>();
+							s_mallTemplate.MoneyType = new List<byte>();
+							XmlData.mallTemplate.Add((int)value25, s_mallTemplate);
+							id = (int)value25;
+						}
+					}
+					// The four lists are parallel, so index i across id, price, abatement and
+					// MoneyType describes one shop entry.
+					XmlData.mallTemplate[(int)value25].id.Add(int.Parse(attrs.GetValue("id")));
+					XmlData.mallTemplate[(int)value25].price.Add(int.Parse(attrs.GetValue("price")));
+					XmlData.mallTemplate[(int)value25].abatement.Add(byte.Parse(attrs.GetValue("abatement")));
+					XmlData.mallTemplate[(int)value25].MoneyType.Add(byte.Parse(attrs.GetValue("moneyType")));
+					break;
+				}
+				case "petTemplate":
+				{
+					XmlData.s_petTemplate s_petTemplate = new XmlData.s_petTemplate();
+					s_petTemplate.strBase = float.Parse(attrs.GetValue("strBase"));
+					s_petTemplate.conBase = float.Parse(attrs.GetValue("conBase"));
+					s_petTemplate.intBase = float.Parse(attrs.GetValue("intBase"));
+					s_petTemplate.spiritBase = float.Parse(attrs.GetValue("spiritBase"));
+					s_petTemplate.dexBase = float.Parse(attrs.GetValue("dexBase"));
+					s_petTemplate.strUpLevel = float.Parse(attrs.GetValue("strUpLevel"));
+					s_petTemplate.conUpLevel = float.Parse(attrs.GetValue("conUpLevel"));
+					s_petTemplate.intUpLevel = float.Parse(attrs.GetValue("intUpLevel"));
+					s_petTemplate.spiritUpLevel = float.Parse(attrs.GetValue("spiritUpLevel"));
+					s_petTemplate.dexUpLevel = float.Parse(attrs.GetValue("dexUpLevel"));
+					s_petTemplate.skillID = new List<int>();
+					s_petTemplate.skillLv = new List<int>();
+					string value27 = attrs.GetValue("skill");
+					bool flag22 = value27 != null;
+					if (flag22)
+					{
+						// skill is "id,level;id,level", for example "101,1;205,3". It fills
+						// skillID and skillLv as parallel lists.
+						string[] array24 = value27.Split(new char[]{';'});
+						for (int i = 0; i < array24.Length; i++)
+						{
+							string[] array25 = array24[i].Split(new char[]{','});
+							s_petTemplate.skillID.Add(int.Parse(array25[0]));
+							s_petTemplate.skillLv.Add(int.Parse(array25[1]));
+						}
+					}
+					s_petTemplate.warLevel = int.Parse(attrs.GetValue("warLevel"));
+					XmlData.petTemplate.Add(int.Parse(attrs.GetValue("petTypeId")), s_petTemplate);
+					break;
+				}
+				case "petAttChange":
+				{
+					pAttribute pAttribute2 = (pAttribute)byte.Parse(attrs.GetValue("basicAtt"));
+					pAttribute pAttribute3 = (pAttribute)byte.Parse(attrs.GetValue("changeTarget"));
+					// Same layout as attChange, but the coefficient attribute is named targetCoe,
+					// not targetCoe1.
+					float item7 = float.Parse(attrs.GetValue("targetCoe"));
+					bool flag23 = XmlData.petAttChange.ContainsKey(pAttribute2);
+					if (flag23)
+					{
+						XmlData.petAttChange[pAttribute2].changeTarget.Add(pAttribute3);
+						XmlData.petAttChange[pAttribute2].targetCoe.Add(item7);
+					}
+					else
+					{
+						XmlData.s_attChange s_attChange2 = new XmlData.s_attChange();
+						s_attChange2.changeTarget = new List<pAttribute>();
+						s_attChange2.changeTarget.Add(pAttribute3);
+						s_attChange2.targetCoe = new List<float>();
+						s_attChange2.targetCoe.Add(item7);
+						XmlData.petAttChange.Add(pAttribute2, s_attChange2);
+					}
+					break;
+				}
+				case "npcTemplate":
+				{
+					bool flag24 = name == "npc";
+					if (flag24)
+					{
+						id = int.Parse(attrs.GetValue("id"));
+						XmlData.s_npcTemplate s_npcTemplate = new XmlData.s_npcTemplate();
+						// name and title are optional and become 0 when absent.
+						bool flag25 = attrs.GetValue("name") != null;
+						if (flag25)
+						{
+							s_npcTemplate.name = int.Parse(attrs.GetValue("name"));
+						}
+						else
+						{
+							s_npcTemplate.name = 0;
+						}
+						bool flag26 = attrs.GetValue("title") != null;
+						if (flag26)
+						{
+							s_npcTemplate.title = int.Parse(attrs.GetValue("title"));
+						}
+						else
+						{
+							s_npcTemplate.title = 0;
+						}
+						s_npcTemplate.type = (NpcType)byte.Parse(attrs.GetValue("type"));
+						s_npcTemplate.prefab = attrs.GetValue("mode");
+						s_npcTemplate.icon = attrs.GetValue("headImg");
+						s_npcTemplate.bigicon = attrs.GetValue("bigIcon");
+						s_npcTemplate.talk = int.Parse(attrs.GetValue("talk"));
+						string[] array26 = attrs.GetValue("bwh").Split(new char[]{','});
+						s_npcTemplate.bhw = new Vector2(float.Parse(array26[0]), float.Parse(array26[1]));
+						// task is optional. When it is absent, bindTask stays null rather than
+						// becoming an empty list.
+						string value31 = attrs.GetValue("task");
+						bool flag27 = value31 != null;
+						if (flag27)
+						{
+							string[] array27 = value31.Split(new char[]{','});
+							s_npcTemplate.bindTask = new List<int>();
+							for (int i = 0; i < array27.Length; i++)
+							{
+								s_npcTemplate.bindTask.Add(int.Parse(array27[i]));
+							}
+						}
+						// Filled by the limit rows that follow under this NPC. limitType and
+						// limitValue are parallel lists.
+						s_npcTemplate.limitType = new List<questLimitType>();
+						s_npcTemplate.limitValue = new List<int>();
+						XmlData.npcTemplate.Add(id, s_npcTemplate);
+					}
+					else
+					{
+						bool flag28 = name == "limit";
+						if (flag28)
+						{
+							XmlData.npcTemplate[id].limitType.Add((questLimitType)byte.Parse(attrs.GetValue("limitType")));
+							XmlData.npcTemplate[id].limitValue.Add(int.Parse(attrs.GetValue("limitValue")));
+						}
+					}
+					break;
+				}
+				case "skillTemplate":
+				{
+					// Each skills row is one level of a skill. The first row for an id creates the
+					// template and its per-level lists, and later rows for the same id add one
+					// entry to each list.
+					bool flag29 = name == "skills";
+					if (flag29)
+					{
+						XmlData.s_skillTemplate s_skillTemplate = new XmlData.s_skillTemplate();
+						int key = int.Parse(attrs.GetValue("id"));
+						bool flag30 = !XmlData.skillTemplate.ContainsKey(key);
+						if (flag30)
+						{
+							s_skillTemplate.level = new List<int>();
+							s_skillTemplate.name = new List<int>();
+							s_skillTemplate.limitlevel = new List<int>();
+							s_skillTemplate.cost = new List<int>();
+							s_skillTemplate.describe = new List<int>();
+							s_skillTemplate.range = new List<sRange>();
+							s_skillTemplate.scope = new List<sScope>();
+							s_skillTemplate.flow = new List<string>();
+							s_skillTemplate.quality = new List<Quality>();
+							s_skillTemplate.levelexp = new List<int>();
+							s_skillTemplate.name.Add(int.Parse(attrs.GetValue("name")));
+							s_skillTemplate.isActive = true;
+							s_skillTemplate.icon = attrs.GetValue("icon");
+							// The enum attributes are parsed by member name or number through
+							// Enum.Parse, which throws on an unknown name.
+							s_skillTemplate.type = (skillType)((byte)Enum.Parse(typeof(skillType), attrs.GetValue("skillType")));
+							s_skillTemplate.range.Add((sRange)Enum.Parse(typeof(sRange), attrs.GetValue("skillRange")));
+							s_skillTemplate.scope.Add((sScope)Enum.Parse(typeof(sScope), attrs.GetValue("skillScope")));
+							s_skillTemplate.level.Add(int.Parse(attrs.GetValue("level")));
+							s_skillTemplate.levelexp.Add(int.Parse(attrs.GetValue("levelexp")));
+							// The 1 placed before TryParse does not survive a failed parse,
+							// because TryParse sets the out value to 0 on failure. So a missing
+							// skillcolor gives quality 0.
+							int value33 = 1;
+							int.TryParse(attrs.GetValue("skillcolor"), out value33);
+							s_skillTemplate.quality.Add((Quality)((byte)value33));
+							int value34 = 0;
+							int.TryParse(attrs.GetValue("des"), out value34);
+							s_skillTemplate.describe.Add(value34);
+							s_skillTemplate.limitlevel.Add(int.Parse(attrs.GetValue("limitLevel")));
+							string value35 = attrs.GetValue("consumeType");
+							// Cost type is taken from the first level only. Cost is added only on
+							// levels that have consumeType, so cost can hold fewer entries than
+							// level.
+							bool flag31 = value35 != null;
+							if (flag31)
+							{
+								s_skillTemplate.costType = (Battle.hurtType)((byte)Enum.Parse(typeof(Battle.hurtType), value35));
+								s_skillTemplate.cost.Add(int.Parse(attrs.GetValue("consumeValue")));
+							}
+							string value36 = attrs.GetValue("skillTargetType");
+							bool flag32 = value36 != null;
+							if (flag32)
+							{
+								s_skillTemplate.target = (targetType)((byte)Enum.Parse(typeof(targetType), value36));
+							}
+							s_skillTemplate.flow.Add(attrs.GetValue("movements"));
+							XmlData.skillTemplate.Add(int.Parse(attrs.GetValue("id")), s_skillTemplate);
+						}
+						else
+						{
+							XmlData.skillTemplate[key].range.Add((sRange)Enum.Parse(typeof(sRange), attrs.GetValue("skillRange")));
+							XmlData.skillTemplate[key].scope.Add((sScope)Enum.Parse(typeof(sScope), attrs.GetValue("skillScope")));
+							XmlData.skillTemplate[key].level.Add(int.Parse(attrs.GetValue("level")));
+							// On later levels des uses int.Parse, not TryParse. A level row with
+							// no des attribute throws here, while the first row would not.
+							XmlData.skillTemplate[key].describe.Add(int.Parse(attrs.GetValue("des")));
+							XmlData.skillTemplate[key].limitlevel.Add(int.Parse(attrs.GetValue("limitLevel")));
+							XmlData.skillTemplate[key].levelexp.Add(int.Parse(attrs.GetValue("levelexp")));
+							XmlData.skillTemplate[key].name.Add(int.Parse(attrs.GetValue("name")));
+							int value37 = 1;
+							int.TryParse(attrs.GetValue("skillcolor"), out value37);
+							XmlData.skillTemplate[key].quality.Add((Quality)((byte)value37));
+							string value38 = attrs.GetValue("consumeType");
+							bool flag33 = value38 != null;
+							if (flag33)
+							{
+								XmlData.skillTemplate[key].cost.Add(int.Parse(attrs.GetValue("consumeValue")));
+							}
+							XmlData.skillTemplate[key].flow.Add(attrs.GetValue("movements"));
+						}
+					}
+					break;
+				}
+				case "missionItemTemplate":
+				{
+					bool flag34 = name == "item";
+					if (flag34)
+					{
+						id = int.Parse(attrs.GetValue("id"));
+						XmlData.s_itemTemplate s_itemTemplate4 = new XmlData.s_itemTemplate();
+						s_itemTemplate4.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
+						s_itemTemplate4.typeS = byte.Parse(attrs.GetValue("sType"));
+						byte value39 = 0;
+						byte.TryParse(attrs.GetValue("tType"), out value39);
+						s_itemTemplate4.typeT = (Item_Ttype)value39;
+						s_itemTemplate4.name = int.Parse(attrs.GetValue("name"));
+						s_itemTemplate4.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						s_itemTemplate4.description = int.Parse(attrs.GetValue("description"));
+						s_itemTemplate4.icon = attrs.GetValue("icon");
+						s_itemTemplate4.useoc = ocType.NONE;
+						s_itemTemplate4.uselevel = 1;
+						// The key is parsed again from id, and gives the same value as the id
+						// field set above.
+						XmlData.itemTemplate.Add(int.Parse(attrs.GetValue("id")), s_itemTemplate4);
+					}
+					else
+					{
+						bool flag35 = name == "effect";
+						if (flag35)
+						{
+							XmlData.s_itemTemplate s_itemTemplate5 = XmlData.itemTemplate[id];
+							int.TryParse(attrs.GetValue("effectId"), out s_itemTemplate5.nEffectId);
+							XmlData.itemTemplate[id] = s_itemTemplate5;
+						}
+					}
+					break;
+				}
+				case "language":
+				case "language2":
+				{
+					int key2 = int.Parse(attrs.GetValue("id"));
+					// Turns a literal backslash-n sequence in the text into a real newline.
+					string value41 = attrs.GetValue("content").Replace("\\n", "\n");
+					XmlData.language.Add(key2, value41);
+					break;
+				}
+				case "buffTemplate":
+				{
+					bool flag36 = name == "buff";
+					if (flag36)
+					{
+						id = int.Parse(attrs.GetValue("buffId"));
+						// Several buff rows with the same buffId each add one level. The attribute
+						// rows that follow attach to the newest level.
+						bool flag37 = XmlData.buffTemplate.ContainsKey(id);
+						if (flag37)
+						{
+							XmlData.s_buffTemplate s_buffTemplate = XmlData.buffTemplate[id];
+							XmlData.s_buffTemplate_Basic item8 = new XmlData.s_buffTemplate_Basic
+							{
+								name = int.Parse(attrs.GetValue("buffName")),
+								mode = (buffMode)byte.Parse(attrs.GetValue("continuousMode")),
+								icon = attrs.GetValue("icon"),
+								flow = attrs.GetValue("moveMents"),
+								valueType = new List<valueType>(),
+								attr = new List<pAttribute>(),
+								attrValue = new List<int>()
+							};
+							s_buffTemplate.level.Add(item8);
+						}
+						else
+						{
+							XmlData.s_buffTemplate s_buffTemplate2 = new XmlData.s_buffTemplate();
+							s_buffTemplate2.level = new List<XmlData.s_buffTemplate_Basic>();
+							XmlData.s_buffTemplate_Basic item9 = new XmlData.s_buffTemplate_Basic
+							{
+								name = int.Parse(attrs.GetValue("buffName")),
+								mode = (buffMode)byte.Parse(attrs.GetValue("continuousMode")),
+								icon = attrs.GetValue("icon"),
+								flow = attrs.GetValue("moveMents"),
+								valueType = new List<valueType>(),
+								attr = new List<pAttribute>(),
+								attrValue = new List<int>()
+							};
+							s_buffTemplate2.level.Add(item9);
+							XmlData.buffTemplate.Add(id, s_buffTemplate2);
+						}
+					}
+					else
+					{
+						bool flag38 = name == "attribute";
+						if (flag38)
+						{
+							XmlData.s_buffTemplate s_buffTemplate3 = XmlData.buffTemplate[id];
+							// Takes the last level added for the current buff.
+							// s_buffTemplate_Basic holds list references, so adding to its lists
+							// changes the stored level without a write-back.
+							XmlData.s_buffTemplate_Basic s_buffTemplate_Basic = s_buffTemplate3.level[s_buffTemplate3.level.Count - 1];
+							valueType item10 = (valueType)((byte)Enum.Parse(typeof(valueType), attrs.GetValue("attributeValueType")));
+							pAttribute item11 = (pAttribute)((byte)Enum.Parse(typeof(pAttribute), attrs.GetValue("attributeId")));
+							int item12 = int.Parse(attrs.GetValue("attributeValue"));
+							s_buffTemplate_Basic.valueType.Add(item10);
+							s_buffTemplate_Basic.attr.Add(item11);
+							s_buffTemplate_Basic.attrValue.Add(item12);
+						}
+					}
+					break;
+				}
+				// All five quest kinds share one table and one layout. Quest ids must be unique
+				// across all their files.
+				case "questTemplate":
+				case "runCycleQuestTemplate":
+				case "awardQuestTemplate":
+				case "legendQuestTemplate":
+				case "mercenaryQuestTemplate":
+				{
+					bool flag39 = name == "quest";
+					bool flag40 = flag39;
+					if (flag40)
+					{
+						id = int.Parse(attrs.GetValue("id"));
+						XmlData.s_questTemplate s_questTemplate = new XmlData.s_questTemplate();
+						// The quest's NPC, scene, dialogue, tracking and name fields are optional.
+						// Each one becomes 0 when it is missing or bad.
+						int.TryParse(attrs.GetValue("startNpc"), out s_questTemplate.startNpc);
+						int.TryParse(attrs.GetValue("startScene"), out s_questTemplate.startNpcScene);
+						int.TryParse(attrs.GetValue("endNpc"), out s_questTemplate.endNpc);
+						int.TryParse(attrs.GetValue("endScene"), out s_questTemplate.endNpcScene);
+						int.TryParse(attrs.GetValue("startDialogue"), out s_questTemplate.startTalk);
+						int.TryParse(attrs.GetValue("endDialogue"), out s_questTemplate.endTalk);
+						int.TryParse(attrs.GetValue("durDialogue"), out s_questTemplate.middleTalk);
+						int.TryParse(attrs.GetValue("about"), out s_questTemplate.about);
+						int.TryParse(attrs.GetValue("name"), out s_questTemplate.name);
+						int.TryParse(attrs.GetValue("TheTaskOfTracking"), out s_questTemplate.beforeTrack);
+						int.TryParse(attrs.GetValue("ATargetTracking"), out s_questTemplate.endTrack);
+						// label is parsed as int and cast to byte, so only the low 8 bits are
+						// kept.
+						s_questTemplate.label = (questLabel)((byte)int.Parse(attrs.GetValue("label")));
+						s_questTemplate.type = (questType)byte.Parse(attrs.GetValue("type"));
+						s_questTemplate.limit = new Dictionary<questLimitType, int>();
+						s_questTemplate.target = new List<XmlData.s_questTemplate_target>();
+						XmlData.questTemplate.Add(id, s_questTemplate);
+					}
+					else
+					{
+						bool flag41 = name == "limit";
+						bool flag42 = flag41;
+						if (flag42)
+						{
+							// When a limit type appears again under one quest, the first value is
+							// kept and the later one is ignored.
+							bool flag43 = !XmlData.questTemplate[id].limit.ContainsKey((questLimitType)byte.Parse(attrs.GetValue("limitType")));
+							if (flag43)
+							{
+								XmlData.questTemplate[id].limit.Add((questLimitType)byte.Parse(attrs.GetValue("limitType")), int.Parse(attrs.GetValue("limitValue")));
+							}
+						}
+						else
+						{
+							bool flag44 = name == "rewards";
+							bool flag45 = flag44;
+							if (flag45)
+							{
+								XmlData.s_questTemplate s_questTemplate2 = XmlData.questTemplate[id];
+								s_questTemplate2.money = int.Parse(attrs.GetValue("rewardMoney"));
+								s_questTemplate2.exp = int.Parse(attrs.GetValue("rewardExp"));
+								XmlData.questTemplate[id] = s_questTemplate2;
+							}
+							else
+							{
+								bool flag46 = name == "target";
+								bool flag47 = flag46;
+								if (flag47)
+								{
+									XmlData.s_questTemplate_target item13 = new XmlData.s_questTemplate_target
+									{
+										id = int.Parse(attrs.GetValue("targetId")),
+										max = byte.Parse(attrs.GetValue("targetCount"))
+									};
+									int.TryParse(attrs.GetValue("targetScene"), out item13.scene);
+									XmlData.questTemplate[id].target.Add(item13);
+								}
+								else
+								{
+									bool flag48 = name == "rewardItem";
+									bool flag49 = flag48;
+									if (flag49)
+									{
+										XmlData.s_questTemplate s_questTemplate3 = XmlData.questTemplate[id];
+										s_questTemplate3.reward_Type = (rewardType)byte.Parse(attrs.GetValue("rewardItemType"));
+										s_questTemplate3.reward_ID = new List<int>();
+										s_questTemplate3.reward_Count = new List<byte>();
+										s_questTemplate3.reward_Quality = new List<Quality>();
+										// rewardItemId entries are "id" or "id-quality", for
+										// example "3001-4,3002". The second gives quality 1 by
+										// default. rewardItemCount has to match rewardItemId entry
+										// for entry, and each count must fit in a byte.
+										string[] array28 = attrs.GetValue("rewardItemId").Split(new char[]{','});
+										string[] array29 = attrs.GetValue("rewardItemCount").Split(new char[]{','});
+										for (int i = 0; i < array28.Length; i++)
+										{
+											string[] array30 = array28[i].Split(new char[]{'-'});
+											s_questTemplate3.reward_ID.Add(int.Parse(array30[0]));
+											bool flag50 = array30.Length == 2;
+											if (flag50)
+											{
+												s_questTemplate3.reward_Quality.Add((Quality)byte.Parse(array30[1]));
+											}
+											else
+											{
+												s_questTemplate3.reward_Quality.Add((Quality)1);
+											}
+											s_questTemplate3.reward_Count.Add(byte.Parse(array29[i]));
+										}
+										XmlData.questTemplate[id] = s_questTemplate3;
+									}
+								}
+							}
+						}
+					}
+					break;
+				}
+				case "pSkillTemplate":
+				{
+					// Shares skillTemplate with the skills rows, and uses buffId in place of
+					// range, scope and so on. An id used in both files grows the same entry.
+					bool flag51 = name == "skill";
+					if (flag51)
+					{
+						XmlData.s_skillTemplate s_skillTemplate2 = new XmlData.s_skillTemplate();
+						int key3 = int.Parse(attrs.GetValue("id"));
+						bool flag52 = !XmlData.skillTemplate.ContainsKey(key3);
+						if (flag52)
+						{
+							s_skillTemplate2.name = new List<int>();
+							s_skillTemplate2.level = new List<int>();
+							s_skillTemplate2.buffId = new List<int>();
+							s_skillTemplate2.describe = new List<int>();
+							s_skillTemplate2.name.Add(int.Parse(attrs.GetValue("name")));
+							s_skillTemplate2.icon = attrs.GetValue("icon");
+							s_skillTemplate2.level.Add(int.Parse(attrs.GetValue("level")));
+							s_skillTemplate2.buffId.Add(int.Parse(attrs.GetValue("effectId")));
+							s_skillTemplate2.describe.Add(int.Parse(attrs.GetValue("des")));
+							XmlData.skillTemplate.Add(int.Parse(attrs.GetValue("id")), s_skillTemplate2);
+						}
+						else
+						{
+							XmlData.skillTemplate[key3].level.Add(int.Parse(attrs.GetValue("level")));
+							XmlData.skillTemplate[key3].buffId.Add(int.Parse(attrs.GetValue("effectId")));
+							XmlData.skillTemplate[key3].describe.Add(int.Parse(attrs.GetValue("des")));
+							XmlData.skillTemplate[key3].name.Add(int.Parse(attrs.GetValue("name")));
+						}
+					}
+					break;
+				}
+				case "sellNpcTemplate":
+				{
+					bool flag53 = name == "sellNpc";
+					if (flag53)
+					{
+						XmlData.s_shopTemplate item14 = new XmlData.s_shopTemplate();
+						item14.bMoneyType = byte.Parse(attrs.GetValue("moneyType"));
+						item14.nGoodValue = int.Parse(attrs.GetValue("goodValue"));
+						item14.nGoodId = int.Parse(attrs.GetValue("goodsId"));
+						int item15 = int.Parse(attrs.GetValue("npcId"));
+						// Each NPC id maps to the list of goods that NPC sells, kept in file
+						// order.
+						bool flag54 = XmlData.shop.ContainsKey(item15);
+						if (flag54)
+						{
+							XmlData.shop[item15].Add(item14);
+						}
+						else
+						{
+							List<XmlData.s_shopTemplate> list2 = new List<XmlData.s_shopTemplate>();
+							list2.Add(item14);
+							XmlData.shop.Add(item15, list2);
+						}
+					}
+					break;
+				}
+				case "skillLearnTemplate":
+				{
+					bool flag55 = name == "learnExpend";
+					if (flag55)
+					{
+						XmlData.s_skillLearnTemplate item16 = new XmlData.s_skillLearnTemplate();
+						item16.nExpend = int.Parse(attrs.GetValue("expend"));
+						item16.bLimitLevel = byte.Parse(attrs.GetValue("limitLevel"));
+						item16.bLevel = byte.Parse(attrs.GetValue("skillLevel"));
+						item16.nExp = int.Parse(attrs.GetValue("expConsume"));
+						int item17 = int.Parse(attrs.GetValue("skillId"));
+						// Each skill id maps to its learn costs, one per row, kept in file order.
+						bool flag56 = XmlData.skillLearnTemplate.ContainsKey(item17);
+						if (flag56)
+						{
+							XmlData.skillLearnTemplate[item17].Add(item16);
+						}
+						else
+						{
+							List<XmlData.s_skillLearnTemplate> list3 = new List<XmlData.s_skillLearnTemplate>();
+							list3.Add(item16);
+							XmlData.skillLearnTemplate.Add(item17, list3);
+						}
+					}
+					break;
+				}
+				case "stoneTemplate":
+				{
+					bool flag57 = name == "item";
+					if (flag57)
+					{
+						id = int.Parse(attrs.GetValue("id"));
+						XmlData.s_itemTemplate s_itemTemplate6 = new XmlData.s_itemTemplate();
+						s_itemTemplate6.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
+						s_itemTemplate6.typeS = byte.Parse(attrs.GetValue("sType"));
+						byte value42 = 0;
+						byte.TryParse(attrs.GetValue("tType"), out value42);
+						s_itemTemplate6.uselevel = 1;
+						s_itemTemplate6.typeT = (Item_Ttype)value42;
+						s_itemTemplate6.name = int.Parse(attrs.GetValue("name"));
+						s_itemTemplate6.sell = int.Parse(attrs.GetValue("sellMoney"));
+						s_itemTemplate6.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						s_itemTemplate6.description = int.Parse(attrs.GetValue("description"));
+						s_itemTemplate6.icon = attrs.GetValue("icon");
+						s_itemTemplate6.useoc = ocType.NONE;
+						s_itemTemplate6.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						s_itemTemplate6.objectLimit = ItemLimitType.Player;
+						s_itemTemplate6.attr = new Dictionary<pAttribute, int>();
+						XmlData.itemTemplate.Add(id, s_itemTemplate6);
+					}
+					else
+					{
+						bool flag58 = name == "stone";
+						if (flag58)
+						{
+							XmlData.s_itemTemplate s_itemTemplate7 = XmlData.itemTemplate[id];
+							s_itemTemplate7.nEffectId = int.Parse(attrs.GetValue("stoneLevel"));
+							// The attr dictionary is shared by reference. A second stone row with
+							// the same attribute under one item throws.
+							s_itemTemplate7.attr.Add((pAttribute)byte.Parse(attrs.GetValue("stoneAttribute")), int.Parse(attrs.GetValue("stoneValue")));
+							XmlData.itemTemplate[id] = s_itemTemplate7;
+						}
+					}
+					break;
+				}
+				case "collectTemplate":
+				{
+					XmlData.s_collectTemplate s_collectTemplate = new XmlData.s_collectTemplate();
+					s_collectTemplate.level = int.Parse(attrs.GetValue("skillLevel"));
+					s_collectTemplate.type = (liveSKillSubType)byte.Parse(attrs.GetValue("type"));
+					s_collectTemplate.workRatio = float.Parse(attrs.GetValue("workRatio"));
+					// getItem is "id:x|id:x". Only the ids are kept.
+					string[] array32 = attrs.GetValue("getItem").Split(new char[]{'|'});
+					s_collectTemplate.itemIDList = new List<int>();
+					for (int i = 0; i < array32.Length; i++)
+					{
+						string[] array33 = array32[i].Split(new char[]{':'});
+						s_collectTemplate.itemIDList.Add(int.Parse(array33[0]));
+					}
+					XmlData.collectTemplate.Add(int.Parse(attrs.GetValue("npcId")), s_collectTemplate);
+					break;
+				}
+				case "materialTemplate":
+				{
+					bool flag59 = name == "item";
+					if (flag59)
+					{
+						XmlData.s_itemTemplate s_itemTemplate8 = new XmlData.s_itemTemplate();
+						s_itemTemplate8.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
+						s_itemTemplate8.typeS = byte.Parse(attrs.GetValue("sType"));
+						byte value43 = 0;
+						byte.TryParse(attrs.GetValue("tType"), out value43);
+						s_itemTemplate8.typeT = (Item_Ttype)value43;
+						s_itemTemplate8.name = int.Parse(attrs.GetValue("name"));
+						s_itemTemplate8.sell = int.Parse(attrs.GetValue("sellMoney"));
+						s_itemTemplate8.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						s_itemTemplate8.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						s_itemTemplate8.description = int.Parse(attrs.GetValue("description"));
+						s_itemTemplate8.icon = attrs.GetValue("icon");
+						// maxAccumulationNum is read twice and gives the same value both times.
+						s_itemTemplate8.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						s_itemTemplate8.uselevel = 1;
+						// Materials keep their value attribute in nEffectId. It becomes 0 when
+						// absent.
+						int.TryParse(attrs.GetValue("value"), out s_itemTemplate8.nEffectId);
+						// This branch does not set id. Nested rows for materials are not handled.
+						XmlData.itemTemplate.Add(int.Parse(attrs.GetValue("id")), s_itemTemplate8);
+					}
+					break;
+				}
+				case "liveSkillTemplate":
+				{
+					// Each row is one level of a life skill. The icon, type, name, cost and ps
+					// come from the first row for a subType only.
+					liveSKillSubType liveSKillSubType = (liveSKillSubType)byte.Parse(attrs.GetValue("subType"));
+					bool flag60 = XmlData.liveSkillTemplate.ContainsKey(liveSKillSubType);
+					if (flag60)
+					{
+						XmlData.liveSkillTemplate[liveSKillSubType].title.Add(int.Parse(attrs.GetValue("title")));
+						XmlData.liveSkillTemplate[liveSKillSubType].maxExp.Add(int.Parse(attrs.GetValue("maxExp")));
+						XmlData.liveSkillTemplate[liveSKillSubType].limitLevel.Add(int.Parse(attrs.GetValue("playerLevel")));
+					}
+					else
+					{
+						XmlData.s_liveSkillTemplate s_liveSkillTemplate = new XmlData.s_liveSkillTemplate();
+						s_liveSkillTemplate.icon = attrs.GetValue("ICON");
+						s_liveSkillTemplate.type = (liveSKillType)byte.Parse(attrs.GetValue("type"));
+						s_liveSkillTemplate.name = int.Parse(attrs.GetValue("skillName"));
+						int.TryParse(attrs.GetValue("expend"), out s_liveSkillTemplate.cost);
+						s_liveSkillTemplate.title = new List<int>();
+						s_liveSkillTemplate.title.Add(int.Parse(attrs.GetValue("title")));
+						s_liveSkillTemplate.maxExp = new List<int>();
+						s_liveSkillTemplate.maxExp.Add(int.Parse(attrs.GetValue("maxExp")));
+						s_liveSkillTemplate.limitLevel = new List<int>();
+						s_liveSkillTemplate.limitLevel.Add(int.Parse(attrs.GetValue("playerLevel")));
+						s_liveSkillTemplate.ps = int.Parse(attrs.GetValue("ps"));
+						XmlData.liveSkillTemplate.Add(liveSKillSubType, s_liveSkillTemplate);
+					}
+					break;
+				}
+				case "productionItemTemplate":
+				{
+					bool flag61 = name == "productionItem";
+					if (flag61)
+					{
+						XmlData.s_productionItemTemp s_productionItemTemp = new XmlData.s_productionItemTemp();
+						s_productionItemTemp.outid = int.Parse(attrs.GetValue("outItem"));
+						s_productionItemTemp.level = int.Parse(attrs.GetValue("level"));
+						s_productionItemTemp.type = (liveSKillSubType)byte.Parse(attrs.GetValue("type"));
+						id = int.Parse(attrs.GetValue("id"));
+						s_productionItemTemp.rid = new List<int>();
+						s_productionItemTemp.num = new List<byte>();
+						s_productionItemTemp.up = new Dictionary<int, List<byte>>();
+						s_productionItemTemp.gold = int.Parse(attrs.GetValue("gold"));
+						// outItemQuality is "key:b,b;key:b,b", for example "1:10,20;2:5" gives
+						// {1:[10,20], 2:[5]}. A repeated key throws.
+						string value44 = attrs.GetValue("outItemQuality");
+						bool flag62 = value44 != null;
+						if (flag62)
+						{
+							string[] array34 = value44.Split(new char[]{';'});
+							for (int i = 0; i < array34.Length; i++)
+							{
+								string[] array35 = array34[i].Split(new char[]{':'});
+								int item18 = int.Parse(array35[0]);
+								string[] array36 = array35[1].Split(new char[]{','});
+								List<byte> list4 = new List<byte>();
+								for (int j = 0; j < array36.Length; j++)
+								{
+									list4.Add(byte.Parse(array36[j]));
+								}
+								s_productionItemTemp.up.Add(item18, list4);
+							}
+						}
+						XmlData.productionItemTemp.Add(id, s_productionItemTemp);
+					}
+					else
+					{
+						bool flag63 = name == "recipe";
+						if (flag63)
+						{
+							// Recipe rows add ingredient ids and counts as parallel lists under
+							// the last production item.
+							XmlData.productionItemTemp[id].rid.Add(int.Parse(attrs.GetValue("recipeItem")));
+							XmlData.productionItemTemp[id].num.Add(byte.Parse(attrs.GetValue("recipeNum")));
+						}
+					}
+					break;
+				}
+				case "equipmentQualitys":
+				{
+					Quality key4 = (Quality)byte.Parse(attrs.GetValue("equipmentQuality"));
+					XmlData.s_equipmentQuality item19 = new XmlData.s_equipmentQuality
+					{
+						basic = float.Parse(attrs.GetValue("baseAttFix")),
+						durable = float.Parse(attrs.GetValue("durableFix"))
+					};
+					XmlData.equipmentQuality.Add(key4, item19);
+					break;
+				}
+				case "cycleQuestTemplate":
+				{
+					XmlData.s_cycleQuestTemplate s_cycleQuestTemplate = new XmlData.s_cycleQuestTemplate();
+					s_cycleQuestTemplate.id = int.Parse(attrs.GetValue("ID"));
+					s_cycleQuestTemplate.Type = int.Parse(attrs.GetValue("type"));
+					s_cycleQuestTemplate.Title = int.Parse(attrs.GetValue("Title"));
+					s_cycleQuestTemplate.Label = attrs.GetValue("Label");
+					s_cycleQuestTemplate.Lv = int.Parse(attrs.GetValue("level"));
+					s_cycleQuestTemplate.Descirbe = int.Parse(attrs.GetValue("Describe"));
+					s_cycleQuestTemplate.DateDescribe = int.Parse(attrs.GetValue("DateDescirbe"));
+					s_cycleQuestTemplate.DailyLimit = int.Parse(attrs.GetValue("loopCount"));
+					// StartDate is required. When the w4e helper returns null, indexing it throws,
+					// unlike the other date fields, which fall back to DateTime.MinValue.
+					List<int> list5 = w4e.DateToInt(attrs.GetValue("StartDate"));
+					s_cycleQuestTemplate.StartDate = new DateTime(list5[0], list5[1], list5[2]);
+					list5 = w4e.DateToInt(attrs.GetValue("EndDate"));
+					bool flag64 = list5 != null;
+					if (flag64)
+					{
+						s_cycleQuestTemplate.EndDate = new DateTime(list5[0], list5[1], list5[2]);
+					}
+					else
+					{
+						s_cycleQuestTemplate.EndDate = DateTime.MinValue;
+					}
+					list5 = w4e.TimeToInt(attrs.GetValue("StartTime1"));
+					bool flag65 = list5 != null;
+					if (flag65)
+					{
+						// Times keep only hour, minute and second, on date 1/1/1. MinValue means
+						// the slot is not used.
+						s_cycleQuestTemplate.StartTime1 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+					}
+					else
+					{
+						s_cycleQuestTemplate.StartTime1 = DateTime.MinValue;
+					}
+					list5 = w4e.TimeToInt(attrs.GetValue("EndTime1"));
+					bool flag66 = list5 != null;
+					if (flag66)
+					{
+						s_cycleQuestTemplate.EndTime1 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+					}
+					else
+					{
+						s_cycleQuestTemplate.EndTime1 = DateTime.MinValue;
+					}
+					list5 = w4e.TimeToInt(attrs.GetValue("StartTime2"));
+					bool flag67 = list5 != null;
+					if (flag67)
+					{
+						s_cycleQuestTemplate.StartTime2 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+					}
+					else
+					{
+						s_cycleQuestTemplate.StartTime2 = DateTime.MinValue;
+					}
+					list5 = w4e.TimeToInt(attrs.GetValue("EndTime2"));
+					bool flag68 = list5 != null;
+					if (flag68)
+					{
+						s_cycleQuestTemplate.EndTime2 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+					}
+					else
+					{
+						s_cycleQuestTemplate.EndTime2 = DateTime.MinValue;
+					}
+					list5 = w4e.TimeToInt(attrs.GetValue("StartTime3"));
+					bool flag69 = list5 != null;
+					if (flag69)
+					{
+						s_cycleQuestTemplate.StartTime3 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+					}
+					else
+					{
+						s_cycleQuestTemplate.StartTime3 = DateTime.MinValue;
+					}
+					list5 = w4e.TimeToInt(attrs.GetValue("EndTime3"));
+					bool flag70 = list5 != null;
+					if (flag70)
+					{
+						s_cycleQuestTemplate.EndTime3 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+					}
+					else
+					{
+						s_cycleQuestTemplate.EndTime3 = DateTime.MinValue;
+					}
+					string value45 = attrs.GetValue("RewardItem");
+					// An empty RewardItem is treated the same as a missing one, and the list stays
+					// null.
+					bool flag71 = value45 != null && !value45.Equals(string.Empty);
+					if (flag71)
+					{
+						string[] array37 = value45.Split(new char[]{'|'});
+						s_cycleQuestTemplate.RewardItem = new List<int>();
+						for (int i = 0; i < array37.Length; i++)
+						{
+							s_cycleQuestTemplate.RewardItem.Add(int.Parse(array37[i]));
+						}
+					}
+					// When a cycle quest id appears again, the first row is kept.
+					bool flag72 = !XmlData.cycleQuestTemplate.ContainsKey(s_cycleQuestTemplate.id);
+					if (flag72)
+					{
+						XmlData.cycleQuestTemplate.Add(s_cycleQuestTemplate.id, s_cycleQuestTemplate);
+					}
+					break;
+				}
+				case "questBaseAward":
+				{
+					id = int.Parse(attrs.GetValue("id"));
+					// The attribute name is spelled baseArawd.
+					int item20 = int.Parse(attrs.GetValue("baseArawd"));
+					bool flag73 = XmlData.questBaseAward.ContainsKey(id);
+					if (flag73)
+					{
+						XmlData.questBaseAward[id].Add(item20);
+					}
+					else
+					{
+						List<int> list6 = new List<int>();
+						// Index 0 is padding, so the first award for a quest sits at index 1. For
+						// example, rows 50 and 80 for one id give [0, 50, 80].
+						list6.Add(0);
+						list6.Add(item20);
+						XmlData.questBaseAward.Add(id, list6);
+					}
+					break;
+				}
+				case "systemNoticeTemplate":
+				{
+					id = int.Parse(attrs.GetValue("Message"));
+					XmlData.s_systemNoticeTemplate s_systemNoticeTemplate = new XmlData.s_systemNoticeTemplate();
+					s_systemNoticeTemplate.level = byte.Parse(attrs.GetValue("Level"));
+					s_systemNoticeTemplate.type = byte.Parse(attrs.GetValue("Type"));
+					XmlData.systemNoticeTemplate.Add(id, s_systemNoticeTemplate);
+					break;
+				}
+				case "announcementTemplate":
+				{
+					// There is a single announcement. Each row overwrites the one before, so the
+					// last row wins.
+					XmlData.announcementTemplate.about = attrs.GetValue("content");
+					break;
+				}
+				case "sensitiveWords":
+				{
+					string value46 = attrs.GetValue("word");
+					// Words that contain '+' go to a separate list. All other words go into the
+					// plain list.
+					bool flag74 = value46.IndexOf('+') == -1;
+					if (flag74)
+					{
+						XmlData.SensitiveWords.Add(value46);
+					}
+					else
+					{
+						XmlData.SomeSensitiveWords.Add(value46);
+					}
+					break;
+				}
+				case "decomposeTemplate":
+				{
+					XmlData.s_decomposeTemplate s_decomposeTemplate = new XmlData.s_decomposeTemplate();
+					s_decomposeTemplate.equipLevel = int.Parse(attrs.GetValue("equipLevel"));
+					s_decomposeTemplate.quality = (Quality)((byte)int.Parse(attrs.GetValue("quality")));
+					s_decomposeTemplate.type = (equipType)((byte)int.Parse(attrs.GetValue("equipmentType")));
+					s_decomposeTemplate.baseItem = int.Parse(attrs.GetValue("baseItem"));
+					s_decomposeTemplate.baseSize = int.Parse(attrs.GetValue("baseSize"));
+					s_decomposeTemplate.extItem = int.Parse(attrs.GetValue("extItem"));
+					s_decomposeTemplate.extSize = int.Parse(attrs.GetValue("extSize"));
+					s_decomposeTemplate.extRatio = float.Parse(attrs.GetValue("extValue"));
+					XmlData.decomposeTemplate.Add(s_decomposeTemplate);
+					break;
+				}
+				case "strengthenTemplate":
+				{
+					XmlData.s_strengthenTemplate s_strengthenTemplate = new XmlData.s_strengthenTemplate();
+					s_strengthenTemplate.equipmentParts = (equipType)((byte)int.Parse(attrs.GetValue("equipmentParts")));
+					s_strengthenTemplate.strengthenLevel = int.Parse(attrs.GetValue("strengthenLevel"));
+					s_strengthenTemplate.strengthenEffect = float.Parse(attrs.GetValue("strengthenEffect"));
+					s_strengthenTemplate.strengthenMoney = int.Parse(attrs.GetValue("strengthenMoney"));
+					s_strengthenTemplate.strengthenItem = int.Parse(attrs.GetValue("strengthenItem"));
+					s_strengthenTemplate.itemNumber = int.Parse(attrs.GetValue("itemNumber"));
+					s_strengthenTemplate.maxFrequency = int.Parse(attrs.GetValue("maxFrequency"));
+					s_strengthenTemplate.critPro = float.Parse(attrs.GetValue("critPro"));
+					XmlData.strengthenTemplate.Add(s_strengthenTemplate);
+					break;
+				}
+				case "propertiesRewardTemplates":
+				{
+					strengthenRewardType key5 = (strengthenRewardType)byte.Parse(attrs.GetValue("rewardTemplate"));
+					XmlData.s_propertiesRewardTemplates_Basic s_propertiesRewardTemplates_Basic = new XmlData.s_propertiesRewardTemplates_Basic();
+					s_propertiesRewardTemplates_Basic.rewardProperties = new List<pAttribute>();
+					s_propertiesRewardTemplates_Basic.rewardValues = new List<int>();
+					// Needs rewardProperties1..5 and rewardValue1..5. Any one that is missing
+					// makes the row throw.
+					for (int i = 1; i <= 5; i++)
+					{
+						s_propertiesRewardTemplates_Basic.rewardProperties.Add((pAttribute)byte.Parse(attrs.GetValue("rewardProperties" + i)));
+						s_propertiesRewardTemplates_Basic.rewardValues.Add(int.Parse(attrs.GetValue("rewardValue" + i)));
+					}
+					bool flag75 = XmlData.propertiesRewardTemplates.ContainsKey(key5);
+					if (flag75)
+					{
+						XmlData.s_propertiesRewardTemplates s_propertiesRewardTemplates = XmlData.propertiesRewardTemplates[key5];
+						// Grouped by reward type and then keyed by rewardterms. A repeated term
+						// within a type throws.
+						s_propertiesRewardTemplates.condition.Add(int.Parse(attrs.GetValue("rewardterms")), s_propertiesRewardTemplates_Basic);
+					}
+					else
+					{
+						XmlData.s_propertiesRewardTemplates s_propertiesRewardTemplates2 = new XmlData.s_propertiesRewardTemplates();
+						s_propertiesRewardTemplates2.condition = new Dictionary<int, XmlData.s_propertiesRewardTemplates_Basic>();
+						s_propertiesRewardTemplates2.condition.Add(int.Parse(attrs.GetValue("rewardterms")), s_propertiesRewardTemplates_Basic);
+						XmlData.propertiesRewardTemplates.Add(key5, s_propertiesRewardTemplates2);
+					}
+					break;
+				}
+				case "onlineAward":
+				case "activationAward":
+				case "continuousLoginAward":
+				{
+					XmlData.s_Award s_Award;
+					s_Award = new XmlData.s_Award();
+					s_Award.bindGold = int.Parse(attrs.GetValue("gold"));
+					s_Award.bindMoney = int.Parse(attrs.GetValue("money"));
+					s_Award.itemId = new List<int>();
+					s_Award.itemNum = new List<int>();
+					string[] array38 = attrs.GetValue("itemId").Split(new char[]{'|'});
+					for (int i = 0; i < array38.Length; i++)
+					{
+						// Ids of 0 or less are skipped.
+						int num = int.Parse(array38[i]);
+						bool flag76 = num > 0;
+						if (flag76)
+						{
+							s_Award.itemId.Add(num);
+						}
+					}
+					string[] array39 = attrs.GetValue("itemNum").Split(new char[]{'|'});
+					for (int num2 = 0; num2 < array39.Length; num2++)
+					{
+						// Counts are filtered by the id at the same index, so itemNum lines up
+						// with itemId after skipping. This needs itemNum to have no more entries
+						// than itemId.
+						int num3 = int.Parse(array38[num2]);
+						bool flag77 = num3 > 0;
+						if (flag77)
+						{
+							s_Award.itemNum.Add(int.Parse(array39[num2]));
+						}
+					}
+					bool flag78 = ps == "onlineAward";
+					if (flag78)
+					{
+						XmlData.onlineAward.Add(int.Parse(attrs.GetValue("time")), s_Award);
+					}
+					else
+					{
+						bool flag80 = ps == "activationAward";
+						bool flag81 = flag80;
+						if (flag81)
+						{
+							XmlData.activationAward.Add(int.Parse(attrs.GetValue("keyType")), s_Award);
+						}
+						else
+						{
+							bool flag82 = ps == "continuousLoginAward";
+							if (flag82)
+							{
+								XmlData.continuousLoginAward.Add(int.Parse(attrs.GetValue("day")), s_Award);
+							}
+						}
+					}
+					break;
+				}
+				case "expTemplate":
+				{
+					// The row's position in the file is its level index, so rows must be in level
+					// order.
+					XmlData.expTemplate.Add(int.Parse(attrs.GetValue("exp")));
+					break;
+				}
+				case "petExp":
+				{
+					XmlData.petExp.Add(int.Parse(attrs.GetValue("exp")));
+					break;
+				}
+				case "petAdvanced":
+				{
+					XmlData.s_petAdvance s_petAdvance = new XmlData.s_petAdvance();
+					// basePro is stored as a whole-number percent, cut toward zero. For example,
+					// 0.355 gives 35.
+					s_petAdvance.ratio = (int)(float.Parse(attrs.GetValue("basePro")) * 100f);
+					s_petAdvance.costItem = int.Parse(attrs.GetValue("costItemId"));
+					s_petAdvance.costNum = int.Parse(attrs.GetValue("costItemNum"));
+					s_petAdvance.costGold = int.Parse(attrs.GetValue("costValue"));
+					s_petAdvance.level = int.Parse(attrs.GetValue("level"));
+					XmlData.petAdvance.Add(int.Parse(attrs.GetValue("curQualityLv")), s_petAdvance);
+					break;
+				}
+				case "petGridOpen":
+				{
+					bool flagGridOpen = name == "gridOpen";
+					if (flagGridOpen)
+					{
+						id = int.Parse(attrs.GetValue("gridType"));
+						// Each gridOpen row adds one grid under its type. gridOpenTerm rows after
+						// it fill that grid's costs by order.
+						bool flagGridExists = XmlData.petGridOpen.ContainsKey((OpenGridType)id);
+						if (flagGridExists)
+						{
+							XmlData.s_petGridOpen s_petGridOpen = XmlData.petGridOpen[(OpenGridType)id];
+							XmlData.s_petGridOpen_Basic s_petGridOpen_Basic = new XmlData.s_petGridOpen_Basic();
+							s_petGridOpen_Basic.status = byte.Parse(attrs.GetValue("status"));
+							s_petGridOpen.gridIndex.Add(s_petGridOpen_Basic);
+						}
+						else
+						{
+							XmlData.s_petGridOpen s_petGridOpen2 = new XmlData.s_petGridOpen();
+							s_petGridOpen2.gridIndex = new List<XmlData.s_petGridOpen_Basic>();
+							XmlData.s_petGridOpen_Basic s_petGridOpen_Basic2 = new XmlData.s_petGridOpen_Basic();
+							s_petGridOpen_Basic2.status = byte.Parse(attrs.GetValue("status"));
+							s_petGridOpen2.gridIndex.Add(s_petGridOpen_Basic2);
+							XmlData.petGridOpen.Add((OpenGridType)id, s_petGridOpen2);
+						}
+					}
+					else
+					{
+						bool flagGridOpenTerm = name == "gridOpenTerm";
+						if (flagGridOpenTerm)
+						{
+							List<XmlData.s_petGridOpen_Basic> gridIndex = XmlData.petGridOpen[(OpenGridType)id].gridIndex;
+							// The grid entry is copied out, changed and written back. That is
+							// needed when the basic type is a struct. An order other than 1, 2 or
+							// 3 changes nothing.
+							XmlData.s_petGridOpen_Basic s_petGridOpen_Basic3 = gridIndex[gridIndex.Count - 1];
+							byte order = byte.Parse(attrs.GetValue("order"));
+							if (order == 1)
+							{
+								s_petGridOpen_Basic3.level_one = byte.Parse(attrs.GetValue("level"));
+								s_petGridOpen_Basic3.gold_one = int.Parse(attrs.GetValue("gold"));
+							}
+							else if (order == 2)
+							{
+								s_petGridOpen_Basic3.level_two = byte.Parse(attrs.GetValue("level"));
+								s_petGridOpen_Basic3.money_two = int.Parse(attrs.GetValue("money"));
+							}
+							else if (order == 3)
+							{
+								s_petGridOpen_Basic3.level_three = byte.Parse(attrs.GetValue("level"));
+								s_petGridOpen_Basic3.item_three = int.Parse(attrs.GetValue("itemId"));
+								s_petGridOpen_Basic3.itemNum_three = byte.Parse(attrs.GetValue("itemNum"));
+							}
+							gridIndex[gridIndex.Count - 1] = s_petGridOpen_Basic3;
+						}
+					}
+					break;
+				}
+				case "petTrain":
+				{
+					XmlData.s_petTrain s_petTrain = new XmlData.s_petTrain();
+					s_petTrain.baseExp = int.Parse(attrs.GetValue("baseTrainExp"));
+					s_petTrain.baseCostType = byte.Parse(attrs.GetValue("baseTrainCost"));
+					s_petTrain.baseCostValue = int.Parse(attrs.GetValue("baseTrainValueValue"));
+					s_petTrain.sthExp = int.Parse(attrs.GetValue("sthTrainExp"));
+					s_petTrain.sthCostType = byte.Parse(attrs.GetValue("sthTrainValueCost"));
+					s_petTrain.sthCostValue = int.Parse(attrs.GetValue("sthTrainValue"));
+					s_petTrain.cd = int.Parse(attrs.GetValue("cdTime"));
+					XmlData.petTrain.Add(int.Parse(attrs.GetValue("currentLevel")), s_petTrain);
+					break;
+				}
+				case "levelFix":
+				{
+					XmlData.s_levelFix s_levelFix;
+					s_levelFix = new XmlData.s_levelFix();
+					s_levelFix.hitFix = float.Parse(attrs.GetValue("hitFix"));
+					s_levelFix.dodgeFix = float.Parse(attrs.GetValue("dodgeFix"));
+					s_levelFix.criticalFix = float.Parse(attrs.GetValue("criticalFix"));
+					s_levelFix.tenacityFix = float.Parse(attrs.GetValue("tenacityFix"));
+					XmlData.levelFix.Add(int.Parse(attrs.GetValue("level")), s_levelFix);
+					break;
+				}
+				case "promotePetQualityTemplate":
+				{
+					XmlData.s_promotePetQualityTemplate s_promotePetQualityTemplate = new XmlData.s_promotePetQualityTemplate();
+					s_promotePetQualityTemplate.itemID = int.Parse(attrs.GetValue("costItemId"));
+					s_promotePetQualityTemplate.num = int.Parse(attrs.GetValue("costItemNum"));
+					s_promotePetQualityTemplate.money = int.Parse(attrs.GetValue("costValue"));
+					XmlData.promotePetQualityTemplate.Add(int.Parse(attrs.GetValue("qualityLv")), s_promotePetQualityTemplate);
+					break;
+				}
+				case "teamKey":
+				{
+					int item21 = int.Parse(attrs.GetValue("type"));
+					int item22 = int.Parse(attrs.GetValue("index"));
+					bool flag83 = false;
+					// A list of pairs rather than a dictionary, so types keep the order they first
+					// appear in. Each type collects its index values in file order.
+					for (int i = 0; i < XmlData.teamKey.Count; i++)
+					{
+						bool flag84 = XmlData.teamKey[i].Key == item21;
+						if (flag84)
+						{
+							flag83 = true;
+							XmlData.teamKey[i].Value.Add(item22);
+							break;
+						}
+					}
+					bool flag85 = !flag83;
+					if (flag85)
+					{
+						List<int> list7 = new List<int>();
+						list7.Add(item22);
+						XmlData.teamKey.Add(new KeyValuePair<int, List<int>>(item21, list7));
+					}
+					break;
+				}
+				case "extractConsume":
+				{
+					XmlData.s_extractConsume s_extractConsume = new XmlData.s_extractConsume();
+					s_extractConsume.type = (MoneyType)((byte)int.Parse(attrs.GetValue("consumeType")));
+					s_extractConsume.value = int.Parse(attrs.GetValue("consumeValue"));
+					s_extractConsume.itemID = int.Parse(attrs.GetValue("itemId"));
+					// The attribute name is spelled itenNum.
+					s_extractConsume.itemNum = int.Parse(attrs.GetValue("itenNum"));
+					XmlData.extractConsume.Add(s_extractConsume);
+					break;
+				}
+				case "guildUpTemplate":
+				{
+					XmlData.s_guildUpTemplate s_guildUpTemplate = new XmlData.s_guildUpTemplate();
+					s_guildUpTemplate.maxNum = int.Parse(attrs.GetValue("guildNum"));
+					s_guildUpTemplate.level = int.Parse(attrs.GetValue("playerLv"));
+					s_guildUpTemplate.cost = int.Parse(attrs.GetValue("cost"));
+					XmlData.guildUpTemplate.Add(int.Parse(attrs.GetValue("guildLv")), s_guildUpTemplate);
+					break;
+				}
+				case "guideTemplate":
+				{
+					// The attribute name is spelled contens. Rows are kept in file order.
+					XmlData.guideTemplate.Add(attrs.GetValue("contens"));
+					break;
+				}
+				case "rankAddQua":
+				{
+					XmlData.s_rankAddQua item23 = new XmlData.s_rankAddQua
+					{
+						lvlimit = int.Parse(attrs.GetValue("lvlimit")),
+						attr = float.Parse(attrs.GetValue("attribute")),
+						maxExp = int.Parse(attrs.GetValue("addexp")),
+						itemID = int.Parse(attrs.GetValue("itemid")),
+						itemNum = int.Parse(attrs.GetValue("num")),
+						costGold = int.Parse(attrs.GetValue("costValue"))
+					};
+					XmlData.rankAddQua.Add(byte.Parse(attrs.GetValue("rankLv")), item23);
+					break;
+				}
+				case "refreshQuality":
+				{
+					XmlData.s_refreshQuality s_refreshQuality = new XmlData.s_refreshQuality();
+					s_refreshQuality.itemID = int.Parse(attrs.GetValue("itemId"));
+					s_refreshQuality.num = int.Parse(attrs.GetValue("itemNum"));
+					s_refreshQuality.HPoint = float.Parse(attrs.GetValue("rate"));
+					XmlData.refreshQuality.Add((Quality)((byte)int.Parse(attrs.GetValue("qualityLv"))), s_refreshQuality);
+					break;
+				}
+				case "honestRoadTemplate":
+				{
+					XmlData.s_honestRoadTemplate s_honestRoadTemplate = new XmlData.s_honestRoadTemplate();
+					s_honestRoadTemplate.id = int.Parse(attrs.GetValue("floorId"));
+					s_honestRoadTemplate.limit = new Dictionary<limitType, int>();
+					// Each floor has one limit, taken from this row.
+					s_honestRoadTemplate.limit.Add((limitType)((byte)int.Parse(attrs.GetValue("limitType"))), int.Parse(attrs.GetValue("limitValue")));
+					s_honestRoadTemplate.mapId = int.Parse(attrs.GetValue("mapId"));
+					s_honestRoadTemplate.reward = new List<int>();
+					string value47 = attrs.GetValue("tips");
+					// tips is read as reward ids only when it contains a comma. A single id with
+					// no comma gives an empty list.
+					bool flag86 = value47 != null && value47.Contains(",");
+					if (flag86)
+					{
+						string[] array40 = value47.Split(new char[]{','});
+						for (int i = 0; i < array40.Length; i++)
+						{
+							s_honestRoadTemplate.reward.Add(int.Parse(array40[i]));
+						}
+					}
+					// A repeated floor id is logged and skipped instead of throwing.
+					bool flag87 = XmlData.honestRoadTemplate.ContainsKey(s_honestRoadTemplate.id);
+					if (flag87)
+					{
+						Debug.Log("honestRoadTemplate same key :" + s_honestRoadTemplate.id);
+					}
+					else
+					{
+						XmlData.honestRoadTemplate.Add(s_honestRoadTemplate.id, s_honestRoadTemplate);
+					}
+					break;
+				}
+				case "roleStatusTemplate":
+				{
+					XmlData.s_roleStatusTemplate s_roleStatusTemplate = new XmlData.s_roleStatusTemplate();
+					s_roleStatusTemplate.icon = attrs.GetValue("icon");
+					s_roleStatusTemplate.name = int.Parse(attrs.GetValue("buffName"));
+					s_roleStatusTemplate.ps = int.Parse(attrs.GetValue("des"));
+					XmlData.roleStatusTemplate.Add(int.Parse(attrs.GetValue("buffId")), s_roleStatusTemplate);
+					break;
+				}
+				case "mercenaryTemplate":
+				{
+					XmlData.s_mercenaryTemplate s_mercenaryTemplate = new XmlData.s_mercenaryTemplate();
+					s_mercenaryTemplate.bwh = attrs.GetValue("bwh");
+					s_mercenaryTemplate.combat = int.Parse(attrs.GetValue("combat"));
+					s_mercenaryTemplate.employPrice = int.Parse(attrs.GetValue("employPrice"));
+					s_mercenaryTemplate.employTimes = int.Parse(attrs.GetValue("employTimes"));
+					s_mercenaryTemplate.headImg = attrs.GetValue("headImg");
+					s_mercenaryTemplate.Job = (ocType)((byte)int.Parse(attrs.GetValue("Job")));
+					s_mercenaryTemplate.Level = int.Parse(attrs.GetValue("Level"));
+					s_mercenaryTemplate.mAtk = int.Parse(attrs.GetValue("mAtk"));
+					s_mercenaryTemplate.maxHP = int.Parse(attrs.GetValue("maxHP"));
+					s_mercenaryTemplate.maxMp = int.Parse(attrs.GetValue("maxMp"));
+					s_mercenaryTemplate.mDef = int.Parse(attrs.GetValue("mDef"));
+					s_mercenaryTemplate.mode = attrs.GetValue("mode");
+					s_mercenaryTemplate.name = int.Parse(attrs.GetValue("name"));
+					s_mercenaryTemplate.pAtk = int.Parse(attrs.GetValue("pAtk"));
+					s_mercenaryTemplate.pDef = int.Parse(attrs.GetValue("pDef"));
+					s_mercenaryTemplate.quality = (Quality)((byte)int.Parse(attrs.GetValue("quality")));
+					s_mercenaryTemplate.skill = attrs.GetValue("skill");
+					s_mercenaryTemplate.speed = int.Parse(attrs.GetValue("speed"));
+					XmlData.mercenaryTemplate.Add(int.Parse(attrs.GetValue("ID")), s_mercenaryTemplate);
+					break;
+				}
+				case "mercenaryPetTemplate":
+				{
+					XmlData.s_mercenaryPetTemplate s_mercenaryPetTemplate = new XmlData.s_mercenaryPetTemplate();
+					s_mercenaryPetTemplate.skill = attrs.GetValue("skill");
+					XmlData.mercenaryPetTemplate.Add(int.Parse(attrs.GetValue("petTypeId")), s_mercenaryPetTemplate);
+					break;
+				}
+				case "monsterBinTemplate":
+				{
+					id = int.Parse(attrs.GetValue("monType"));
+					int item24 = int.Parse(attrs.GetValue("level"));
+					XmlData.s_monsterBinTemplate_Basic s_monsterBinTemplate_Basic = new XmlData.s_monsterBinTemplate_Basic();
+					s_monsterBinTemplate_Basic.hp = int.Parse(attrs.GetValue("maxHP"));
+					s_monsterBinTemplate_Basic.mp = int.Parse(attrs.GetValue("maxMp"));
+					s_monsterBinTemplate_Basic.pAtk = int.Parse(attrs.GetValue("pAtk"));
+					s_monsterBinTemplate_Basic.mAtk = int.Parse(attrs.GetValue("mAtk"));
+					// pDef is read from the mAtk attribute, not from a pDef attribute.
+					s_monsterBinTemplate_Basic.pDef = int.Parse(attrs.GetValue("mAtk"));
+					s_monsterBinTemplate_Basic.mDef = int.Parse(attrs.GetValue("mDef"));
+					s_monsterBinTemplate_Basic.speed = int.Parse(attrs.GetValue("speed"));
+					bool flag88 = XmlData.monsterBinTemplate.ContainsKey(id);
+					if (flag88)
+					{
+						XmlData.s_monsterBinTemplate s_monsterBinTemplate = XmlData.monsterBinTemplate[id];
+						// When a monType and level pair appears again, the first row is kept.
+						bool flag89 = !s_monsterBinTemplate.level.ContainsKey(item24);
+						if (flag89)
+						{
+							s_monsterBinTemplate.level.Add(item24, s_monsterBinTemplate_Basic);
+						}
+					}
+					else
+					{
+						XmlData.s_monsterBinTemplate s_monsterBinTemplate2 = new XmlData.s_monsterBinTemplate();
+						s_monsterBinTemplate2.level = new Dictionary<int, XmlData.s_monsterBinTemplate_Basic>();
+						s_monsterBinTemplate2.level.Add(item24, s_monsterBinTemplate_Basic);
+						XmlData.monsterBinTemplate.Add(id, s_monsterBinTemplate2);
+					}
+					break;
+				}
+				case "treasureTemplate":
+				{
+					XmlData.s_treasureTemplate s_treasureTemplate = new XmlData.s_treasureTemplate();
+					s_treasureTemplate.name = int.Parse(attrs.GetValue("treasureBoxChN"));
+					s_treasureTemplate.prefab = attrs.GetValue("treasureModel");
+					XmlData.treasureTemplate.Add(int.Parse(attrs.GetValue("treasureBoxIds")), s_treasureTemplate);
+					break;
+				}
+				case "endlessChallenge":
+				{
+					XmlData.s_endlessChallenge s_endlessChallenge = new XmlData.s_endlessChallenge();
+					s_endlessChallenge.exp = int.Parse(attrs.GetValue("exp"));
+					s_endlessChallenge.gold = int.Parse(attrs.GetValue("gold"));
+					XmlData.endlessChallenge.Add(int.Parse(attrs.GetValue("id")), s_endlessChallenge);
+					break;
+				}
+				case "firstName_Man":
+				{
+					XmlData.firstName_Man.Add(attrs.GetValue("firstName_Man"));
+					break;
+				}
+				case "lastName_Woman":
+				{
+					XmlData.lastName_Woman.Add(attrs.GetValue("lastName_Woman"));
+					break;
+				}
+				case "lastName_Man":
+				{
+					XmlData.lastName_Man.Add(attrs.GetValue("lastName_Man"));
+					break;
+				}
+				case "firstName_Woman":
+				{
+					XmlData.firstName_Woman.Add(attrs.GetValue("firstName_Woman"));
+					break;
+				}
+				case "functionOpen":
+				{
+					XmlData.s_funtionOpen item25 = new XmlData.s_funtionOpen
+					{
+						conditionType = int.Parse(attrs.GetValue("conditionType")),
+						conditionValue = int.Parse(attrs.GetValue("conditionValue")),
+						Relevance = int.Parse(attrs.GetValue("Relevance"))
+					};
+					XmlData.functionOpen.Add(int.Parse(attrs.GetValue("functionType")), item25);
+					break;
+				}
+				case "materialCollectTemplate":
+				{
+					XmlData.s_materialCollectTemplate s_materialCollectTemplate = new XmlData.s_materialCollectTemplate();
+					s_materialCollectTemplate.itemID = int.Parse(attrs.GetValue("itemId"));
+					s_materialCollectTemplate.num = int.Parse(attrs.GetValue("needNum"));
+					// baseExp is parsed as long and can be larger than int.
+					s_materialCollectTemplate.exp = long.Parse(attrs.GetValue("baseExp"));
+					XmlData.materialCollectTemplate.Add(int.Parse(attrs.GetValue("id")), s_materialCollectTemplate);
+					break;
+				}
+				case "moneyTreeTemplate":
+				{
+					bool flag90 = name == "moneyTree";
+					if (flag90)
+					{
+						XmlData.s_moneyTreeTemplate s_moneyTreeTemplate = new XmlData.s_moneyTreeTemplate();
+						s_moneyTreeTemplate.icon = attrs.GetValue("icon");
+						s_moneyTreeTemplate.info = int.Parse(attrs.GetValue("tips"));
+						id = int.Parse(attrs.GetValue("id"));
+						XmlData.moneyTreeTemplate.Add(id, s_moneyTreeTemplate);
+					}
+					else
+					{
+						bool flag91 = name == "cost";
+						if (flag91)
+						{
+							XmlData.s_moneyTreeTemplate s_moneyTreeTemplate2 = XmlData.moneyTreeTemplate[id];
+							s_moneyTreeTemplate2.costType = (MoneyType)((byte)int.Parse(attrs.GetValue("costType")));
+							s_moneyTreeTemplate2.costValue = int.Parse(attrs.GetValue("costValue"));
+							XmlData.moneyTreeTemplate[id] = s_moneyTreeTemplate2;
+						}
+					}
+					break;
+				}
+				case "questionsTemplate":
+				{
+					XmlData.s_questionsTemplate s_questionsTemplate = new XmlData.s_questionsTemplate();
+					s_questionsTemplate.content = int.Parse(attrs.GetValue("content"));
+					s_questionsTemplate.a = int.Parse(attrs.GetValue("a"));
+					s_questionsTemplate.b = int.Parse(attrs.GetValue("b"));
+					s_questionsTemplate.c = int.Parse(attrs.GetValue("c"));
+					s_questionsTemplate.d = int.Parse(attrs.GetValue("d"));
+					s_questionsTemplate.answer = int.Parse(attrs.GetValue("answer"));
+					XmlData.questionsTemplate.Add(int.Parse(attrs.GetValue("id")), s_questionsTemplate);
+					break;
+				}
+				case "trusteeshipbasis":
+				{
+					XmlData.s_hangBasic item26 = new XmlData.s_hangBasic
+					{
+						exp = int.Parse(attrs.GetValue("exp")),
+						maxtime = int.Parse(attrs.GetValue("maxtime")),
+						awardtime = int.Parse(attrs.GetValue("awardtime")),
+						doubleitem = int.Parse(attrs.GetValue("doubleitem")),
+						fiveitemMaxCount = int.Parse(attrs.GetValue("quintupleitem"))
+					};
+					XmlData.hangBasic.Add(int.Parse(attrs.GetValue("id")), item26);
+					break;
+				}
+				case "award":
+				{
+					XmlData.s_hangAward item27 = new XmlData.s_hangAward
+					{
+						leveldown = int.Parse(attrs.GetValue("leveldown")),
+						levelup = int.Parse(attrs.GetValue("levelup")),
+						itemid = int.Parse(attrs.GetValue("timeid"))
+					};
+					XmlData.hangAward.Add(int.Parse(attrs.GetValue("id")), item27);
+					break;
+				}
+				case "transmit":
+				{
+					XmlData.s_hangMap item28 = new XmlData.s_hangMap
+					{
+						leveldown = int.Parse(attrs.GetValue("leveldown")),
+						levelup = int.Parse(attrs.GetValue("levelup")),
+						mapid = attrs.GetValue("mapid"),
+						underid = attrs.GetValue("undergroundid")
+					};
+					XmlData.hangMap.Add(int.Parse(attrs.GetValue("id")), item28);
+					break;
+				}
+				case "petBattleTemplate":
+				{
+					byte item29 = byte.Parse(attrs.GetValue("gridIndex"));
+					byte item30 = byte.Parse(attrs.GetValue("startOpenLevel"));
+					byte b2 = byte.Parse(attrs.GetValue("gridType"));
+					// gridType, then gridIndex, gives the open level. When a pair appears again,
+					// the later row overwrites the earlier one.
+					bool flag92 = XmlData.petBattleTemplate.ContainsKey(b2);
+					if (flag92)
+					{
+						XmlData.s_petBattleTemplate s_petBattleTemplate = XmlData.petBattleTemplate[b2];
+						bool flag93 = s_petBattleTemplate.open.ContainsKey(item29);
+						if (flag93)
+						{
+							s_petBattleTemplate.open[item29] = item30;
+						}
+						else
+						{
+							s_petBattleTemplate.open.Add(item29, item30);
+						}
+					}
+					else
+					{
+						XmlData.s_petBattleTemplate s_petBattleTemplate2 = new XmlData.s_petBattleTemplate();
+						s_petBattleTemplate2.open = new Dictionary<byte, byte>();
+						s_petBattleTemplate2.open.Add(item29, item30);
+						XmlData.petBattleTemplate.Add(b2, s_petBattleTemplate2);
+					}
+					break;
+				}
+				case "targetTemplate":
+				{
+					bool flag94 = name == "quest";
+					if (flag94)
+					{
+						XmlData.s_targetTemplate s_targetTemplate = new XmlData.s_targetTemplate();
+						s_targetTemplate.name = int.Parse(attrs.GetValue("name"));
+						s_targetTemplate.about = int.Parse(attrs.GetValue("about"));
+						s_targetTemplate.icon = attrs.GetValue("icon");
+						id = int.Parse(attrs.GetValue("id"));
+						XmlData.targetTemplate.Add(id, s_targetTemplate);
+					}
+					else
+					{
+						bool flag95 = name == "target";
+						if (flag95)
+						{
+							XmlData.s_targetTemplate s_targetTemplate2 = XmlData.targetTemplate[id];
+							s_targetTemplate2.targetCount = short.Parse(attrs.GetValue("targetCount"));
+							XmlData.targetTemplate[id] = s_targetTemplate2;
+						}
+						else
+						{
+							bool flag96 = name == "rewardItem";
+							if (flag96)
+							{
+								XmlData.s_targetTemplate s_targetTemplate3 = XmlData.targetTemplate[id];
+								s_targetTemplate3.rewardItemCount = new List<int>();
+								s_targetTemplate3.rewardItemId = new List<int>();
+								// rewardItemId and rewardItemCount are parsed as separate lists.
+								// Their lengths are not checked against each other.
+								string[] array41 = attrs.GetValue("rewardItemId").Split(new char[]{','});
+								for (int i = 0; i < array41.Length; i++)
+								{
+									int item31 = int.Parse(array41[i]);
+									s_targetTemplate3.rewardItemId.Add(item31);
+								}
+								array41 = attrs.GetValue("rewardItemCount").Split(new char[]{','});
+								for (int i = 0; i < array41.Length; i++)
+								{
+									int item32 = int.Parse(array41[i]);
+									s_targetTemplate3.rewardItemCount.Add(item32);
+								}
+								XmlData.targetTemplate[id] = s_targetTemplate3;
+							}
+						}
+					}
+					break;
+				}
+				case "checkin":
+				{
+					XmlData.s_checkin s_checkin = new XmlData.s_checkin();
+					s_checkin.awardid = int.Parse(attrs.GetValue("awardid"));
+					s_checkin.genre = int.Parse(attrs.GetValue("genre"));
+					s_checkin.parameter = int.Parse(attrs.GetValue("parameter"));
+					XmlData.checkin.Add(byte.Parse(attrs.GetValue("day")), s_checkin);
+					break;
+				}
+				case "arenagrid":
+				{
+					XmlData.s_arenagrid item33 = new XmlData.s_arenagrid
+					{
+						rankUp = int.Parse(attrs.GetValue("rankingup")),
+						rankDown = int.Parse(attrs.GetValue("rankingdown")),
+						title = int.Parse(attrs.GetValue("title"))
+					};
+					XmlData.arenagrid.Add(item33);
+					break;
+				}
+				case "arenas":
+				{
+					XmlData.s_arenas item34 = new XmlData.s_arenas
+					{
+						rankDown = int.Parse(attrs.GetValue("rankingStageFloor")),
+						rankUp = int.Parse(attrs.GetValue("rankingStageUpper")),
+						award = int.Parse(attrs.GetValue("honorAward"))
+					};
+					XmlData.arenas.Add(item34);
+					break;
+				}
+				case "arenacoefficient":
+				{
+					XmlData.arenasCD = int.Parse(attrs.GetValue("maxcd"));
+					break;
+				}
+				case "robottemplate1":
+				case "robottemplate2":
+				case "robottemplate3":
+				case "robottemplate4":
+				{
+					XmlData.s_robottemplate s_robottemplate = new XmlData.s_robottemplate();
+					s_robottemplate.level = int.Parse(attrs.GetValue("level"));
+					s_robottemplate.combat = int.Parse(attrs.GetValue("combat"));
+					s_robottemplate.mark = int.Parse(attrs.GetValue("integral"));
+					s_robottemplate.oc = (ocType)((byte)int.Parse(attrs.GetValue("job")));
+					s_robottemplate.name = attrs.GetValue("name");
+					s_robottemplate.pet = attrs.GetValue("carryPet");
+					XmlData.robottemplate.Add(int.Parse(attrs.GetValue("id")), s_robottemplate);
+					break;
+				}
+				case "chestTemplate":
+				{
+					// When a box type id appears again, the first row is kept.
+					bool flag97 = !XmlData.parzeDrawTemplateDic.ContainsKey(int.Parse(attrs.GetValue("boxTypeId")));
+					if (flag97)
+					{
+						XmlData.s_parzeDrawTemplate item35 = new XmlData.s_parzeDrawTemplate
+						{
+							iBoxTypeId = int.Parse(attrs.GetValue("boxTypeId")),
+							iBoxStrNameID = int.Parse(attrs.GetValue("name")),
+							strBoxIconName = attrs.GetValue("chestIcon"),
+							iBoxMaxFreeTimes = int.Parse(attrs.GetValue("freeCount")),
+							iBoxCostType = int.Parse(attrs.GetValue("costType")),
+							iBoxCostValue = int.Parse(attrs.GetValue("costValue")),
+							strCostTypeIconName = attrs.GetValue("expendIcon"),
+							iResetState = int.Parse(attrs.GetValue("freeResetState")),
+							fDiscount = float.Parse(attrs.GetValue("discount"))
+						};
+						XmlData.parzeDrawTemplateDic.Add(item35.iBoxTypeId, item35);
+					}
+					break;
+				}
+				case "petbookTemplate":
+				{
+					XmlData.petbookTemplate.Add(int.Parse(attrs.GetValue("collectBookID")), int.Parse(attrs.GetValue("petId")));
+					break;
+				}
+				case "petQuaTemplate":
+				{
+					XmlData.s_petQuaTemplate item36 = new XmlData.s_petQuaTemplate
+					{
+						quality = (Quality)byte.Parse(attrs.GetValue("quality")),
+						qualitylv = int.Parse(attrs.GetValue("qualityLv")),
+						maxExp = int.Parse(attrs.GetValue("upLevelExp")),
+						quaFix = float.Parse(attrs.GetValue("quaFix")),
+						expCost = int.Parse(attrs.GetValue("expCost"))
+					};
+					XmlData.petQuaTemplate.Add(int.Parse(attrs.GetValue("id")), item36);
+					break;
+				}
+				case "bookskillTemplate":
+				{
+					bool flag98 = name == "item";
+					if (flag98)
+					{
+						XmlData.s_itemTemplate s_itemTemplate9 = new XmlData.s_itemTemplate();
+						s_itemTemplate9.typeB = (Item_Btype)((byte)int.Parse(attrs.GetValue("bType")));
+						s_itemTemplate9.typeS = byte.Parse(attrs.GetValue("sType"));
+						s_itemTemplate9.name = int.Parse(attrs.GetValue("name"));
+						s_itemTemplate9.uselevel = byte.Parse(attrs.GetValue("uselevel"));
+						s_itemTemplate9.sell = int.Parse(attrs.GetValue("sellMoney"));
+						s_itemTemplate9.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						s_itemTemplate9.objectLimit = (ItemLimitType)byte.Parse(attrs.GetValue("objectLimit"));
+						s_itemTemplate9.bind = byte.Parse(attrs.GetValue("bindType"));
+						s_itemTemplate9.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						// skill is "skillId,level", and level must fit in a byte.
+						string[] array42 = attrs.GetValue("skill").Split(new char[]{','});
+						s_itemTemplate9.skill = new KeyValuePair<int, byte>(int.Parse(array42[0]), byte.Parse(array42[1]));
+						s_itemTemplate9.description = int.Parse(attrs.GetValue("description"));
+						s_itemTemplate9.icon = attrs.GetValue("icon");
+						id = int.Parse(attrs.GetValue("id"));
+						XmlData.itemTemplate.Add(id, s_itemTemplate9);
+					}
+					else
+					{
+						bool flag99 = name == "effect";
+						if (flag99)
+						{
+							XmlData.s_itemTemplate s_itemTemplate10 = XmlData.itemTemplate[id];
+							s_itemTemplate10.effectValue = attrs.GetValue("effectValue");
+							XmlData.itemTemplate[id] = s_itemTemplate10;
+						}
+					}
+					break;
+				}
+				case "petFragmentTemplate":
+				{
+					bool flag100 = name == "item";
+					if (flag100)
+					{
+						XmlData.s_itemTemplate s_itemTemplate11 = new XmlData.s_itemTemplate();
+						s_itemTemplate11.typeB = (Item_Btype)((byte)int.Parse(attrs.GetValue("bType")));
+						s_itemTemplate11.typeS = byte.Parse(attrs.GetValue("sType"));
+						s_itemTemplate11.name = int.Parse(attrs.GetValue("name"));
+						s_itemTemplate11.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						s_itemTemplate11.description = int.Parse(attrs.GetValue("description"));
+						s_itemTemplate11.icon = attrs.GetValue("icon");
+						s_itemTemplate11.petid = int.Parse(attrs.GetValue("petid"));
+						id = int.Parse(attrs.GetValue("id"));
+						XmlData.itemTemplate.Add(id, s_itemTemplate11);
+					}
+					break;
+				}
+				}
+			}
+		}
+
+		public void OnEndElement(string name)
+		{
+		}
+
+		public void OnChars(string s)
+		{
+		}
+
+		public void OnIgnorableWhitespace(string s)
+		{
+		}
+
+		public void OnProcessingInstruction(string name, string text)
+		{
+		}
+	}
+}

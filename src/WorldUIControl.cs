@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the world and area toggle labels; its Instance is checked by WorldMapPanel.ChangeState.
+/// </summary>
+public class WorldUIControl : MonoBehaviour 
+{
+	public static WorldUIControl Instance = null;
+
+	public UILabel World;
+	public UILabel Area;
+	public UISprite WorldBut;
+	public UISprite AreaBut;
+	// Use this for initialization
+	void Start () 
+	{
+		// Label text comes from w4e by numeric key.
+		w4e.SetText(World, -91602);
+		w4e.SetText(Area, -91601);
+
+		Instance = this;
+	}
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+}
