@@ -408,7 +408,7 @@ public class ChatBarManager
                                     // all channels, so indices never repeat while this manager
                                     // lives.
                                     pasteEquip.index = index++;
-                                    results += UIData.ColorToString(UIData.GetQualityColor(pasteEquip.quality)) + "[i" + IntToString(pasteEquip.index) + "]"
+                                    results += UIData.ColorToString(UIDataShare.GetQualityColor(pasteEquip.quality)) + "[i" + IntToString(pasteEquip.index) + "]"
                                         + press_equip_left + LBTool.GetLanguage(item.name) + press_equip_right + color_end;
 
                                     // The decoded info is stored under the same channel the

@@ -30,7 +30,7 @@ public class EquipNoticeGroup : MonoBehaviour
 		int iIid = msg.arg2;
 		bool flag = false;
 		XmlData.s_itemTemplate s_itemTemplate = XmlData.itemTemplate[iTid];
-		StateData.pBag itemWithItemID = w4e.GetItemWithItemID(iIid);
+		StateData.pBag itemWithItemID = UIDataShare.GetItemWithItemID(iIid);
 		if (s_itemTemplate.uselevel > NetData.player.level)
 		{
 			return;

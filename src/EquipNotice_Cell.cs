@@ -17,7 +17,7 @@ public class EquipNotice_Cell : MonoBehaviour
 		Root = root;
 		if (XmlData.itemTemplate.ContainsKey(TemplateID))
 		{
-			if (w4e.GetItemWithItemID(ItemID).itemid > 0)
+			if (UIDataShare.GetItemWithItemID(ItemID).itemid > 0)
 			{
 				XmlData.s_itemTemplate s_itemTemplate = XmlData.itemTemplate[TemplateID];
 				if (s_itemTemplate.typeB == StateData.Item_Btype.Equip)
@@ -35,7 +35,7 @@ public class EquipNotice_Cell : MonoBehaviour
 					}
 				}
 				LBTool.SetIcon(Icon, XmlData.itemTemplate[TemplateID].icon);
-				w4e.SetQuality(Quality, w4e.GetItemWithItemID(ItemID).quality);
+				UIDataShare.SetQuality(Quality, UIDataShare.GetItemWithItemID(ItemID).quality);
 				base.gameObject.name = string.Empty + ItemID;
 				base.transform.parent = this.Root.transform;
 				base.transform.localScale = Vector3.one;

@@ -23,7 +23,7 @@ public class EquipNotice_CellControl : MonoBehaviour
 				if (type == EquipNotice_CellControl.eType.Equip)
 				{
 					NetWorkManager.Item_Use(this.Root.ItemID, StateData.fighterType.PLAYER, NetData.player.roleID);
-					if (w4e.GetItemWithItemID(this.Root.ItemID).count == 1)
+					if (UIDataShare.GetItemWithItemID(this.Root.ItemID).count == 1)
 					{
 						this.Root.Close();
 					}
@@ -36,7 +36,7 @@ public class EquipNotice_CellControl : MonoBehaviour
 		}
 		else
 		{
-			StateData.pBag itemWithItemID = w4e.GetItemWithItemID(this.Root.ItemID);
+			StateData.pBag itemWithItemID = UIDataShare.GetItemWithItemID(this.Root.ItemID);
 			if (itemWithItemID.itemid > 0)
 			{
 				GameUITips.Instance.ShowTips(itemWithItemID, new List<StateData.TipsButtonType>

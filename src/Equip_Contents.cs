@@ -41,7 +41,7 @@ public class Equip_Contents : MonoBehaviour {
                 this.name.text = LBTool.GetLanguage(XmlData.itemTemplate[item.itemid].name) + "\n[FFFFFF]" +
                     LBTool.GetLanguage(-135048).Replace("{0}", (rand * 100) + "") + "[-]";
             }
-            this.name.color = UIData.GetQualityColor(item.quality);
+            this.name.color = UIDataShare.GetQualityColor(item.quality);
         }
         if (this.isEquip != null)
         {
@@ -162,7 +162,7 @@ public class Equip_Contents : MonoBehaviour {
             {
                 return;
             }
-            GameUIIntensify_Item.Instance.label.text = UIData.ColorToString(UIData.GetQualityColor(item.quality))
+            GameUIIntensify_Item.Instance.label.text = UIData.ColorToString(UIDataShare.GetQualityColor(item.quality))
                                 + LBTool.GetLanguage(XmlData.itemTemplate[item.itemid].name) + "[-]";
             // Only the first attribute of the template is added to the label, because the loop
             // breaks after one pass.

@@ -355,6 +355,7 @@ public class GControl : MonoBehaviour
 		AddEvent(GEvent.Heart,AddHeart);
 		AddEvent(GEvent.Fade,AddFade);
 		AddEvent(GEvent.Task,AddTask);
+		AddEvent(GEvent.BattleState,Battle.StateChange);
 		Instance = this;
 	}
 	void TimeKeeping()

@@ -811,7 +811,7 @@ public class GameUIAuction : MonoBehaviour
         {
             // Menu index i+1 maps to Quality i+1, so the stored Search_Quality equals the quality
             // enum value, with 0 meaning all.
-            names.Add(UIData.ColorToString(UIData.GetQualityColor((StateData.Quality)(i + 1)))+LBTool.GetLanguage(-135026 - i));
+            names.Add(UIData.ColorToString(UIDataShare.GetQualityColor((StateData.Quality)(i + 1)))+LBTool.GetLanguage(-135026 - i));
         }
         GameUIChooseMenu.Instance.Open(names, ChooseQuality_Result);
     }

@@ -74,7 +74,7 @@ public class GameUIBaseInline : MonoBehaviour
             // Throws if qualityID is missing from the pet quality template.
             StateData.Quality quality = XmlData.petQuaTemplate[data.qualityID].quality;
             //#region 名称
-            name.text = UIData.ColorToString(UIData.GetQualityColor(quality)) + data.name;
+            name.text = UIData.ColorToString(UIDataShare.GetQualityColor(quality)) + data.name;
             //#endregion
             //#region 等阶
             dengJie.text = data.sublevel + "阶";

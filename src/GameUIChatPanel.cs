@@ -149,7 +149,7 @@ public class GameUIChatPanel : MonoBehaviour {
     /// Builds a local message that is not sent to the server; ids are 0 because there is no real
     /// sender or receiver.
     /// </summary>
-    public void ShowText(ChannelType style, string str, string senderName, string receiveName)
+    public void ShowText(ChannelType style, string str, string senderName = null, string receiveName = null)
     {
         if (str == null || str.Equals(string.Empty))
         {

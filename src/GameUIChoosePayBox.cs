@@ -43,7 +43,7 @@ public class GameUIChoosePayBox : MonoBehaviour {
       isset = true;
 
       oneRoot.SetActive(true);
-      oneLabel.text = "消耗道具" + UIData.ColorToString(UIData.GetQualityColor(XmlData.itemTemplate[basic.item_three].quality)) + LBTool.GetLanguage(XmlData.itemTemplate[basic.item_three].name);
+      oneLabel.text = "消耗道具" + UIData.ColorToString(UIDataShare.GetQualityColor(XmlData.itemTemplate[basic.item_three].quality)) + LBTool.GetLanguage(XmlData.itemTemplate[basic.item_three].name);
       oneItem.itemID = basic.item_three;
       oneItemNum = basic.itemNum_three;
       oneBagNum = LBTool.GetBagGoodsNum(basic.item_three);

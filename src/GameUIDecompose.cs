@@ -35,7 +35,7 @@ public class GameUIDecompose : MonoBehaviour {
                         // out of the quality list.
                         for (int j = 1; j < 5; j++) // green blue purple orange
                         {
-                            list.Add(UIData.ColorToString(UIData.GetQualityColor((StateData.Quality)(byte)(j+1)))
+                            list.Add(UIData.ColorToString(UIDataShare.GetQualityColor((StateData.Quality)(byte)(j+1)))
                                 + LBTool.GetLanguage(-135026-j));
                         }
                         // Only the two equipment choose types get option lists; Set with any other

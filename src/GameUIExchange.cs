@@ -31,7 +31,7 @@ public class ExchangeItem : MonoBehaviour
         // Red when the bag holds fewer than needed, green otherwise. Only the needed count is
         // shown.
         num.text = (haveNum < data.num ? "[FF0000]" : "[00FF00]") + data.num;
-        name.text = UIData.ColorToString(UIData.GetQualityColor(template.quality)) + LBTool.GetLanguage(template.name);
+        name.text = UIData.ColorToString(UIDataShare.GetQualityColor(template.quality)) + LBTool.GetLanguage(template.name);
         // Experience grows with player level: exp 5 at level 20 gives 100.
         exp.text = (data.exp * NetData.player.level).ToString();
     }

@@ -35,7 +35,7 @@ public class GameUIIntensify : MonoBehaviour
                     // left out, and RefreshEquip skips white gear as well.
                     for (int j = 1; j < 5; j++)
                     {
-                        names.Add(UIData.ColorToString(UIData.GetQualityColor((StateData.Quality)(byte)(j + 1))) + LBTool.GetLanguage(-135026 - j));
+                        names.Add(UIData.ColorToString(UIDataShare.GetQualityColor((StateData.Quality)(byte)(j + 1))) + LBTool.GetLanguage(-135026 - j));
                     }
                     All.Add((chooseType)i, names);
                     break;
@@ -53,7 +53,7 @@ public class GameUIIntensify : MonoBehaviour
                     // equals quality.
                     for (int j = 0; j < 10; j++)
                     {
-                        names.Add(UIData.ColorToString(UIData.GetQualityColor((StateData.Quality)(byte)(j + 1))) + LBTool.GetLanguage(-135031 - j));
+                        names.Add(UIData.ColorToString(UIDataShare.GetQualityColor((StateData.Quality)(byte)(j + 1))) + LBTool.GetLanguage(-135031 - j));
                     }
                     All.Add((chooseType)i, names);
                     break;

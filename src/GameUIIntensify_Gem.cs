@@ -98,11 +98,11 @@ public class GameUIIntensify_Gem : MonoBehaviour
         int strengthenLevel = LBTool.GetPlayerStrengthenLevel((StateData.equipType)itemTemplate.typeS);
         if (strengthenLevel > 0)
         {
-            name.text = UIData.ColorToString(UIData.GetQualityColor(item.quality)) + LBTool.GetLanguage(itemTemplate.name) + "+" + strengthenLevel;
+            name.text = UIData.ColorToString(UIDataShare.GetQualityColor(item.quality)) + LBTool.GetLanguage(itemTemplate.name) + "+" + strengthenLevel;
         }
         else
         {
-            name.text = UIData.ColorToString(UIData.GetQualityColor(item.quality)) + LBTool.GetLanguage(itemTemplate.name);
+            name.text = UIData.ColorToString(UIDataShare.GetQualityColor(item.quality)) + LBTool.GetLanguage(itemTemplate.name);
         }
 
         for (int i = 0; i < iconList.Length; i++)
@@ -168,7 +168,7 @@ public class GameUIIntensify_Gem : MonoBehaviour
                             iconList[i].gameObject.SetActive(true);
                             LBTool.SetQuality(qualityList[i], XmlData.itemTemplate[gemID].quality);
 
-                            iconNameList[i].text = UIData.ColorToString(UIData.GetQualityColor(XmlData.itemTemplate[gemID].quality)) + LBTool.GetLanguage(XmlData.itemTemplate[gemID].name)
+                            iconNameList[i].text = UIData.ColorToString(UIDataShare.GetQualityColor(XmlData.itemTemplate[gemID].quality)) + LBTool.GetLanguage(XmlData.itemTemplate[gemID].name)
                                 + "[-]\n[FFFFFF]" + UIData.GetAttrName(key) + "+" + XmlData.itemTemplate[gemID].attr[key];
 
                             checkList[i].enabled = true;

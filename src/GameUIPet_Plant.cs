@@ -60,7 +60,7 @@ public class GameUIPet_Plant : MonoBehaviour
             XmlData.s_petQuaTemplate qua = XmlData.petQuaTemplate[monsterData.qualityID];
             // The same rank text is shown in two places, the header and the stats block.
             subLabel.text = monsterData.sublevel + "阶";
-            name.text = UIData.ColorToString(UIData.GetQualityColor(qua.quality)) + monsterData.name;
+            name.text = UIData.ColorToString(UIDataShare.GetQualityColor(qua.quality)) + monsterData.name;
             InstanceManager.InstanceTemp(rid, StateData.gameType.MONSTER, avata.transform, string.Empty);
             // Turns the model to face the camera at a fixed angle; RefreshMoedel uses the same 135
             // degrees.
@@ -100,7 +100,7 @@ public class GameUIPet_Plant : MonoBehaviour
                 XmlData.s_rankAddQua rankAddQua = XmlData.rankAddQua[monsterData.sublevel];
                 XmlData.s_itemTemplate itemTemplate = XmlData.itemTemplate[rankAddQua.itemID];
                 item.itemID = rankAddQua.itemID;
-                itemName.text = UIData.ColorToString(UIData.GetQualityColor(itemTemplate.quality)) + LBTool.GetLanguage(itemTemplate.name);
+                itemName.text = UIData.ColorToString(UIDataShare.GetQualityColor(itemTemplate.quality)) + LBTool.GetLanguage(itemTemplate.name);
 
                 int itemnum = LBTool.GetBagGoodsNum(rankAddQua.itemID);
                 // Green when the bag holds enough, red otherwise; the label shows the amount

@@ -142,7 +142,7 @@ public class GameUIPet_UpQuality : MonoBehaviour {
             XmlData.s_petQuaTemplate sptData = XmlData.petQuaTemplate[tempData.qualityID];
             // Name format: the name is coloured by grade, then "+level" is coloured by casting the
             // quality level to a Quality value. Each "[-]" closes the NGUI colour tag before it.
-            oldName.text = UIData.ColorToString(UIData.GetQualityColor(sptData.quality)) + tempData.name + "[-]" + UIData.ColorToString(UIData.GetQualityColor((StateData.Quality)sptData.qualitylv)) + "+" + sptData.qualitylv + "[-]";
+            oldName.text = UIData.ColorToString(UIDataShare.GetQualityColor(sptData.quality)) + tempData.name + "[-]" + UIData.ColorToString(UIDataShare.GetQualityColor((StateData.Quality)sptData.qualitylv)) + "+" + sptData.qualitylv + "[-]";
             oldAttrs[0].text = tempData.basicAttribute[StateData.pAttribute.HPMax].ToString("F0");
             oldAttrs[1].text = tempData.basicAttribute[StateData.pAttribute.Attack].ToString("F0");
             oldAttrs[2].text = tempData.basicAttribute[StateData.pAttribute.Defence].ToString("F0");
@@ -178,7 +178,7 @@ public class GameUIPet_UpQuality : MonoBehaviour {
                 
                 newHead.data = myNewData;
                 XmlData.s_petQuaTemplate sptData = XmlData.petQuaTemplate[myNewData.qualityID];
-                newName.text = UIData.ColorToString(UIData.GetQualityColor(sptData.quality)) + tempData.name + "[-]" + UIData.ColorToString(UIData.GetQualityColor((StateData.Quality)sptData.qualitylv)) + "+" + sptData.qualitylv + "[-]";
+                newName.text = UIData.ColorToString(UIDataShare.GetQualityColor(sptData.quality)) + tempData.name + "[-]" + UIData.ColorToString(UIDataShare.GetQualityColor((StateData.Quality)sptData.qualitylv)) + "+" + sptData.qualitylv + "[-]";
                 newAttrs[0].text = myNewData.basicAttribute[StateData.pAttribute.HPMax].ToString("F0");
                 newAttrs[1].text = myNewData.basicAttribute[StateData.pAttribute.Attack].ToString("F0");
                 newAttrs[2].text = myNewData.basicAttribute[StateData.pAttribute.Defence].ToString("F0");
@@ -191,7 +191,7 @@ public class GameUIPet_UpQuality : MonoBehaviour {
                 // used after that.
                 StateData.Quality quality = XmlData.petQuaTemplate[tempData.qualityID].quality;
                 XmlData.s_monsterTemplate smTemplate = XmlData.monsterTemplate[tempData.rid];
-                newName.text = UIData.ColorToString(UIData.GetQualityColor(quality)) + tempData.name;
+                newName.text = UIData.ColorToString(UIDataShare.GetQualityColor(quality)) + tempData.name;
                 newAttrs[0].text ="???";
                 newAttrs[1].text ="???";
                 newAttrs[2].text ="???";

@@ -705,7 +705,7 @@ public class GameUIProduction : MonoBehaviour
                 s_itemTemplate temp = XmlData.itemTemplate[itemList[i]];
                 Icon.spriteName = temp.icon;
                 LBTool.SetQuality(Quality, temp.quality);
-                Name.text = UIData.ColorToString(UIData.GetQualityColor(temp.quality)) + LBTool.GetLanguage(temp.name);
+                Name.text = UIData.ColorToString(UIDataShare.GetQualityColor(temp.quality)) + LBTool.GetLanguage(temp.name);
             }
 
             //下一级可收集的材料
@@ -743,7 +743,7 @@ public class GameUIProduction : MonoBehaviour
                 s_itemTemplate temp = XmlData.itemTemplate[nextItemList[i]];
                 Icon.spriteName = temp.icon;
                 LBTool.SetQuality(Quality, temp.quality);
-                Name.text = UIData.ColorToString(UIData.GetQualityColor(temp.quality)) + LBTool.GetLanguage(temp.name);
+                Name.text = UIData.ColorToString(UIDataShare.GetQualityColor(temp.quality)) + LBTool.GetLanguage(temp.name);
             }
         }
     }

@@ -22,7 +22,7 @@ public class GameUIQuickBuyBox : MonoBehaviour
 		this.itemID = itemID;
 		this.isHonor = isHonor;
 		item.itemID = itemID;
-		name.text = UIData.ColorToString(UIData.GetQualityColor(XmlData.itemTemplate[itemID].quality)) + LBTool.GetLanguage(XmlData.itemTemplate[itemID].name);
+		name.text = UIData.ColorToString(UIDataShare.GetQualityColor(XmlData.itemTemplate[itemID].quality)) + LBTool.GetLanguage(XmlData.itemTemplate[itemID].name);
 		input.text = num.ToString();
 		RefreshPay(input.text);
 		onMsgBoxEvent = handler;

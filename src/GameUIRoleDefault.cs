@@ -741,7 +741,7 @@ public class RoleInfo_SkillListCell : MonoBehaviour
         ButText.text = LBTool.GetLanguage(-92404);
 
         string quterstr, begindesc, enddesc, npcstr;
-        string targetstr = w4e.GetTaskRealName(TransferQuestId);
+        string targetstr = UIDataShare.GetTaskRealName(TransferQuestId);
 
         quterstr = LBTool.GetLanguage(-92401);
         begindesc = LBTool.GetLanguage(-92402);

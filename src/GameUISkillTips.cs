@@ -47,7 +47,7 @@ public class GameUISkillTips : MonoBehaviour
         XmlData.s_skillTemplate skillTemplate = XmlData.skillTemplate[skillID];
         icon.Init( skillID, level );
 
-        name.text = UIData.ColorToString(UIData.GetQualityColor(skillTemplate.quality[level-1])) + LBTool.GetLanguage(skillTemplate.name[ level - 1 ]);
+        name.text = UIData.ColorToString(UIDataShare.GetQualityColor(skillTemplate.quality[level-1])) + LBTool.GetLanguage(skillTemplate.name[ level - 1 ]);
         lv.text = "Lv." + level;
         // Only MP costs are shown; any other cost type shows "0".
         if (skillTemplate.costType == Battle.hurtType.MP)

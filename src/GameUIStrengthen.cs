@@ -84,7 +84,7 @@ public class GameUIStrengthen: MonoBehaviour {
             Transform T75SLabel = T75S.transform.FindChild("Label");
             UILabel label = T75SLabel.GetComponent<UILabel>();
             int level = LBTool.GetPlayerStrengthenLevel(equip.type);
-            label.text = UIData.ColorToString(UIData.GetQualityColor(LBTool.GetStrengthenQuality(level))) + "+" + level.ToString(); 
+            label.text = UIData.ColorToString(UIDataShare.GetQualityColor(LBTool.GetStrengthenQuality(level))) + "+" + level.ToString(); 
 
 
             UICheckbox chechbox = T75S.GetComponent<UICheckbox>();
@@ -204,7 +204,7 @@ public class GameUIStrengthen: MonoBehaviour {
         // many properties and values.
         for (int i = 0; i < curSuitAttrs.Length; ++i)
         {
-            curSuitAttrs[i].text = UIData.ColorToString(UIData.GetQualityColor(LBTool.GetStrengthenQuality(curReward.Key)));
+            curSuitAttrs[i].text = UIData.ColorToString(UIDataShare.GetQualityColor(LBTool.GetStrengthenQuality(curReward.Key)));
             if (curReward.Key != 0)
             {            
                 curSuitAttrs[i].text += UIData.GetAttrName(curReward.Value.rewardProperties[i]) + "+" + curReward.Value.rewardValues[i];
@@ -216,7 +216,7 @@ public class GameUIStrengthen: MonoBehaviour {
             }
             if (nextReward.Key != 0)
             {
-                upSuitAttrs[i].text = UIData.ColorToString(UIData.GetQualityColor(LBTool.GetStrengthenQuality(nextReward.Key)));
+                upSuitAttrs[i].text = UIData.ColorToString(UIDataShare.GetQualityColor(LBTool.GetStrengthenQuality(nextReward.Key)));
                 upSuitAttrs[i].text += UIData.GetAttrName(nextReward.Value.rewardProperties[i]) + "+" + nextReward.Value.rewardValues[i];
             }else if(nextReward.Key == 0&&i==0)
             {
@@ -224,7 +224,7 @@ public class GameUIStrengthen: MonoBehaviour {
             }
                
         }
-        curSuitActive.text = UIData.ColorToString(UIData.GetQualityColor(LBTool.GetStrengthenQuality(curReward.Key)));
+        curSuitActive.text = UIData.ColorToString(UIDataShare.GetQualityColor(LBTool.GetStrengthenQuality(curReward.Key)));
         if (curReward.Key!=0)
         {           
             curSuitActive.text += LBTool.GetLanguage(-135063) + "+" + curReward.Key;   
@@ -235,7 +235,7 @@ public class GameUIStrengthen: MonoBehaviour {
 
         if (nextReward.Key!=0)
         {
-            upSuitActive.text = UIData.ColorToString(UIData.GetQualityColor(LBTool.GetStrengthenQuality(nextReward.Key)));
+            upSuitActive.text = UIData.ColorToString(UIDataShare.GetQualityColor(LBTool.GetStrengthenQuality(nextReward.Key)));
             upSuitActive.text += LBTool.GetLanguage(-135063) + "+" + nextReward.Key;
         }else
         {
@@ -250,7 +250,7 @@ public class GameUIStrengthen: MonoBehaviour {
             Transform T75SLabel = T75S.transform.FindChild("Label");
             UILabel label = T75SLabel.GetComponent<UILabel>();
             int level = LBTool.GetPlayerStrengthenLevel(equip.type);
-            label.text = UIData.ColorToString(UIData.GetQualityColor(LBTool.GetStrengthenQuality(level))) + "+" + level.ToString(); 
+            label.text = UIData.ColorToString(UIDataShare.GetQualityColor(LBTool.GetStrengthenQuality(level))) + "+" + level.ToString(); 
 
             Transform T75SQuality = T75S.transform.FindChild("Quality");
             UISprite quality = T75SQuality.GetComponent<UISprite>();
@@ -286,7 +286,7 @@ public class GameUIStrengthen: MonoBehaviour {
         }
         int curLevel = LBTool.GetPlayerStrengthenLevel(choosePart);
         LBTool.SetQuality(leftQuality, LBTool.GetStrengthenQuality(curLevel));
-        leftLevel.text = UIData.ColorToString(UIData.GetQualityColor(LBTool.GetStrengthenQuality(curLevel))) + "+" + curLevel;
+        leftLevel.text = UIData.ColorToString(UIDataShare.GetQualityColor(LBTool.GetStrengthenQuality(curLevel))) + "+" + curLevel;
         float data = cur.strengthenEffect * 100;
         curAttrs.text = LBTool.GetLanguage(-4) + "\n+" + ((int)data-100) + "%";
 
@@ -300,7 +300,7 @@ public class GameUIStrengthen: MonoBehaviour {
         if (nextStrengthen.strengthenEffect != 0)
         {
             LBTool.SetQuality(rightQuality, LBTool.GetStrengthenQuality(curLevel+1));
-            rightLevel.text = UIData.ColorToString(UIData.GetQualityColor(LBTool.GetStrengthenQuality(curLevel+1))) + "+" + (curLevel+1);
+            rightLevel.text = UIData.ColorToString(UIDataShare.GetQualityColor(LBTool.GetStrengthenQuality(curLevel+1))) + "+" + (curLevel+1);
 
             int maxEnhanceLvl = XmlData.careerTemplate[NetData.player.oc].maxStrengthenLevel;
             // A career cap of -1 means the cap follows the player's level.
@@ -324,7 +324,7 @@ public class GameUIStrengthen: MonoBehaviour {
             XmlData.s_itemTemplate item = XmlData.itemTemplate[nextStrengthen.strengthenItem];
             strengthenItemImg.spriteName = item.icon;
             strengthenItemImg.gameObject.SetActive(true);
-            strengthenItemName.text = UIData.ColorToString(UIData.GetQualityColor(item.quality)) + LBTool.GetLanguage(item.name) + "[-]";
+            strengthenItemName.text = UIData.ColorToString(UIDataShare.GetQualityColor(item.quality)) + LBTool.GetLanguage(item.name) + "[-]";
             LBTool.SetQuality(strengthenItemQuality, item.quality);
             int num = LBTool.GetBagGoodsNum(nextStrengthen.strengthenItem);
             strengthenItemNum.text = (num<nextStrengthen.itemNumber?"[FF0000]":"[00FF00]")+num + "[-]/" + nextStrengthen.itemNumber;

@@ -384,11 +384,11 @@ public class GameUITips : MonoBehaviour
             if (item.equipLevel == itemTemp.uselevel && item.quality == targetBag.quality && (byte)item.type == itemTemp.typeS)
             {
                 XmlData.s_itemTemplate curItem = XmlData.itemTemplate[item.baseItem];
-                sDecompose = UIData.ColorToString(UIData.GetQualityColor(curItem.quality)) + LBTool.GetLanguage(curItem.name) + "[-]" + "x" + item.baseSize + ",";
+                sDecompose = UIData.ColorToString(UIDataShare.GetQualityColor(curItem.quality)) + LBTool.GetLanguage(curItem.name) + "[-]" + "x" + item.baseSize + ",";
                 curItem = XmlData.itemTemplate[item.extItem];
                 // The extra item's amount reuses baseSize, and its chance is shown as a
                 // percentage, so an extRatio of 0.25 shows 25.
-                sDecompose += UIData.ColorToString(UIData.GetQualityColor(curItem.quality)) + LBTool.GetLanguage(curItem.name) + "[-]" + "x" + item.baseSize
+                sDecompose += UIData.ColorToString(UIDataShare.GetQualityColor(curItem.quality)) + LBTool.GetLanguage(curItem.name) + "[-]" + "x" + item.baseSize
                     + "[EEEE00](" + LBTool.GetLanguage(-135048).Replace("{0}", (item.extRatio * 100f).ToString()) + ")[-]";
 
                 break;

@@ -102,7 +102,7 @@ public class GameUITipsInline : MonoBehaviour
 		{
 			OneDurableRoot.gameObject.SetActive(false);
 		}
-		OneItemName.text = UIData.ColorToString(UIData.GetQualityColor(item.quality)) + LBTool.GetLanguage(item.name);
+		OneItemName.text = UIData.ColorToString(UIDataShare.GetQualityColor(item.quality)) + LBTool.GetLanguage(item.name);
 		if (strengthNum > 0)
 		{
 			OneItemName.text += "+" + strengthNum;
@@ -329,7 +329,7 @@ public class GameUITipsInline : MonoBehaviour
 		}
 		// Colour and quality factor come from the bag entry's quality, so the same template can
 		// look different per instance.
-		OneItemName.text = UIData.ColorToString(UIData.GetQualityColor(item.quality)) + LBTool.GetLanguage(template.name);
+		OneItemName.text = UIData.ColorToString(UIDataShare.GetQualityColor(item.quality)) + LBTool.GetLanguage(template.name);
 		if (strengthNum > 0)
 		{
 			OneItemName.text += "+" + strengthNum;

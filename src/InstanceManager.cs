@@ -179,7 +179,7 @@ public class InstanceManager : MonoBehaviour
     /// Returns null when the effect is not downloaded. t &lt;= 0 (for example -1) keeps the effect
     /// alive until something else destroys it.
     /// </summary>
-    public static Transform InstanceEffect(string n, float t)
+    public static Transform InstanceEffect(string n, float t = -1)
     {
         Transform tfm = DownloadManager.GetDownloaded(StateData.gameType.EFFECT, n);
         if (tfm != null)
@@ -322,7 +322,7 @@ public class InstanceManager : MonoBehaviour
             {
                 // Only the class currently selected on the create screen is shown; messages for
                 // other classes that arrive late are discarded.
-                if (CreatePanel.Instance.tempOC != (byte)idata.id)
+                if ((byte)CreatePanel.Instance.tempOC != (byte)idata.id)
                     return;
                 Transform tf = Instantiate(tfMod) as Transform;
                 tf.parent = CreatePanel.Instance.Site;

@@ -302,8 +302,8 @@ public class LBTool
                 }
             }
         }
-        int star = XmlData.rankAddQua[pet.sublevel].attr;
-        int quaid = XmlData.petQuaTemplate[(int)pet.qualityID].quaFix;
+        float star = XmlData.rankAddQua[pet.sublevel].attr;
+        float quaid = XmlData.petQuaTemplate[(int)pet.qualityID].quaFix;
         // With star 20 and quaFix 3 this is 1 + 0.45×20/100×3 = 1.27. The float 0.45f keeps the
         // division from being integer.
         float attCoe = 1f + 0.45f * star / 100 * (float)quaid;
@@ -1479,7 +1479,7 @@ public class LBTool
     public static string GetQualityName(Quality quality)
     {
         // Same pattern from -135025, wrapped in the quality's colour tag.
-        return UIData.ColorToString(UIData.GetQualityColor(quality)) + GetLanguage(-135025 - (byte)quality) + "[-]";
+        return UIData.ColorToString(UIDataShare.GetQualityColor(quality)) + GetLanguage(-135025 - (byte)quality) + "[-]";
     }
 
     public static bool IsGoldEnough(int gold)
@@ -1680,7 +1680,7 @@ public class LBTool
     /// </summary>
     /// <param name="type"></param>
     /// <returns></returns>
-    public static string GetMoneyTypeIcon(MoneyType type,bool isBig)
+    public static string GetMoneyTypeIcon(MoneyType type,bool isBig = false)
     {
         if (type == MoneyType.BindGold)
         {

@@ -60,7 +60,7 @@ public class Lottery_Cell : MonoBehaviour
 			Data = InstanceRewardPanel.RewardData[NetData.player.roleID];
 			ItemId = Data.ItemId[realid];
 			ItemCount = Data.ItemNum[realid];
-			w4e.SetQuality(Quality, Data.ItemQuality[realid]);
+			UIDataShare.SetQuality(Quality, Data.ItemQuality[realid]);
 		}
 		
 		if(XmlData.itemTemplate.ContainsKey(ItemId))
@@ -109,7 +109,7 @@ public class Lottery_Cell : MonoBehaviour
 		// o is half the offset from ori to the start, and r is half the distance. The card travels
 		// 180° around the midpoint, so it ends exactly at ori.
 		Vector2 o = new Vector2( ( pos.x - ori.x )/2,( pos.y - ori.y )/2 );
-		float r = w4e.V2Distance(ori,pos)/2;
+		float r = UIDataShare.V2Distance(ori,pos)/2;
 		float ang = Mathf.Atan2(pos.y - ori.y,pos.x - ori.x)*180/Mathf.PI;
 		
 		OriPos = new Vector3(transform.localPosition.x,transform.localPosition.y,transform.localPosition.z);

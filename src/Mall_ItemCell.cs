@@ -32,10 +32,10 @@ public class Mall_ItemCell : MonoBehaviour
 			Data = XmlData.itemTemplate[itemId];
 			
 			LBTool.SetIcon(Icon, Data.icon);
-			w4e.SetQuality(Quality,Data.quality);
+			UIDataShare.SetQuality(Quality,Data.quality);
 			
 			Name.text = LBTool.GetLanguage(Data.name);
-			Name.color = w4e.GetQualityColor(Data.quality);
+			Name.color = UIDataShare.GetQualityColor(Data.quality);
 			
 			if (MoneyType == StateData.MoneyType.Money)
 			{

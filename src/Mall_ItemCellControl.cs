@@ -17,10 +17,10 @@ public class Mall_ItemCellControl : MonoBehaviour
 		string s = null;
 		
 		string iname = Root.Name.text;
-		Color c = w4e.GetQualityColor(Root.Data.quality);
+		Color c = UIDataShare.GetQualityColor(Root.Data.quality);
 		// The text is built from the cell's displayed price label and name, and the name is
 		// wrapped in a colour tag of the item's quality.
-		s = LBTool.GetLanguage(-50059) + Root.Money.text + (Root.MoneyType == StateData.MoneyType.Money? LBTool.GetLanguage(-50060):LBTool.GetLanguage(-50061)) + LBTool.GetLanguage(-50056) + "1" + LBTool.GetLanguage(-92320) + w4e.RGBAtoUnityColor(c) + "[" + iname +"][-]";
+		s = LBTool.GetLanguage(-50059) + Root.Money.text + (Root.MoneyType == StateData.MoneyType.Money? LBTool.GetLanguage(-50060):LBTool.GetLanguage(-50061)) + LBTool.GetLanguage(-50056) + "1" + LBTool.GetLanguage(-92320) + UIDataShare.RGBAtoUnityColor(c) + "[" + iname +"][-]";
 		GameUIMessageBox.Instance.ShowYesNoBox(s, ConfirmBuy);
 	}
 	

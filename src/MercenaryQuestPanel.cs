@@ -247,7 +247,7 @@ public class MercenaryQuestPanel : MonoBehaviour {
     }
 
     if (XmlData.itemTemplate.ContainsKey(400015)) {
-      StateData.pBag bag = Tools.GetItemWithTemplateID(400015);
+      StateData.pBag bag = UIDataShare.GetItemWithTemplateID(400015);
       if (bag.count > 0) {
         CostItemCount.text = "" + bag.count;
       }

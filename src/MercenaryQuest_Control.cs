@@ -21,7 +21,7 @@ public class MercenaryQuest_Control : MonoBehaviour {
       case eType.RefreshQuestList: {
 
           // 查看背包中是否有刷新道具
-          StateData.pBag bag = Tools.GetItemWithTemplateID(400015);
+          StateData.pBag bag = UIDataShare.GetItemWithTemplateID(400015);
           // With no refresh item the player is asked to confirm first; the same request is sent on
           // Yes.
           if (bag.count > 0) {

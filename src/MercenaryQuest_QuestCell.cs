@@ -34,7 +34,7 @@ public class MercenaryQuest_QuestCell : MonoBehaviour {
 
       XmlData.s_questTemplate t = XmlData.questTemplate[id];
       Name.text = LBTool.GetLanguage(t.name);
-      Name.color = UIData.GetQualityColor(t.reward_Quality[0]);
+      Name.color = UIDataShare.GetQualityColor(t.reward_Quality[0]);
       Gold.text = "" + t.money;
       Exp.text = "" + t.exp;
 
@@ -86,7 +86,7 @@ public class MercenaryQuest_QuestCell : MonoBehaviour {
       }
 
       //任务目标
-      Target.text = Tools.GetQuestTarget(id)[0];
+      Target.text = UIDataShare.GetQuestTarget(id)[0];
     }
   }
 

@@ -89,7 +89,7 @@ public class NamePanel : MonoBehaviour
         // A nonzero quality in arg1 overrides the kind colour; zero keeps it.
         if ((byte)m.arg1 != 0)
         {
-            color = UIData.ColorToString(UIData.GetQualityColor((StateData.Quality)(byte)m.arg1));
+            color = UIData.ColorToString(UIDataShare.GetQualityColor((StateData.Quality)(byte)m.arg1));
         }
         if (title != string.Empty)
         {

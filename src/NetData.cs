@@ -108,7 +108,18 @@ public class NetData {
 
         AUCTION_SELL_FULL = 2908,
         AUCTION_BUY_BUYED = 2909,
-        AUCTION_BUY_OK = 3005
+        AUCTION_BUY_OK = 3005,
+
+        // The names that Server_Error tests, on the codes above that they stand for.
+        ReinforceSucceed = EQUIPMENT_GROOVE_OK,
+        ReinforceFail = EQUIPMENT_GROOVE_FAIL,
+        IdentifySucceed = EQUIPMENT_JD,
+        PetEvolutionFail = UPQUALITY_FAIL,
+        AuctionPriceError = AUCTION_SELL_FULL,
+        AuctionSearchError = AUCTION_BUY_BUYED,
+        AuctionNotExit = AUCTION_BUY_OK,
+        Replace = ACCOUNT_REPLACE,
+        NoChat = 1100 //禁言: none of the codes above; 1100 is free between the player and bag codes
     }
 
     /// <summary>

@@ -1831,7 +1831,7 @@ public class NetWorkManager : MonoBehaviour {
 						{
 							string str = LBTool.GetLanguage(temp.name);
 							int countTemp = count0;
-							string colorStr = UIData.ColorToString(UIData.GetQualityColor((StateData.Quality)tempqual));
+							string colorStr = UIData.ColorToString(UIDataShare.GetQualityColor((StateData.Quality)tempqual));
 							string str2 = string.Format(LBTool.GetLanguage(-900007),colorStr + str + "[-]",countTemp);
 							LBTool.ShowHeadInfo(str2,true);
 							
@@ -1888,7 +1888,7 @@ public class NetWorkManager : MonoBehaviour {
 						{
 							string str = LBTool.GetLanguage(temp.name);
 							int countTemp = count0;
-							string colorStr = UIData.ColorToString(UIData.GetQualityColor((StateData.Quality)tempqual));
+							string colorStr = UIData.ColorToString(UIDataShare.GetQualityColor((StateData.Quality)tempqual));
 							string str2 = string.Format(LBTool.GetLanguage(-900007),colorStr + str + "[-]",countTemp);
 							LBTool.ShowHeadInfo(str2,true);
 						}

@@ -186,14 +186,14 @@ public class NewBattlePanel : MonoBehaviour
                     // Type 1 asks for a hero skill; the server-side check may still reject it, for
                     // example for lack of HP or MP.
                     int sklid = GetRandomSkillID(1);
-                    w4e.eBattleCommandCheck ret = w4e.BattleCommandCheck(NetData.player.roleID, sklid, StateData.fState.ROLEPART);
-                    if (ret != w4e.eBattleCommandCheck.OK)
+                    UIDataShare.eBattleCommandCheck ret = UIDataShare.BattleCommandCheck(NetData.player.roleID, sklid, StateData.fState.ROLEPART);
+                    if (ret != UIDataShare.eBattleCommandCheck.OK)
                     {
                         Debug.Log(ret);
                         // When the hero lacks HP or MP, the fallback is the class's common attack,
                         // stored in rsID rather than in useSkill.
-                        if (ret == w4e.eBattleCommandCheck.Role_Hp_Lack
-                            || ret == w4e.eBattleCommandCheck.Role_Mp_Lack)
+                        if (ret == UIDataShare.eBattleCommandCheck.Role_Hp_Lack
+                            || ret == UIDataShare.eBattleCommandCheck.Role_Mp_Lack)
                         {
                             if (battleData.fighters.ContainsKey(battleData.playerSite))
                             {
@@ -222,13 +222,13 @@ public class NewBattlePanel : MonoBehaviour
                         && battleData.petSite > 0)
                     {
                         int sklid = GetRandomSkillID(2);
-                        w4e.eBattleCommandCheck ret = w4e.BattleCommandCheck(Battle.pID, sklid, StateData.fState.PETPART);
-                        if (ret != w4e.eBattleCommandCheck.OK)
+                        UIDataShare.eBattleCommandCheck ret = UIDataShare.BattleCommandCheck(Battle.pID, sklid, StateData.fState.PETPART);
+                        if (ret != UIDataShare.eBattleCommandCheck.OK)
                         {
-                            if (ret == w4e.eBattleCommandCheck.Pet_ID_Wrong
-                                || ret == w4e.eBattleCommandCheck.Pet_Skill_ID_Wrong
-                                || ret == w4e.eBattleCommandCheck.Pet_Hp_Lack
-                                || ret == w4e.eBattleCommandCheck.Pet_Mp_Lack)
+                            if (ret == UIDataShare.eBattleCommandCheck.Pet_ID_Wrong
+                                || ret == UIDataShare.eBattleCommandCheck.Pet_Skill_ID_Wrong
+                                || ret == UIDataShare.eBattleCommandCheck.Pet_Hp_Lack
+                                || ret == UIDataShare.eBattleCommandCheck.Pet_Mp_Lack)
                             {
                                 // A dead companion gets no fallback; a living one is switched to
                                 // its template's common attack.

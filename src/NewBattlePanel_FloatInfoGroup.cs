@@ -191,7 +191,7 @@ public class NewBattlePanel_FloatInfoGroup : MonoBehaviour
 			&& type != Battle.hurtResult.REFLECT
 			&& type != Battle.hurtResult.MISS) )
 		{
-			obj = w4e.CreatTexNum(nNum,Prefab,SprName,ref BitCount, ref BitArray);
+			obj = UIDataShare.CreatTexNum(nNum,Prefab,SprName,ref BitCount, ref BitArray);
 		}
 		else
 		{

@@ -232,7 +232,7 @@ public class NewBattlePanel_StaticGroup : MonoBehaviour {
 
 		int imsgline = 0;
 		List<int>  klist = new List<int>();
-		TimeCount = GameExtensions.CreatTexNum(30, NumPrefab, "DaoJiShi", ref imsgline, ref klist);
+		TimeCount = UIDataShare.CreatTexNum(30, NumPrefab, "DaoJiShi", ref imsgline, ref klist);
 
 		TimeCount.transform.parent = CountDownRoot.transform;
 		TimeCount.name = "CountDown";
@@ -242,7 +242,7 @@ public class NewBattlePanel_StaticGroup : MonoBehaviour {
 		nTimeCount = 30;
 		nOldTimeCount = 30;
 
-		RoundCount = GameExtensions.CreatTexNum(1, NumPrefab, "HuiHeZiTi", ref imsgline, ref klist);
+		RoundCount = UIDataShare.CreatTexNum(1, NumPrefab, "HuiHeZiTi", ref imsgline, ref klist);
 		RoundCount.transform.parent = RoundNumRoot.transform;
 		RoundCount.name = "RoundCount";
 		RoundCount.transform.localPosition = new Vector3(169, 334, -10);
@@ -251,7 +251,7 @@ public class NewBattlePanel_StaticGroup : MonoBehaviour {
 		nRoundCount = 1;
 		nOldRoundCount = 1;		
 
-		AutoCountDown = GameExtensions.CreatTexNum(1, NumPrefab, "DaoJiShi", ref imsgline, ref klist);
+		AutoCountDown = UIDataShare.CreatTexNum(1, NumPrefab, "DaoJiShi", ref imsgline, ref klist);
 		AutoCountDown.transform.parent = AutoFightCountDownNumRoot.transform;
 		AutoCountDown.transform.localPosition = new Vector3(500, -300, -10);
 		AutoCountDown.transform.localScale = Vector3.one;
@@ -262,7 +262,7 @@ public class NewBattlePanel_StaticGroup : MonoBehaviour {
 		if (Battle.battleData != null) {
 			if (Battle.battleData.type == Battle.battleType.Infinity) {
 
-				WaveCount = GameExtensions.CreatTexNum(1, NumPrefab, "BoShuZiTi", ref imsgline, ref klist);
+				WaveCount = UIDataShare.CreatTexNum(1, NumPrefab, "BoShuZiTi", ref imsgline, ref klist);
 				WaveCount.transform.parent = WaveNumRoot.transform;
 				WaveCount.name = "WaveCount";
 				WaveCount.transform.localPosition = new Vector3(-153, 335, -10);

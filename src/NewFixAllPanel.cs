@@ -53,7 +53,7 @@ public class NewFixAllPanel : MonoBehaviour
             sTemp = "[ff0f0f]" + Money + "[-]";
         }
         Gold.text = LBTool.GetLanguage(-92272) + sTemp;
-        StateData.pBag pBag = w4e.GetItemWithTemplateID(NewFixPanel.StoneID);
+        StateData.pBag pBag = UIDataShare.GetItemWithTemplateID(NewFixPanel.StoneID);
         // An itemid of -1 means no repair stone is in the bag, shown as "needed / 0" in red. E.g.
         // 3 needed with 5 held shows "3 / 5", while 6 needed with 5 held shows red.
         if (pBag.itemid != -1)

@@ -237,7 +237,7 @@ public class NewFixPanel : MonoBehaviour
                 Tip.transform.parent = TipGroup.transform;
                 Tip.transform.localPosition = new Vector3(0, 0, -10);
                 Tip.transform.localScale = Vector3.one;
-                TipTitle.color = w4e.GetQualityColor(bag.quality);
+                TipTitle.color = UIDataShare.GetQualityColor(bag.quality);
                 TipContent.gameObject.SetActive(false);
                 if (XmlData.itemTemplate.ContainsKey(bag.itemid) == true)
                 {
@@ -311,7 +311,7 @@ public class NewFixPanel : MonoBehaviour
                 {
                     Gold = 0;
                 }
-                StateData.pBag tempPBag = w4e.GetItemWithTemplateID(itemID);
+                StateData.pBag tempPBag = UIDataShare.GetItemWithTemplateID(itemID);
                
                 int HaveCount = 0;
                 // GetItemWithTemplateID's result is only trusted when its itemid matches, and
@@ -341,7 +341,7 @@ public class NewFixPanel : MonoBehaviour
                 {
                     Gold = 0;
                 }
-                StateData.pBag tempPBag = w4e.GetItemWithTemplateID(itemID);
+                StateData.pBag tempPBag = UIDataShare.GetItemWithTemplateID(itemID);
                 int HaveCount = 0;
                 if (tempPBag.itemid == itemID)
                 {
@@ -350,11 +350,11 @@ public class NewFixPanel : MonoBehaviour
                 StoneTitle.text = LBTool.GetLanguage(-92265) + "  [20ff20]" + Gold + "/" + HaveCount + "[-]";
                 if (CheckBox.isChecked)
                 {
-                    Gold = w4e.GetNowDurable(NetData.player.equip[(StateData.equipType)(byte)id]);
+                    Gold = UIDataShare.GetNowDurable(NetData.player.equip[(StateData.equipType)(byte)id]);
                 }
                 else
                 {
-                    Gold = w4e.GetFixFailedDurable(NetData.player.equip[(StateData.equipType)(byte)id]);
+                    Gold = UIDataShare.GetFixFailedDurable(NetData.player.equip[(StateData.equipType)(byte)id]);
                 }
 
                 // Shows the same durability value on both sides of the slash: the current maximum
@@ -393,7 +393,7 @@ public class NewFixPanel : MonoBehaviour
                 {
                     Gold = 0;
                 }
-                StateData.pBag tempPBag = w4e.GetItemWithTemplateID(itemID);
+                StateData.pBag tempPBag = UIDataShare.GetItemWithTemplateID(itemID);
                 int HaveCount = 0;
                 if (tempPBag.itemid == itemID)
                 {
@@ -402,11 +402,11 @@ public class NewFixPanel : MonoBehaviour
                 StoneTitle.text = LBTool.GetLanguage(-92265) + "  [20ff20]" + Gold + "/" + HaveCount + "[-]";
                 if (CheckBox.isChecked)
                 {
-                    Gold = w4e.GetNowDurable(NetData.player.bag[(short)id]);
+                    Gold = UIDataShare.GetNowDurable(NetData.player.bag[(short)id]);
                 }
                 else
                 {
-                    Gold = w4e.GetFixFailedDurable(NetData.player.bag[(short)id]);
+                    Gold = UIDataShare.GetFixFailedDurable(NetData.player.bag[(short)id]);
                 }
 
                 FailTitle.text = LBTool.GetLanguage(-92266) + "  [20ff20]" + Gold + "/" + Gold + "[-]";

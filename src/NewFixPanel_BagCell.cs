@@ -38,7 +38,7 @@ public class NewFixPanel_BagCell : MonoBehaviour
                 StateData.equipType ty = (StateData.equipType)(byte)id;
                 if (XmlData.itemTemplate.ContainsKey(NetData.player.equip[ty].itemid) == true)
                 {
-                    w4e.SetQuality(Quality, NetData.player.equip[ty].quality);
+                    UIDataShare.SetQuality(Quality, NetData.player.equip[ty].quality);
                     LBTool.SetIcon(Icon, XmlData.itemTemplate[NetData.player.equip[ty].itemid].icon);
                     if (bFocus)
                     {
@@ -64,7 +64,7 @@ public class NewFixPanel_BagCell : MonoBehaviour
                 id = System.Int16.Parse(transform.parent.gameObject.name);
                 if (XmlData.itemTemplate.ContainsKey(NetData.player.bag[id].itemid) == true)
                 {
-                    w4e.SetQuality(Quality, NetData.player.bag[id].quality);
+                    UIDataShare.SetQuality(Quality, NetData.player.bag[id].quality);
                     LBTool.SetIcon(Icon, XmlData.itemTemplate[NetData.player.bag[id].itemid].icon);
                     if (bFocus)
                     {

@@ -161,7 +161,7 @@ public class NewFixPanel_BagGroup : MonoBehaviour
 
                 if (XmlData.itemTemplate.ContainsKey(id))
                 {
-                    int FixMax = w4e.GetNowDurable(bag);
+                    int FixMax = UIDataShare.GetNowDurable(bag);
                     // Only items more than 2 points below their current maximum are listed. For
                     // example, with a maximum of 100, a value of 98 is hidden and 97 is shown.
                     if (bag.nDurableValue < FixMax - 2)
@@ -249,7 +249,7 @@ public class NewFixPanel_BagGroup : MonoBehaviour
                 {
                     if (XmlData.itemTemplate[id].typeB == StateData.Item_Btype.Equip)
                     {
-                        int FixMax = w4e.GetNowDurable(bag);
+                        int FixMax = UIDataShare.GetNowDurable(bag);
                         if (bag.nDurableValue < FixMax - 2)
                         {
                             GameObject obj;
@@ -317,7 +317,7 @@ public class NewFixPanel_BagGroup : MonoBehaviour
     public void RefreshData()
     {
         Money.text = string.Empty + NetData.player.gold;
-        StateData.pBag temp = w4e.GetItemWithTemplateID(NewFixPanel.StoneID);
+        StateData.pBag temp = UIDataShare.GetItemWithTemplateID(NewFixPanel.StoneID);
         // A missing stone shows as x0.
         if (temp.itemid != NewFixPanel.StoneID)
         {

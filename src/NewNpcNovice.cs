@@ -157,7 +157,7 @@ public class NewNpc_TaskDetail : MonoBehaviour
 		ExpNum.text = "" + pTask.exp;
 
 		// item Reward
-        FinalRewardType = w4e.GetQuestRewardInfo(id, ref RewardID, ref RewardCount, ref RewardQuality);
+        FinalRewardType = UIDataShare.GetQuestRewardInfo(id, ref RewardID, ref RewardCount, ref RewardQuality);
 		// The pick-one title is only shown when exactly one of several rewards has to be chosen;
 		// with no reward or all rewards there is nothing to pick.
 		if (FinalRewardType == StateData.rewardType.None ||
@@ -194,7 +194,7 @@ public class NewNpc_TaskDetail : MonoBehaviour
 		}
 		
 		// target
-		List<string> TargetLable = w4e.GetQuestTarget(TaskID);
+		List<string> TargetLable = UIDataShare.GetQuestTarget(TaskID);
 		for(int i=0;i<TargetLable.Count;i++)
 		{
 			GameObject pTargetNode = GameObject.Instantiate(TargetCell) as GameObject;
@@ -398,7 +398,7 @@ public class NewNpc_TaskItemCell : MonoBehaviour
             Icon2.gameObject.SetActive(false);
 			name.text = LBTool.GetLanguage(XmlData.itemTemplate[ItemID].name);
 			LBTool.SetIcon(Icon1, XmlData.itemTemplate[ItemID].icon);
-			w4e.SetQuality(QualityFrame, Quality);
+			UIDataShare.SetQuality(QualityFrame, Quality);
 		}
         // Only a pick-one reward can be clicked to be chosen; for other reward types the collider
         // is left as it was.
@@ -782,7 +782,7 @@ public class NewNpc_TaskListCell : MonoBehaviour
 
 		string t = "";
 		Color c = Color.gray;
-		w4e.GetTaskLable(pTask.label,ref t,ref c);
+		TaskLabelTool.GetTaskLable(pTask.label,ref t,ref c);
 
 		t = t +" "+ LBTool.GetLanguage(pTask.name);
 		TaskName.text = t;

@@ -232,7 +232,7 @@ public class NewNpcPanel : MonoBehaviour
                         List<int> rewardChooseItemCount = new List<int>();
                         // Only All and NoChoose results are finished; any other result leaves the
                         // quest out. QuestList and ItemIndexList stay aligned by index.
-                        rewardType Result = w4e.GetQuestRewardInfo(i, ref rewardBagItemIndex, ref rewardItemCount, ref rewardChooseItemCount);
+                        rewardType Result = UIDataShare.GetQuestRewardInfo(i, ref rewardBagItemIndex, ref rewardItemCount, ref rewardChooseItemCount);
                         if (Result == rewardType.All)
                         {
                             QuestList.Add(i);

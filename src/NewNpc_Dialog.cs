@@ -39,7 +39,7 @@ public class NewNpc_Dialog : MonoBehaviour
     /// </summary>
     private int NowStep = 0;
     private int bNpc = 0;
-    private XmlData.s_questTemplate pTask = null;
+    private XmlData.s_questTemplate pTask;
     public UILabel Tip;
     public void SetShow(bool bValue)
     {
@@ -93,7 +93,7 @@ public class NewNpc_Dialog : MonoBehaviour
             SetShow(true);
             NpcName.text = LBTool.GetLanguage(xmlData.title) + " " + LBTool.GetLanguage(xmlData.name);
             PlayerName.text = NetData.player.name;
-            DialogText.text = w4e.CheckSpecialString(LBTool.GetLanguage(xmlData.talk));
+            DialogText.text = UIDataShare.CheckSpecialString(LBTool.GetLanguage(xmlData.talk));
             PlayerAvaGroup.SetActive(false);
             NpcAvaGroup.SetActive(true);
             // The NPC portrait downloads asynchronously. Zero scale keeps it invisible until
@@ -194,7 +194,7 @@ public class NewNpc_Dialog : MonoBehaviour
                 else
                 {
                     NewNpc_TaskDetail.Instance.Refresh(id);
-                    DialogText.text = w4e.CheckSpecialString(LBTool.GetLanguage(pTask.about));
+                    DialogText.text = UIDataShare.CheckSpecialString(LBTool.GetLanguage(pTask.about));
                     return;
                 }
             }
@@ -218,11 +218,11 @@ public class NewNpc_Dialog : MonoBehaviour
         DialogText.text = string.Empty;
         if (TaskState == eTaskState.Capable)
         {
-            TalkList = w4e.SplitStringWithChar(LBTool.GetLanguage(pTask.startTalk), '|');
+            TalkList = UIDataShare.SplitStringWithChar(LBTool.GetLanguage(pTask.startTalk), '|');
         }
         else if (TaskState == eTaskState.Complete)
         {
-            TalkList = w4e.SplitStringWithChar(LBTool.GetLanguage(pTask.endTalk), '|');
+            TalkList = UIDataShare.SplitStringWithChar(LBTool.GetLanguage(pTask.endTalk), '|');
             
         }
         else if(TaskState == eTaskState.NpcTalk)
@@ -230,14 +230,14 @@ public class NewNpc_Dialog : MonoBehaviour
             string NpcTalk = LBTool.GetLanguage(pTask.middleTalk);
             // middleTalk holds one backslash-separated segment per target, and a single segment
             // serves every target. E.g. "a|b\c|d" with index 1 plays "c" then "d".
-            List<string> NpcDialogList = w4e.SplitStringWithChar(NpcTalk, '\\');
+            List<string> NpcDialogList = UIDataShare.SplitStringWithChar(NpcTalk, '\\');
             if (NpcDialogList.Count == 1)
             {
-                TalkList = w4e.SplitStringWithChar(NpcDialogList[0], '|');
+                TalkList = UIDataShare.SplitStringWithChar(NpcDialogList[0], '|');
             }
             else
             {
-                TalkList = w4e.SplitStringWithChar(NpcDialogList[NpcDialogIndex], '|');
+                TalkList = UIDataShare.SplitStringWithChar(NpcDialogList[NpcDialogIndex], '|');
             }
         }
         // With no lines to play, this returns and the panel state is left unchanged.
@@ -298,7 +298,7 @@ public class NewNpc_Dialog : MonoBehaviour
             bNpc = 1;
             sDialogText = sTemp;
         }
-        sDialogText = w4e.CheckSpecialString(sDialogText);
+        sDialogText = UIDataShare.CheckSpecialString(sDialogText);
         if (bNpc == 1)
         {
             NpcAvaGroup.SetActive(true);
@@ -326,7 +326,7 @@ public class NewNpc_Dialog : MonoBehaviour
             NewNpcPanel.Instance.ChangeState(NewNpcPanel.eState.TaskDetail);
             NpcAvaGroup.SetActive(true);
             PlayerAvaGroup.SetActive(false);
-            DialogText.text = w4e.CheckSpecialString(LBTool.GetLanguage(XmlData.questTemplate[TaskID].about));
+            DialogText.text = UIDataShare.CheckSpecialString(LBTool.GetLanguage(XmlData.questTemplate[TaskID].about));
             NewNpc_TaskDetail.Instance.Refresh(TaskID);
         }
         else if (TaskState == eTaskState.Doing)

@@ -178,7 +178,7 @@ public class Package_ItemCell : MonoBehaviour
 
         LBTool.SetIcon(Icon, XmlData.itemTemplate[ItemId].icon);
         // Quality is read from the bag entry for this slot, not from the item template.
-        w4e.SetQuality(Quality, NetData.player.bag[id].quality);
+        UIDataShare.SetQuality(Quality, NetData.player.bag[id].quality);
 
         BangDingSuo.gameObject.SetActive(Data.bind == 1 ? true : false);
 

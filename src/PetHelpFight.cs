@@ -104,7 +104,7 @@ public class PetHelpFight : MonoBehaviour {
         }
 
         XmlData.s_petQuaTemplate sptTemplate = XmlData.petQuaTemplate[data.qualityID];
-        yesName.text = UIData.ColorToString(UIData.GetQualityColor(sptTemplate.quality)) + data.name;
+        yesName.text = UIData.ColorToString(UIDataShare.GetQualityColor(sptTemplate.quality)) + data.name;
         yesName.color = Color.white;
         LBTool.SetQuality(yesQuality, sptTemplate.quality);
 

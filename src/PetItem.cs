@@ -32,7 +32,7 @@ public class PetItem : MonoBehaviour {
         XmlData.s_monsterTemplate smTemplate = XmlData.monsterTemplate[rid];
         head.data = data;
         StateData.Quality quality = XmlData.petQuaTemplate[data.qualityID].quality;
-        name.text = UIData.ColorToString(UIData.GetQualityColor(quality)) + data.name;
+        name.text = UIData.ColorToString(UIDataShare.GetQualityColor(quality)) + data.name;
         lv.text = data.level.ToString();
         if (data.state == StateData.petState.FIGHT) {//出战
             stateImg.gameObject.SetActive(true);

@@ -76,7 +76,7 @@ public class PetMapItem : MonoBehaviour
 
             petPartsLabel.text = num + "/" + petMonster.fraExc;
 
-            petName.text = UIData.ColorToString(UIData.GetQualityColor(StateData.Quality.WHITE)) + LBTool.GetLanguage(petMonster.name);
+            petName.text = UIData.ColorToString(UIDataShare.GetQualityColor(StateData.Quality.WHITE)) + LBTool.GetLanguage(petMonster.name);
 
             XmlData.s_petTemplate temp = XmlData.petTemplate[itemID];
             // Four skill slots; slots past the pet's skill list are cleared with id 0. skillLv

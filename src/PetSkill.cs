@@ -42,7 +42,7 @@ public class PetSkill : MonoBehaviour {
             XmlData.s_skillTemplate skillData = XmlData.skillTemplate[skillID];
             // Skill tables are indexed by level minus 1, so skillLv has to be at least 1 whenever
             // skillID is not 0.
-            name.text = UIData.ColorToString(UIData.GetQualityColor(skillData.quality[skillLv - 1])) + LBTool.GetLanguage(skillData.name[skillLv - 1]);
+            name.text = UIData.ColorToString(UIDataShare.GetQualityColor(skillData.quality[skillLv - 1])) + LBTool.GetLanguage(skillData.name[skillLv - 1]);
         }
     }
 

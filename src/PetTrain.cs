@@ -104,7 +104,7 @@ public class PetTrain : MonoBehaviour
                     MonsterData data = NetData.MD[itemid];
                     XmlData.s_petQuaTemplate q = XmlData.petQuaTemplate[(int)data.qualityID];
 
-                    name.text = UIData.ColorToString(UIData.GetQualityColor(q.quality)) + data.name;
+                    name.text = UIData.ColorToString(UIDataShare.GetQualityColor(q.quality)) + data.name;
                     petLock.Init(false);
 
                     InstanceManager.InstanceTemp(data.rid, StateData.gameType.MONSTER, avata.transform, string.Empty);
@@ -261,7 +261,7 @@ public class PetTrain : MonoBehaviour
                     MonsterData data = GameUIPetPanel.Instance.targetData;
                     XmlData.s_petQuaTemplate q = XmlData.petQuaTemplate[(int)data.qualityID];
 
-                    name.text = UIData.ColorToString(UIData.GetQualityColor(q.quality)) + data.name;
+                    name.text = UIData.ColorToString(UIDataShare.GetQualityColor(q.quality)) + data.name;
                     petLock.Init(false);
 
                     InstanceManager.InstanceTemp(data.rid, StateData.gameType.MONSTER, avata.transform, string.Empty);

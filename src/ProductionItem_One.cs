@@ -53,7 +53,7 @@ public class ProductionItem_One : MonoBehaviour {
         {
             XmlData.s_itemTemplate temp = XmlData.itemTemplate[item.outid];
             name.text = LBTool.GetLanguage(temp.name);
-            name.color = UIData.GetQualityColor(temp.quality);
+            name.color = UIDataShare.GetQualityColor(temp.quality);
             LBTool.SetIcon(icon, temp.icon);
             LBTool.SetQuality(iconQuality, temp.quality);
             if (lv != null)

@@ -82,7 +82,7 @@ public class RoleInfoPanel_BagCell : MonoBehaviour
 					if (XmlData.itemTemplate.ContainsKey (ItemId)) {
 						LBTool.SetIcon (Icon, XmlData.itemTemplate [ItemId].icon);
 						// Quality设置
-						w4e.SetQuality (Quality, m_item.quality);
+						UIDataShare.SetQuality (Quality, m_item.quality);
 					}
                     // Unlike the filtered views, the bind mark here is set even when the template
                     // is missing.
@@ -115,7 +115,7 @@ public class RoleInfoPanel_BagCell : MonoBehaviour
 					if (XmlData.itemTemplate.ContainsKey (ItemId)) {
 						LBTool.SetIcon (Icon, XmlData.itemTemplate [ItemId].icon);
 						// Quality设置
-						w4e.SetQuality (Quality, m_item.quality);
+						UIDataShare.SetQuality (Quality, m_item.quality);
                         BangDingSuo.gameObject.SetActive(m_item.bind == 1 ? true : false);
 					}
 				}
@@ -146,7 +146,7 @@ public class RoleInfoPanel_BagCell : MonoBehaviour
 					if (XmlData.itemTemplate.ContainsKey (ItemId)) { 
 						LBTool.SetIcon (Icon, XmlData.itemTemplate [ItemId].icon);
 						// Quality设置
-						w4e.SetQuality (Quality, m_item.quality);
+						UIDataShare.SetQuality (Quality, m_item.quality);
                         BangDingSuo.gameObject.SetActive(m_item.bind == 1 ? true : false);
 					}
 				}
@@ -181,7 +181,7 @@ public class RoleInfoPanel_BagCell : MonoBehaviour
 					if (XmlData.itemTemplate.ContainsKey (ItemId)) {
 						LBTool.SetIcon (Icon, XmlData.itemTemplate [ItemId].icon);
 						// Quality设置
-						w4e.SetQuality (Quality, m_item.quality);
+						UIDataShare.SetQuality (Quality, m_item.quality);
                         BangDingSuo.gameObject.SetActive(m_item.bind == 1 ? true : false);
 					}
 				}
@@ -200,7 +200,7 @@ public class RoleInfoPanel_BagCell : MonoBehaviour
         else if (CellType == eCellType.Locked)
         {
             // A locked slot cannot be opened; the player is told they lack the bag expansion item.
-            LBTool.ShowHeadInfo(UIData.ColorToString(UIData.GetQualityColor(StateData.Quality.GREEN)) + "背包扩展符[-]数量不足。", false);
+            LBTool.ShowHeadInfo(UIData.ColorToString(UIDataShare.GetQualityColor(StateData.Quality.GREEN)) + "背包扩展符[-]数量不足。", false);
         }
         else if (CellType == eCellType.Item)
         {

@@ -64,7 +64,7 @@ public class SearchList_One : MonoBehaviour
             }
             //#endregion
             //#region 名称
-            name.text = UIData.ColorToString(UIData.GetQualityColor(item.quality)) + LBTool.GetLanguage(xItem.name);
+            name.text = UIData.ColorToString(UIDataShare.GetQualityColor(item.quality)) + LBTool.GetLanguage(xItem.name);
             //#endregion
             //#region 使用等级
             useLevel.text ="Lv."+ xItem.uselevel;

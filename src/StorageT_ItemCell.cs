@@ -167,7 +167,7 @@ public class StorageT_ItemCell : MonoBehaviour
         Icon.gameObject.SetActive(true);
         Quality.gameObject.SetActive(true);
         LBTool.SetIcon(Icon, XmlData.itemTemplate[ItemId].icon);
-        WealthGreaterEquip.SetQuality(Quality, NetData.player.storage[id].quality);
+        UIDataShare.SetQuality(Quality, NetData.player.storage[id].quality);
         
         BangDingSuo.gameObject.SetActive(Data.bind == 1 ? true : false);
 

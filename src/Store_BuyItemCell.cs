@@ -23,7 +23,7 @@ public class Store_BuyItemCell : MonoBehaviour {
 			Price.text = "" + Data.nGoodValue;
 			LBTool.SetIcon(Icon, XmlData.itemTemplate[Data.nGoodId].icon);
 			ItemName.text = LBTool.GetLanguage(XmlData.itemTemplate[Data.nGoodId].name);
-			QualityTool.SetQuality(Quality, XmlData.itemTemplate[Data.nGoodId].quality);
+			UIDataShare.SetQuality(Quality, XmlData.itemTemplate[Data.nGoodId].quality);
 		}			
 	}	
 	

@@ -38,7 +38,7 @@ public class Store_SellItemCell : MonoBehaviour
 				Count.text = "x" + Data.count;	
 			}
 			// Quality comes from the bag entry, not the template, unlike the buy cell.
-			QualityTool.SetQuality(Quality, Data.quality);
+			UIDataShare.SetQuality(Quality, Data.quality);
 			LBTool.SetIcon(Icon, TData.icon);
 			ItemName.text = LBTool.GetLanguage(TData.name);
 		}	

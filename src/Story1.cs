@@ -258,7 +258,7 @@ public class Story1 : MonoBehaviour {
 			s = new Vector3 ((s.x - Screen.width/2)/(Screen.width/1280.0f) , (s.y - Screen.height/2)/(Screen.height/720.0f) , 0.0f);
 		}
 		TalkP.localPosition = s + pos;
-		TalkT.text = w4e.CheckSpecialString(LBTool.GetLanguage (content));
+		TalkT.text = UIDataShare.CheckSpecialString(LBTool.GetLanguage (content));
 		TalkT.transform.localScale = new Vector3 (size , size , 1.0f);
 
 		TalkT.color = color;

@@ -258,7 +258,7 @@ public class Story2 : MonoBehaviour
         AddFight(6, StateData.fighterType.PET, 0, QS_PET, string.Empty, 20140, 7);
         AddFight(8, StateData.fighterType.PET, 0, FS_PET, string.Empty, 20110, 9);
         AddFight(9, StateData.fighterType.PET, 0, ZS_PET, string.Empty, 20220, 10);
-        DownloadManager.AddDown(NetData.player.sceneID, StateData.gameType.SCENE, StateData.instanceState.GETAWAY);
+        DownloadManager.AddDown(NetData.player.sceneID, StateData.gameType.MAP, StateData.instanceState.GETAWAY);
         GControl.AddMessage(GControl.GEvent.Fade, 1, BlackScreen.fadeType.battle_in);
     }
     /// <summary>
@@ -341,7 +341,7 @@ public class Story2 : MonoBehaviour
             s = new Vector3((s.x - Screen.width / 2) / (Screen.width / 1280f), (s.y - Screen.height / 2) / (Screen.height / 720f), 0);
         }
         TalkP.localPosition = s + p;
-        TalkT.text = w4e.CheckSpecialString(LBTool.GetLanguage(content));
+        TalkT.text = UIDataShare.CheckSpecialString(LBTool.GetLanguage(content));
         TalkT.transform.localScale = new Vector3(size, size, 1);
         TalkT.color = color;
         if (ac == 0)

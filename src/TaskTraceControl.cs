@@ -39,9 +39,9 @@ public class TaskTraceControl : MonoBehaviour
                     int questID = temp;
                     // Fills in the x, y and game type for the quest. StartAutoWalk takes them in
                     // (y, x) order.
-                    w4e.GetAutoWalkInfo( questID, ref x, ref y, ref gameType, -1 );
+                    UIDataShare.GetAutoWalkInfo( questID, ref x, ref y, ref gameType, -1 );
 
-                    w4e.StartAutoWalk( y, x, gameType, questID );
+                    UIDataShare.StartAutoWalk( y, x, gameType, questID );
                 }
                 else
                 {
@@ -58,9 +58,9 @@ public class TaskTraceControl : MonoBehaviour
             StateData.gameType gameType = StateData.gameType.NONE;
 
             int questID = temp;
-            w4e.GetAutoWalkInfo( questID, ref x, ref y, ref gameType, -1 );
+            UIDataShare.GetAutoWalkInfo( questID, ref x, ref y, ref gameType, -1 );
 
-            w4e.StartAutoWalk( y, x, gameType, questID );
+            UIDataShare.StartAutoWalk( y, x, gameType, questID );
         }
 
         if ( !cb.isChecked )

@@ -46,10 +46,10 @@ public class TaskViewControl : MonoBehaviour {
                 StateData.gameType mapType = StateData.gameType.NONE;
                 // GetAutoWalkInfo fills in x, y and the map type through ref. The -1 and NONE
                 // values are what remain if it sets nothing.
-                w4e.GetAutoWalkInfo(TaskView_TaskList.Instance.nFocusQuestID,ref nPosX, ref nPosY,ref mapType);
+                UIDataShare.GetAutoWalkInfo(TaskView_TaskList.Instance.nFocusQuestID,ref nPosX, ref nPosY,ref mapType);
                 
                 // Y is passed before X here. The list closes only when auto-walk actually starts.
-                if(w4e.StartAutoWalk(nPosY, nPosX , mapType,TaskView_TaskList.Instance.nFocusQuestID))
+                if(UIDataShare.StartAutoWalk(nPosY, nPosX , mapType,TaskView_TaskList.Instance.nFocusQuestID))
                 {
                     TaskViewPanel.Instance.ChangeState(TaskViewPanel.eState.ListFadeOut);
                 }

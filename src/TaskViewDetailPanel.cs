@@ -147,11 +147,11 @@ public class TaskViewDetailPanel : MonoBehaviour {
         
 		GoldNum.text = "" + pTask.money;
 		ExpNum.text = "" + pTask.exp;
-		DetailText.text = w4e.CheckSpecialString(LBTool.GetLanguage(pTask.about));
+		DetailText.text = UIDataShare.CheckSpecialString(LBTool.GetLanguage(pTask.about));
 
         // Fills the three reward lists through ref, in matching order. For None or All, no
         // "alternative item" label is shown.
-        FinalRewardType = w4e.GetQuestRewardInfo(id,ref RewardID,ref RewardCount,ref RewardQuality);
+        FinalRewardType = UIDataShare.GetQuestRewardInfo(id,ref RewardID,ref RewardCount,ref RewardQuality);
         if (FinalRewardType == StateData.rewardType.None || FinalRewardType == StateData.rewardType.All)
         {
             SwitchItemTitle.SetActive(false);
@@ -183,7 +183,7 @@ public class TaskViewDetailPanel : MonoBehaviour {
 		}
 
         //目标
-        List<string> list =  w4e.GetQuestTarget(TaskID);
+        List<string> list =  UIDataShare.GetQuestTarget(TaskID);
         for (int i = 0; i < list.Count;++i)
         {
             GameObject obj2 = Instantiate(TargetCell) as GameObject;

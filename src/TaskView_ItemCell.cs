@@ -46,7 +46,7 @@ public class TaskView_ItemCell : MonoBehaviour
             Icon2.gameObject.SetActive(false);
             name.text = LBTool.GetLanguage(XmlData.itemTemplate[ItemID].name);
             LBTool.SetIcon(Icon1, XmlData.itemTemplate[ItemID].icon);
-            w4e.SetQuality(QualityFrame, Quality);
+            UIDataShare.SetQuality(QualityFrame, Quality);
         }
     }
     void OnClick()

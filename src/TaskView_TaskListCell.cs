@@ -33,7 +33,7 @@ public class TaskView_TaskListCell : MonoBehaviour
             {
                  Lv.text = string.Empty;
             }
-            w4e.GetTaskLable(XmlData.questTemplate[id].label, ref sFlag, ref c);
+            TaskLabelTool.GetTaskLable(XmlData.questTemplate[id].label, ref sFlag, ref c);
             Name.text = sFlag + " " + LBTool.GetLanguage( XmlData.questTemplate[id].name);
             Name.color = c;
 

@@ -249,7 +249,7 @@ public class TeamInfoPanel : MonoBehaviour
 								if (p.oc != 0)
 								{
 									c.gameObject.SetActive(true);
-									string icon = XmlData.roleTemplate[(int)p.oc].icon;
+									string icon = XmlData.roleTemplate[p.oc].icon;
 									LBTool.SetIcon(c, icon);
 								}
 								else

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Text;
 
-public class UIDataShare
+public static class UIDataShare
 {
     #region commom
 
@@ -14,7 +14,7 @@ public class UIDataShare
     /// </summary>
     static DateTime Jan1st1970 = new DateTime(1970, 1, 1,8,0 , 0, DateTimeKind.Utc);
 
-    public static void SetText(UILabel lb, string str)
+    public static void SetText(this UILabel lb, string str)
     {
         // A null label or string leaves the label as it was.
         if(lb == null || str == null)
@@ -24,7 +24,7 @@ public class UIDataShare
         lb.text = str;
     }
 
-    public static void SetText(UILabel lb, int id)
+    public static void SetText(this UILabel lb, int id)
     {
         if(lb == null)
         {
@@ -45,7 +45,7 @@ public class UIDataShare
     /// <param name="obj"> 已经存在的数字GameObject </param>
     /// <param name="num"> 要设置的数字 </param>
     /// <param name="oldnum"> 已经存在的数字 </param>
-    public static GameObject RefreshTexNum(GameObject obj, int num, int oldnum)
+    public static GameObject RefreshTexNum(this GameObject obj, int num, int oldnum)
     {
         // oldnum must be the number obj currently shows. The digit sprites under obj are assumed
         // to number GetDigiCount(oldnum), and only the difference is added or removed. Equal
@@ -1083,7 +1083,7 @@ public class UIDataShare
     }
 
     
-    public static void SetQuality(UISprite spr, StateData.Quality qua)
+    public static void SetQuality(this UISprite spr, StateData.Quality qua)
     {
         if(spr == null)
         {
@@ -1896,7 +1896,7 @@ public class UIDataShare
         return retData;
     }
 
-    public static int GetRealTextLength(string str)
+    public static int GetRealTextLength(this string str)
     {
         if (str.Length == 0)
         {

@@ -14,7 +14,7 @@ public class WantedTask_TaskCell : MonoBehaviour
 	}
 
 	int Id = 0;
-	XmlData.s_questTemplate Data = null;
+	XmlData.s_questTemplate Data;
 
 	int nRank = 0;
 

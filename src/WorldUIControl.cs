@@ -14,9 +14,9 @@ public class WorldUIControl : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		// Label text comes from w4e by numeric key.
-		w4e.SetText(World, -91602);
-		w4e.SetText(Area, -91601);
+		// Label text comes from UIDataShare by numeric key.
+		UIDataShare.SetText(World, -91602);
+		UIDataShare.SetText(Area, -91601);
 
 		Instance = this;
 	}

@@ -1186,11 +1186,11 @@ namespace Mono.Xml
 					s_cycleQuestTemplate.Descirbe = int.Parse(attrs.GetValue("Describe"));
 					s_cycleQuestTemplate.DateDescribe = int.Parse(attrs.GetValue("DateDescirbe"));
 					s_cycleQuestTemplate.DailyLimit = int.Parse(attrs.GetValue("loopCount"));
-					// StartDate is required. When the w4e helper returns null, indexing it throws,
+					// StartDate is required. When the UIDataShare helper returns null, indexing it throws,
 					// unlike the other date fields, which fall back to DateTime.MinValue.
-					List<int> list5 = w4e.DateToInt(attrs.GetValue("StartDate"));
+					List<int> list5 = UIDataShare.DateToInt(attrs.GetValue("StartDate"));
 					s_cycleQuestTemplate.StartDate = new DateTime(list5[0], list5[1], list5[2]);
-					list5 = w4e.DateToInt(attrs.GetValue("EndDate"));
+					list5 = UIDataShare.DateToInt(attrs.GetValue("EndDate"));
 					bool flag64 = list5 != null;
 					if (flag64)
 					{
@@ -1200,7 +1200,7 @@ namespace Mono.Xml
 					{
 						s_cycleQuestTemplate.EndDate = DateTime.MinValue;
 					}
-					list5 = w4e.TimeToInt(attrs.GetValue("StartTime1"));
+					list5 = UIDataShare.TimeToInt(attrs.GetValue("StartTime1"));
 					bool flag65 = list5 != null;
 					if (flag65)
 					{
@@ -1212,7 +1212,7 @@ namespace Mono.Xml
 					{
 						s_cycleQuestTemplate.StartTime1 = DateTime.MinValue;
 					}
-					list5 = w4e.TimeToInt(attrs.GetValue("EndTime1"));
+					list5 = UIDataShare.TimeToInt(attrs.GetValue("EndTime1"));
 					bool flag66 = list5 != null;
 					if (flag66)
 					{
@@ -1222,7 +1222,7 @@ namespace Mono.Xml
 					{
 						s_cycleQuestTemplate.EndTime1 = DateTime.MinValue;
 					}
-					list5 = w4e.TimeToInt(attrs.GetValue("StartTime2"));
+					list5 = UIDataShare.TimeToInt(attrs.GetValue("StartTime2"));
 					bool flag67 = list5 != null;
 					if (flag67)
 					{
@@ -1232,7 +1232,7 @@ namespace Mono.Xml
 					{
 						s_cycleQuestTemplate.StartTime2 = DateTime.MinValue;
 					}
-					list5 = w4e.TimeToInt(attrs.GetValue("EndTime2"));
+					list5 = UIDataShare.TimeToInt(attrs.GetValue("EndTime2"));
 					bool flag68 = list5 != null;
 					if (flag68)
 					{
@@ -1242,7 +1242,7 @@ namespace Mono.Xml
 					{
 						s_cycleQuestTemplate.EndTime2 = DateTime.MinValue;
 					}
-					list5 = w4e.TimeToInt(attrs.GetValue("StartTime3"));
+					list5 = UIDataShare.TimeToInt(attrs.GetValue("StartTime3"));
 					bool flag69 = list5 != null;
 					if (flag69)
 					{
@@ -1252,7 +1252,7 @@ namespace Mono.Xml
 					{
 						s_cycleQuestTemplate.StartTime3 = DateTime.MinValue;
 					}
-					list5 = w4e.TimeToInt(attrs.GetValue("EndTime3"));
+					list5 = UIDataShare.TimeToInt(attrs.GetValue("EndTime3"));
 					bool flag70 = list5 != null;
 					if (flag70)
 					{

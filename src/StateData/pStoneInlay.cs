@@ -1,0 +1,11 @@
+namespace StateData
+{
+	/// <summary>
+	/// A gem socket of an item.
+	/// </summary>
+	public class pStoneInlay
+	{
+		public byte bGrooveState;
+		public int nStoneId;
+	}
+}

@@ -1,0 +1,9 @@
+namespace StateData
+{
+	/// <summary>
+	/// One side of a trade.
+	/// </summary>
+	public class pTransaction
+	{
+	}
+}

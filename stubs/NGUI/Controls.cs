@@ -1,0 +1,235 @@
+// Stands in for NGUI's input side: UICamera, UIEventListener, UIButtonMessage, UIImageButton, UICheckbox, UISlider, UIInput, UIPopupList.
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+// What NGUI's camera does when the player touches the screen, one object at a time.
+public class UICamera : MonoBehaviour
+{
+	public static RaycastHit lastHit;
+	public static GameObject selectedObject;
+
+	// A click on go: OnPress(true), OnPress(false) and OnClick to its scripts. False if go can't be clicked
+	// (inactive, collider off, button disabled).
+	public static bool Click(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy || (go.collider != null && !go.collider.enabled)) return false;
+		UIImageButton b = go.GetComponent<UIImageButton>();
+		if (b != null && !b.isEnabled) return false;
+		lastHit = new RaycastHit { collider = go.collider != null ? go.collider : go.AddComponent<BoxCollider>(), point = go.transform.position };
+		selectedObject = go;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	// Typing into go: an UIInput gets the text and submits it, an UISlider takes it as its value, an
+	// UIPopupList as its selection. False if go has none of them.
+	public static bool Type(GameObject go, string text)
+	{
+		UIInput i = go.GetComponent<UIInput>();
+		if (i != null)
+		{
+			selectedObject = go;
+			i.text = i.maxChars > 0 && text.Length > i.maxChars ? text.Substring(0, i.maxChars) : text;
+			i.Submit();
+			selectedObject = null;
+			return true;
+		}
+		UISlider s = go.GetComponent<UISlider>();
+		if (s != null) s.sliderValue = float.Parse(text, CultureInfo.InvariantCulture);
+		UIPopupList p = go.GetComponent<UIPopupList>();
+		if (p != null) p.selection = text;
+		return s != null || p != null;
+	}
+
+	// What go's NGUI components show, for the text screen ("" if nothing).
+	public static string Describe(GameObject go)
+	{
+		List<string> parts = new List<string>();
+		UIWidget w = go.GetComponent<UIWidget>();
+		if (w != null) parts.Add(w.Describe());
+		UIInput i = go.GetComponent<UIInput>();
+		if (i != null) parts.Add("input \"" + i.text + "\"");
+		UICheckbox c = go.GetComponent<UICheckbox>();
+		if (c != null) parts.Add(c.isChecked ? "(x)" : "( )");
+		UISlider s = go.GetComponent<UISlider>();
+		if (s != null) parts.Add("slider " + s.sliderValue.ToString("0.##", CultureInfo.InvariantCulture));
+		UIPopupList p = go.GetComponent<UIPopupList>();
+		if (p != null) parts.Add("popup \"" + p.selection + "\"");
+		UIImageButton b = go.GetComponent<UIImageButton>();
+		if (b != null && !b.isEnabled) parts.Add("disabled");
+		parts.RemoveAll(string.IsNullOrEmpty);
+		return string.Join(" ", parts);
+	}
+}
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+
+	public VoidDelegate onClick;
+
+	void OnClick() { if (onClick != null) onClick(gameObject); }
+
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener l = go.GetComponent<UIEventListener>();
+		return l != null ? l : go.AddComponent<UIEventListener>();
+	}
+}
+
+// Sends functionName(this object) to target (or to its own object) on the trigger.
+public class UIButtonMessage : MonoBehaviour
+{
+	public enum Trigger { OnClick, OnPress, OnRelease }
+
+	public GameObject target;
+	public string functionName;
+	public Trigger trigger;
+
+	void OnClick() { if (trigger == Trigger.OnClick) Send(); }
+	void OnPress(bool down) { if (trigger == (down ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
+
+	void Send()
+	{
+		if (string.IsNullOrEmpty(functionName)) return;
+		(target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+// A button that shows its state by the sprite of target; disabled, it takes no clicks.
+public class UIImageButton : MonoBehaviour
+{
+	public UISprite target;
+	public string normalSprite, hoverSprite, pressedSprite, disabledSprite;
+	bool mDisabled;
+
+	public bool isEnabled
+	{
+		get { return !mDisabled; }
+		set
+		{
+			mDisabled = !value;
+			if (collider != null) collider.enabled = value;
+			Show(value ? normalSprite : disabledSprite);
+		}
+	}
+
+	void OnPress(bool down) { if (!mDisabled) Show(down ? pressedSprite : normalSprite); }
+
+	void Show(string sprite) { if (target != null && !string.IsNullOrEmpty(sprite)) target.spriteName = sprite; }
+}
+
+// A click toggles it. Checking one of a radio group (the checkboxes under radioButtonRoot) unchecks the
+// others; a checked radio box is unchecked by a click only if optionCanBeNone. Each change, and a checked
+// state at Start, sends functionName(state) to eventReceiver (or to its own object).
+public class UICheckbox : MonoBehaviour
+{
+	public bool startsChecked;
+	public Transform radioButtonRoot;
+	public bool optionCanBeNone;
+	public GameObject eventReceiver;
+	public string functionName = "OnActivate";
+	bool mStarted;
+
+	public bool isChecked
+	{
+		get { return startsChecked; }
+		set { Change(value); }
+	}
+
+	void Start()
+	{
+		mStarted = true;
+		if (startsChecked) Notify();
+	}
+
+	void OnClick() { if (radioButtonRoot == null || optionCanBeNone || !startsChecked) isChecked = !startsChecked; }
+
+	void Change(bool state)
+	{
+		if (state == startsChecked) return;
+		startsChecked = state;
+		if (state && radioButtonRoot != null)
+			foreach (UICheckbox c in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true))
+				if (c != this) c.Change(false);
+		if (mStarted) Notify();
+	}
+
+	void Notify() { (eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, startsChecked, SendMessageOptions.DontRequireReceiver); }
+}
+
+// Each change of sliderValue (0..1) sends functionName(value) to eventReceiver (or to its own object).
+public class UISlider : MonoBehaviour
+{
+	public float rawValue = 1f;
+	public GameObject eventReceiver;
+	public string functionName = "OnSliderChange";
+
+	public float sliderValue
+	{
+		get { return rawValue; }
+		set
+		{
+			float v = Mathf.Clamp(value, 0f, 1f);
+			if (v == rawValue) return;
+			rawValue = v;
+			(eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, v, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}
+
+// A text field: label shows text, or defaultText while empty. Submitting sends functionName(text) to
+// eventReceiver (or to its own object).
+public class UIInput : MonoBehaviour
+{
+	public enum KeyboardType { Default }
+
+	public UILabel label;
+	public string defaultText = "";
+	public int maxChars;
+	public KeyboardType type;
+	public GameObject eventReceiver;
+	public string functionName = "OnSubmit";
+	string mText = "";
+
+	public string text
+	{
+		get { return mText; }
+		set
+		{
+			mText = value;
+			if (label != null) label.text = string.IsNullOrEmpty(value) ? defaultText : value;
+		}
+	}
+
+	public bool selected { get { return UICamera.selectedObject == gameObject; } }
+
+	internal void Submit() { (eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, mText, SendMessageOptions.DontRequireReceiver); }
+}
+
+// A choice among items: textLabel shows the selection; a change sends functionName(selection) to
+// eventReceiver (or to its own object).
+public class UIPopupList : MonoBehaviour
+{
+	public List<string> items = new List<string>();
+	public UILabel textLabel;
+	public Color textColor = Color.white;
+	public GameObject eventReceiver;
+	public string functionName = "OnSelectionChange";
+	string mSelection = "";
+
+	public string selection
+	{
+		get { return mSelection; }
+		set
+		{
+			if (mSelection == value) return;
+			mSelection = value;
+			if (textLabel != null) textLabel.text = value;
+			(eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}
