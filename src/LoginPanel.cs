@@ -7,7 +7,7 @@ using LitJson;
 public class LoginPanel : MonoBehaviour
 {
 
-    public const string loginHost = "http://203.0.113.10:8080/loginServer/l.d";
+    public static readonly string loginHost = PlayerPrefs.GetString("LoginHost", "http://203.0.113.10:8080/loginServer/l.d");
 
     public const int port = 8888;
 

@@ -53,22 +53,22 @@ public class NetWorkManager : MonoBehaviour {
 	
 	public void Connect_Http(Dictionary<string,string> parameters)
 	{
-		host = "http://203.0.113.10:8080/loginServer/l.d";
+		host = LoginPanel.loginHost;
 		StartCoroutine(HttpResult(parameters));
 	}
 	public void Connect_Active(Dictionary<string,string> parameters)
 	{
-		host = "http://203.0.113.10:8080/loginServer/l.d";
+		host = LoginPanel.loginHost;
 		StartCoroutine(HttpResult2(parameters));
 	}
 	public void Active(Dictionary<string,string> parameters)
 	{
-		host = "http://203.0.113.10:8080/loginServer/l.d";
+		host = LoginPanel.loginHost;
 		StartCoroutine(HttpResult3(parameters));
 	}
 	public void RequestNotice(Dictionary<string,string> parameters)
 	{
-		host = "http://203.0.113.10:8080/loginServer/l.d";
+		host = LoginPanel.loginHost;
 		StartCoroutine(HttpResult4(parameters));
 	}
 	

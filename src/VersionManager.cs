@@ -103,7 +103,7 @@ public class VersionManager : MonoBehaviour
             {
                 nowdownVersion = "1.0";
             }
-            StartCoroutine(DownLoadVersion("http://assets.example/SJHX/AssetBundle/xml/Version"));
+            StartCoroutine(DownLoadVersion(DownloadData.Server + "AssetBundle/xml/Version"));
         }
         else
         {
@@ -191,7 +191,7 @@ public class VersionManager : MonoBehaviour
             switch (fd.type)
             {
                 case FType.Xml:
-                    path = "http://assets.example/SJHX/AssetBundle/xml/" + n + ".xml";
+                    path = DownloadData.Server + "AssetBundle/xml/" + n + ".xml";
                     break;
                 case FType.Audio:
                     k = DownloadData.Kind.none;
