@@ -10,11 +10,11 @@ public class DownloadData
     /// <summary>
     /// 下载资源路径
     /// </summary>
-    public static readonly string Server = PlayerPrefs.GetString("AssetServer", "http://assets.example/SJHX/");
+    public static string Server { get { return PlayerPrefs.GetString("AssetServer", "http://assets.example/SJHX/"); } }
     /// <summary>
     /// Base for GetPathUp; unlike Server it has no scheme, so the result starts with "//".
     /// </summary>
-    public static readonly string UpdateSever = PlayerPrefs.GetString("UpdateServer", "//192.168.1.241/data/");
+    public static string UpdateSever { get { return PlayerPrefs.GetString("UpdateServer", "//192.168.1.241/data/"); } }
     /// <summary>
     /// 下载目录
     /// </summary>

@@ -7,7 +7,7 @@ using LitJson;
 public class LoginPanel : MonoBehaviour
 {
 
-    public static readonly string loginHost = PlayerPrefs.GetString("LoginHost", "http://203.0.113.10:8080/loginServer/l.d");
+    public static string loginHost { get { return PlayerPrefs.GetString("LoginHost", "http://203.0.113.10:8080/loginServer/l.d"); } }
 
     public const int port = 8888;
 

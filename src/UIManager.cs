@@ -316,8 +316,8 @@ public class UIManager : MonoBehaviour {
     enum LoginUI : byte
     {
         LoginPanel = 1,    //登录面板
-        ServerPanel = 1,
         CreatePanel = 1,    
+        ServerPanel = 1,
 
         SettingPanel = 2,      //设置界面
 

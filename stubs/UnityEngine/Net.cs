@@ -58,7 +58,7 @@ namespace UnityEngine
 
 	// A placeholder bundle: any bytes. Its main asset is a blank object named after the file; the kind comes from
 	// the file's first word if that names one (GameObject, Texture2D, AudioClip), else from the folder in its path
-	// (icon: Texture2D, audio: AudioClip, scene: none, other: a GameObject template).
+	// (icon: Texture2D, audio: AudioClip, scene: none, other: a GameObject template with an Animator).
 	public class AssetBundle : Object
 	{
 		string kind;
@@ -76,11 +76,13 @@ namespace UnityEngine
 			get
 			{
 				if (main == null && !destroyed)
-					main = kind == "Texture2D" ? new Texture2D(64, 64) : kind == "AudioClip" ? new AudioClip { length = 1f } : kind == "GameObject" ? new GameObject(name, true) : (Object)null;
+					main = kind == "Texture2D" ? new Texture2D(64, 64) : kind == "AudioClip" ? new AudioClip { length = 1f } : kind == "GameObject" ? Model(name) : (Object)null;
 				if (main != null) main.name = name;
 				return main;
 			}
 		}
+		// A model in a bundle carries its Animator, which the game's scripts drive.
+		static GameObject Model(string name) { GameObject g = new GameObject(name, true); g.AddComponent<Animator>(); return g; }
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			if (unloadAllLoadedObjects && main != null) main.destroyed = true;

@@ -36,6 +36,7 @@ public class WidgetRulesTests
 		Assert.Equal(("[主线]", "[FFCF00]"), (text, UIData.ColorToString(c)));
 		TaskLabelTool.GetTaskLable(StateData.questLabel.daily, ref text, ref c);
 		Assert.Equal("[FFFFFF]", UIData.ColorToString(c));
+		XmlData.language.Remove(-91101); // the language table adds its rows when it loads
 	}
 
 	[Fact]
