@@ -189,7 +189,7 @@ public class UIManager : MonoBehaviour {
         PrizeDraw_BoxRewardMsgInfo = 116,
 
         TargetSystemRefresh = 117,
-        ShowHeadInfo = 118,     //头顶提示 arg1 1: also in the chat bar
+        ShowHeadInfo = SystemGetItem,  // LBTool.ShowHeadInfo: the same floating notice as SystemGetItem
 
     }
 
