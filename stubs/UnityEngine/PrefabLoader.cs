@@ -206,7 +206,13 @@ namespace UnityEngine
 					foreach (FieldInfo f in t.GetFields(Inst | BindingFlags.DeclaredOnly))
 					{
 						Type ft = f.FieldType;
-						if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(HideInInspector)) || f.IsDefined(typeof(NonSerializedAttribute))
+						if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute))) continue;
+						if (f.GetValue(c) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+						{
+							f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+							continue;
+						}
+						if (f.IsDefined(typeof(HideInInspector))
 							|| !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && ft.Assembly.GetName().Name != "Assembly-CSharp")
 							|| f.GetValue(c) is Object o && o != null) continue;
 						Transform k = g.transform.Find(f.Name);
