@@ -75,7 +75,7 @@ public class GControl : MonoBehaviour
                     InstanceManager.AddInstance(StateData.gameType.NPC,npcId,LBTool.GetLanguage(XmlData.npcTemplate[npcId].name),StateData.instanceState.NORMAL,false);
 					if(XmlData.npcTemplate[npcId].prefab!=null)
 					{
-                        DownloadManager.AddDown(npcId, StateData.gameType.NPC,StateData.instanceState.BIND);
+                        DownloadManager.AddDown(npcId, StateData.gameType.NPC,StateData.instanceState.NORMAL);
 					}
 				}
 			}
@@ -83,7 +83,7 @@ public class GControl : MonoBehaviour
 			{
                 InstanceManager.AddInstance(StateData.gameType.NPC,npcid, NetData.FD[npcid].name, StateData.instanceState.NORMAL, false); 
                 if (XmlData.npcTemplate[npcid].prefab != null)
-                    DownloadManager.AddDown(npcid, StateData.gameType.NPC,StateData.instanceState.BIND);
+                    DownloadManager.AddDown(npcid, StateData.gameType.NPC,StateData.instanceState.NORMAL);
 			}
 		}
 	}
@@ -99,7 +99,7 @@ public class GControl : MonoBehaviour
 		foreach(int rid in NetData.PD.Keys)
 		{
 			InstanceManager.AddInstance(StateData.gameType.ROLE,rid,NetData.PD[rid].name,StateData.instanceState.NORMAL,false);
-			DownloadManager.AddDown(rid,StateData.gameType.ROLE,StateData.instanceState.BIND);
+			DownloadManager.AddDown(rid,StateData.gameType.ROLE,StateData.instanceState.NORMAL);
 		}
 	}
 	void ClearAllData()
@@ -152,7 +152,7 @@ public class GControl : MonoBehaviour
                 }
             }
             // 进入游戏则+个人信息、头像、组队信息、NPC的加载
-            DownloadManager.AddDown(NetData.player.roleID, StateData.gameType.ROLE, StateData.instanceState.BIND);
+            DownloadManager.AddDown(NetData.player.roleID, StateData.gameType.ROLE, StateData.instanceState.NORMAL);
             AvatarInit();
             TeamInit();
             NpcInit();

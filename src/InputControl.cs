@@ -45,6 +45,8 @@ public class InputControl : MonoBehaviour
 		NetData.player.frame = transform;
 		GameData.Normal = transform.parent.gameObject;
 		GControl.AddEvent(GControl.GEvent.PlayerState, PlayerState);
+		// The avatar's arrival in the game scene is the Game state, taken at once: the screens built with the map see it when they start.
+		GControl.Instance.GameStateChange(new Message(GControl.GEvent.GameState, 0, GControl.gameState.Game));
 	}
 	void Start()
 	{

@@ -1,8 +1,10 @@
 // Stands in for the Unity player: starts the first scene, runs the frames and takes the input, one command a line
 // from a file or standard input (click, type, key, frames, wait, until, show, quit).
 using System;
+using System.Collections;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -12,6 +14,7 @@ public static class Player
 	const string Commands = "commands: click PATH | type PATH TEXT | key KEYCODE | frames N | wait SECONDS | until PATH [SECONDS] | show [PATH] | quit";
 	public static float deltaTime = 1f / 30f;
 	static string lastScreen;
+	static Thread main;
 
 	public static int Main(string[] args)
 	{
@@ -31,14 +34,6 @@ public static class Player
 				default: Console.WriteLine(Usage); return 2;
 			}
 		}
-		// As in the Unity player, an exception that ends a script's own thread is printed and the game goes on
-		// (that thread stays parked instead of ending the process).
-		Thread main = Thread.CurrentThread;
-		AppDomain.CurrentDomain.UnhandledException += (sender, e) =>
-		{
-			Debug.LogError(e.ExceptionObject);
-			if (Thread.CurrentThread != main) Thread.Sleep(Timeout.Infinite);
-		};
 		Console.WriteLine("persistentDataPath: " + Start(data, login, assets));
 		TextReader input = file != null ? new StreamReader(file) : Console.In;
 		string line;
@@ -60,6 +55,24 @@ public static class Player
 	// and at the servers, then builds the first scene. Returns the data folder.
 	public static string Start(string data, string login, string assets)
 	{
+		// As in the Unity player, an exception that ends a script's own thread (the game server's receiver, when
+		// the socket closes) is printed and the game goes on: that thread stays parked instead of ending the process.
+		if (main == null)
+		{
+			main = Thread.CurrentThread;
+			AppDomain.CurrentDomain.UnhandledException += (sender, e) =>
+			{
+				Debug.LogError(e.ExceptionObject);
+				if (Thread.CurrentThread != main) Thread.Sleep(Timeout.Infinite);
+			};
+		}
+		// A start begins as a new player process does (a test starts the game more than once): the game's tables,
+		// message queues and download queue empty.
+		foreach (Type t in new[] { typeof(XmlData), typeof(GControl), typeof(UIManager), typeof(DownloadManager) })
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+				if (f.GetValue(null) is IDictionary d) d.Clear();
+				else if (f.GetValue(null) is IList l) l.Clear();
+				else if (f.FieldType == typeof(bool)) f.SetValue(null, false);
 		if (data == null)
 		{
 			data = Directory.CreateTempSubdirectory("game-data-").FullName;

@@ -59,9 +59,17 @@ public static class Scenes
 	{
 		Transform h = Child("Prefabs", gc).transform;
 		h.gameObject.SetActive(false);
-		GameObject player = Child("Player", h), npc = Child("Npc", h);
+		GameObject player = Child("Player", h), npc = Child("Npc", h), treasure = Child("Treasure", h);
 		player.AddComponent<PlayerAI>();
+		player.AddComponent<MoveMotor>();
 		player.AddComponent<CharacterController>();
+		player.tag = GameData.TAG_OTHER;
+		player.layer = GameData.LAYER_OTHER;
+		npc.tag = GameData.TAG_NPC;
+		npc.layer = GameData.LAYER_NPC;
+		treasure.tag = GameData.TAG_TREASURE;
+		treasure.layer = GameData.LAYER_TREASURE;
+		treasure.AddComponent<SphereCollider>();
 		npc.AddComponent<NpcAI>();
 		npc.AddComponent<FNpcAI>();
 		npc.AddComponent<MoveMotor>();
@@ -71,7 +79,7 @@ public static class Scenes
 		im.monsterPrefab = Child("Monster", h).transform;
 		im.collectPrefab = Child("Collect", h).transform;
 		im.shadowPrefab = Child("Shadow", h).transform;
-		im.treasurePrefab = Child("Treasure", h).transform;
+		im.treasurePrefab = treasure.transform;
 		im.TaskPrefab = new[] { Child("Task0", h).transform, Child("Task1", h).transform, Child("Task2", h).transform };
 		im.touchPrefab = Child("Touch", h).transform;
 		im.focusPrefab = Child("Focus", h).transform;
@@ -84,10 +92,26 @@ public static class Scenes
 		Object.Instantiate(Resources.Load("Panel/TexturePanel")).name = "TexturePanel";
 	}
 
-	// Game (loaded additively over the map): its root.
+	// Game (loaded additively over the map): the main camera and its rig (CameraControl, which takes the camera and
+	// follows the player), the light, the ground "LBTerrain" (a wide box on the ground layer, which the walk and
+	// the clicks on the map hit), and under the "Game" root the player's own avatar: MoveMotor, then InputControl.
 	public static void BuildGame()
 	{
-		new GameObject("Game");
+		GameObject cam = Root("Main Camera"), light = Root("Directional light"), ground = Root("LBTerrain"), game = Root("Game"), rig = Root("CameraRig");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.AddComponent<AudioListener>();
+		light.AddComponent<Light>();
+		ground.AddComponent<BoxCollider>();
+		ground.layer = GameData.LAYER_PLANE;
+		ground.transform.position = new Vector3(0f, -0.5f, 0f);
+		ground.transform.localScale = new Vector3(10000f, 1f, 10000f);
+		GameObject player = Child("Player", game.transform);
+		player.tag = GameData.TAG_PLAYER;
+		player.AddComponent<MoveMotor>();
+		player.AddComponent<InputControl>();
+		rig.AddComponent<CameraControl>().player = player.transform;
+		foreach (GameObject g in new[] { cam, light, ground, game, rig }) g.SetActive(true);
 	}
 
 	static GameObject Root(string name)

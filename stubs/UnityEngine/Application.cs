@@ -30,7 +30,7 @@ namespace UnityEngine
 		public static bool runInBackground;
 		public static List<string> BuildList = new List<string> { "Logo", "Login", "Load" };
 		public static Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
-		public static string loadedLevelName { get; private set; }
+		public static string loadedLevelName { get; internal set; }
 		public static int loadedLevel { get; private set; }
 
 		public static void Quit() { Engine.QuitRequested = true; }

@@ -39,7 +39,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject g in all.ToArray()) g.destroyed = true;
 			all.Clear(); behs.Clear(); cos.Clear(); invokes.Clear(); destroyQueue.Clear(); later.Clear();
-			pendingLoad = null; QuitRequested = false;
+			pendingLoad = null; QuitRequested = false; Application.loadedLevelName = null;
 			Time.Reset();
 			Input.Reset();
 			Resources.cache.Clear();
