@@ -98,7 +98,7 @@ public class InstanceManager : MonoBehaviour
     /// happens when GControl dispatches the Instance event. bind must be a GameObject or the cast
     /// throws.
     /// </summary>
-    public static void AddInstance(StateData.gameType type, int id, string name, StateData.instanceState state, bool c = true, object bind = null)
+    public static void AddInstance(StateData.gameType type, int id, string name, StateData.instanceState state, bool c = false, object bind = null)
     {
         InstanceManager.instanceData data = new instanceData();
         data.id = id;

@@ -2206,7 +2206,7 @@ public class NetWorkManager : MonoBehaviour {
 		}
 
 		// The half-body model of the player's class must exist in roleTemplate.
-		DownloadManager.AddDown(XmlData.roleTemplate[NetData.player.oc].half, StateData.gameType.PLAYER_HALF, StateData.instanceState.NORMAL, null);
+		DownloadManager.AddDown(XmlData.roleTemplate[NetData.player.oc].half, StateData.gameType.PLAYER_HALF, StateData.instanceState.BIND, null);
 	}
 	
 	public void  Logic_Map(ReceiveParse rd)

@@ -1,5 +1,5 @@
 // Stands in for the Unity player: starts the first scene, runs the frames and takes the input, one command a line
-// from a file or standard input (click, type, key, frames, wait, until, show, quit).
+// from a file or standard input (click, type, key, mouse, frames, wait, until, show, quit).
 using System;
 using System.Collections;
 using System.Globalization;
@@ -11,7 +11,7 @@ using UnityEngine;
 public static class Player
 {
 	const string Usage = "options: --data DIR --channel ID --account ID --login URL --assets URL --commands FILE --fps N";
-	const string Commands = "commands: click PATH | type PATH TEXT | key KEYCODE | frames N | wait SECONDS | until PATH [SECONDS] | show [PATH] | quit";
+	const string Commands = "commands: click PATH | type PATH TEXT | key KEYCODE | mouse X Z | frames N | wait SECONDS | until PATH [SECONDS] | show [PATH] | quit";
 	public static float deltaTime = 1f / 30f;
 	static string lastScreen;
 	static Thread main;
@@ -141,6 +141,9 @@ public static class Player
 			case "key":
 				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 				Frame(false);
+				break;
+			case "mouse": // the pointer over the ground's point (X, Z): the camera stand-in's screen point is the world point
+				Input.mousePosition = new Vector3(float.Parse(arg, CultureInfo.InvariantCulture), 0f, float.Parse(w[2], CultureInfo.InvariantCulture));
 				break;
 			case "frames":
 				for (int n = int.Parse(arg); n > 0 && !Engine.QuitRequested; n--) Frame(false);
