@@ -22,22 +22,18 @@ public class EnterGameTests
 		using Servers s = Servers.Start(scenario, 0, 0, port);
 		try
 		{
-			Engine.Reset();
-			Player.Start(null, s.LoginUrl, s.AssetUrl);
-			Assert.True(RunUntil(() => LoginPanel.Instance != null && LoginPanel.Instance.gameObject.activeInHierarchy, 60));
-			Click("LoginPanel/Login");
-			Assert.True(RunUntil(() => ServerPanel.Instance.gameObject.activeSelf, 20));
-			Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-			Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-			Assert.True(RunUntil(() => CreatePanel.Instance.GetShow(), 20));
-			Click("CreatePanel/MS");
-			Assert.True(UICamera.Type(Find("CreatePanel/NameInput"), "W"));
-			Click("CreatePanel/Create");
-			Assert.True(RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "请输入2-7个字符，不能含有非法字符。"), 5));
-			Assert.True(UICamera.Type(Find("CreatePanel/NameInput"), "Wren"));
-			Click("CreatePanel/Create");
-			Assert.True(RunUntil(() => GControl.nowState == GControl.gameState.Game && DownloadManager.downList.Count == 0 && TexturePanel.Instance == null, 60));
-			Assert.True(RunUntil(() => s.Log.Contains("game <- 1013 "), 10));
+			Assert.True(Drive.SignIn(s));
+			Drive.Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+			Drive.Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+			Assert.True(Drive.RunUntil(() => CreatePanel.Instance.GetShow(), 20));
+			Drive.Click("CreatePanel/MS");
+			Assert.True(UICamera.Type(Drive.Find("CreatePanel/NameInput"), "W"));
+			Drive.Click("CreatePanel/Create");
+			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "请输入2-7个字符，不能含有非法字符。"), 5));
+			Assert.True(UICamera.Type(Drive.Find("CreatePanel/NameInput"), "Wren"));
+			Drive.Click("CreatePanel/Create");
+			Assert.True(Drive.RunUntil(() => GControl.nowState == GControl.gameState.Game && DownloadManager.downList.Count == 0 && TexturePanel.Instance == null, 60));
+			Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- 1013 "), 10));
 			Assert.Equal(new[] { "game <- 1003 s:\"Wren\" b:0 b:24 b:0" }, s.Log.Where(t => t.StartsWith("game <- 1003")));
 			Assert.Contains("game <- 1004 i:10001", s.Log);
 			Assert.Equal("Wren", Avatar.Instance.PlayerName.text);
@@ -49,26 +45,5 @@ public class EnterGameTests
 		{
 			NetWorkManager.Instance?.DisConnect(); // its receiving thread stops (the Player parks it) rather than spin once the servers are gone
 		}
-	}
-
-	// Runs frames in real time until done or the time is up; the notice of the login server gets a key.
-	static bool RunUntil(Func<bool> done, double seconds)
-	{
-		for (var clock = Stopwatch.StartNew(); !done(); Thread.Sleep(1))
-		{
-			if (clock.Elapsed.TotalSeconds > seconds) return false;
-			if (Logo.Instance != null && Logo.Instance.Notice.activeSelf)
-				Input.PressKey(KeyCode.Return);
-			Player.Frame(false);
-		}
-		return true;
-	}
-
-	static GameObject Find(string path) { return UIManager.UIMainCamera.Find(path).gameObject; }
-
-	static void Click(string path)
-	{
-		Assert.True(UICamera.Click(Find(path)));
-		Player.Frame(false);
 	}
 }

@@ -10,13 +10,7 @@ public class StartTests
 	{
 		Engine.Reset();
 		Player.Start(null, "http://127.0.0.1:9/l.d", "http://127.0.0.1:9/SJHX/");
-		for (var clock = System.Diagnostics.Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < 60 && Application.loadedLevelName != "Login";)
-		{
-			if (Logo.Instance != null && Logo.Instance.Notice.activeSelf)
-				Input.PressKey(KeyCode.Return); // the login server's notice (empty here: no server) waits for a key
-			Player.Frame(false);
-			Thread.Sleep(1);
-		}
+		Drive.RunUntil(() => Application.loadedLevelName == "Login", 60); // the notice (empty here: no server) gets a key
 		Assert.Equal(GControl.gameState.Login, GControl.nowState);
 		Assert.Equal("Login", Application.loadedLevelName);
 		foreach (string panel in new[] { "LoginPanel", "ServerPanel", "CreatePanel", "SettingPanel", "MessageBoxPanel", "ShowGetItemPanel" })
