@@ -11,12 +11,11 @@ using System.Collections.Generic;
 public static class Battle
 {
 	/// <summary>
-	/// Byte values as the start packet (6004) sends them.
+	/// Byte values as the start packet (6004) sends them; 0 is a normal battle.
 	/// </summary>
 	public enum battleType : byte
 	{
-		Normal,
-		Arena,
+		Arena = 1,
 		Infinity,
 	}
 
@@ -53,12 +52,11 @@ public static class Battle
 	}
 
 	/// <summary>
-	/// What a buff step does: put the buff on (or change its layers), take it off, or act.
+	/// What a buff step does besides putting the buff on or changing its layers (0): take it off, or act.
 	/// </summary>
 	public enum buffState : byte
 	{
-		Add,
-		Remove,
+		Remove = 1,
 		Trigger,
 	}
 

@@ -11,7 +11,6 @@ public class MyPetHead : MonoBehaviour
 	public UISprite quality;
 	public bool isParts;
 	private MonsterData mData;
-	private int mItemID;
 
 	public MonsterData data
 	{
@@ -25,7 +24,6 @@ public class MyPetHead : MonoBehaviour
 
 	public int itemID
 	{
-		get { return mItemID; }
 		set
 		{
 			mData = null;
@@ -35,7 +33,6 @@ public class MyPetHead : MonoBehaviour
 
 	void Show(int rid, StateData.Quality q)
 	{
-		mItemID = rid;
 		icon.gameObject.SetActive(rid != 0);
 		quality.gameObject.SetActive(rid != 0);
 		if (rid != 0)

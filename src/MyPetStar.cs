@@ -5,14 +5,10 @@ using UnityEngine;
 /// </summary>
 public class MyPetStar : MonoBehaviour
 {
-	private byte mStarNum;
-
 	public byte starNum
 	{
-		get { return mStarNum; }
 		set
 		{
-			mStarNum = value;
 			for (int i = 0; i < transform.childCount; i++)
 			{
 				transform.GetChild(i).gameObject.SetActive(i < value);

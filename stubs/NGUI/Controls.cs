@@ -7,7 +7,7 @@ using UnityEngine;
 public class UICamera : MonoBehaviour
 {
 	public static RaycastHit lastHit;
-	public static GameObject selectedObject;
+	internal static GameObject selectedObject;
 
 	// A click on go: OnPress(true), OnPress(false) and OnClick to its scripts. False if go can't be clicked
 	// (inactive, collider off, button disabled).
@@ -80,23 +80,13 @@ public class UIEventListener : MonoBehaviour
 	}
 }
 
-// Sends functionName(this object) to target (or to its own object) on the trigger.
+// Sends functionName(this object) to target (or to its own object) on a click.
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnPress, OnRelease }
-
 	public GameObject target;
 	public string functionName;
-	public Trigger trigger;
 
-	void OnClick() { if (trigger == Trigger.OnClick) Send(); }
-	void OnPress(bool down) { if (trigger == (down ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
-
-	void Send()
-	{
-		if (string.IsNullOrEmpty(functionName)) return;
-		(target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-	}
+	void OnClick() { if (!string.IsNullOrEmpty(functionName)) NGUITools.Send(this, target, functionName, gameObject); }
 }
 
 // A button that shows its state by the sprite of target; disabled, it takes no clicks.
@@ -158,13 +148,13 @@ public class UICheckbox : MonoBehaviour
 		if (mStarted) Notify();
 	}
 
-	void Notify() { (eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, startsChecked, SendMessageOptions.DontRequireReceiver); }
+	void Notify() { NGUITools.Send(this, eventReceiver, functionName, startsChecked); }
 }
 
 // Each change of sliderValue (0..1) sends functionName(value) to eventReceiver (or to its own object).
 public class UISlider : MonoBehaviour
 {
-	public float rawValue = 1f;
+	float rawValue = 1f;
 	public GameObject eventReceiver;
 	public string functionName = "OnSliderChange";
 
@@ -176,13 +166,12 @@ public class UISlider : MonoBehaviour
 			float v = Mathf.Clamp(value, 0f, 1f);
 			if (v == rawValue) return;
 			rawValue = v;
-			(eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, v, SendMessageOptions.DontRequireReceiver);
+			NGUITools.Send(this, eventReceiver, functionName, v);
 		}
 	}
 }
 
-// A text field: label shows text, or defaultText while empty. Submitting sends functionName(text) to
-// eventReceiver (or to its own object).
+// A text field: label shows text, or defaultText while empty. Submitting sends OnSubmit(text) to its own object.
 public class UIInput : MonoBehaviour
 {
 	public enum KeyboardType { Default }
@@ -191,8 +180,6 @@ public class UIInput : MonoBehaviour
 	public string defaultText = "";
 	public int maxChars;
 	public KeyboardType type;
-	public GameObject eventReceiver;
-	public string functionName = "OnSubmit";
 	string mText = "";
 
 	public string text
@@ -207,7 +194,7 @@ public class UIInput : MonoBehaviour
 
 	public bool selected { get { return UICamera.selectedObject == gameObject; } }
 
-	internal void Submit() { (eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, mText, SendMessageOptions.DontRequireReceiver); }
+	internal void Submit() { gameObject.SendMessage("OnSubmit", mText, SendMessageOptions.DontRequireReceiver); }
 }
 
 // A choice among items: textLabel shows the selection; a change sends functionName(selection) to
@@ -229,7 +216,7 @@ public class UIPopupList : MonoBehaviour
 			if (mSelection == value) return;
 			mSelection = value;
 			if (textLabel != null) textLabel.text = value;
-			(eventReceiver != null ? eventReceiver : gameObject).SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
+			NGUITools.Send(this, eventReceiver, functionName, value);
 		}
 	}
 }

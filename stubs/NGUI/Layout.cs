@@ -1,17 +1,9 @@
 // Stands in for NGUI's layout components UIGrid and UITable.
-using System;
 using UnityEngine;
 
-// Places the active children in cells, one line after another.
-public class UIGrid : MonoBehaviour
+// Places the active children at Start and at the LateUpdate after repositionNow is set.
+public abstract class UILayout : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement;
-	public int maxPerLine;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public bool sorted;
 	public bool repositionNow;
 
 	void Start() { Reposition(); }
@@ -23,55 +15,36 @@ public class UIGrid : MonoBehaviour
 		Reposition();
 	}
 
-	public void Reposition()
+	public abstract void Reposition();
+}
+
+// Places the active children in a row, cellWidth apart.
+public class UIGrid : UILayout
+{
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+
+	public override void Reposition()
 	{
 		int i = 0;
-		foreach (Transform t in NGUITools.Children(transform, sorted))
-		{
-			int a = maxPerLine > 0 ? i % maxPerLine : i, b = maxPerLine > 0 ? i / maxPerLine : 0;
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * a, -cellHeight * b, z) : new Vector3(cellWidth * b, -cellHeight * a, z);
-			i++;
-		}
+		foreach (Transform t in NGUITools.Children(transform))
+			t.localPosition = new Vector3(cellWidth * i++, 0f, t.localPosition.z);
 	}
 }
 
-// Places the active children by the size of their widgets, downwards, in rows of columns (0: one a row).
-public class UITable : MonoBehaviour
+// Places the active children one under another by the size of their widgets.
+public class UITable : UILayout
 {
-	public int columns;
-	public Vector2 padding;
-	public bool sorted;
-	public bool repositionNow;
-
-	void Start() { Reposition(); }
-
-	void LateUpdate()
+	public override void Reposition()
 	{
-		if (!repositionNow) return;
-		repositionNow = false;
-		Reposition();
-	}
-
-	public void Reposition()
-	{
-		float x = 0f, y = 0f, rowHeight = 0f;
-		int col = 0;
-		foreach (Transform t in NGUITools.Children(transform, sorted))
+		float y = 0f;
+		foreach (Transform t in NGUITools.Children(transform))
 		{
 			Vector3 p = t.localPosition;
 			Vector2 min, max;
 			if (!NGUITools.Bounds(t, transform, out min, out max)) min = max = new Vector2(p.x, p.y);
-			t.localPosition = new Vector3(x + padding.x + p.x - min.x, y - padding.y + p.y - max.y, p.z);
-			x += max.x - min.x + padding.x * 2f;
-			rowHeight = Math.Max(rowHeight, max.y - min.y + padding.y * 2f);
-			if (columns <= 0 || ++col >= columns)
-			{
-				x = 0f;
-				y -= rowHeight;
-				rowHeight = 0f;
-				col = 0;
-			}
+			t.localPosition = new Vector3(p.x - min.x, y + p.y - max.y, p.z);
+			y -= max.y - min.y;
 		}
 	}
 }

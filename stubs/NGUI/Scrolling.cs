@@ -46,7 +46,7 @@ public class UICenterOnChild : MonoBehaviour
 		if (centeredObject == null || !centeredObject.activeInHierarchy) Recenter();
 	}
 
-	public void Recenter()
+	void Recenter()
 	{
 		Transform panel = transform.parent;
 		while (panel != null && panel.GetComponent<UIPanel>() == null) panel = panel.parent;
@@ -54,7 +54,7 @@ public class UICenterOnChild : MonoBehaviour
 		UIPanel p = panel.GetComponent<UIPanel>();
 		Vector3 centre = new Vector3(p.clipRange.x, p.clipRange.y, 0f), best = Vector3.zero;
 		Transform nearest = null;
-		foreach (Transform t in NGUITools.Children(transform, false))
+		foreach (Transform t in NGUITools.Children(transform))
 		{
 			Vector3 pos = t.localPosition;
 			for (Transform u = transform; u != panel; u = u.parent) pos = u.localPosition + Vector3.Scale(u.localScale, pos);
@@ -74,17 +74,15 @@ public class UIDragObject : MonoBehaviour
 	public Transform target;
 }
 
-// The last maxEntries lines added, shown one a line by textLabel (or the label on its own object).
+// The last 50 lines added, shown one a line by the label on its own object.
 public class UITextList : MonoBehaviour
 {
-	public UILabel textLabel;
-	public int maxEntries = 50;
 	List<string> mLines = new List<string>();
 
 	public void Add(string text)
 	{
 		mLines.Add(text);
-		if (mLines.Count > maxEntries) mLines.RemoveAt(0);
+		if (mLines.Count > 50) mLines.RemoveAt(0);
 		Show();
 	}
 
@@ -96,7 +94,7 @@ public class UITextList : MonoBehaviour
 
 	void Show()
 	{
-		UILabel l = textLabel != null ? textLabel : GetComponent<UILabel>();
+		UILabel l = GetComponent<UILabel>();
 		if (l != null) l.text = string.Join("\n", mLines);
 	}
 }

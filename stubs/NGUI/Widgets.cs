@@ -7,7 +7,8 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	// The value is the column (0 left, 1 centre, 2 right) plus 3 times the row (0 top, 1 middle, 2 bottom).
+	public enum Pivot { Center = 4, BottomRight = 8 }
 
 	public Color color = Color.white;
 	public int depth;
@@ -31,12 +32,12 @@ public class UIWidget : MonoBehaviour
 	internal virtual Vector2 Size() { Vector3 s = transform.localScale; return new Vector2(s.x, s.y); }
 
 	// What the widget shows, one short line for the text screen.
-	public virtual string Describe() { return ""; }
+	internal virtual string Describe() { return ""; }
 }
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
+	public enum Effect { None, Shadow }
 
 	public UIFont font;
 	public string text = "";
@@ -55,19 +56,19 @@ public class UILabel : UIWidget
 		return new Vector2(s.x * w, s.y * lines.Length);
 	}
 
-	public override string Describe() { return "\"" + (text ?? "").Replace("\n", "\\n") + "\""; }
+	internal override string Describe() { return "\"" + (text ?? "").Replace("\n", "\\n") + "\""; }
 }
 
 public class UISprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled }
+	public enum Type { Simple, Sliced }
 
 	public UIAtlas atlas;
 	public string spriteName = "";
 	public Type type;
 	public float fillAmount = 1f;
 
-	public override string Describe() { return "[" + spriteName + (fillAmount < 1f ? " " + fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "") + "]"; }
+	internal override string Describe() { return "[" + spriteName + (fillAmount < 1f ? " " + fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "") + "]"; }
 }
 
 public class UITexture : UIWidget
@@ -81,7 +82,7 @@ public class UITexture : UIWidget
 		base.MakePixelPerfect();
 	}
 
-	public override string Describe() { return "<" + (mainTexture != null ? mainTexture.name : "") + ">"; }
+	internal override string Describe() { return "<" + (mainTexture != null ? mainTexture.name : "") + ">"; }
 }
 
 public class UIAtlas : MonoBehaviour
@@ -127,7 +128,7 @@ public class UIPanel : MonoBehaviour
 
 public class UIAnchor : MonoBehaviour
 {
-	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+	public enum Side { Center = 8 }
 }
 
 public static class NGUITools
@@ -148,14 +149,19 @@ public static class NGUITools
 		return sb.ToString();
 	}
 
-	// The active children of t, sorted by name if asked.
-	internal static List<Transform> Children(Transform t, bool sorted)
+	// The active children of t.
+	internal static List<Transform> Children(Transform t)
 	{
 		List<Transform> list = new List<Transform>();
 		for (int i = 0; i < t.childCount; i++)
 			if (t.GetChild(i).gameObject.activeSelf) list.Add(t.GetChild(i));
-		if (sorted) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 		return list;
+	}
+
+	// Sends functionName(arg) to receiver, or to from's own object if there is none.
+	internal static void Send(MonoBehaviour from, GameObject receiver, string functionName, object arg)
+	{
+		(receiver != null ? receiver : from.gameObject).SendMessage(functionName, arg, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// The area covered by the active widgets under t (t included, unless it is space), in the space of space.

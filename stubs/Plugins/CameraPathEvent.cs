@@ -1,4 +1,4 @@
-// Stands in for the camera path animation plug-in's events: listeners by event name, raised by Broadcast.
+// Stands in for the camera path animation plug-in's events: listeners by event name.
 using System.Collections.Generic;
 
 public delegate void CameraPathCallback();
@@ -12,7 +12,6 @@ public static class CameraPathEvent
 
 	public static void AddListener(string name, CameraPathCallback callback) { listeners.TryGetValue(name, out CameraPathCallback d); listeners[name] = d + callback; }
 	public static void RemoveListener(string name, CameraPathCallback callback) { if (listeners.TryGetValue(name, out CameraPathCallback d)) listeners[name] = d - callback; }
-	public static void Broadcast(string name) { if (listeners.TryGetValue(name, out CameraPathCallback d) && d != null) d(); }
 }
 
 public static class CameraPathEvent<T>
@@ -21,5 +20,4 @@ public static class CameraPathEvent<T>
 
 	public static void AddListener(string name, CameraPathCallback<T> callback) { listeners.TryGetValue(name, out CameraPathCallback<T> d); listeners[name] = d + callback; }
 	public static void RemoveListener(string name, CameraPathCallback<T> callback) { if (listeners.TryGetValue(name, out CameraPathCallback<T> d)) listeners[name] = d - callback; }
-	public static void Broadcast(string name, T arg) { if (listeners.TryGetValue(name, out CameraPathCallback<T> d) && d != null) d(arg); }
 }

@@ -1,7 +1,7 @@
 // Stands in for the Unity engine: Application (levels, paths), PlayerPrefs, Screen, SystemInfo and settings.
 //   Application.persistentDataPath   settable: the folder the game keeps its files (and PlayerPrefs.txt) in.
 //   Application.streamingAssetsPath  settable; default <persistentDataPath>/StreamingAssets.
-//   Application.BuildList            the build's scene names, by level number (Logo 0, Login 1, Load 2);
+//   BuildList                        the build's scene names, by level number (Logo 0, Login 1, Load 2);
 //                                    any other scene (from a bundle) is level -1.
 //   Application.SceneBuilders[name]  an action run when that scene loads (after the old objects go, before
 //                                    OnLevelWasLoaded), to create the scene's objects.
@@ -14,11 +14,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform { WindowsPlayer, IPhonePlayer, Android }
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
-	}
+	public class AsyncOperation { internal bool isDone; }
 
 	public static class Application
 	{
@@ -28,10 +24,10 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static int targetFrameRate = 30;
 		public static bool runInBackground;
-		public static List<string> BuildList = new List<string> { "Logo", "Login", "Load" };
+		static List<string> BuildList = new List<string> { "Logo", "Login", "Load" };
 		public static Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
 		public static string loadedLevelName { get; internal set; }
-		public static int loadedLevel { get; private set; }
+		static int loadedLevel;
 
 		public static void Quit() { Engine.QuitRequested = true; }
 
@@ -101,8 +97,7 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		public static int level;
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
 	}
 
 	public static class Security

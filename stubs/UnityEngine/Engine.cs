@@ -2,14 +2,12 @@
 //
 // Frame driver, for the program that plays the part of the Unity player:
 //   Engine.Step(float deltaTime)  runs one frame: time advances, queued calls (Engine.Later), pending Start,
-//                                 Update, coroutines, invokes, LateUpdate, end-of-frame coroutines, a pending
-//                                 Application.LoadLevel*, then the destroys that are due.
-//   Engine.Later(Action)          runs an action at the start of the next frame.
-//   Engine.Roots()                the scene's root objects (active or not).
+//                                 Update, coroutines, invokes, LateUpdate, a pending Application.LoadLevel*,
+//                                 then the destroys that are due.
 //   Engine.Reset()                forgets every object, coroutine, invoke, key and the time (for tests).
 //   Engine.QuitRequested          set by Application.Quit().
 //   Input.PressKey(KeyCode)       the key is down (and held) during the next frame; Input.mousePosition is settable.
-//   Application.persistentDataPath / streamingAssetsPath / BuildList / SceneBuilders: see Application.cs.
+//   Application.persistentDataPath / streamingAssetsPath / SceneBuilders: see Application.cs.
 //   Resources.Root: the folder Resources.Load reads (see PrefabLoader.cs).
 using System;
 using System.Collections;
@@ -32,8 +30,7 @@ namespace UnityEngine
 		internal static Action pendingLoad;
 		public static bool QuitRequested;
 
-		public static void Later(Action action) { later.Add(action); }
-		public static GameObject[] Roots() { return all.Where(g => !g.destroyed && g.transform.parent == null).ToArray(); }
+		internal static void Later(Action action) { later.Add(action); }
 
 		public static void Reset()
 		{
@@ -56,7 +53,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in list)
 				if (!mb.started && Runs(mb)) { mb.started = true; Call(mb, "Start", null, false); }
 			foreach (MonoBehaviour mb in list) if (mb.started && Runs(mb)) Call(mb, "Update", null, false);
-			RunCoroutines(false);
+			RunCoroutines();
 			foreach (Invocation i in invokes.ToArray())
 			{
 				if (i.at > Time.time || !invokes.Contains(i)) continue;
@@ -64,7 +61,6 @@ namespace UnityEngine
 				if (!i.owner.destroyed) Call(i.owner, i.method, null, false);
 			}
 			foreach (MonoBehaviour mb in list) if (mb.started && Runs(mb)) Call(mb, "LateUpdate", null, false);
-			RunCoroutines(true);
 			if (pendingLoad != null) { Action a = pendingLoad; pendingLoad = null; Guard(a); }
 			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
 				if (d.Value <= Time.time) { destroyQueue.Remove(d); if (!d.Key.destroyed) Kill(d.Key); }
@@ -203,18 +199,17 @@ namespace UnityEngine
 			if (co.wait is WaitForSeconds w) co.until = Time.time + w.seconds;
 		}
 
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (Coroutine co in cos.ToArray())
 			{
 				if (co.done || co.owner.destroyed) { co.done = true; cos.Remove(co); continue; }
 				object w = co.wait;
-				bool ready = w is WaitForEndOfFrame ? endOfFrame
-					: !endOfFrame && (w is WaitForSeconds ? Time.time >= co.until
+				bool ready = w is WaitForSeconds ? Time.time >= co.until
 					: w is WWW www ? www.isDone
 					: w is Coroutine c ? c.done
 					: w is AsyncOperation a ? a.isDone
-					: Time.frameCount > co.frame);
+					: Time.frameCount > co.frame;
 				if (ready) Resume(co);
 			}
 		}
@@ -291,8 +286,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
@@ -302,8 +296,7 @@ namespace UnityEngine
 		internal float until;
 		internal bool done;
 	}
-	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForSeconds { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 
 	public static class Time
 	{
@@ -320,10 +313,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space, UpArrow, DownArrow, LeftArrow, RightArrow,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, Mouse0, Mouse1, Mouse2
+		Return, Escape, Q, F12, Mouse0
 	}
 
 	public static class Input
@@ -344,7 +334,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 }

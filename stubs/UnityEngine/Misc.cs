@@ -54,8 +54,8 @@ namespace UnityEngine
 	public class SphereCollider : Collider { public float radius = 0.5f; }
 	public class CharacterController : Collider { }
 
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
+	public enum FilterMode { Trilinear }
+	public enum TextureWrapMode { Clamp }
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }

@@ -23,7 +23,7 @@ namespace UnityEngine
 		AssetBundle bundle;
 		public string url { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return done; } }
+		internal bool isDone { get { return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
 		public byte[] bytes { get { return data; } }
 		public string text { get { return Encoding.UTF8.GetString(data).TrimStart('\uFEFF'); } }

@@ -15,9 +15,9 @@
 //   @PATH:Type (that component), $RESPATH (Resources.Load of that path), null, a number, true/false, an enum
 //   name, numbers apart by spaces for a Vector2/3/4, Color, Rect or Quaternion, or a string (the rest of the
 //   line; "quotes" keep spaces at the ends).
-// Fields of the game's scripts typed GameObject, Transform or an engine/NGUI component, public or
-// [SerializeField] and not [HideInInspector], left unset get a child named after the field (reused if one of
-// that name exists) carrying that type. Arrays stay empty; fields typed with the game's scripts stay null.
+// Public fields of the game's scripts typed GameObject, Transform or an engine/NGUI component, not
+// [HideInInspector], left unset get a child named after the field (reused if one of that name exists)
+// carrying that type. Arrays stay empty; fields typed with the game's scripts stay null.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -206,7 +206,7 @@ namespace UnityEngine
 					foreach (FieldInfo f in t.GetFields(Inst | BindingFlags.DeclaredOnly))
 					{
 						Type ft = f.FieldType;
-						if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(NonSerializedAttribute))) continue;
+						if (!f.IsPublic) continue;
 						if (f.GetValue(c) == null && (ft.IsArray || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
 						{
 							f.SetValue(c, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));

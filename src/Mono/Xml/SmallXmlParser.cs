@@ -13,12 +13,7 @@ namespace Mono.Xml
 		public interface IContentHandler
 		{
 			void OnStartParsing(SmallXmlParser parser);
-			void OnEndParsing(SmallXmlParser parser);
 			void OnStartElement(string name, IAttrList attrs, string ps);
-			void OnEndElement(string name);
-			void OnProcessingInstruction(string name, string text);
-			void OnChars(string text);
-			void OnIgnorableWhitespace(string text);
 		}
 
 		/// <summary>
@@ -66,36 +61,12 @@ namespace Mono.Xml
 				attrs.reader = reader;
 				while (reader.Read())
 				{
-					switch (reader.NodeType)
+					if (reader.NodeType == XmlNodeType.Element)
 					{
-					case XmlNodeType.Element:
-						string name = reader.Name;
-						bool empty = reader.IsEmptyElement;
-						handler.OnStartElement(name, attrs, ps);
-						if (empty)
-						{
-							handler.OnEndElement(name);
-						}
-						break;
-					case XmlNodeType.EndElement:
-						handler.OnEndElement(reader.Name);
-						break;
-					case XmlNodeType.Text:
-					case XmlNodeType.CDATA:
-						handler.OnChars(reader.Value);
-						break;
-					case XmlNodeType.Whitespace:
-					case XmlNodeType.SignificantWhitespace:
-						handler.OnIgnorableWhitespace(reader.Value);
-						break;
-					case XmlNodeType.ProcessingInstruction:
-					case XmlNodeType.XmlDeclaration:
-						handler.OnProcessingInstruction(reader.Name, reader.Value);
-						break;
+						handler.OnStartElement(reader.Name, attrs, ps);
 					}
 				}
 			}
-			handler.OnEndParsing(this);
 		}
 	}
 }
