@@ -23,7 +23,7 @@ public class MyBagItem : MonoBehaviour
 	[HideInInspector]
 	public ImageButton imageButton;
 	
-	private StateData.pBag saveBag = new StateData.pBag();
+	private StateData.pBag saveBag;
 	private int saveItemID;
 	private int saveItemNum;
 	public bool isClick = true;

@@ -5,7 +5,7 @@ namespace StateData
 	/// <summary>
 	/// An item in a bag, storage, equipment or mail slot (2020).
 	/// </summary>
-	public class pBag
+	public struct pBag
 	{
 		public int fid;
 		public int itemid;
