@@ -1,10 +1,8 @@
 // Stands in for the Unity player: starts the first scene, runs the frames and takes the input, one command a line
 // from a file or standard input (click, type, key, mouse, frames, wait, until, show, quit).
 using System;
-using System.Collections;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -66,13 +64,6 @@ public static class Player
 				if (Thread.CurrentThread != main) Thread.Sleep(Timeout.Infinite);
 			};
 		}
-		// A start begins as a new player process does (a test starts the game more than once): the game's tables,
-		// message queues and download queue empty.
-		foreach (Type t in new[] { typeof(XmlData), typeof(GControl), typeof(UIManager), typeof(DownloadManager) })
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
-				if (f.GetValue(null) is IDictionary d) d.Clear();
-				else if (f.GetValue(null) is IList l) l.Clear();
-				else if (f.FieldType == typeof(bool)) f.SetValue(null, false);
 		if (data == null)
 		{
 			data = Directory.CreateTempSubdirectory("game-data-").FullName;

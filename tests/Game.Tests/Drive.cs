@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Diagnostics;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,12 +9,24 @@ static class Drive
 {
 	public static string Notice;
 
+	// Starts the game as a new player process would, though the tests start it more than once in one process:
+	// the engine, the game's tables, message queues and download queue empty.
+	public static void Start(string login, string assets)
+	{
+		Engine.Reset();
+		foreach (Type t in new[] { typeof(XmlData), typeof(GControl), typeof(UIManager), typeof(DownloadManager) })
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+				if (f.GetValue(null) is IDictionary d) d.Clear();
+				else if (f.GetValue(null) is IList l) l.Clear();
+				else if (f.FieldType == typeof(bool)) f.SetValue(null, false);
+		Player.Start(null, login, assets);
+	}
+
 	// Starts the game against s, closes the notice, logs in and waits for the server panel.
 	public static bool SignIn(Servers s)
 	{
 		Notice = null;
-		Engine.Reset();
-		Player.Start(null, s.LoginUrl, s.AssetUrl);
+		Start(s.LoginUrl, s.AssetUrl);
 		if (!RunUntil(() => LoginPanel.Instance != null && LoginPanel.Instance.gameObject.activeInHierarchy, 60)) return false;
 		Click("LoginPanel/Login");
 		return RunUntil(() => ServerPanel.Instance.gameObject.activeSelf, 20);

@@ -8,8 +8,7 @@ public class StartTests
 	[Fact]
 	public void FirstSceneReachesTheLoginScreen()
 	{
-		Engine.Reset();
-		Player.Start(null, "http://127.0.0.1:9/l.d", "http://127.0.0.1:9/SJHX/");
+		Drive.Start("http://127.0.0.1:9/l.d", "http://127.0.0.1:9/SJHX/");
 		Drive.RunUntil(() => Application.loadedLevelName == "Login", 60); // the notice (empty here: no server) gets a key
 		Assert.Equal(GControl.gameState.Login, GControl.nowState);
 		Assert.Equal("Login", Application.loadedLevelName);
