@@ -3,9 +3,9 @@ using System.Collections.Generic;
 namespace StateData
 {
 	/// <summary>
-	/// What a battle brings (6005, 6009).
+	/// What a battle brings (6005, 6009); a value, INVALID until a battle ends.
 	/// </summary>
-	public class Battle_Award
+	public struct Battle_Award
 	{
 		public BattleResultType type;
 		public int exp;
