@@ -1,0 +1,39 @@
+using Xunit;
+
+[Collection("Engine")]
+public class ShopTests
+{
+	// Mabel's Shop button opens her goods; a good chosen, 3 of it bought (1050 with her id), the bag holds it and
+	// the gold is what 2050 says; ticked on the Sell tab and sold (1051), the bag is empty.
+	[Fact]
+	public void NpcShopBuysIntoTheBagAndSellsFromIt()
+	{
+		using Servers s = Drive.Servers();
+		try
+		{
+			Assert.True(Drive.EnterGame(s));
+			Drive.ClickWorld(14, 30);
+			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
+			Drive.Click("NewNpcPanel/Function");
+			Assert.True(Drive.RunUntil(() => StorePanel.Instance.GetShow(), 5));
+			Drive.Click("StorePanel/BuyGroup/SubTitleGrid/08");
+			Drive.Click("StorePanel/BuyGroup/Grid/19001");
+			Drive.Click("StorePanel/BuyGroup/Add");
+			Drive.Click("StorePanel/BuyGroup/Add");
+			Drive.Click("StorePanel/BuyGroup/Buy");
+			Assert.Equal(new[] { "game <- 1050 i:19001 b:3 b:6 hex:000007E3" }, Drive.Got(s, 1050));
+			Assert.True(Drive.RunUntil(() => Store_BuyGroup.Instance.Gold.text == "70", 5));
+			Assert.Equal((19001, 3), (NetData.player.bag[0].itemid, NetData.player.bag[0].count));
+
+			Drive.Click("StorePanel/TitleGrid/3");
+			Drive.Click("StorePanel/SellGroup/Grid/501/Check");
+			Drive.Click("StorePanel/SellGroup/Sell");
+			Assert.Equal(new[] { "game <- 1051 b:1 h:0 hex:000007E3" }, Drive.Got(s, 1051));
+			Assert.True(Drive.RunUntil(() => NetData.player.bag.Count == 0 && Store_SellGroup.Instance.Grid.transform.childCount == 0, 5));
+		}
+		finally
+		{
+			NetWorkManager.Instance?.DisConnect();
+		}
+	}
+}
