@@ -17,7 +17,8 @@
 //   line; "quotes" keep spaces at the ends).
 // Public fields of the game's scripts typed GameObject, Transform or an engine/NGUI component, not
 // [HideInInspector], left unset get a child named after the field (reused if one of that name exists)
-// carrying that type. Arrays stay empty; fields typed with the game's scripts stay null.
+// carrying that type. Arrays stay empty; fields typed with the game's scripts stay null. An [ExecuteInEditMode]
+// script's Awake has run on the prefab, as in the editor that saved it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -134,6 +135,13 @@ namespace UnityEngine
 				catch (Exception e) { Debug.LogError("Prefab line '=" + f + "': " + e.Message); }
 			}
 			if (top != null) Engine.Walk(top, Fill);
+			// The editor ran the Awake of an [ExecuteInEditMode] script before the prefab was saved: what it built is in it.
+			if (top != null) Engine.Walk(top, g =>
+			{
+				if (!g.template) { g.template = true; Engine.all.Remove(g); }
+				foreach (Component c in g.comps.ToArray())
+					if (c.GetType().IsDefined(typeof(ExecuteInEditMode), true)) c.GetType().GetMethod("Awake", Inst)?.Invoke(c, null);
+			});
 			return top;
 		}
 

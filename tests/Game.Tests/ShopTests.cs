@@ -36,4 +36,30 @@ public class ShopTests
 			NetWorkManager.Instance?.DisConnect();
 		}
 	}
+
+	// The main screen's Mall: the Medicine tab's goods; a Buy opens the quick-buy box, whose + makes the price
+	// 2 x 20 x 80%; Yes sends 1050 as a VipShop buy; the Box tab's dear good is refused.
+	[Fact]
+	public void MallBuysThroughTheQuickBuyBox()
+	{
+		using Servers s = Drive.Servers();
+		try
+		{
+			Assert.True(Drive.EnterGame(s));
+			Drive.Click("MainPanel/RightUp/Mall");
+			Drive.Click("ShopPanel/Tabs/3");
+			Drive.Click("ShopPanel/List/Grid/1/Buy");
+			Assert.False(GameUIMessageBox.Instance.GetShow());
+			Drive.Click("ShopPanel/Tabs/0");
+			Drive.Click("ShopPanel/List/Grid/1/Buy");
+			Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Add");
+			Assert.Equal("[00FF00]50[-]/32", Drive.Find("MessageBoxPanel/quickBuyRoot(Clone)/pay").GetComponent<UILabel>().text);
+			Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Yes");
+			Assert.Equal(new[] { "game <- 1050 i:19002 b:2 b:7" }, Drive.Got(s, 1050));
+		}
+		finally
+		{
+			NetWorkManager.Instance?.DisConnect();
+		}
+	}
 }
