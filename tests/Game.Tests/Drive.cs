@@ -11,7 +11,7 @@ static class Drive
 
 	// Starts the game as a new player process would, though the tests start it more than once in one process:
 	// the engine, the game's tables, message queues and download queue empty.
-	public static void Start(string login, string assets)
+	public static void Start(string login, string assets, string data = null)
 	{
 		Engine.Reset();
 		foreach (Type t in new[] { typeof(XmlData), typeof(GControl), typeof(UIManager), typeof(DownloadManager) })
@@ -19,7 +19,7 @@ static class Drive
 				if (f.GetValue(null) is IDictionary d) d.Clear();
 				else if (f.GetValue(null) is IList l) l.Clear();
 				else if (f.FieldType == typeof(bool)) f.SetValue(null, false);
-		Player.Start(null, login, assets);
+		Player.Start(data, login, assets);
 	}
 
 	// Starts the game against s, closes the notice, logs in and waits for the server panel.

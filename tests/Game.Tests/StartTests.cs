@@ -18,4 +18,21 @@ public class StartTests
 		Assert.False(UIManager.UIMainCamera.Find("ServerPanel").gameObject.activeSelf);
 		Assert.False(UIManager.UIMainCamera.Find("CreatePanel").gameObject.activeSelf);
 	}
+
+	// A new install (no PlayerPrefs V): the Version file's step comes from the asset server before any table, its
+	// changed table and added picture are stored, V is written, and the tables then load, the changed one in use.
+	[Fact]
+	public void NewInstallRunsTheUpdateBeforeTheTables()
+	{
+		using Servers s = Servers.Start(Servers.Scenario);
+		string data = Directory.CreateTempSubdirectory("new-install-").FullName;
+		Drive.Start(s.LoginUrl, s.AssetUrl, data);
+		Assert.True(Drive.RunUntil(() => Application.loadedLevelName == "Login", 60));
+		Assert.Equal("1.1", PlayerPrefs.GetString("V"));
+		string[] fetched = s.Log.Where(l => l.StartsWith("asset <- ")).Select(l => l.Split(' ')[2]).ToArray();
+		Assert.Equal(new[] { "/SJHX/AssetBundle/xml/Version", "/SJHX/AssetBundle/xml/language.xml", "/SJHX/AssetBundle/xml/sensitiveWords.xml", "/SJHX/AssetBundle/android/icon/tips3.unity3d" }, fetched.Take(4));
+		Assert.True(File.Exists(Path.Combine(data, "icon", "tips3.unity3d")));
+		Assert.Contains("GM", XmlData.SensitiveWords);
+		Assert.Equal(DownloadData.XmlDown.Length, Directory.GetFiles(Path.Combine(data, "xml")).Length);
+	}
 }
