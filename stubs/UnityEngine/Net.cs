@@ -81,8 +81,17 @@ namespace UnityEngine
 				return main;
 			}
 		}
-		// A model in a bundle carries its Animator, which the game's scripts drive.
-		static GameObject Model(string name) { GameObject g = new GameObject(name, true); g.AddComponent<Animator>(); return g; }
+		// A model in a bundle carries its Animator, which the game's scripts drive, and the weapon bone (Bip001 Prop1)
+		// with the model's own weapon, where the game's scripts put a worn one.
+		static GameObject Model(string name)
+		{
+			GameObject g = new GameObject(name, true);
+			g.AddComponent<Animator>();
+			GameObject bone = new GameObject("Bip001 Prop1", true), weapon = new GameObject("Weapon", true);
+			bone.transform.parent = g.transform;
+			weapon.transform.parent = bone.transform;
+			return g;
+		}
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			if (unloadAllLoadedObjects && main != null) main.destroyed = true;

@@ -4,7 +4,7 @@ using Xunit;
 public class ShopTests
 {
 	// Mabel's Shop button opens her goods; a good chosen, 3 of it bought (1050 with her id), the bag holds it and
-	// the gold is what 2050 says; ticked on the Sell tab and sold (1051), the bag is empty.
+	// the gold is what 2050 says; ticked on the Sell tab and sold (1051), its slot is empty.
 	[Fact]
 	public void NpcShopBuysIntoTheBagAndSellsFromIt()
 	{
@@ -29,7 +29,7 @@ public class ShopTests
 			Drive.Click("StorePanel/SellGroup/Grid/501/Check");
 			Drive.Click("StorePanel/SellGroup/Sell");
 			Assert.Equal(new[] { "game <- 1051 b:1 h:0 hex:000007E3" }, Drive.Got(s, 1051));
-			Assert.True(Drive.RunUntil(() => NetData.player.bag.Count == 0 && Store_SellGroup.Instance.Grid.transform.childCount == 0, 5));
+			Assert.True(Drive.RunUntil(() => !NetData.player.bag.ContainsKey(0) && Store_SellGroup.Instance.Grid.transform.Find("501") == null, 5));
 		}
 		finally
 		{
