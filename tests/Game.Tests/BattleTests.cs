@@ -28,8 +28,7 @@ public class BattleTests
 		return Queue(typeof(UIManager));
 	}
 
-	// The game object that holds GControl, and one fighter on each side: the player (fid 31) and a
-	// monster (fid 41).
+	// The game object that holds GControl, a camera, the battle screen, and the tables of the player's class and a monster.
 	static void World()
 	{
 		Engine.Reset();
@@ -39,15 +38,111 @@ public class BattleTests
 		Battle.isShow = false;
 		GameData.Battle = null;
 		new GameObject().AddComponent<GControl>();
-		GameObject panel = new GameObject();
-		panel.AddComponent<NewBattlePanel>();
-		panel.AddComponent<NewBattlePanel_RoleTargetGroup>();
-		panel.SetActive(false);
+		Battle.CallFights.Clear();
+		new GameObject().AddComponent<Camera>();
+		UnityEngine.Object.Instantiate(Resources.Load("Panel/NewBattlePanel"));
+		Engine.Step(0.02f);
 		NetData.player.roleID = 7;
 		NetData.player.oc = StateData.ocType.APPRENTICE;
 		XmlData.roleTemplate[StateData.ocType.APPRENTICE] = new XmlData.s_roleTemplate { prefab = "r", nCommonAttack = 9 };
 		XmlData.monsterTemplate[300] = new XmlData.s_monsterTemplate { prefab = "m" };
 		XmlData.mapTemplate[NetData.player.sceneID] = new XmlData.s_mapTemplate { sBattleMap = "b" };
+	}
+
+	// The game's connection, to a listener of the test's: the peer reads what the game sends.
+	static Socket Connect(out TcpListener server)
+	{
+		server = new TcpListener(IPAddress.Loopback, 0);
+		server.Start();
+		NetWorkManager.client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+		NetWorkManager.client.Connect(IPAddress.Loopback, ((IPEndPoint)server.LocalEndpoint).Port);
+		Socket peer = server.AcceptSocket();
+		peer.ReceiveTimeout = 5000;
+		return peer;
+	}
+
+	// The player (fid 31) at site 2 against a monster (fid 41) at 12, on a loaded battle map.
+	static void Seat()
+	{
+		Battle.battleData = new BattleData();
+		Battle.battleData.isA = true;
+		Battle.battleData.playerSite = 2;
+		Battle.battleData.fighters[2] = new FighterData { fid = 31, id = 7, type = StateData.fighterType.PLAYER, hp = 100, hpmax = 100 };
+		Battle.battleData.fighters[12] = new FighterData { fid = 41, rid = 300, type = StateData.fighterType.MONSTER, hp = 50, hpmax = 50 };
+		Battle.battleData.mapReady = true;
+	}
+
+	// A new round: the role's part.
+	static void Round()
+	{
+		GControl.AddMessage(GControl.GEvent.BattleState, 0, StateData.fState.ROLEPART);
+		Engine.Step(0.02f);
+	}
+
+	static void Click(MonoBehaviour button)
+	{
+		button.gameObject.SendMessage("OnClick");
+		Engine.Step(0.02f);
+	}
+
+	static void Seat(byte site)
+	{
+		GameObject seat = Battle.We[site].gameObject;
+		UIEventListener.Get(seat).onClick(seat);
+		Engine.Step(0.02f);
+	}
+
+	// A list's cell, named as the lists name them (a skill's id, a bag entry's index, a pet's id), and its button.
+	static T Cell<T>(string name) where T : MonoBehaviour
+	{
+		GameObject cell = new GameObject();
+		cell.name = name;
+		GameObject bg = new GameObject();
+		bg.transform.parent = cell.transform;
+		return bg.AddComponent<T>();
+	}
+
+	static NewBattlePanel_RoleMenuControl Role(NewBattlePanel_RoleMenuControl.ButType type)
+	{
+		NewBattlePanel_RoleMenuControl b = new GameObject().AddComponent<NewBattlePanel_RoleMenuControl>();
+		b.Type = type;
+		return b;
+	}
+
+	static NewBattlePanel_PetMenuControl Pet(NewBattlePanel_PetMenuControl.ButType type)
+	{
+		NewBattlePanel_PetMenuControl b = new GameObject().AddComponent<NewBattlePanel_PetMenuControl>();
+		b.Type = type;
+		return b;
+	}
+
+	// The next packet that the game sent: its protocol, then 5001's fields (order, own fid, target fid, skill or item).
+	static (int, byte, int, int, int) Sent(Socket peer)
+	{
+		byte[] head = new byte[4];
+		for (int n = 0; n < 4; )
+			n += peer.Receive(head, n, 4 - n, SocketFlags.None);
+		byte[] p = new byte[(head[2] << 8 | head[3]) - 4];
+		for (int n = 0; n < p.Length; )
+			n += peer.Receive(p, n, p.Length - n, SocketFlags.None);
+		int At(int i) { return p[i] << 24 | p[i + 1] << 16 | p[i + 2] << 8 | p[i + 3]; }
+		return p.Length < 15 ? (p[0] << 8 | p[1], (byte)0, 0, 0, 0) : (p[0] << 8 | p[1], p[2], At(3), At(7), At(11));
+	}
+
+	// 6008: one fighter (monster 300) joins at a wire site, in a new wave (wave > 0) or summoned (0).
+	static SendPackaging Joining(byte wave, int fid, StateData.fighterType type, int id, byte site)
+	{
+		SendPackaging sp = new SendPackaging(6008);
+		sp.addByte(wave);
+		sp.addByte(1);
+		sp.addInt(fid);
+		sp.addByte((byte)type);
+		sp.addInt(id);
+		sp.addInt(300);
+		sp.addByte(site);
+		for (int i = 0; i < 4; i++)
+			sp.addInt(60);
+		return sp;
 	}
 
 	static void Fighter(SendPackaging sp, int fid, StateData.fighterType type, int id, int rid, byte site)
@@ -110,20 +205,9 @@ public class BattleTests
 	public void AttackFromTheRoleMenuGoesOutOnTheClickedFighter()
 	{
 		World();
-		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
-		server.Start();
-		NetWorkManager.client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-		NetWorkManager.client.Connect(IPAddress.Loopback, ((IPEndPoint)server.LocalEndpoint).Port);
-		using Socket peer = server.AcceptSocket();
-		peer.ReceiveTimeout = 5000;
-
-		Battle.battleData = new BattleData();
-		Battle.battleData.playerSite = 2;
-		Battle.battleData.fighters[2] = new FighterData { fid = 31, id = 7, type = StateData.fighterType.PLAYER, hp = 100, hpmax = 100 };
-		Battle.battleData.fighters[12] = new FighterData { fid = 41, rid = 300, type = StateData.fighterType.MONSTER, hp = 50, hpmax = 50 };
-		Battle.battleData.mapReady = true;
-		GControl.AddMessage(GControl.GEvent.BattleState, 0, StateData.fState.ROLEPART);
-		Engine.Step(0.02f);
+		using Socket peer = Connect(out TcpListener server);
+		Seat();
+		Round();
 
 		NewBattlePanel_RoleMenuControl atk = new GameObject().AddComponent<NewBattlePanel_RoleMenuControl>();
 		atk.Type = NewBattlePanel_RoleMenuControl.ButType.Atk;
@@ -144,5 +228,128 @@ public class BattleTests
 		Assert.Equal(0, peer.Available);
 		NetWorkManager.client.Close();
 		server.Stop();
+	}
+
+	[Fact]
+	public void EachOrderOfTheRoleMenuGoesOutWithItsFields()
+	{
+		World();
+		using Socket peer = Connect(out TcpListener server);
+		NetData.player.petlimit = 99;
+		NetData.player.bag.Clear();
+		NetData.player.bag[0] = new StateData.pBag { fid = 9001, itemid = 700, count = 2 };
+		XmlData.itemTemplate[700] = new XmlData.s_itemTemplate { battle = true };
+		Seat();
+
+		// A skill from the list on the monster; a potion from the bag on herself; a catch; then the orders
+		// that go out at once. With no pet, each ends the round's orders.
+		Round();
+		Click(Cell<NewBattlePanel_RoleSkillCellControl>("21001"));
+		Seat(12);
+		Round();
+		Click(Cell<NewBattlePanel_RoleItemCellControl>("0"));
+		Seat(2);
+		Round();
+		Click(Role(NewBattlePanel_RoleMenuControl.ButType.Catch));
+		Seat(12);
+		foreach (var b in new[] { NewBattlePanel_RoleMenuControl.ButType.Def, NewBattlePanel_RoleMenuControl.ButType.ChangePosition, NewBattlePanel_RoleMenuControl.ButType.Escape })
+		{
+			Round();
+			Click(Role(b));
+			Engine.Step(0.02f);
+			Assert.Equal(StateData.fState.WAIT, Battle.battleData.state);
+		}
+		(int, byte, int, int, int)[] orders = { (5001, 1, 31, 41, 21001), (5001, 2, 31, 31, 9001), (5001, 5, 31, 41, 0), (5001, 3, 31, 31, 0), (5001, 7, 31, 31, 0), (5001, 8, 31, 31, 0) };
+		Assert.Equal(orders, orders.Select(o => Sent(peer)));
+		NetWorkManager.client.Close();
+		server.Stop();
+	}
+
+	[Fact]
+	public void ASummonedPetTakesTheFieldAndGivesItsOwnOrders()
+	{
+		World();
+		Seat();
+		// One pet, resting (ready to come out); its class's common attack is skill 8.
+		NetData.player.petID = 0;
+		NetData.player.pet = new List<int> { 502 };
+		NetData.MD.Clear();
+		NetData.MD[502] = new MonsterData { id = 502, rid = 300, state = StateData.petState.READY };
+		XmlData.monsterTemplate[300] = new XmlData.s_monsterTemplate { prefab = "m", commonAttack = 8 };
+		using Socket peer = Connect(out TcpListener server);
+
+		// The pet list's cell summons the pet: no pet out, so no one is replaced (0).
+		Round();
+		Click(Cell<NewBattlePanel_PetListCellControl>("502"));
+		Assert.Equal((5001, (byte)6, 31, 0, 502), Sent(peer));
+		// The round: the pet fights now (4002), comes in (6008, fid 35 at site 8) and is summoned (6003: one step, 6).
+		SendPackaging state = new SendPackaging(4002);
+		state.addByte(1);
+		state.addInt(502);
+		state.addByte((byte)StateData.petState.FIGHT);
+		state.addByte(0);
+		Receive(state);
+		Receive(Joining(0, 35, StateData.fighterType.PET, 502, 8));
+		SendPackaging flow = new SendPackaging(6003);
+		flow.addByte(1);
+		flow.addByte((byte)Battle.orderType.CALL);
+		flow.addInt(31);
+		flow.addInt(502);
+		flow.addInt(0);
+		flow.addByte(0);
+		flow.addInt(0);
+		flow.addByte(0);
+		flow.addInt(0);
+		flow.addByte(0);
+		flow.addByte(0);
+		Receive(flow);
+		for (int i = 0; i < 60; i++)
+			Engine.Step(0.02f);
+		Assert.Equal((5002, (byte)0, 0, 0, 0), Sent(peer));
+		Assert.Equal((byte)7, Battle.battleData.petSite);
+
+		// Each round the role defends, then the pet's menu gives the pet's order.
+		var got = new List<(int, byte, int, int, int)>();
+		foreach (var b in new[] { NewBattlePanel_PetMenuControl.ButType.Def, NewBattlePanel_PetMenuControl.ButType.Protect, NewBattlePanel_PetMenuControl.ButType.ChangePosition, NewBattlePanel_PetMenuControl.ButType.Atk })
+		{
+			Round();
+			Click(Role(NewBattlePanel_RoleMenuControl.ButType.Def));
+			Assert.Equal((5001, (byte)3, 31, 31, 0), Sent(peer));
+			Assert.Equal(StateData.fState.PETPART, Battle.battleData.state);
+			Click(Pet(b));
+			if (b == NewBattlePanel_PetMenuControl.ButType.Atk)
+				Seat(12);
+			got.Add(Sent(peer));
+		}
+		Assert.Equal(new (int, byte, int, int, int)[] { (5001, 3, 35, 35, 0), (5001, 4, 35, 31, 0), (5001, 7, 35, 35, 0), (5001, 1, 35, 41, 8) }, got);
+		NetWorkManager.client.Close();
+		server.Stop();
+	}
+
+	[Fact]
+	public void ASecondWaveTakesTheFieldAndItsLineIsSaidAtTheNextRound()
+	{
+		World();
+		XmlData.language[5] = "Onward!";
+		Seat();
+		NewBattlePanel.Instance.Open();
+		// After a round: wave 2 (a monster, fid 51, at wire site 13), its line at the next round's start, round 2.
+		Receive(Joining(2, 51, StateData.fighterType.MONSTER, 0, 13));
+		SendPackaging talk = new SendPackaging(6007);
+		talk.addInt(0);
+		talk.addInt(51);
+		talk.addInt(5);
+		talk.addByte((byte)Battle.talkType.Turn);
+		Receive(talk);
+		SendPackaging round = new SendPackaging(6002);
+		round.addInt(2);
+		round.addInt(30);
+		round.addByte(0);
+		Receive(round);
+		Engine.Step(0.02f);
+		BattleData data = Battle.battleData;
+		Assert.Equal((StateData.fState.ROLEPART, 2, (byte)2, 51), (data.state, data.roundNum, data.roundWave, data.fighters[12].fid));
+		Assert.Same(Battle.We[12], data.fighters[12].frame);
+		Assert.Contains("Onward!", NewBattle_DialogGroup.Instance.GetComponentsInChildren<UILabel>(true).Select(l => l.text));
 	}
 }
