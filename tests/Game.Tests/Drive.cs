@@ -1,5 +1,7 @@
 using System.Collections;
 using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -30,6 +32,33 @@ static class Drive
 		if (!RunUntil(() => LoginPanel.Instance != null && LoginPanel.Instance.gameObject.activeInHierarchy, 60)) return false;
 		Click("LoginPanel/Login");
 		return RunUntil(() => ServerPanel.Instance.gameObject.activeSelf, 20);
+	}
+
+	// Starts the servers with the shipped scenario, its servers' game port a free one.
+	public static Servers StartServers()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		string scenario = Path.Combine(Directory.CreateTempSubdirectory("game-").FullName, "scenario.json");
+		File.WriteAllText(scenario, File.ReadAllText(Servers.Scenario).Replace("\"sport\": 18090", "\"sport\": " + port));
+		return Servers.Start(scenario, 0, 0, port);
+	}
+
+	// Starts the servers and the game against them, and runs it into the map's main screen as a new warrior, Wren.
+	public static Servers EnterGame()
+	{
+		Servers s = StartServers();
+		Assert.True(SignIn(s));
+		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+		Assert.True(RunUntil(() => CreatePanel.Instance.GetShow(), 20));
+		Assert.True(UICamera.Type(Find("CreatePanel/NameInput"), "Wren"));
+		Click("CreatePanel/Create");
+		Assert.True(RunUntil(() => GControl.nowState == GControl.gameState.Game && DownloadManager.downList.Count == 0 && TexturePanel.Instance == null, 60));
+		Assert.True(RunUntil(() => s.Log.Contains("game <- 1013 "), 10));
+		return s;
 	}
 
 	// Runs frames in real time until done or the time is up; a notice that waits for a key is kept and gets one.

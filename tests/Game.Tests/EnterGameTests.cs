@@ -1,6 +1,3 @@
-using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -13,37 +10,24 @@ public class EnterGameTests
 	[Fact]
 	public void NewRoleEntersTheMapAndTheMainScreen()
 	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		string scenario = Path.Combine(Directory.CreateTempSubdirectory("enter-").FullName, "scenario.json");
-		File.WriteAllText(scenario, File.ReadAllText(Servers.Scenario).Replace("\"sport\": 18090", "\"sport\": " + port));
-		using Servers s = Servers.Start(scenario, 0, 0, port);
-		try
-		{
-			Assert.True(Drive.SignIn(s));
-			Drive.Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-			Drive.Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-			Assert.True(Drive.RunUntil(() => CreatePanel.Instance.GetShow(), 20));
-			Drive.Click("CreatePanel/MS");
-			Assert.True(UICamera.Type(Drive.Find("CreatePanel/NameInput"), "W"));
-			Drive.Click("CreatePanel/Create");
-			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "请输入2-7个字符，不能含有非法字符。"), 5));
-			Assert.True(UICamera.Type(Drive.Find("CreatePanel/NameInput"), "Wren"));
-			Drive.Click("CreatePanel/Create");
-			Assert.True(Drive.RunUntil(() => GControl.nowState == GControl.gameState.Game && DownloadManager.downList.Count == 0 && TexturePanel.Instance == null, 60));
-			Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- 1013 "), 10));
-			Assert.Equal(new[] { "game <- 1003 s:\"Wren\" b:0 b:24 b:0" }, s.Log.Where(t => t.StartsWith("game <- 1003")));
-			Assert.Contains("game <- 1004 i:10001", s.Log);
-			Assert.Equal("Wren", Avatar.Instance.PlayerName.text);
-			Assert.Equal("5", MainPanel.Instance.LV.text);
-			Assert.Equal("Greenvale", MainPanel.Instance.MapName.text);
-			Assert.Same(NetData.player.frame, NetData.player.mod.parent);
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect(); // its receiving thread stops (the Player parks it) rather than spin once the servers are gone
-		}
+		using Servers s = Drive.StartServers();
+		Assert.True(Drive.SignIn(s));
+		Drive.Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+		Drive.Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+		Assert.True(Drive.RunUntil(() => CreatePanel.Instance.GetShow(), 20));
+		Drive.Click("CreatePanel/MS");
+		Assert.True(UICamera.Type(Drive.Find("CreatePanel/NameInput"), "W"));
+		Drive.Click("CreatePanel/Create");
+		Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "请输入2-7个字符，不能含有非法字符。"), 5));
+		Assert.True(UICamera.Type(Drive.Find("CreatePanel/NameInput"), "Wren"));
+		Drive.Click("CreatePanel/Create");
+		Assert.True(Drive.RunUntil(() => GControl.nowState == GControl.gameState.Game && DownloadManager.downList.Count == 0 && TexturePanel.Instance == null, 60));
+		Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- 1013 "), 10));
+		Assert.Equal(new[] { "game <- 1003 s:\"Wren\" b:0 b:24 b:0" }, s.Log.Where(t => t.StartsWith("game <- 1003")));
+		Assert.Contains("game <- 1004 i:10001", s.Log);
+		Assert.Equal("Wren", Avatar.Instance.PlayerName.text);
+		Assert.Equal("5", MainPanel.Instance.LV.text);
+		Assert.Equal("Greenvale", MainPanel.Instance.MapName.text);
+		Assert.Same(NetData.player.frame, NetData.player.mod.parent);
 	}
 }

@@ -4,7 +4,8 @@ using System.Net.Sockets;
 using UnityEngine;
 
 // The stand-in servers (stubs/Servers, built beside the tests) as a child process: Start waits until they
-// listen, Log holds the lines that they printed, Dispose stops them. A port given as 0 is a free one.
+// listen, Log holds the lines that they printed, Dispose closes the game's connection and stops them. A port
+// given as 0 is a free one.
 public sealed class Servers : IDisposable
 {
 	readonly Process process;
@@ -59,6 +60,7 @@ public sealed class Servers : IDisposable
 
 	public void Dispose()
 	{
+		NetWorkManager.Instance?.DisConnect(); // the game's receiving thread stops (the Player parks it) rather than spin once the servers are gone
 		if (!process.HasExited) process.Kill(true);
 		process.WaitForExit();
 		process.Dispose();
