@@ -12,16 +12,24 @@ public class ChatTests
 	[Fact]
 	public void LineGoesOutOnWorldAndTheServersLinesShow()
 	{
-		using Servers s = Drive.EnterGame();
-		Drive.Click("MainPanel/MainViewPanel/SmallChatBar/m_showObj/Open");
-		Drive.Click("ChatPanel/Send");
-		Assert.True(UICamera.Type(Drive.Find("ChatPanel/inputRoot"), "Hello all"));
-		Drive.Click("ChatPanel/Send");
-		const string rook = "[FF9000](World) [-][00A0EE][g00000]Rook[-][FF9000]: Hi Wren! Ask the *****, not me.[-]";
-		Assert.True(Drive.RunUntil(() => Text("ChatPanel/Scroll/Panel_1/Text").Contains("The arena opens at eight."), 10));
-		Assert.Equal(new[] { "game <- 1100 b:1 s:\"Hello all\"" }, s.Log.Where(t => t.StartsWith("game <- 110")));
-		Assert.Contains(rook, Text("ChatPanel/Scroll/Panel_1/Text"));
-		Assert.Contains(rook, Text("MainPanel/Left/SmallChat/Text"));
-		Assert.True(Drive.RunUntil(() => Text("MainPanel/SystemNotice/label") == "[00A0EE]Rook[-] reached level 10!", 5));
+		using Servers s = Drive.Servers();
+		try
+		{
+			Assert.True(Drive.EnterGame(s));
+			Drive.Click("MainPanel/MainViewPanel/SmallChatBar/m_showObj/Open");
+			Drive.Click("ChatPanel/Send");
+			Assert.True(UICamera.Type(Drive.Find("ChatPanel/inputRoot"), "Hello all"));
+			Drive.Click("ChatPanel/Send");
+			const string rook = "[FF9000](World) [-][00A0EE][g00000]Rook[-][FF9000]: Hi Wren! Ask the *****, not me.[-]";
+			Assert.True(Drive.RunUntil(() => Text("ChatPanel/Scroll/Panel_1/Text").Contains("The arena opens at eight."), 10));
+			Assert.Equal(new[] { "game <- 1100 b:1 s:\"Hello all\"" }, s.Log.Where(t => t.StartsWith("game <- 110")));
+			Assert.Contains(rook, Text("ChatPanel/Scroll/Panel_1/Text"));
+			Assert.Contains(rook, Text("MainPanel/Left/SmallChat/Text"));
+			Assert.True(Drive.RunUntil(() => Text("MainPanel/SystemNotice/label") == "[00A0EE]Rook[-] reached level 10!", 5));
+		}
+		finally
+		{
+			NetWorkManager.Instance?.DisConnect();
+		}
 	}
 }

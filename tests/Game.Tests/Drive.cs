@@ -13,7 +13,7 @@ static class Drive
 
 	// Starts the game as a new player process would, though the tests start it more than once in one process:
 	// the engine, the game's tables, message queues and download queue empty.
-	public static void Start(string login, string assets)
+	public static void Start(string login, string assets, string data = null)
 	{
 		Engine.Reset();
 		foreach (Type t in new[] { typeof(XmlData), typeof(GControl), typeof(UIManager), typeof(DownloadManager) })
@@ -21,7 +21,7 @@ static class Drive
 				if (f.GetValue(null) is IDictionary d) d.Clear();
 				else if (f.GetValue(null) is IList l) l.Clear();
 				else if (f.FieldType == typeof(bool)) f.SetValue(null, false);
-		Player.Start(null, login, assets);
+		Player.Start(data, login, assets);
 	}
 
 	// Starts the game against s, closes the notice, logs in and waits for the server panel.
@@ -32,33 +32,6 @@ static class Drive
 		if (!RunUntil(() => LoginPanel.Instance != null && LoginPanel.Instance.gameObject.activeInHierarchy, 60)) return false;
 		Click("LoginPanel/Login");
 		return RunUntil(() => ServerPanel.Instance.gameObject.activeSelf, 20);
-	}
-
-	// Starts the servers with the shipped scenario, its servers' game port a free one.
-	public static Servers StartServers()
-	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		string scenario = Path.Combine(Directory.CreateTempSubdirectory("game-").FullName, "scenario.json");
-		File.WriteAllText(scenario, File.ReadAllText(Servers.Scenario).Replace("\"sport\": 18090", "\"sport\": " + port));
-		return Servers.Start(scenario, 0, 0, port);
-	}
-
-	// Starts the servers and the game against them, and runs it into the map's main screen as a new warrior, Wren.
-	public static Servers EnterGame()
-	{
-		Servers s = StartServers();
-		Assert.True(SignIn(s));
-		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-		Assert.True(RunUntil(() => CreatePanel.Instance.GetShow(), 20));
-		Assert.True(UICamera.Type(Find("CreatePanel/NameInput"), "Wren"));
-		Click("CreatePanel/Create");
-		Assert.True(RunUntil(() => GControl.nowState == GControl.gameState.Game && DownloadManager.downList.Count == 0 && TexturePanel.Instance == null, 60));
-		Assert.True(RunUntil(() => s.Log.Contains("game <- 1013 "), 10));
-		return s;
 	}
 
 	// Runs frames in real time until done or the time is up; a notice that waits for a key is kept and gets one.
@@ -75,6 +48,56 @@ static class Drive
 			Player.Frame(false);
 		}
 		return true;
+	}
+
+	// The stand-in servers with the shipped scenario, its server list pointing at their game port.
+	public static Servers Servers()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		string scenario = Path.Combine(Directory.CreateTempSubdirectory("scenario-").FullName, "scenario.json");
+		File.WriteAllText(scenario, File.ReadAllText(global::Servers.Scenario).Replace("\"sport\": 18090", "\"sport\": " + port)
+			.Replace("\"../../", "\"" + Path.GetDirectoryName(Resources.Root) + "/").Replace("\"Version\"", "\"" + Path.GetDirectoryName(global::Servers.Scenario) + "/Version\""));
+		return global::Servers.Start(scenario, 0, 0, port);
+	}
+
+	// From the start into the map as enter.txt goes (the new role Wren), until the main screen shows.
+	public static bool EnterGame(Servers s)
+	{
+		if (!SignIn(s)) return false;
+		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+		if (!RunUntil(() => CreatePanel.Instance.GetShow(), 20)) return false;
+		UICamera.Type(Find("CreatePanel/NameInput"), "Wren");
+		Click("CreatePanel/Create");
+		bool entered = RunUntil(() => GControl.nowState == GControl.gameState.Game && DownloadManager.downList.Count == 0 && TexturePanel.Instance == null
+			&& s.Log.Contains("game <- 1013 "), 60);
+		Wait(2);
+		return entered && MainPanel.Instance.gameObject.activeInHierarchy;
+	}
+
+	public static void Wait(double seconds)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		RunUntil(() => clock.Elapsed.TotalSeconds >= seconds, seconds + 1);
+	}
+
+	// A click in the world on the ground's point (x, z), as `mouse X Z`, `click MainPanel`, `key Mouse0` give it.
+	public static void ClickWorld(float x, float z)
+	{
+		Input.mousePosition = new Vector3(x, 0f, z);
+		Click("MainPanel");
+		Input.PressKey(KeyCode.Mouse0);
+		Player.Frame(false);
+	}
+
+	// The lines that the servers logged for a protocol number, once at least one has come.
+	public static string[] Got(Servers s, int protocol)
+	{
+		RunUntil(() => s.Log.Any(t => t.StartsWith("game <- " + protocol + " ")), 5);
+		return s.Log.Where(t => t.StartsWith("game <- " + protocol + " ")).ToArray();
 	}
 
 	public static GameObject Find(string path) { return UIManager.UIMainCamera.Find(path).gameObject; }
