@@ -352,4 +352,30 @@ public class BattleTests
 		Assert.Same(Battle.We[12], data.fighters[12].frame);
 		Assert.Contains("Onward!", NewBattle_DialogGroup.Instance.GetComponentsInChildren<UILabel>(true).Select(l => l.text));
 	}
+
+	[Fact]
+	public void AutoFightGivesTheOrdersOfEachRound()
+	{
+		World();
+		NetData.player.skill.Clear();
+		Seat();
+		NewBattlePanel.Instance.Open();
+		using Socket peer = Connect(out TcpListener server);
+		// Round 1: the button turns auto fight on and the code orders at once; the class's common attack on the
+		// only foe. Round 2: after the auto wait (3 s), again.
+		Round();
+		Click(NewBattlePanel.Instance.AutoBut.GetComponent<NewBattlePanel_Control>());
+		for (int i = 0; i < 5; i++)
+			Engine.Step(0.02f);
+		Assert.Equal((5001, (byte)1, 31, 41, 9), Sent(peer));
+		Battle.battleData.roundNum = 2;
+		Battle.battleData.roundTime = 30;
+		Round();
+		for (int i = 0; i < 250; i++)
+			Engine.Step(0.02f);
+		Assert.Equal((5001, (byte)1, 31, 41, 9), Sent(peer));
+		Assert.Equal(StateData.fState.WAIT, Battle.battleData.state);
+		NetWorkManager.client.Close();
+		server.Stop();
+	}
 }
