@@ -67,6 +67,9 @@ public class GameUIPet_Base : MonoBehaviour
                 LBTool.ShowHeadInfo(LBTool.GetLanguage(-136045), false);
                 return;
             }
+            // Asks before the release; FreePetHandle sends it with the pet id kept in the box.
+            GameUIYesNoBox box = GameUIMessageBox.Instance.ShowYesNoBox("是否放生" + md.name + "？", FreePetHandle);
+            box.data = id;
         }
     }
 
