@@ -1,0 +1,173 @@
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+// The pet jobs against the stand-in servers with stubs/Servers/pets.json (Wren at level 20 with three pets), each from
+// the program's start through the pet screen (or the pet book) to what goes out and what the screen shows.
+[Collection("Engine")]
+public class PetTests
+{
+	// Starts the servers and the game, enters with Wren and opens the screen by the main screen's button.
+	static Servers Enter(string button)
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		string scenario = Path.Combine(Directory.CreateTempSubdirectory("pets-").FullName, "pets.json");
+		File.WriteAllText(scenario, File.ReadAllText(Path.Combine(Path.GetDirectoryName(Servers.Scenario), "pets.json")).Replace("\"sport\": 18090", "\"sport\": " + port));
+		Servers s = Servers.Start(scenario, 0, 0, port);
+		NetData.MD.Clear(); // the pets of an earlier start in this process
+		NetData.player = new PlayerData();
+		Assert.True(Drive.SignIn(s));
+		Drive.Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+		Drive.Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+		Assert.True(Drive.RunUntil(() => MainPanel.Instance != null && MainPanel.Instance.gameObject.activeInHierarchy && NetData.MD.Count == 3
+			&& DownloadManager.downList.Count == 0 && TexturePanel.Instance == null, 60));
+		Drive.Click(button);
+		return s;
+	}
+
+	static void Leave(Servers s)
+	{
+		NetWorkManager.Instance?.DisConnect();
+		s.Dispose();
+	}
+
+	static void Sent(Servers s, string line)
+	{
+		Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- " + line), 10), line);
+		Drive.RunUntil(() => false, 0.3);
+	}
+
+	static string Text(string path) { return Drive.Find(path).GetComponent<UILabel>().text; }
+
+	static string Refusal() { return GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().LastOrDefault()?.text; }
+
+	[Fact]
+	public void DeployedPetFollowsOnTheMainScreenAndARestingOneIsReleasedAndAssists()
+	{
+		Servers s = Enter("MainPanel/RightDown/2_Pet");
+		try
+		{
+			Assert.Equal("[FFFFFF]Stone Turtle", Text("PetPanel/List/Scroll/Grid/1/name"));
+			Drive.Click("PetPanel/List/Scroll/Grid/1/Ready");
+			Sent(s, "3001 i:902 b:1");
+			Drive.Click("PetPanel/List/Scroll/Grid/1/Fight");
+			Sent(s, "3001 i:902 b:2");
+			Assert.Equal("Stone Turtle", PetAvatar.Instance.PetrName.text);
+			Drive.Click("PetPanel/Base/Drop");
+			Assert.True(Drive.RunUntil(() => Refusal() == "Only a resting pet can be released.", 5));
+			Drive.Click("PetPanel/List/Scroll/Grid/2");
+			Drive.Click("PetPanel/Base/Drop");
+			Drive.Click("MessageBoxPanel/FreePetHandle/Yes");
+			Sent(s, "1002 b:2 i:903");
+			Assert.False(NetData.MD.ContainsKey(903));
+			Drive.Click("PetPanel/Tabs/3");
+			Drive.Click("PetPanel/HelpFight/Idle/0");
+			Drive.Click("PetPanel/HelpFight/Seats/0");
+			Sent(s, "3001 i:901 b:3 hex:01");
+			Assert.Equal("[FFFFFF]Ember Fox", Text("PetPanel/HelpFight/Seats/0/yesName"));
+		}
+		finally { Leave(s); }
+	}
+
+	[Fact]
+	public void SkillBookIsLearntIntoTheEmptySlotAndASkillDeleted()
+	{
+		Servers s = Enter("MainPanel/RightDown/2_Pet");
+		try
+		{
+			Drive.Click("PetPanel/Tabs/1");
+			Drive.Click("PetPanel/Skill/Update");
+			Assert.True(Drive.RunUntil(() => Refusal() == "请选择右侧技能书", 5));
+			Drive.Click("PetPanel/Skill/Have/1");
+			Drive.Click("PetPanel/Skill/Books/Grid/0");
+			Drive.Click("PetPanel/Skill/Update");
+			Sent(s, "3009 i:901 b:6 b:1 i:501");
+			Assert.Equal("[40FF40]Flame Bite", Text("PetPanel/Skill/Have/1/name"));
+			Assert.False(Drive.Find("PetPanel/Skill/Books/Grid/1").activeSelf);
+			Drive.Click("PetPanel/Skill/Have/0");
+			Drive.Click("PetPanel/Skill/Delete");
+			Sent(s, "3002 i:901 b:5");
+			Assert.Equal("", Text("PetPanel/Skill/Have/0/name"));
+		}
+		finally { Leave(s); }
+	}
+
+	[Fact]
+	public void TrainingTrainsSpeedsUpAndOpensAPlaceForGold()
+	{
+		Servers s = Enter("MainPanel/RightDown/2_Pet");
+		try
+		{
+			Drive.Click("PetPanel/Tabs/2");
+			Sent(s, "3012 ");
+			Drive.Click("PetPanel/Train/0/rootDownTrain/Train");
+			Sent(s, "3007 i:901 b:1 b:1");
+			Assert.Equal("70/300", Text("PetPanel/Train/0/rootUpTrain/expLabel"));
+			Drive.Click("PetPanel/Train/0/rootDownTrain/Speed");
+			Drive.Click("MessageBoxPanel/IfClearTime/Yes");
+			Sent(s, "3013 b:1");
+			Drive.Click("PetPanel/Train/2/rootDownLock/Open");
+			Drive.Click("MessageBoxPanel/OpenResule/Yes");
+			Assert.True(Drive.RunUntil(() => Refusal() == "Not enough items.", 5));
+			Drive.Click("MessageBoxPanel/OpenResule/twoBox");
+			Drive.Click("MessageBoxPanel/OpenResule/Yes");
+			Sent(s, "3008 b:4 b:1");
+			Assert.Equal("请放入宠物", Text("PetPanel/Train/2/rootUpMsg/msg"));
+		}
+		finally { Leave(s); }
+	}
+
+	[Fact]
+	public void AdvanceAndQualityUpShowTheAttributesAfter()
+	{
+		Servers s = Enter("MainPanel/RightDown/2_Pet");
+		try
+		{
+			Drive.Click("PetPanel/Tabs/4");
+			Drive.Click("PetPanel/List/Scroll/Grid/1");
+			Drive.Click("PetPanel/Plant/Up");
+			Assert.True(Drive.RunUntil(() => Refusal() == "宠物达到2级才能培养", 5));
+			Drive.Click("PetPanel/List/Scroll/Grid/0");
+			Assert.Equal("[00FF00]2", Text("PetPanel/Plant/itemNum"));
+			Drive.Click("PetPanel/Plant/Up");
+			Sent(s, "3005 i:901");
+			Assert.Equal(("2阶", "[FF0000]4"), (Text("PetPanel/Plant/subLabel"), Text("PetPanel/Plant/itemNum")));
+			Drive.Click("PetPanel/Tabs/5");
+			string after = Text("PetPanel/UpQuality/New0");
+			Drive.Click("PetPanel/UpQuality/Update");
+			Assert.True(Drive.RunUntil(() => Refusal() == "请选择下方宠物或碎片", 5));
+			Drive.Click("PetPanel/UpQuality/Grid/0");
+			Drive.Click("PetPanel/UpQuality/Update");
+			Sent(s, "3003 i:901 b:1 b:0 i:903 i:1"); // the resting second fox
+			Assert.Equal(after, Text("PetPanel/UpQuality/Old0"));
+		}
+		finally { Leave(s); }
+	}
+
+	[Fact]
+	public void PetBookComposesAPetFromEnoughShards()
+	{
+		Servers s = Enter("MainPanel/RightUp/PetMap");
+		try
+		{
+			const string items = "PetMapPanel/rootList/Scroll/Grid/0/New Game Object/";
+			Assert.Equal("3/10", Text(items + "0/petPartsLabel"));
+			Drive.Click("PetMapPanel/rootList/Attrs/Water");
+			Assert.Equal("[FFFFFF]Mist Heron", Text(items + "0/petName"));
+			Drive.Click("PetMapPanel/rootList/Attrs/All");
+			Drive.Click(items + "0/Card");
+			Drive.Click("PetMapPanel/rootShow/Change");
+			Assert.True(Drive.RunUntil(() => Refusal() == "碎片数量不足", 5));
+			Drive.Click("PetMapPanel/rootShow/Back");
+			Drive.Click(items + "2/Card");
+			Drive.Click("PetMapPanel/rootShow/Change");
+			Sent(s, "3017 i:8103");
+			Assert.Equal(8103, NetData.MD[904].rid);
+		}
+		finally { Leave(s); }
+	}
+}
