@@ -36,7 +36,7 @@ public class InputControl : MonoBehaviour
 	bool walking;
 	Vector3 dest;
 	float stop, sendTime = -GameData.MOVE_SEND_TIME;
-	int gate, wayIndex;
+	int wayIndex;
 	List<Vector3> way;
 
 	void Awake()
@@ -85,18 +85,24 @@ public class InputControl : MonoBehaviour
 			return;
 		}
 		walking = false;
-		if (gate != 0)
-		{
-			NetWorkManager.Transfer_NpcOrGate(1, gate);
-			gate = 0;
-			if (functionScene == NetData.player.sceneID)
-			{
-				functionScene = 0;
-				goType = StateData.gameType.NONE;
-			}
-		}
-		else if (goType != StateData.gameType.NONE)
+		if (goType != StateData.gameType.NONE && goType != StateData.gameType.GATE)
 			Arrive();
+	}
+	/// <summary>
+	/// The player's collider enters a gate (InstanceManager.InstanceGate): the server carries the
+	/// player through it (1015). A walk to a target in that gate's map goes on there.
+	/// </summary>
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.tag != GameData.TAG_GATE)
+			return;
+		walking = false;
+		NetWorkManager.Transfer_NpcOrGate(1, int.Parse(other.name));
+		if (functionScene == NetData.player.sceneID)
+		{
+			functionScene = 0;
+			goType = StateData.gameType.NONE;
+		}
 	}
 	/// <summary>
 	/// A press on the map's background: walks to the ground point, or to the NPC or treasure under
@@ -154,7 +160,6 @@ public class InputControl : MonoBehaviour
 					if (XmlData.gateTemplate[g].targetMapId == scene)
 					{
 						Walk(map.gate[g], 0f);
-						gate = g;
 						return;
 					}
 			NetWorkManager.Transfer_NpcOrGate(0, scene, id);
@@ -175,7 +180,6 @@ public class InputControl : MonoBehaviour
 				break;
 			case StateData.gameType.GATE:
 				Walk(map.gate[id], 0f);
-				gate = id;
 				break;
 			case StateData.gameType.MONSTER:
 				if (map.way == null || map.way.Count == 0)
@@ -198,7 +202,7 @@ public class InputControl : MonoBehaviour
 			NetWorkManager.Logic_Move(transform.position);
 		walking = false;
 		way = null;
-		wayIndex = gate = 0;
+		wayIndex = 0;
 		goType = StateData.gameType.NONE;
 		functionScene = 0;
 	}

@@ -33,7 +33,8 @@ public class InstanceManager : MonoBehaviour
         target = targetPrefab;
         // Shared effects are requested at startup. Later code asks for them by these names with
         // GetDownloaded and gets nothing if the download has not finished.
-        DownloadManager.AddDown(Gate, StateData.gameType.EFFECT, StateData.instanceState.BIND, null);
+        // The gate's effect is asked for as NORMAL: InstanceEffect keeps it as gatePrefab (a BIND one without an object to bind to is dropped).
+        DownloadManager.AddDown(Gate, StateData.gameType.EFFECT, StateData.instanceState.NORMAL, null);
         DownloadManager.AddDown(MySmallMap, StateData.gameType.EFFECT, StateData.instanceState.BIND, null);
         DownloadManager.AddDown(Collect_Head, StateData.gameType.EFFECT, StateData.instanceState.BIND, null);
         DownloadManager.AddDown(Way_Head, StateData.gameType.EFFECT, StateData.instanceState.BIND, null);

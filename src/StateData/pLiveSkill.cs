@@ -1,9 +1,9 @@
 namespace StateData
 {
 	/// <summary>
-	/// A collect or produce skill (2300).
+	/// A collect or produce skill (2300); a value: level 0 until one is learned.
 	/// </summary>
-	public class pLiveSkill
+	public struct pLiveSkill
 	{
 		public liveSKillSubType type;
 		public byte level;

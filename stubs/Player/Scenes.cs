@@ -94,7 +94,7 @@ public static class Scenes
 
 	// Game (loaded additively over the map): the main camera and its rig (CameraControl, which takes the camera and
 	// follows the player), the light, the ground "LBTerrain" (a wide box on the ground layer, which the walk and
-	// the clicks on the map hit), and under the "Game" root the player's own avatar: MoveMotor, then InputControl.
+	// the clicks on the map hit), and under the "Game" root the player's own avatar: MoveMotor, its collider (which enters the gates), then InputControl.
 	public static void BuildGame()
 	{
 		GameObject cam = Root("Main Camera"), light = Root("Directional light"), ground = Root("LBTerrain"), game = Root("Game"), rig = Root("CameraRig");
@@ -109,6 +109,7 @@ public static class Scenes
 		GameObject player = Child("Player", game.transform);
 		player.tag = GameData.TAG_PLAYER;
 		player.AddComponent<MoveMotor>();
+		player.AddComponent<CharacterController>();
 		player.AddComponent<InputControl>();
 		rig.AddComponent<CameraControl>().player = player.transform;
 		foreach (GameObject g in new[] { cam, light, ground, game, rig }) g.SetActive(true);

@@ -1,5 +1,6 @@
 // Stands in for the Unity player's screen: finds objects by path and prints the active objects as text, one a
-// line, indented, with what their widgets show and whether they take clicks.
+// line, indented, with what their widgets show and whether they take clicks; things in the world with a collider,
+// where they stand (x, z).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,6 +46,8 @@ static class TextScreen
 	{
 		if (!t.gameObject.activeInHierarchy) return;
 		string d = UICamera.Describe(t.gameObject) + Button(t.gameObject);
+		if (t.GetComponent<Collider>() != null && (UIManager.UIMainCamera == null || t.root != UIManager.UIMainCamera.root))
+			d += FormattableString.Invariant($" at ({t.position.x:0.#}, {t.position.z:0.#})");
 		Console.WriteLine(new string(' ', 2 * depth) + t.name + (d.Length > 0 ? "  " + d.Trim() : ""));
 		foreach (Transform k in t) Print(k, depth + 1);
 	}

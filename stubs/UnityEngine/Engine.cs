@@ -2,7 +2,7 @@
 //
 // Frame driver, for the program that plays the part of the Unity player:
 //   Engine.Step(float deltaTime)  runs one frame: time advances, queued calls (Engine.Later), pending Start,
-//                                 Update, coroutines, invokes, LateUpdate, a pending Application.LoadLevel*,
+//                                 Update, trigger entries, coroutines, invokes, LateUpdate, a pending Application.LoadLevel*,
 //                                 then the destroys that are due.
 //   Engine.Reset()                forgets every object, coroutine, invoke, key and the time (for tests).
 //   Engine.QuitRequested          set by Application.Quit().
@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in all.ToArray()) g.destroyed = true;
-			all.Clear(); behs.Clear(); cos.Clear(); invokes.Clear(); destroyQueue.Clear(); later.Clear();
+			all.Clear(); behs.Clear(); touching.Clear(); cos.Clear(); invokes.Clear(); destroyQueue.Clear(); later.Clear();
 			pendingLoad = null; QuitRequested = false; Application.loadedLevelName = null;
 			Time.Reset();
 			Input.Reset();
@@ -53,6 +53,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in list)
 				if (!mb.started && Runs(mb)) { mb.started = true; Call(mb, "Start", null, false); }
 			foreach (MonoBehaviour mb in list) if (mb.started && Runs(mb)) Call(mb, "Update", null, false);
+			Triggers();
 			RunCoroutines();
 			foreach (Invocation i in invokes.ToArray())
 			{
@@ -64,6 +65,28 @@ namespace UnityEngine
 			if (pendingLoad != null) { Action a = pendingLoad; pendingLoad = null; Guard(a); }
 			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
 				if (d.Value <= Time.time) { destroyQueue.Remove(d); if (!d.Key.destroyed) Kill(d.Key); }
+		}
+
+		// A character controller that comes within reach of a trigger collider (their radii apart on the ground, scaled
+		// with their objects) sends OnTriggerEnter(that collider) to its object's scripts, and the trigger's object
+		// gets OnTriggerEnter(the controller); once, until they part.
+		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static void Triggers()
+		{
+			List<Collider> on = all.Where(g => !g.destroyed && g.activeInHierarchy).Select(g => g.GetComponent<Collider>()).Where(c => c != null && c.enabled).ToList();
+			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			foreach (Collider c in on.Where(c => c is CharacterController))
+				foreach (Collider t in on.Where(t => t.isTrigger))
+				{
+					Vector3 a = c.transform.position, b = t.transform.position;
+					float reach = 0.5f * c.transform.lossyScale.x + (t is SphereCollider s ? s.radius : 0.5f) * t.transform.lossyScale.x;
+					if ((a.x - b.x) * (a.x - b.x) + (a.z - b.z) * (a.z - b.z) > reach * reach) continue;
+					now.Add((c, t));
+					if (touching.Contains((c, t))) continue;
+					c.gameObject.SendMessage("OnTriggerEnter", t, SendMessageOptions.DontRequireReceiver);
+					t.gameObject.SendMessage("OnTriggerEnter", c, SendMessageOptions.DontRequireReceiver);
+				}
+			touching = now;
 		}
 
 		static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.on && mb.go.activeInHierarchy; }

@@ -58,10 +58,12 @@ namespace UnityEngine
 
 	// A placeholder bundle: any bytes. Its main asset is a blank object named after the file; the kind comes from
 	// the file's first word if that names one (GameObject, Texture2D, AudioClip), else from the folder in its path
-	// (icon: Texture2D, audio: AudioClip, scene: none, other: a GameObject template with an Animator).
+	// (icon: Texture2D, audio: AudioClip, scene: none, other: a GameObject template with an Animator). A model's
+	// file may name the bones under it after its first word, one path a line (as "Bip001 Prop1/Staff").
 	public class AssetBundle : Object
 	{
 		string kind;
+		string[] bones;
 		Object main;
 		internal AssetBundle(string path, byte[] data)
 		{
@@ -70,19 +72,35 @@ namespace UnityEngine
 			string p = path.Replace('\\', '/');
 			kind = head.StartsWith("Texture2D") || p.Contains("/icon/") ? "Texture2D" : head.StartsWith("AudioClip") || p.Contains("/audio/") ? "AudioClip"
 				: head.StartsWith("GameObject") || !p.Contains("/scene/") ? "GameObject" : "";
+			bones = head.StartsWith("GameObject") ? Encoding.UTF8.GetString(data).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)[1..] : new string[0];
 		}
 		public Object mainAsset
 		{
 			get
 			{
 				if (main == null && !destroyed)
-					main = kind == "Texture2D" ? new Texture2D(64, 64) : kind == "AudioClip" ? new AudioClip { length = 1f } : kind == "GameObject" ? Model(name) : (Object)null;
+					main = kind == "Texture2D" ? new Texture2D(64, 64) : kind == "AudioClip" ? new AudioClip { length = 1f } : kind == "GameObject" ? Model(name, bones) : (Object)null;
 				if (main != null) main.name = name;
 				return main;
 			}
 		}
 		// A model in a bundle carries its Animator, which the game's scripts drive.
-		static GameObject Model(string name) { GameObject g = new GameObject(name, true); g.AddComponent<Animator>(); return g; }
+		static GameObject Model(string name, string[] bones)
+		{
+			GameObject g = new GameObject(name, true);
+			g.AddComponent<Animator>();
+			foreach (string path in bones)
+			{
+				Transform at = g.transform;
+				foreach (string n in path.Split('/'))
+				{
+					Transform k = at.Find(n);
+					if (k == null) (k = new GameObject(n, true).transform).parent = at;
+					at = k;
+				}
+			}
+			return g;
+		}
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			if (unloadAllLoadedObjects && main != null) main.destroyed = true;

@@ -32,6 +32,30 @@ static class Drive
 		return RunUntil(() => ServerPanel.Instance.gameObject.activeSelf, 20);
 	}
 
+	// Signs in on s and enters the game with a new role, Wren, as enter.txt does; true once the map has loaded (1013).
+	public static bool Enter(Servers s)
+	{
+		if (!SignIn(s)) return false;
+		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
+		if (!RunUntil(() => CreatePanel.Instance.GetShow(), 20)) return false;
+		Click("CreatePanel/ZS");
+		Assert.True(UICamera.Type(Find("CreatePanel/NameInput"), "Wren"));
+		Click("CreatePanel/Create");
+		if (!RunUntil(() => GControl.nowState == GControl.gameState.Game && s.Log.Contains("game <- 1013 ") && MainPanel.Instance != null && MainPanel.Instance.gameObject.activeInHierarchy, 60)) return false;
+		for (int i = 0; i < 60; i++) Player.Frame(false);
+		return true;
+	}
+
+	// A press on the map's ground at (x, z), as the Player's mouse command and a click on the main screen make it.
+	public static void Press(float x, float z)
+	{
+		Input.mousePosition = new Vector3(x, 0f, z);
+		Click("MainPanel");
+		Input.PressKey(KeyCode.Mouse0);
+		Player.Frame(false);
+	}
+
 	// Runs frames in real time until done or the time is up; a notice that waits for a key is kept and gets one.
 	public static bool RunUntil(Func<bool> done, double seconds)
 	{
