@@ -171,7 +171,8 @@ public class UISlider : MonoBehaviour
 	}
 }
 
-// A text field: label shows text, or defaultText while empty. Submitting sends OnSubmit(text) to its own object.
+// A text field: label shows text, or defaultText while empty. Submitting sends functionName(text) to eventReceiver
+// (or to its own object).
 public class UIInput : MonoBehaviour
 {
 	public enum KeyboardType { Default }
@@ -180,6 +181,8 @@ public class UIInput : MonoBehaviour
 	public string defaultText = "";
 	public int maxChars;
 	public KeyboardType type;
+	public GameObject eventReceiver;
+	public string functionName = "OnSubmit";
 	string mText = "";
 
 	public string text
@@ -194,7 +197,7 @@ public class UIInput : MonoBehaviour
 
 	public bool selected { get { return UICamera.selectedObject == gameObject; } }
 
-	internal void Submit() { gameObject.SendMessage("OnSubmit", mText, SendMessageOptions.DontRequireReceiver); }
+	internal void Submit() { NGUITools.Send(this, eventReceiver, functionName, mText); }
 }
 
 // A choice among items: textLabel shows the selection; a change sends functionName(selection) to

@@ -74,28 +74,33 @@ static class Drive
 		return true;
 	}
 
-	// The stand-in servers with the shipped scenario, its server list pointing at their game port.
-	public static Servers Servers()
+	// The stand-in servers with the shipped scenario (or another in stubs/Servers), its server list pointing at their
+	// game port.
+	public static Servers Servers(string name = "scenario")
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
 		int port = ((IPEndPoint)l.LocalEndpoint).Port;
 		l.Stop();
 		string scenario = Path.Combine(Directory.CreateTempSubdirectory("scenario-").FullName, "scenario.json");
-		File.WriteAllText(scenario, File.ReadAllText(global::Servers.Scenario).Replace("\"sport\": 18090", "\"sport\": " + port)
+		File.WriteAllText(scenario, File.ReadAllText(Path.Combine(Path.GetDirectoryName(global::Servers.Scenario), name + ".json")).Replace("\"sport\": 18090", "\"sport\": " + port)
 			.Replace("\"../../", "\"" + Path.GetDirectoryName(Resources.Root) + "/").Replace("\"Version\"", "\"" + Path.GetDirectoryName(global::Servers.Scenario) + "/Version\""));
 		return global::Servers.Start(scenario, 0, 0, port);
 	}
 
-	// From the start into the map as enter.txt goes (the new role Wren), until the main screen shows.
+	// From the start into the map as enter.txt goes (a new role, Wren, where the account has none), until the main
+	// screen shows.
 	public static bool EnterGame(Servers s)
 	{
 		if (!SignIn(s)) return false;
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-		if (!RunUntil(() => CreatePanel.Instance.GetShow(), 20)) return false;
-		UICamera.Type(Find("CreatePanel/NameInput"), "Wren");
-		Click("CreatePanel/Create");
+		if (!RunUntil(() => CreatePanel.Instance.GetShow() || s.Log.Any(t => t.StartsWith("game <- 1004 ")), 20)) return false;
+		if (CreatePanel.Instance.GetShow())
+		{
+			UICamera.Type(Find("CreatePanel/NameInput"), "Wren");
+			Click("CreatePanel/Create");
+		}
 		bool entered = RunUntil(() => GControl.nowState == GControl.gameState.Game && DownloadManager.downList.Count == 0 && TexturePanel.Instance == null
 			&& s.Log.Contains("game <- 1013 "), 60);
 		Wait(2);
@@ -106,15 +111,6 @@ static class Drive
 	{
 		Stopwatch clock = Stopwatch.StartNew();
 		RunUntil(() => clock.Elapsed.TotalSeconds >= seconds, seconds + 1);
-	}
-
-	// A click in the world on the ground's point (x, z), as `mouse X Z`, `click MainPanel`, `key Mouse0` give it.
-	public static void ClickWorld(float x, float z)
-	{
-		Input.mousePosition = new Vector3(x, 0f, z);
-		Click("MainPanel");
-		Input.PressKey(KeyCode.Mouse0);
-		Player.Frame(false);
 	}
 
 	// The lines that the servers logged for a protocol number, once at least one has come.

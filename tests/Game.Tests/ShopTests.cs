@@ -12,7 +12,7 @@ public class ShopTests
 		try
 		{
 			Assert.True(Drive.EnterGame(s));
-			Drive.ClickWorld(14, 30);
+			Drive.Press(14, 30);
 			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 			Drive.Click("NewNpcPanel/Function");
 			Assert.True(Drive.RunUntil(() => StorePanel.Instance.GetShow(), 5));
@@ -56,6 +56,41 @@ public class ShopTests
 			Assert.Equal("[00FF00]50[-]/32", Drive.Find("MessageBoxPanel/quickBuyRoot(Clone)/pay").GetComponent<UILabel>().text);
 			Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Yes");
 			Assert.Equal(new[] { "game <- 1050 i:19002 b:2 b:7" }, Drive.Got(s, 1050));
+		}
+		finally
+		{
+			NetWorkManager.Instance?.DisConnect();
+		}
+	}
+
+	// Sage (veteran.json, level 20) opens the auction from the main screen: the search (19003) lists two goods; the
+	// first bought after the yes/no box (19002), the list searched again; the bag's ore put up at 40 gold (19001); my
+	// sales (19007) list it and CanelBuy takes it back (19006).
+	[Fact]
+	public void AuctionSearchesBuysSellsAndTakesBack()
+	{
+		using Servers s = Drive.Servers("veteran");
+		try
+		{
+			Assert.True(Drive.EnterGame(s));
+			Drive.Click("MainPanel/RightDown/10_Auction");
+			Assert.True(Drive.RunUntil(() => Drive.Find("AuctionPanel/Search/List/Grid").transform.childCount == 2, 5));
+			Assert.Equal("[40FF40]Blue Potion", Drive.Find("AuctionPanel/Search/List/Grid/0/name").GetComponent<UILabel>().text);
+			Drive.Click("AuctionPanel/Search/List/Grid/0/Buy");
+			Drive.Click("MessageBoxPanel/But_Result/Yes");
+			Assert.Equal(new[] { "game <- 19002 i:7001" }, Drive.Got(s, 19002));
+			Assert.True(Drive.RunUntil(() => s.Log.Count(t => t.StartsWith("game <- 19003 ")) == 2, 5));
+
+			Drive.Click("AuctionPanel/Choose/Grid/1");
+			Drive.Click("AuctionPanel/Sell/RootBag/PackagePanel(Clone)/ItemGrid/0");
+			Assert.True(UICamera.Type(Drive.Find("AuctionPanel/Sell/Price"), "40"));
+			Drive.Click("AuctionPanel/Sell/Sell");
+			Assert.Equal(new[] { "game <- 19001 i:601 b:1 i:40" }, Drive.Got(s, 19001));
+
+			Drive.Click("AuctionPanel/Choose/Grid/2");
+			Assert.True(Drive.RunUntil(() => Drive.Find("AuctionPanel/Mine/List/Grid").transform.childCount == 1, 5));
+			Drive.Click("AuctionPanel/Mine/List/Grid/0/CanelBuy");
+			Assert.Equal(new[] { "game <- 19006 i:7003" }, Drive.Got(s, 19006));
 		}
 		finally
 		{
