@@ -8,8 +8,8 @@ using Xunit;
 [Collection("Engine")]
 public class PetTests
 {
-	// Starts the servers and the game, enters with Wren and opens the screen by the main screen's button.
-	static Servers Enter(string button)
+	// Starts the servers and the game, enters with Wren and opens the screen by the main screen's button (if any).
+	internal static Servers Enter(string button)
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
@@ -25,25 +25,25 @@ public class PetTests
 		Drive.Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
 		Assert.True(Drive.RunUntil(() => MainPanel.Instance != null && MainPanel.Instance.gameObject.activeInHierarchy && NetData.MD.Count == 3
 			&& DownloadManager.downList.Count == 0 && TexturePanel.Instance == null, 60));
-		Drive.Click(button);
+		if (button != null) Drive.Click(button);
 		return s;
 	}
 
-	static void Leave(Servers s)
+	internal static void Leave(Servers s)
 	{
 		NetWorkManager.Instance?.DisConnect();
 		s.Dispose();
 	}
 
-	static void Sent(Servers s, string line)
+	internal static void Sent(Servers s, string line)
 	{
 		Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- " + line), 10), line);
 		Drive.RunUntil(() => false, 0.3);
 	}
 
-	static string Text(string path) { return Drive.Find(path).GetComponent<UILabel>().text; }
+	internal static string Text(string path) { return Drive.Find(path).GetComponent<UILabel>().text; }
 
-	static string Refusal() { return GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().LastOrDefault()?.text; }
+	internal static string Refusal() { return GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().LastOrDefault()?.text; }
 
 	[Fact]
 	public void DeployedPetFollowsOnTheMainScreenAndARestingOneIsReleasedAndAssists()
