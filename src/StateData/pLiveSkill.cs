@@ -1,8 +1,7 @@
 namespace StateData
 {
 	/// <summary>
-	/// A collect or produce skill (2300). A value, as the crafting screens and the maps read it: a player who has learnt
-	/// none holds level 0.
+	/// A collect or produce skill (2300); a value: level 0 until one is learned.
 	/// </summary>
 	public struct pLiveSkill
 	{

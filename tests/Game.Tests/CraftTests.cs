@@ -4,12 +4,22 @@ using Xunit;
 [Collection("Engine")]
 public class CraftTests
 {
-	static void Tobin()
+	// Tobin's Crafts button opens the crafts to learn; Forging is learnt (1300), after Alchemy (level 30) is refused.
+	static void LearnForging(Servers s, bool alchemyFirst)
 	{
 		Drive.ClickWorld(28, 26);
 		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 		Drive.Click("NewNpcPanel/Function");
-		Assert.True(GameUILiveSkillLearn.Instance.GetShow());
+		Drive.Click("LiveSkillLearn/root/Grid/1/ButtonStudy");
+		if (alchemyFirst)
+		{
+			Drive.Click("LiveSkillLearn/pInfoRoot/Choose/Grid/1");
+			Drive.Click("LiveSkillLearn/pInfoRoot/Learn");
+			Assert.True(Drive.RunUntil(() => PetTests.Refusal() == "Your level is too low to learn it.", 5));
+			Drive.Click("LiveSkillLearn/pInfoRoot/Choose/Grid/0");
+		}
+		Drive.Click("LiveSkillLearn/pInfoRoot/Learn");
+		PetTests.Sent(s, "1300 i:4 i:22");
 	}
 
 	// A craft above the player's level is refused; Forging is learnt (1300) and shown, then forgotten after the
@@ -20,14 +30,7 @@ public class CraftTests
 		Servers s = PetTests.Enter(null);
 		try
 		{
-			Tobin();
-			Drive.Click("LiveSkillLearn/root/Grid/1/ButtonStudy");
-			Drive.Click("LiveSkillLearn/pInfoRoot/Choose/Grid/1");
-			Drive.Click("LiveSkillLearn/pInfoRoot/Learn");
-			Assert.True(Drive.RunUntil(() => PetTests.Refusal() == "Your level is too low to learn it.", 5));
-			Drive.Click("LiveSkillLearn/pInfoRoot/Choose/Grid/0");
-			Drive.Click("LiveSkillLearn/pInfoRoot/Learn");
-			PetTests.Sent(s, "1300 i:4 i:22");
+			LearnForging(s, true);
 			Assert.Equal(("Forging", "Novice"), (PetTests.Text("LiveSkillLearn/root/Grid/1/Name/Name"), PetTests.Text("LiveSkillLearn/root/Grid/1/Name/Lv")));
 			Drive.Click("LiveSkillLearn/root/Grid/1/ButtonForget");
 			Drive.Click("MessageBoxPanel/pForgetResult/Yes");
@@ -45,10 +48,7 @@ public class CraftTests
 		Servers s = PetTests.Enter(null);
 		try
 		{
-			Tobin();
-			Drive.Click("LiveSkillLearn/root/Grid/1/ButtonStudy");
-			Drive.Click("LiveSkillLearn/pInfoRoot/Learn");
-			PetTests.Sent(s, "1300 i:4 i:22");
+			LearnForging(s, false);
 			Drive.Click("LiveSkillLearn/root/Grid/1/ButtonMake");
 			Drive.Click("ProductionPanel/Forge/Left/Table/0/Open");
 			Drive.Click("ProductionPanel/Forge/Left/Table/0/grid/8203");
