@@ -9,14 +9,14 @@ public class UICamera : MonoBehaviour
 	public static RaycastHit lastHit;
 	internal static GameObject selectedObject;
 
-	// A click on go: OnPress(true), OnPress(false) and OnClick to its scripts. False if go can't be clicked
-	// (inactive, collider off, button disabled).
-	public static bool Click(GameObject go)
+	// A click on go (at x right of and y below its position): OnPress(true), OnPress(false) and OnClick to its
+	// scripts. False if go can't be clicked (inactive, collider off, button disabled).
+	public static bool Click(GameObject go, float x = 0f, float y = 0f)
 	{
 		if (go == null || !go.activeInHierarchy || (go.collider != null && !go.collider.enabled)) return false;
 		UIImageButton b = go.GetComponent<UIImageButton>();
 		if (b != null && !b.isEnabled) return false;
-		lastHit = new RaycastHit { collider = go.collider != null ? go.collider : go.AddComponent<BoxCollider>(), point = go.transform.position };
+		lastHit = new RaycastHit { collider = go.collider != null ? go.collider : go.AddComponent<BoxCollider>(), point = go.transform.position + new Vector3(x, -y, 0f) };
 		selectedObject = go;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);

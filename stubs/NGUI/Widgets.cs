@@ -107,9 +107,9 @@ public class UIFont : MonoBehaviour
 public class BMFont
 {
 	public int charSize = 16;
-	public List<BMGlyph> glyphs = new List<BMGlyph>();
 
-	public BMGlyph GetGlyph(int index) { return glyphs.Find(g => g.index == index); }
+	// The fonts' art is not here: every character is one charSize wide.
+	public BMGlyph GetGlyph(int index) { return new BMGlyph { index = index, advance = charSize }; }
 }
 
 [Serializable]

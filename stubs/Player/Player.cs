@@ -122,7 +122,8 @@ public static class Player
 		switch (w[0])
 		{
 			case "click":
-				if ((g = Need(arg)) != null && !UICamera.Click(g)) Console.WriteLine(arg + " takes no click now");
+				float[] at = w.Length > 2 ? Array.ConvertAll(w[2].Split(' '), v => float.Parse(v, CultureInfo.InvariantCulture)) : new float[2];
+				if ((g = Need(arg)) != null && !UICamera.Click(g, at[0], at[1])) Console.WriteLine(arg + " takes no click now");
 				Frame(false);
 				break;
 			case "type":

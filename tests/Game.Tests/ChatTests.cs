@@ -20,12 +20,49 @@ public class ChatTests
 			Drive.Click("ChatPanel/Send");
 			Assert.True(UICamera.Type(Drive.Find("ChatPanel/inputRoot"), "Hello all"));
 			Drive.Click("ChatPanel/Send");
-			const string rook = "[FF9000](World) [-][00A0EE][g00000]Rook[-][FF9000]: Hi Wren! Ask the *****, not me.[-]";
+			const string rook = "[FF9000](World) [-][00A0EE][g00000]Rook[-][FF9000]: Hi Wren! Ask the ***** about [40FF40][i00001]<Iron Sword>[-].[-]";
 			Assert.True(Drive.RunUntil(() => Text("ChatPanel/Scroll/Panel_1/Text").Contains("The arena opens at eight."), 10));
 			Assert.Equal(new[] { "game <- 1100 b:1 s:\"Hello all\"" }, s.Log.Where(t => t.StartsWith("game <- 110")));
 			Assert.Contains(rook, Text("ChatPanel/Scroll/Panel_1/Text"));
 			Assert.Contains(rook, Text("MainPanel/Left/SmallChat/Text"));
 			Assert.True(Drive.RunUntil(() => Text("MainPanel/SystemNotice/label") == "[00A0EE]Rook[-] reached level 10!", 5));
+		}
+		finally
+		{
+			NetWorkManager.Instance?.DisConnect();
+		}
+	}
+
+	// A click on the item link in Rook's line asks for the item (1040) and its tips open with the answer (2020); a
+	// click on his name opens the name menu, whose NoSay mutes him: his next line is not shown.
+	[Fact]
+	public void ItemLinkOpensItsTipsAndTheNameMenuMutes()
+	{
+		using Servers s = Drive.Servers();
+		try
+		{
+			Assert.True(Drive.EnterGame(s));
+			Drive.Click("MainPanel/Left/SmallChat");
+			Assert.True(UICamera.Type(Drive.Find("ChatPanel/inputRoot"), "Hello all"));
+			Drive.Click("ChatPanel/Send");
+			Assert.True(Drive.RunUntil(() => Text("ChatPanel/Scroll/Panel_1/Text").Contains("<Iron Sword>"), 10));
+			GameObject lines = Drive.Find("ChatPanel/Scroll/Panel_1/Text");
+			Assert.True(UICamera.Click(lines, 930, 30)); // line 2, the 47th character
+			Assert.Equal(new[] { "game <- 1040 i:10002 i:7" }, Drive.Got(s, 1040));
+			Assert.True(Drive.RunUntil(() => GameUITips.Instance.GetShow(), 5));
+			Assert.Equal("[40FF40]Iron Sword", Text("TipsPanel/OneTipsObj/TipsInlinePanel/OneItemName"));
+
+			Assert.True(UICamera.Click(lines, 190, 30)); // his name
+			Assert.Equal("Rook", GameUINameMenu.Instance.name.text);
+			Drive.Click("NameMenuPanel/Root/Grid/4-ButtonNoSay");
+			Assert.Equal("Rook", PlayerPrefs.GetString("NoSayList10001"));
+			Drive.Click("ChatPanel/Channel");
+			Drive.Click("ChatPanel/m_ChannelRoot/Locate");
+			Assert.True(UICamera.Type(Drive.Find("ChatPanel/inputRoot"), "Anyone near?"));
+			Drive.Click("ChatPanel/Send");
+			Assert.True(Drive.RunUntil(() => Text("ChatPanel/Scroll/Panel_1/Text").Contains("Anyone near?"), 10));
+			Drive.Wait(0.5);
+			Assert.DoesNotContain("Right behind you.", Text("ChatPanel/Scroll/Panel_1/Text"));
 		}
 		finally
 		{
