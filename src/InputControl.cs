@@ -99,8 +99,9 @@ public class InputControl : MonoBehaviour
 			Arrive();
 	}
 	/// <summary>
-	/// A press on the map's background: walks to the ground point, or to the NPC or treasure under
-	/// the pointer; another player is only focused.
+	/// A press on the map's background: walks to the ground point, or to the NPC, treasure or collect
+	/// point under the pointer (the gathering screen open for another point closes); another player is
+	/// only focused.
 	/// </summary>
 	public void ClickJuage()
 	{
@@ -112,6 +113,8 @@ public class InputControl : MonoBehaviour
 		switch (t.tag)
 		{
 			case GameData.TAG_NPC:
+				// Walking up by hand: no quest of an auto-walk comes first on his screen.
+				focusTask = 0;
 				FunctionMove(NetData.player.sceneID, StateData.gameType.NPC, int.Parse(t.name), t);
 				break;
 			case GameData.TAG_TREASURE:
@@ -119,6 +122,10 @@ public class InputControl : MonoBehaviour
 				break;
 			case GameData.TAG_OTHER:
 				Focus(t, StateData.gameType.ROLE, int.Parse(t.name));
+				break;
+			case GameData.TAG_COLLECT:
+				GameUICollectPanel.Instance.CloseCollect();
+				FunctionMove(NetData.player.sceneID, StateData.gameType.COLLECT, XmlData.mapTemplate[NetData.player.sceneID].collect.FindIndex(c => c.vec.Equals(t.position)));
 				break;
 			default:
 				if (goType != StateData.gameType.NONE)

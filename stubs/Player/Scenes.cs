@@ -59,7 +59,7 @@ public static class Scenes
 	{
 		Transform h = Child("Prefabs", gc).transform;
 		h.gameObject.SetActive(false);
-		GameObject player = Child("Player", h), npc = Child("Npc", h), treasure = Child("Treasure", h);
+		GameObject player = Child("Player", h), npc = Child("Npc", h), treasure = Child("Treasure", h), collect = Child("Collect", h);
 		player.AddComponent<PlayerAI>();
 		player.AddComponent<MoveMotor>();
 		player.AddComponent<CharacterController>();
@@ -70,6 +70,10 @@ public static class Scenes
 		treasure.tag = GameData.TAG_TREASURE;
 		treasure.layer = GameData.LAYER_TREASURE;
 		treasure.AddComponent<SphereCollider>();
+		// A collect point lies on the ground: the clicks on the map hit it.
+		collect.tag = GameData.TAG_COLLECT;
+		collect.layer = GameData.LAYER_PLANE;
+		collect.AddComponent<BoxCollider>();
 		npc.AddComponent<NpcAI>();
 		npc.AddComponent<FNpcAI>();
 		npc.AddComponent<MoveMotor>();
@@ -77,7 +81,7 @@ public static class Scenes
 		im.playerPrefab = player.transform;
 		im.npcPrefab = npc.transform;
 		im.monsterPrefab = Child("Monster", h).transform;
-		im.collectPrefab = Child("Collect", h).transform;
+		im.collectPrefab = collect.transform;
 		im.shadowPrefab = Child("Shadow", h).transform;
 		im.treasurePrefab = treasure.transform;
 		im.TaskPrefab = new[] { Child("Task0", h).transform, Child("Task1", h).transform, Child("Task2", h).transform };
