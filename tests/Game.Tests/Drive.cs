@@ -51,14 +51,15 @@ static class Drive
 	}
 
 	// The stand-in servers with the shipped scenario, its server list pointing at their game port.
-	public static Servers Servers()
+	// The stand-in servers with the scenario of stubs/Servers named file.
+	public static Servers Servers(string file = "scenario.json")
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
 		int port = ((IPEndPoint)l.LocalEndpoint).Port;
 		l.Stop();
 		string scenario = Path.Combine(Directory.CreateTempSubdirectory("scenario-").FullName, "scenario.json");
-		File.WriteAllText(scenario, File.ReadAllText(global::Servers.Scenario).Replace("\"sport\": 18090", "\"sport\": " + port)
+		File.WriteAllText(scenario, File.ReadAllText(Path.Combine(Path.GetDirectoryName(global::Servers.Scenario), file)).Replace("\"sport\": 18090", "\"sport\": " + port)
 			.Replace("\"../../", "\"" + Path.GetDirectoryName(Resources.Root) + "/").Replace("\"Version\"", "\"" + Path.GetDirectoryName(global::Servers.Scenario) + "/Version\""));
 		return global::Servers.Start(scenario, 0, 0, port);
 	}
@@ -69,9 +70,13 @@ static class Drive
 		if (!SignIn(s)) return false;
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-		if (!RunUntil(() => CreatePanel.Instance.GetShow(), 20)) return false;
-		UICamera.Type(Find("CreatePanel/NameInput"), "Wren");
-		Click("CreatePanel/Create");
+		// An account with no role makes one; one with a role enters at once.
+		if (!RunUntil(() => GControl.nowState != GControl.gameState.Login || CreatePanel.Instance.GetShow(), 20)) return false;
+		if (GControl.nowState == GControl.gameState.Login)
+		{
+			UICamera.Type(Find("CreatePanel/NameInput"), "Wren");
+			Click("CreatePanel/Create");
+		}
 		bool entered = RunUntil(() => GControl.nowState == GControl.gameState.Game && DownloadManager.downList.Count == 0 && TexturePanel.Instance == null
 			&& s.Log.Contains("game <- 1013 "), 60);
 		Wait(2);

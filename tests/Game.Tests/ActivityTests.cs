@@ -1,0 +1,102 @@
+using UnityEngine;
+using Xunit;
+
+// The activities with stubs/Servers/trials.json: Ash at level 10; wanted quest 2601 complete and 2602 to take;
+// mercenary quests 2651 and 2652 to take, 1 of 5 turns done.
+[Collection("Engine")]
+public class ActivityTests
+{
+	static void Run(Action<Servers> job)
+	{
+		using Servers s = Drive.Servers("trials.json");
+		try
+		{
+			Assert.True(Drive.EnterGame(s));
+			Drive.Click("MainPanel/RightUp/Activity");
+			job(s);
+		}
+		finally
+		{
+			NetWorkManager.Instance?.DisConnect();
+		}
+	}
+
+	// A mercenary quest's button, when its cell is there (the list is built anew on each 2060).
+	static bool Shown(string button)
+	{
+		Transform t = MercenaryQuestPanel.Instance.Grid.transform.Find(button);
+		return t != null && t.gameObject.activeInHierarchy;
+	}
+
+	static string Text(string path)
+	{
+		return Drive.Find(path).GetComponent<UILabel>().text;
+	}
+
+	// The Events button asks for the list (29001) and 30001 fills it with the counts; the courier run wants level 30.
+	[Fact]
+	public void ActivityListShowsTheCountsAndRefusesTooHighALevel()
+	{
+		Run(s =>
+		{
+			Assert.Single(Drive.Got(s, 29001));
+			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 4, 5));
+			Assert.Equal(("Mercenary Quests", "1/5"), (Text("ActivityPanel/ScrollPanel/Grid/1/Name"), Text("ActivityPanel/ScrollPanel/Grid/1/Limit")));
+			Drive.Click("ActivityPanel/ScrollPanel/Grid/4/EnterBut");
+			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == "30级开启。"), 2));
+		});
+	}
+
+	// Wanted: 2601 handed in (1061) gives its badge; then 2602 taken (1060) is under way.
+	[Fact]
+	public void WantedQuestsAreHandedInAndTaken()
+	{
+		Run(s =>
+		{
+			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 4, 5));
+			Drive.Click("ActivityPanel/ScrollPanel/Grid/2/EnterBut");
+			Assert.Single(Drive.Got(s, 1090));
+			Assert.False(Drive.Find("WantedTaskPanel/ScrollPanel/Grid/2602/But").GetComponent<ImageButton>().isEnabled);
+			Drive.Click("WantedTaskPanel/ScrollPanel/Grid/2601/But");
+			Assert.Equal(new[] { "game <- 1061 b:1 i:2601 i:0" }, Drive.Got(s, 1061));
+			Assert.True(Drive.RunUntil(() => NetData.player.bag.Count == 1 && NetData.player.bag[0].itemid == 26001, 5));
+			Assert.True(Drive.RunUntil(() => Text("WantedTaskPanel/ScrollPanel/Grid/2602/But/Text") == "Accept", 5));
+			Drive.Click("WantedTaskPanel/ScrollPanel/Grid/2602/But");
+			Assert.Equal(new[] { "game <- 1060 b:1 i:2602 i:0 b:0" }, Drive.Got(s, 1060));
+			Assert.True(Drive.RunUntil(() => Text("WantedTaskPanel/ScrollPanel/Grid/2602/But/Text") == "Hunting", 5));
+		});
+	}
+
+	// Mercenary: 2651 taken (1060; the wanted 2602 too, as the scenario answers) and given up (1062); 2652 left to finish by itself, finished at once after the
+	// question (1094) and handed in (1061); a new list asked for with no scroll (1092); the step's reward (1091).
+	[Fact]
+	public void MercenaryQuestsRunTheirCourse()
+	{
+		Run(s =>
+		{
+			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 4, 5));
+			Drive.Click("ActivityPanel/ScrollPanel/Grid/1/EnterBut");
+			Drive.Click("MercenaryQuestPanel/ScrollPanel/Grid/2651/Recive");
+			Assert.True(Drive.RunUntil(() => Shown("2651/Giveup"), 5));
+			Drive.Click("MercenaryQuestPanel/ScrollPanel/Grid/2651/Giveup");
+			Assert.Equal(new[] { "game <- 1062 i:2651" }, Drive.Got(s, 1062));
+			Assert.True(Drive.RunUntil(() => MercenaryQuestPanel.Instance.Grid.transform.Find("2651") == null, 5));
+			Drive.Click("MercenaryQuestPanel/ScrollPanel/Grid/2652/AutoFinish");
+			Assert.True(Drive.RunUntil(() => Shown("2652/QuickFinish"), 5));
+			Drive.Click("MercenaryQuestPanel/ScrollPanel/Grid/2652/QuickFinish");
+			Drive.Click("MessageBoxPanel/QuickFinishHDL/Yes");
+			Assert.Equal(new[] { "game <- 1094 i:2652 b:1" }, Drive.Got(s, 1094));
+			Assert.True(Drive.RunUntil(() => Shown("2652/Finish"), 5));
+			Drive.Click("MercenaryQuestPanel/ScrollPanel/Grid/2652/Finish");
+			Assert.Equal(new[] { "game <- 1061 b:1 i:2652 i:-1" }, Drive.Got(s, 1061));
+			Drive.Click("MercenaryQuestPanel/RefreshQuestList");
+			Assert.Empty(Drive.Got(s, 1092));
+			Drive.Click("MessageBoxPanel/RefreshQuestListResult/Yes");
+			Assert.Single(Drive.Got(s, 1092));
+			Assert.True(Drive.RunUntil(() => MercenaryQuestPanel.Instance.Grid.transform.Find("2653") != null, 5));
+			Drive.Click("MercenaryQuestPanel/GetReward");
+			Assert.Single(Drive.Got(s, 1091));
+			Assert.True(Drive.RunUntil(() => !MercenaryQuestPanel.Instance.GetRewardBut.isEnabled, 5));
+		});
+	}
+}
