@@ -62,7 +62,7 @@ public class ActivityTests
 			Assert.True(Drive.RunUntil(() => NetData.player.bag.Count == 1 && NetData.player.bag[0].itemid == 26001, 5));
 			Assert.True(Drive.RunUntil(() => Text("WantedTaskPanel/ScrollPanel/Grid/2602/But/Text") == "Accept", 5));
 			Drive.Click("WantedTaskPanel/ScrollPanel/Grid/2602/But");
-			Assert.Equal(new[] { "game <- 1060 b:1 i:2602 i:0 b:0" }, Drive.Got(s, 1060));
+			Assert.StartsWith("game <- 1060 b:1 i:2602 i:", Assert.Single(Drive.Got(s, 1060))); // with the NPC in focus, if any
 			Assert.True(Drive.RunUntil(() => Text("WantedTaskPanel/ScrollPanel/Grid/2602/But/Text") == "Hunting", 5));
 		});
 	}
@@ -97,6 +97,38 @@ public class ActivityTests
 			Drive.Click("MercenaryQuestPanel/GetReward");
 			Assert.Single(Drive.Got(s, 1091));
 			Assert.True(Drive.RunUntil(() => !MercenaryQuestPanel.Instance.GetRewardBut.isEnabled, 5));
+		});
+	}
+
+	// The trial road: level 2's rank (21004, 22004); Enter (21001) takes Ash to the trial map and the fight; won, its
+	// cards (22002): one turned (21002, 22003), then the level's rewards, and Exit (21003) back to Greenvale.
+	[Fact]
+	public void TrialRoadLevelIsFoughtAndItsCardTurned()
+	{
+		Run(s =>
+		{
+			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 4, 5));
+			Drive.Click("ActivityPanel/ScrollPanel/Grid/3/EnterBut");
+			Drive.Click("InstancePanel/NodeRoot/Grid/2");
+			Assert.Equal(new[] { "game <- 21004 b:2" }, Drive.Got(s, 21004));
+			Assert.True(Drive.RunUntil(() => Instance_RankGroup.Instance.Grid.transform.childCount == 1, 5));
+			Assert.Equal("Rook", Text("InstancePanel/RankGroup/Grid/0/Name"));
+			Drive.Click("InstancePanel/Enter");
+			Assert.True(Drive.RunUntil(() => NewBattlePanel.Instance != null && NewBattlePanel.Instance.GetShow(), 30));
+			Drive.Wait(1);
+			Drive.Click("NewBattlePanel/RoleMenu/Atk");
+			Assert.True(UICamera.Click(Battle.We[12].gameObject));
+			Assert.True(Drive.RunUntil(() => LotteryPanel.Instance.GetShow(), 20));
+			// The cards turn and shuffle before they take a click; the tests' frames run faster than the clock.
+			Assert.True(Drive.RunUntil(() => LotteryPanel.Instance.CellRoot.GetComponentsInChildren<Lottery_Cell>().All(c => c.collider.enabled), 10));
+			Drive.Click("LotteryPanel/CellRoot/0");
+			Assert.Equal(new[] { "game <- 21002 b:1" }, Drive.Got(s, 21002));
+			Assert.True(Drive.RunUntil(() => LotteryPanel.Instance.OpenCount == 1, 5));
+			Drive.Click("LotteryPanel");
+			Assert.True(Drive.RunUntil(() => InstanceRewardPanel.Instance.GetShow(), 5));
+			Drive.Click("InstanceRewardPanel/Exit");
+			Assert.Single(Drive.Got(s, 21003));
+			Assert.True(Drive.RunUntil(() => NetData.player.sceneID == 1001, 10));
 		});
 	}
 }
