@@ -130,7 +130,7 @@ public class QuestTests
 			Drive.Click("MainPanel/Collect/startRoot");
 			Assert.Equal(new[] { "game <- 1301 i:2101" }, Drive.Got(s, 1301));
 			Assert.True(Drive.RunUntil(() => Drive.Got(s, 1304).Length == 1, 8));
-			Assert.True(Drive.RunUntil(() => Head().Contains("Herbalism grows: exp gained."), 5));
+			Assert.True(Drive.RunUntil(() => Head().Contains("Learnt Herbalism."), 5));
 			Drive.Click("MainPanel/Collect/ingRoot/Stop");
 			Assert.Single(Drive.Got(s, 1302));
 			Drive.ClickWorld(25, 20);
