@@ -74,26 +74,15 @@ static class Drive
 		return true;
 	}
 
-<<<<<<< HEAD
-	// The stand-in servers with the shipped scenario (or another in stubs/Servers), its server list pointing at their
-	// game port.
-	public static Servers Servers(string name = "scenario")
-=======
-	// The stand-in servers with the shipped scenario, its server list pointing at their game port.
-	// The stand-in servers with the scenario of stubs/Servers named file.
+	// The stand-in servers with the scenario of stubs/Servers named file, its server list pointing at their game port.
 	public static Servers Servers(string file = "scenario.json")
->>>>>>> main
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
 		int port = ((IPEndPoint)l.LocalEndpoint).Port;
 		l.Stop();
 		string scenario = Path.Combine(Directory.CreateTempSubdirectory("scenario-").FullName, "scenario.json");
-<<<<<<< HEAD
-		File.WriteAllText(scenario, File.ReadAllText(Path.Combine(Path.GetDirectoryName(global::Servers.Scenario), name + ".json")).Replace("\"sport\": 18090", "\"sport\": " + port)
-=======
 		File.WriteAllText(scenario, File.ReadAllText(Path.Combine(Path.GetDirectoryName(global::Servers.Scenario), file)).Replace("\"sport\": 18090", "\"sport\": " + port)
->>>>>>> main
 			.Replace("\"../../", "\"" + Path.GetDirectoryName(Resources.Root) + "/").Replace("\"Version\"", "\"" + Path.GetDirectoryName(global::Servers.Scenario) + "/Version\""));
 		return global::Servers.Start(scenario, 0, 0, port);
 	}
@@ -105,14 +94,9 @@ static class Drive
 		if (!SignIn(s)) return false;
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-<<<<<<< HEAD
-		if (!RunUntil(() => CreatePanel.Instance.GetShow() || s.Log.Any(t => t.StartsWith("game <- 1004 ")), 20)) return false;
-		if (CreatePanel.Instance.GetShow())
-=======
 		// An account with no role makes one; one with a role enters at once.
 		if (!RunUntil(() => GControl.nowState != GControl.gameState.Login || CreatePanel.Instance.GetShow(), 20)) return false;
 		if (GControl.nowState == GControl.gameState.Login)
->>>>>>> main
 		{
 			UICamera.Type(Find("CreatePanel/NameInput"), "Wren");
 			Click("CreatePanel/Create");
@@ -128,6 +112,9 @@ static class Drive
 		Stopwatch clock = Stopwatch.StartNew();
 		RunUntil(() => clock.Elapsed.TotalSeconds >= seconds, seconds + 1);
 	}
+
+	// A click in the world on the ground's point (x, z), as `mouse X Z`, `click MainPanel`, `key Mouse0` give it.
+	public static void ClickWorld(float x, float z) { Press(x, z); }
 
 	// The lines that the servers logged for a protocol number, once at least one has come.
 	public static string[] Got(Servers s, int protocol)
