@@ -64,6 +64,9 @@ public class PetTests
 			Drive.Click("MessageBoxPanel/FreePetHandle/Yes");
 			Sent(s, "1002 b:2 i:903");
 			Assert.False(NetData.MD.ContainsKey(903));
+			Drive.Click("PetPanel/List/Scroll/Grid/1/Fight"); // Rest, now that it fights
+			Sent(s, "3001 i:902 b:4");
+			Assert.False(PetAvatar.Instance.gameObject.activeSelf);
 			Drive.Click("PetPanel/Tabs/3");
 			Drive.Click("PetPanel/HelpFight/Idle/0");
 			Drive.Click("PetPanel/HelpFight/Seats/0");
