@@ -3,7 +3,7 @@ namespace StateData
 	/// <summary>
 	/// A player asking to join the team.
 	/// </summary>
-	public class pChooseList
+	public struct pChooseList
 	{
 		public int id;
 		public string name;

@@ -8,7 +8,9 @@
 // Scenario: JSON (// comments allowed), every part optional:
 //   "http":     { "CMD": [reply, ...] }   the login server's replies to cmd CMD (any JSON, sent as it is)
 //   "game":     { "PROTOCOL": [[packet, ...], ...] }   the reply sets to a received packet
-//               a packet is [protocol, "T:value", ...], T being b byte, h short, i int, l long, s string
+//               a packet is [protocol, "T:value", ...], T being b byte, h short, i int, l long, s string;
+//               a key "PROTOCOL FIELDS" (the first fields as the log prints them, "15003 b:2") answers only
+//               such packets: the longest key that matches is used
 //   "requests": { "PROTOCOL": "sbi" }     field types (same letters) to print a received packet by;
 //                                          undeclared fields print as hex
 //   "assets":   { "/URL/PREFIX/": "path" } a request path starting with the prefix is served from path +
@@ -119,8 +121,13 @@ void Talk(TcpClient client)
 			head.CopyTo(p, 0);
 			s.ReadExactly(p, 4, p.Length - 4);
 			int protocol = BinaryPrimitives.ReadUInt16BigEndian(p.AsSpan(4));
-			Console.WriteLine($"game <- {protocol} {Decode(protocol, p)}");
-			if (Next("game", protocol.ToString()) is not JsonArray set)
+			string key = $"{protocol} {Decode(protocol, p)}";
+			Console.WriteLine("game <- " + key);
+			key = key.TrimEnd();
+			JsonNode found;
+			while ((found = Next("game", key)) == null && key.Contains(' '))
+				key = key[..key.LastIndexOf(' ')];
+			if (found is not JsonArray set)
 				continue;
 			var output = new MemoryStream();
 			foreach (JsonNode packet in set)
