@@ -34,23 +34,19 @@ static class Drive
 		return RunUntil(() => ServerPanel.Instance.gameObject.activeSelf, 20);
 	}
 
-	// Starts the servers with the shipped scenario (its game server on a free port) and the game, which makes the
-	// role Wren and enters the map; the caller disposes of the servers.
-	public static Servers EnterGame()
+	// From the start into the game (servers with the shipped scenario), then the job.
+	public static void InGame(Action<Servers> job)
 	{
-		int port = Servers.FreePort();
-		string scenario = Path.Combine(Directory.CreateTempSubdirectory("game-").FullName, "scenario.json");
-		File.WriteAllText(scenario, File.ReadAllText(Servers.Scenario).Replace("\"sport\": 18090", "\"sport\": " + port));
-		Servers s = Servers.Start(scenario, 0, 0, port);
-		Assert.True(SignIn(s));
-		for (int i = 0; i < 2; i++)
-			Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-		Assert.True(RunUntil(() => CreatePanel.Instance.GetShow(), 20));
-		Assert.True(UICamera.Type(Find("CreatePanel/NameInput"), "Wren"));
-		Click("CreatePanel/Create");
-		Assert.True(RunUntil(() => GControl.nowState == GControl.gameState.Game && DownloadManager.downList.Count == 0 && TexturePanel.Instance == null, 60));
-		Assert.True(RunUntil(() => s.Log.Contains("game <- 1006 i:10002"), 10));
-		return s;
+		using Servers s = Servers();
+		try
+		{
+			Assert.True(EnterGame(s));
+			job(s);
+		}
+		finally
+		{
+			NetWorkManager.Instance?.DisConnect();
+		}
 	}
 
 	// Runs frames in real time until done or the time is up; a notice that waits for a key is kept and gets one.

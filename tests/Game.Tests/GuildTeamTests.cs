@@ -4,20 +4,12 @@ using Xunit;
 [Collection("Engine")]
 public class GuildTeamTests
 {
-	// Runs job in the game entered with the shipped scenario; the connection closes after it.
-	static void InGame(Action<Servers> job)
-	{
-		using Servers s = Drive.EnterGame();
-		try { job(s); }
-		finally { NetWorkManager.Instance?.DisConnect(); }
-	}
-
 	static string Label(string path) { return Drive.Find(path).GetComponent<UILabel>().text; }
 
 	// The main screen's guild button: without a guild, the list of 16003; an empty name is refused at Creat, then
 	// "Hearth" goes out in 15001 and the guild's view shows it.
 	[Fact]
-	public void GuildListThenANewGuild() => InGame(s =>
+	public void GuildListThenANewGuild() => Drive.InGame(s =>
 	{
 		Drive.Click("MainPanel/RightDown/11_Union");
 		Assert.True(Drive.RunUntil(() => Drive.Find("GuildPanel/List/Grid").transform.childCount == 2, 10));
@@ -36,7 +28,7 @@ public class GuildTeamTests
 	// The main screen's team button: the list of 2204 for the first target of teamKey; Creat sends 1208 with it and
 	// the team of 2202 shows its leader.
 	[Fact]
-	public void TeamListThenANewTeam() => InGame(s =>
+	public void TeamListThenANewTeam() => Drive.InGame(s =>
 	{
 		Drive.Click("MainPanel/RightDown/14_Team");
 		Assert.True(Drive.RunUntil(() => Drive.Find("TeamPanel/TeamList/Scroll/grid").transform.childCount == 2, 10));

@@ -3,27 +3,12 @@ using Xunit;
 [Collection("Engine")]
 public class ItemTests
 {
-	// From the start into the game (servers with the shipped scenario), then the job.
-	static void InGame(Action<Servers> job)
-	{
-		using Servers s = Drive.Servers();
-		try
-		{
-			Assert.True(Drive.EnterGame(s));
-			job(s);
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
-	}
-
 	// The Bag button opens RolePanel's page 2 with the money of 2050 and the bag of 2020; the sword's tips offer
 	// Equip, which uses it (1020) and 2020 puts it on part 1.
 	[Fact]
 	public void BagShowsItemsAndMoneyAndEquipPutsTheSwordOn()
 	{
-		InGame(s =>
+		Drive.InGame(s =>
 		{
 			Drive.Click("MainPanel/RightUp/Bag");
 			Assert.Equal(("100", "50", "20"), (RolePanel.Instance.Attribute2[2].text, RolePanel.Instance.Attribute2[11].text, RolePanel.Instance.Attribute2[4].text));
@@ -41,7 +26,7 @@ public class ItemTests
 	[Fact]
 	public void LevelUpIsRefusedWithoutTheExperienceAndTheBattlePositionGoesOut()
 	{
-		InGame(s =>
+		Drive.InGame(s =>
 		{
 			Drive.Click("MainPanel/RightUp/Role");
 			Assert.Equal(("5", "0/1400", "20"), (RolePanel.Instance.Attribute[5].text, RolePanel.Instance.Attribute[1].text, RolePanel.Instance.Attribute[8].text));

@@ -48,7 +48,7 @@ public sealed class Servers : IDisposable
 		}
 	}
 
-	public static int FreePort()
+	static int FreePort()
 	{
 		var l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
