@@ -89,8 +89,7 @@ static class Drive
 		return true;
 	}
 
-	// The stand-in servers with the shipped scenario, its server list pointing at their game port.
-	// The stand-in servers with the scenario of stubs/Servers named file.
+	// The stand-in servers with the scenario of stubs/Servers named file, its server list pointing at their game port.
 	public static Servers Servers(string file = "scenario.json")
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
@@ -103,7 +102,8 @@ static class Drive
 		return global::Servers.Start(scenario, 0, 0, port);
 	}
 
-	// From the start into the map as enter.txt goes (the new role Wren), until the main screen shows.
+	// From the start into the map as enter.txt goes (a new role, Wren, where the account has none), until the main
+	// screen shows.
 	public static bool EnterGame(Servers s)
 	{
 		if (!SignIn(s)) return false;
@@ -129,13 +129,7 @@ static class Drive
 	}
 
 	// A click in the world on the ground's point (x, z), as `mouse X Z`, `click MainPanel`, `key Mouse0` give it.
-	public static void ClickWorld(float x, float z)
-	{
-		Input.mousePosition = new Vector3(x, 0f, z);
-		Click("MainPanel");
-		Input.PressKey(KeyCode.Mouse0);
-		Player.Frame(false);
-	}
+	public static void ClickWorld(float x, float z) { Press(x, z); }
 
 	// The lines that the servers logged for a protocol number, once at least one has come.
 	public static string[] Got(Servers s, int protocol)
