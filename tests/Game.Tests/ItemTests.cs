@@ -52,4 +52,42 @@ public class ItemTests
 			Assert.Equal(new[] { "game <- 5007 b:0" }, Drive.Got(s, 5007));
 		});
 	}
+
+	// Page 3 lists the class's skills; Learn sends 5501 and 6501's level shows on the skill; the upgrade is refused
+	// for want of gold, as the code checks, and nothing more goes out.
+	[Fact]
+	public void SkillIsLearnedAndItsUpgradeRefusedForWantOfGold()
+	{
+		InGame(s =>
+		{
+			Drive.Click("MainPanel/RightUp/Role");
+			Drive.Click("RolePanel/Tabs/T3");
+			Assert.Equal("Cleave", Drive.Find("RolePanel/F3/Learn/Name").GetComponent<UILabel>().text);
+			Drive.Click("RolePanel/F3/Learn/Up");
+			Assert.Equal(new[] { "game <- 5501 i:18101 b:1" }, Drive.Got(s, 5501));
+			Assert.True(Drive.RunUntil(() => Drive.Find("RolePanel/F3/7/S1/LV").GetComponent<UILabel>().text == "1", 5));
+			Drive.Click("RolePanel/F3/Upgrade/Up");
+			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "金钱不足！"), 5));
+			Assert.Single(Drive.Got(s, 5501));
+		});
+	}
+
+	// The storekeeper's Storage button opens StoragePanel; with quick store ticked a bag item's click moves it
+	// (1030) and 2020 puts it in the storage, whose count shows it.
+	[Fact]
+	public void StorageTakesABagItemByMove()
+	{
+		InGame(s =>
+		{
+			Drive.ClickWorld(26, 24);
+			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
+			Drive.Click("NewNpcPanel/Function");
+			Assert.True(Drive.RunUntil(() => StoragePanel.Instance.GetShow(), 5));
+			Assert.Equal(("6/30", "0/30"), (StoragePanel.Instance.PackageCountNum.text, StoragePanel.Instance.StorageCountNum.text));
+			Drive.Click("StoragePanel/QuickStoreCB");
+			Drive.Click("StoragePanel/PackagePanel(Clone)/ItemGrid/4");
+			Assert.Equal(new[] { "game <- 1030 b:2 h:4 b:4" }, Drive.Got(s, 1030));
+			Assert.True(Drive.RunUntil(() => StoragePanel.Instance.StorageCountNum.text == "1/30" && NetData.player.storage[0].itemid == 18012, 5));
+		});
+	}
 }
