@@ -79,7 +79,7 @@ public class ItemTests
 	{
 		InGame(s =>
 		{
-			Drive.ClickWorld(26, 24);
+			Drive.ClickWorld(30, 22);
 			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 			Drive.Click("NewNpcPanel/Function");
 			Assert.True(Drive.RunUntil(() => StoragePanel.Instance.GetShow(), 5));
