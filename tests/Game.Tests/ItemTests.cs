@@ -79,7 +79,7 @@ public class ItemTests
 	{
 		InGame(s =>
 		{
-			Drive.ClickWorld(30, 22);
+			Drive.ClickWorld(33, 20);
 			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 			Drive.Click("NewNpcPanel/Function");
 			Assert.True(Drive.RunUntil(() => StoragePanel.Instance.GetShow(), 5));
