@@ -7,7 +7,7 @@ public class CraftTests
 	// Tobin's Crafts button opens the crafts to learn; Forging is learnt (1300), after Alchemy (level 30) is refused.
 	static void LearnForging(Servers s, bool alchemyFirst)
 	{
-		Drive.ClickWorld(28, 26);
+		Drive.Press(28, 26);
 		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 		Drive.Click("NewNpcPanel/Function");
 		Drive.Click("LiveSkillLearn/root/Grid/1/ButtonStudy");
