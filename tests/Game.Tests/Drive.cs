@@ -34,6 +34,21 @@ static class Drive
 		return RunUntil(() => ServerPanel.Instance.gameObject.activeSelf, 20);
 	}
 
+	// From the start into the game (servers with the shipped scenario), then the job.
+	public static void InGame(Action<Servers> job)
+	{
+		using Servers s = Servers();
+		try
+		{
+			Assert.True(EnterGame(s));
+			job(s);
+		}
+		finally
+		{
+			NetWorkManager.Instance?.DisConnect();
+		}
+	}
+
 	// Signs in on s and enters the game with a new role, Wren, as enter.txt does; true once the map has loaded (1013).
 	public static bool Enter(Servers s)
 	{
