@@ -43,7 +43,7 @@ public class ItemTests
 	[Fact]
 	public void SkillIsLearnedAndItsUpgradeRefusedForWantOfGold()
 	{
-		InGame(s =>
+		Drive.InGame(s =>
 		{
 			Drive.Click("MainPanel/RightUp/Role");
 			Drive.Click("RolePanel/Tabs/T3");
@@ -62,7 +62,7 @@ public class ItemTests
 	[Fact]
 	public void StorageTakesABagItemByMove()
 	{
-		InGame(s =>
+		Drive.InGame(s =>
 		{
 			Drive.ClickWorld(33, 20);
 			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
