@@ -95,8 +95,8 @@ static class Drive
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
 		// An account with no role makes one; one with a role enters at once.
-		if (!RunUntil(() => GControl.nowState != GControl.gameState.Login || CreatePanel.Instance.GetShow(), 20)) return false;
-		if (GControl.nowState == GControl.gameState.Login)
+		if (!RunUntil(() => s.Log.Any(t => t.StartsWith("game <- 1004 ")) || CreatePanel.Instance.GetShow(), 20)) return false;
+		if (!s.Log.Any(t => t.StartsWith("game <- 1004 ")))
 		{
 			UICamera.Type(Find("CreatePanel/NameInput"), "Wren");
 			Click("CreatePanel/Create");

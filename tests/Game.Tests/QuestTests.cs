@@ -32,7 +32,7 @@ public class QuestTests
 	}
 
 	// The main screen's Quests button opens the log on the quests taken: 103; its detail and Give up send 1062, and
-	// the 2060 that follows takes it off the log and the trace.
+	// the 2060 that follows takes it off the log and the trace; on the Available tab, 101's Walk sends 1065.
 	[Fact]
 	public void QuestLogGivesUpAQuest()
 	{
@@ -47,10 +47,16 @@ public class QuestTests
 			Drive.Wait(0.5);
 			Assert.Equal(0, TaskView_TaskList.Instance.Grid.transform.childCount);
 			Assert.Null(MainPanel.Instance.TaskRoot.Find("103"));
+			Drive.Click("TaskViewPanel/ListPanel/TaskList/CK2");
+			Drive.Click("TaskViewPanel/ListPanel/TaskList/ScrollPanel/Grid/0");
+			Drive.Click("TaskViewPanel/DetailPanel/Walk");
+			Assert.Equal(new[] { "game <- 1065 i:101 b:0" }, Drive.Got(s, 1065));
+			Assert.False(TaskViewPanel.Instance.GetShow());
+			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 15)); // the walk ends at the Elder
 		});
 	}
 
-	// At the Elder: 102's dialogue ends in Take (1060), Take all takes 101, 101's talk ends in 1063; the Herb Bush's
+	// At the Elder: 101's dialogue ends in Take (1060), Take all takes 102, 101's talk ends in 1063; the Herb Bush's
 	// gathering sends 1063 for 102; its hand-in is refused until a reward is chosen, then 1061 brings it to the bag.
 	[Fact]
 	public void ElderGivesQuestsAndTakesThemBack()
@@ -58,15 +64,14 @@ public class QuestTests
 		Run(s =>
 		{
 			Talk(25, 35);
-			Drive.Click("NewNpcPanel/TaskList/ScrollPanel/Grid/102/But");
-			Drive.Click("NewNpcPanel/Dialog/Continue");
+			Drive.Click("NewNpcPanel/TaskList/ScrollPanel/Grid/101/But");
 			Drive.Click("NewNpcPanel/Dialog/Continue");
 			Drive.Click("NewNpcPanel/GetOrFinish");
-			Assert.Equal(new[] { "game <- 1060 b:1 i:102 i:2001 b:0" }, Drive.Got(s, 1060));
-			Assert.True(Drive.RunUntil(() => NetData.player.quest[102] == StateData.questState.DOING, 5));
+			Assert.Equal(new[] { "game <- 1060 b:1 i:101 i:2001 b:0" }, Drive.Got(s, 1060));
+			Assert.True(Drive.RunUntil(() => NetData.player.quest[101] == StateData.questState.DOING, 5));
 			Talk(25, 35);
 			Drive.Click("NewNpcPanel/ReciveAll");
-			Assert.True(Drive.RunUntil(() => NetData.player.quest[101] == StateData.questState.DOING, 5));
+			Assert.True(Drive.RunUntil(() => NetData.player.quest[102] == StateData.questState.DOING, 5));
 			Talk(25, 35);
 			Drive.Click("NewNpcPanel/TaskList/ScrollPanel/Grid/101/But");
 			for (int i = 0; i < 3; i++)
@@ -103,8 +108,7 @@ public class QuestTests
 			Transform elder = GameObject.Find("Game").transform.Find("2001");
 			Assert.NotNull(elder.Find("Task1(Clone)"));
 			Talk(25, 35);
-			Drive.Click("NewNpcPanel/TaskList/ScrollPanel/Grid/102/But");
-			Drive.Click("NewNpcPanel/Dialog/Continue");
+			Drive.Click("NewNpcPanel/TaskList/ScrollPanel/Grid/101/But");
 			Drive.Click("NewNpcPanel/Dialog/Continue");
 			Drive.Click("NewNpcPanel/GetOrFinish");
 			Talk(25, 35);
