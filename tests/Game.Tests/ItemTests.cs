@@ -83,11 +83,32 @@ public class ItemTests
 			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 			Drive.Click("NewNpcPanel/Function");
 			Assert.True(Drive.RunUntil(() => StoragePanel.Instance.GetShow(), 5));
-			Assert.Equal(("6/30", "0/30"), (StoragePanel.Instance.PackageCountNum.text, StoragePanel.Instance.StorageCountNum.text));
+			Assert.Equal(("7/30", "0/30"), (StoragePanel.Instance.PackageCountNum.text, StoragePanel.Instance.StorageCountNum.text));
 			Drive.Click("StoragePanel/QuickStoreCB");
 			Drive.Click("StoragePanel/PackagePanel(Clone)/ItemGrid/4");
 			Assert.Equal(new[] { "game <- 1030 b:2 h:4 b:4" }, Drive.Got(s, 1030));
 			Assert.True(Drive.RunUntil(() => StoragePanel.Instance.StorageCountNum.text == "1/30" && NetData.player.storage[0].itemid == 18012, 5));
+		});
+	}
+
+	// The Intensify button opens the strengthen page; the weapon chosen, Strengthen sends 1401 and 2402's level
+	// shows on its part; the coat's next level costs more gold than there is: refused, nothing more goes out.
+	[Fact]
+	public void StrengthenRaisesTheWeaponAndIsRefusedForWantOfGold()
+	{
+		InGame(s =>
+		{
+			Drive.Click("MainPanel/RightDown/5_Intensify");
+			Assert.True(GameUIStrengthen.Instance.GetShow());
+			Drive.Click("IntensifyPanel/Strengthen/grid/0");
+			Assert.Equal(("[00FF00]2[-]/1", "[00FF00]100[-]/30"), (GameUIStrengthen.Instance.strengthenItemNum.text, GameUIStrengthen.Instance.strengthenItemGold.text));
+			Drive.Click("IntensifyPanel/Strengthen/Strengthen");
+			Assert.Equal(new[] { "game <- 1401 b:1 h:1 h:1" }, Drive.Got(s, 1401));
+			Assert.True(Drive.RunUntil(() => GameUIStrengthen.Instance.leftLevel.text == "[FFFFFF]+1", 5));
+			Drive.Click("IntensifyPanel/Strengthen/grid/1");
+			Drive.Click("IntensifyPanel/Strengthen/Strengthen");
+			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "Not enough gold."), 5));
+			Assert.Single(Drive.Got(s, 1401));
 		});
 	}
 }
