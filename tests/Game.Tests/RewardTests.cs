@@ -71,4 +71,29 @@ public class RewardTests
 			NetWorkManager.Instance?.DisConnect();
 		}
 	}
+
+	// A gift code of 5 characters leaves the button off; one of 8 goes out as 17001 type 3.
+	[Fact]
+	public void GiftCodeGoesOutFromSixCharacters() => Drive.InGame(s =>
+	{
+		Drive.Click("MainPanel/RightUp/ActivationCode");
+		Assert.True(UICamera.Type(Drive.Find("ActivationCodePanel/mInput"), "ABCDE"));
+		Player.Frame(false);
+		Assert.False(UICamera.Click(Drive.Find("ActivationCodePanel/mImgActBtn")));
+		Assert.True(UICamera.Type(Drive.Find("ActivationCodePanel/mInput"), "GIFT2026"));
+		Player.Frame(false);
+		Drive.Click("ActivationCodePanel/mImgActBtn");
+		Assert.Equal(new[] { "game <- 17001 b:3 hex:00084749465432303236" }, Drive.Got(s, 17001));
+	});
+
+	// The welfare button's 7-day login: 18001 counts the 2nd day, so only its button takes a click; it sends
+	// 17001 type 1 (rewards.txt shows the day taken, the scenario's third 17001 reply).
+	[Fact]
+	public void SevenDayLoginTakesTheDayReached() => Drive.InGame(s =>
+	{
+		Drive.Click("MainPanel/MainViewPanel/FunctionBtn/fuli");
+		Assert.False(UICamera.Click(Drive.Find("RewardPanel/ContinuesLogin/ScrollPanel/Grid/1/But")));
+		Drive.Click("RewardPanel/ContinuesLogin/ScrollPanel/Grid/2/But");
+		Assert.Equal(new[] { "game <- 17001 b:1" }, Drive.Got(s, 17001));
+	});
 }
