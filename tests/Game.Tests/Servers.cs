@@ -17,12 +17,12 @@ public sealed class Servers : IDisposable
 	public string AssetUrl { get { return "http://127.0.0.1:" + AssetPort + "/SJHX/"; } }
 	public string[] Log { get { lock (log) return log.ToArray(); } }
 
-	// The servers on the shipped scenario, its server list pointing at their game port.
-	public static Servers StartShipped()
+	// The servers on a shipped scenario of stubs/Servers, its server list pointing at their game port.
+	public static Servers StartShipped(string name = "scenario.json")
 	{
 		int port = FreePort();
 		string scenario = Path.Combine(Directory.CreateTempSubdirectory("scenario-").FullName, "scenario.json");
-		File.WriteAllText(scenario, File.ReadAllText(Scenario).Replace("\"sport\": 18090", "\"sport\": " + port));
+		File.WriteAllText(scenario, File.ReadAllText(Path.Combine(Path.GetDirectoryName(Scenario), name)).Replace("\"sport\": 18090", "\"sport\": " + port));
 		return Start(scenario, 0, 0, port);
 	}
 

@@ -1,0 +1,57 @@
+using UnityEngine;
+using Xunit;
+
+// Fights with others with stubs/Servers/duel.json (stubs/Player/duel.txt runs the same).
+[Collection("Engine")]
+public class DuelTests
+{
+	static void Play(Action<Servers> job)
+	{
+		using Servers s = Servers.StartShipped("duel.json");
+		try
+		{
+			Assert.True(Drive.Enter(s));
+			job(s);
+		}
+		finally
+		{
+			NetWorkManager.Instance?.DisConnect();
+		}
+	}
+
+	// Rook's spar request (6006) is answered from its box (5004); his target bar has Try (5003) and, on a map not of
+	// type Under, no PK.
+	[Fact]
+	public void SparIsAnsweredAndPkIsOnlyOnUnderMaps() => Play(s =>
+	{
+		Assert.True(Drive.RunUntil(() => GameObject.Find("Normal_PVP_Room") != null, 10));
+		Assert.True(UICamera.Click(GameObject.Find("Normal_PVP_Room").transform.Find("Yes").gameObject));
+		Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- 5004 i:10002 b:1"), 5));
+		Drive.Press(18f, 32f);
+		Drive.Click("MainPanel/Up/TargetToggle/OpenTarget");
+		Assert.False(MainPanel.Instance.TargetButtons[3].activeSelf);
+		Drive.Click("MainPanel/Up/TargetGird/Try");
+		Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- 5003 i:10002"), 5));
+	});
+
+	// Warden Ilse's endless challenge (5009), stopped (5008): its end (6009) shows the reward; with none left it is
+	// refused.
+	[Fact]
+	public void EndlessChallengeEndsWithItsRewardAndIsRefusedWithNoneLeft() => Play(s =>
+	{
+		Drive.Press(15f, 25f);
+		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.gameObject.activeSelf, 10));
+		Drive.Click("NewNpcPanel/Function");
+		Assert.True(Drive.RunUntil(() => NewBattlePanel.Instance != null && NewBattlePanel.Instance.StopInfinityBut.activeInHierarchy, 10));
+		Drive.Click("NewBattlePanel/StopInfinity");
+		Assert.True(Drive.RunUntil(() => NewBattleRewardPanel.Instance != null && NewBattleRewardPanel.Instance.gameObject.activeInHierarchy, 10));
+		Assert.Contains("90", NewBattleRewardPanel.Instance.GetComponentsInChildren<UILabel>().Select(l => l.text));
+		Assert.True(Drive.RunUntil(() => MainPanel.Instance != null && MainPanel.Instance.gameObject.activeInHierarchy, 15));
+		Drive.Press(15f, 25f);
+		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.gameObject.activeSelf, 10));
+		Drive.Click("NewNpcPanel/Function");
+		Assert.True(Drive.RunUntil(() => Drive.Find("ShowGetItemPanel").GetComponentsInChildren<UILabel>().Any(l => l.text == "No endless challenges left today."), 5));
+		Assert.Single(s.Log, "game <- 5009 ");
+		Assert.Contains("game <- 5008 ", s.Log);
+	});
+}
