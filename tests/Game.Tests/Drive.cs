@@ -49,6 +49,21 @@ static class Drive
 		return true;
 	}
 
+	// Enters the game on the servers of a shipped scenario and runs the job there; the connection closes after.
+	public static void Play(string scenario, Action<Servers> job)
+	{
+		using Servers s = Servers.StartShipped(scenario);
+		try
+		{
+			Assert.True(Enter(s));
+			job(s);
+		}
+		finally
+		{
+			NetWorkManager.Instance?.DisConnect();
+		}
+	}
+
 	// A press on the map's ground at (x, z), as the Player's mouse command and a click on the main screen make it.
 	public static void Press(float x, float z)
 	{

@@ -5,24 +5,10 @@ using Xunit;
 [Collection("Engine")]
 public class DuelTests
 {
-	static void Play(Action<Servers> job)
-	{
-		using Servers s = Servers.StartShipped("duel.json");
-		try
-		{
-			Assert.True(Drive.Enter(s));
-			job(s);
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
-	}
-
 	// Rook's spar request (6006) is answered from its box (5004); his target bar has Try (5003) and, on a map not of
 	// type Under, no PK.
 	[Fact]
-	public void SparIsAnsweredAndPkIsOnlyOnUnderMaps() => Play(s =>
+	public void SparIsAnsweredAndPkIsOnlyOnUnderMaps() => Drive.Play("duel.json", s =>
 	{
 		Assert.True(Drive.RunUntil(() => GameObject.Find("Normal_PVP_Room") != null, 10));
 		Assert.True(UICamera.Click(GameObject.Find("Normal_PVP_Room").transform.Find("Yes").gameObject));
@@ -37,7 +23,7 @@ public class DuelTests
 	// Warden Ilse's endless challenge (5009), stopped (5008): its end (6009) shows the reward; with none left it is
 	// refused.
 	[Fact]
-	public void EndlessChallengeEndsWithItsRewardAndIsRefusedWithNoneLeft() => Play(s =>
+	public void EndlessChallengeEndsWithItsRewardAndIsRefusedWithNoneLeft() => Drive.Play("duel.json", s =>
 	{
 		Drive.Press(15f, 25f);
 		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.gameObject.activeSelf, 10));
