@@ -52,7 +52,7 @@ static class Drive
 	// Enters the game on the servers of a shipped scenario and runs the job there; the connection closes after.
 	public static void Play(string scenario, Action<Servers> job)
 	{
-		using Servers s = Servers.StartShipped(scenario);
+		using Servers s = global::Servers.StartShipped(scenario);
 		try
 		{
 			Assert.True(Enter(s));
