@@ -34,28 +34,13 @@ static class Drive
 		return RunUntil(() => ServerPanel.Instance.gameObject.activeSelf, 20);
 	}
 
-	// Signs in on s and enters the game with a new role, Wren, as enter.txt does; true once the map has loaded (1013).
-	public static bool Enter(Servers s)
-	{
-		if (!SignIn(s)) return false;
-		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-		if (!RunUntil(() => CreatePanel.Instance.GetShow(), 20)) return false;
-		Click("CreatePanel/ZS");
-		Assert.True(UICamera.Type(Find("CreatePanel/NameInput"), "Wren"));
-		Click("CreatePanel/Create");
-		if (!RunUntil(() => GControl.nowState == GControl.gameState.Game && s.Log.Contains("game <- 1013 ") && MainPanel.Instance != null && MainPanel.Instance.gameObject.activeInHierarchy, 60)) return false;
-		for (int i = 0; i < 60; i++) Player.Frame(false);
-		return true;
-	}
-
-	// Enters the game on the servers of a shipped scenario and runs the job there; the connection closes after.
+	// Enters the game on the servers of a scenario of stubs/Servers and runs the job there; the connection closes after.
 	public static void Play(string scenario, Action<Servers> job)
 	{
-		using Servers s = global::Servers.StartShipped(scenario);
+		using Servers s = Servers(scenario);
 		try
 		{
-			Assert.True(Enter(s));
+			Assert.True(EnterGame(s));
 			job(s);
 		}
 		finally
@@ -89,26 +74,15 @@ static class Drive
 		return true;
 	}
 
-<<<<<<< HEAD
-	// The stand-in servers with the shipped scenario (or another in stubs/Servers), its server list pointing at their
-	// game port.
-	public static Servers Servers(string name = "scenario")
-=======
-	// The stand-in servers with the shipped scenario, its server list pointing at their game port.
-	// The stand-in servers with the scenario of stubs/Servers named file.
+	// The stand-in servers with the scenario of stubs/Servers named file, its server list pointing at their game port.
 	public static Servers Servers(string file = "scenario.json")
->>>>>>> main
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
 		int port = ((IPEndPoint)l.LocalEndpoint).Port;
 		l.Stop();
 		string scenario = Path.Combine(Directory.CreateTempSubdirectory("scenario-").FullName, "scenario.json");
-<<<<<<< HEAD
-		File.WriteAllText(scenario, File.ReadAllText(Path.Combine(Path.GetDirectoryName(global::Servers.Scenario), name + ".json")).Replace("\"sport\": 18090", "\"sport\": " + port)
-=======
 		File.WriteAllText(scenario, File.ReadAllText(Path.Combine(Path.GetDirectoryName(global::Servers.Scenario), file)).Replace("\"sport\": 18090", "\"sport\": " + port)
->>>>>>> main
 			.Replace("\"../../", "\"" + Path.GetDirectoryName(Resources.Root) + "/").Replace("\"Version\"", "\"" + Path.GetDirectoryName(global::Servers.Scenario) + "/Version\""));
 		return global::Servers.Start(scenario, 0, 0, port);
 	}
@@ -120,14 +94,9 @@ static class Drive
 		if (!SignIn(s)) return false;
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-<<<<<<< HEAD
-		if (!RunUntil(() => CreatePanel.Instance.GetShow() || s.Log.Any(t => t.StartsWith("game <- 1004 ")), 20)) return false;
-		if (CreatePanel.Instance.GetShow())
-=======
 		// An account with no role makes one; one with a role enters at once.
 		if (!RunUntil(() => GControl.nowState != GControl.gameState.Login || CreatePanel.Instance.GetShow(), 20)) return false;
 		if (GControl.nowState == GControl.gameState.Login)
->>>>>>> main
 		{
 			UICamera.Type(Find("CreatePanel/NameInput"), "Wren");
 			Click("CreatePanel/Create");

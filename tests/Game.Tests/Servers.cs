@@ -17,15 +17,6 @@ public sealed class Servers : IDisposable
 	public string AssetUrl { get { return "http://127.0.0.1:" + AssetPort + "/SJHX/"; } }
 	public string[] Log { get { lock (log) return log.ToArray(); } }
 
-	// The servers on a shipped scenario of stubs/Servers, its server list pointing at their game port.
-	public static Servers StartShipped(string name = "scenario.json")
-	{
-		int port = FreePort();
-		string scenario = Path.Combine(Directory.CreateTempSubdirectory("scenario-").FullName, "scenario.json");
-		File.WriteAllText(scenario, File.ReadAllText(Path.Combine(Path.GetDirectoryName(Scenario), name)).Replace("\"sport\": 18090", "\"sport\": " + port));
-		return Start(scenario, 0, 0, port);
-	}
-
 	public static Servers Start(string scenario, int loginPort = 0, int assetPort = 0, int gamePort = 0, params string[] extraArgs)
 	{
 		return new Servers(scenario, loginPort, assetPort, gamePort, extraArgs);

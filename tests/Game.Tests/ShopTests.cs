@@ -69,7 +69,7 @@ public class ShopTests
 	[Fact]
 	public void AuctionSearchesBuysSellsAndTakesBack()
 	{
-		using Servers s = Drive.Servers("veteran");
+		using Servers s = Drive.Servers("veteran.json");
 		try
 		{
 			Assert.True(Drive.EnterGame(s));
