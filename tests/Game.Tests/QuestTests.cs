@@ -22,7 +22,7 @@ public class QuestTests
 
 	static void Talk(int x, int z)
 	{
-		Drive.Press(x, z);
+		Drive.ClickWorld(x, z);
 		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 	}
 
@@ -77,7 +77,7 @@ public class QuestTests
 			for (int i = 0; i < 3; i++)
 				Drive.Click("NewNpcPanel/Dialog/Continue");
 			Assert.Equal("game <- 1063 i:101 b:0", Drive.Got(s, 1063)[0]);
-			Drive.Press(15, 35);
+			Drive.ClickWorld(15, 35);
 			Assert.True(Drive.RunUntil(() => Drive.Got(s, 1063).Length == 2, 15));
 			Assert.Equal("game <- 1063 i:102 b:0", Drive.Got(s, 1063)[1]);
 			Assert.True(Drive.RunUntil(() => NetData.player.quest[102] == StateData.questState.COMPLETE, 5));
@@ -129,7 +129,7 @@ public class QuestTests
 	{
 		Run(s =>
 		{
-			Drive.Press(20, 20);
+			Drive.ClickWorld(20, 20);
 			Assert.True(Drive.RunUntil(() => GameUICollectPanel.Instance.startRoot.activeInHierarchy, 10));
 			Drive.Click("MainPanel/Collect/startRoot");
 			Assert.Equal(new[] { "game <- 1301 i:2101" }, Drive.Got(s, 1301));
@@ -137,7 +137,7 @@ public class QuestTests
 			Assert.True(Drive.RunUntil(() => Head().Contains("Learnt Herbalism."), 5));
 			Drive.Click("MainPanel/Collect/ingRoot/Stop");
 			Assert.Single(Drive.Got(s, 1302));
-			Drive.Press(25, 20);
+			Drive.ClickWorld(25, 20);
 			Drive.Wait(3);
 			Assert.False(GameUICollectPanel.Instance.startRoot.GetComponent<ImageButton>().isEnabled);
 			Assert.Equal("[FF0000]Herbalism\nLv.3", GameUICollectPanel.Instance.startMsgRoot.GetComponentInChildren<UILabel>().text);
