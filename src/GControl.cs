@@ -125,8 +125,6 @@ public class GControl : MonoBehaviour
 		switch(state)
 		{
 		case gameState.Login:
-			// Login clears all player data before its scene loads.
-			ClearAllData(); 
             StartCoroutine(LoadScene());
 			break;
 		case gameState.Load:
@@ -180,6 +178,8 @@ public class GControl : MonoBehaviour
 		// The 0.2 s fade-in finishes before the switch. The scene name equals the state name, for
 		// example Load loads "Load".
 		Application.LoadLevel(nowState.ToString());
+		// Login clears all player data as its scene loads: the game's screens read it until the fade ends.
+		if(nowState == gameState.Login) ClearAllData();
 		// The NORMAL texture bundle is unloaded on every scene change, so the next NORMAL texture
 		// is downloaded again.
 		if(DownloadManager.texture!=null)

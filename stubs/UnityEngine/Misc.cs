@@ -115,7 +115,7 @@ namespace UnityEngine
 
 	// The sign-in SDK on the Android side. DoCommand answers on the next frame with SendMessage("MessageFromSDK")
 	// to the object that carries the SDKInterface script: Get_Channelid -> "channelid:<ChannelId>",
-	// Login -> "accountId:<AccountId>". Other commands (Pay, Logout) answer nothing.
+	// Login -> "accountId:<AccountId>". Other commands (Pay, Logout) answer nothing. Each command is printed.
 	public class AndroidJavaObject
 	{
 		public static string ChannelId = "1", AccountId = "10001";
@@ -124,6 +124,7 @@ namespace UnityEngine
 		{
 			if (methodName != "DoCommand") return;
 			string cmd = args[0] as string, reply = cmd == "Get_Channelid" ? "channelid:" + ChannelId : cmd == "Login" ? "accountId:" + AccountId : null;
+			Debug.Log("SDK <- " + cmd);
 			if (reply == null) return;
 			Engine.Later(() =>
 			{

@@ -1,0 +1,25 @@
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class SettingTests
+{
+	// The main screen's Setting button: the quality and the music's volume go to PlayerPrefs; Back returns to the
+	// login screen; the next start's settings screen reads them back.
+	[Fact]
+	public void SettingsAreKeptAndBackLogsOut() => Drive.InGame(s =>
+	{
+		Drive.Click("MainPanel/RightDown/18_Setting");
+		Drive.Click("SettingPanel/Root_Face/HuaZhi/2");
+		Drive.Click("SettingPanel/Tabs/Music");
+		Assert.True(UICamera.Type(Drive.Find("SettingPanel/Root_Music/musicBox"), "0.8"));
+		Drive.Click("SettingPanel/Tabs/System");
+		Drive.Click("SettingPanel/Root_System/Back");
+		Assert.True(Drive.RunUntil(() => LoginPanel.Instance != null && LoginPanel.Instance.gameObject.activeInHierarchy, 20));
+		Assert.Equal(0, NetData.player.roleID);
+		Drive.Start(s.LoginUrl, s.AssetUrl, Application.persistentDataPath);
+		Assert.True(Drive.RunUntil(() => LoginPanel.Instance != null && LoginPanel.Instance.gameObject.activeInHierarchy, 60));
+		Assert.True(GameUISetting.Instance.HuaZhi[2].isChecked);
+		Assert.Equal(0.8f, GameUISetting.Instance.musicBox.GetComponent<UISlider>().sliderValue, 3);
+	});
+}
