@@ -7,23 +7,9 @@ public class TravelTests
 {
 	static string[] Labels(string path) { return Drive.Find(path).GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray(); }
 
-	static void Play(Action<Servers> job)
-	{
-		using Servers s = Servers.StartShipped();
-		try
-		{
-			Assert.True(Drive.Enter(s));
-			job(s);
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
-	}
-
 	// Rook and Ash enter (2010), shown with their names; the player's walk has Rook move (2011) and Ash leave (2012).
 	[Fact]
-	public void OtherPlayersComeMoveAndGo() => Play(s =>
+	public void OtherPlayersComeMoveAndGo() => Drive.Play("scenario.json", s =>
 	{
 		Assert.True(Drive.RunUntil(() => Labels("NamePanel").Contains("[FFFFFF]Ash"), 10));
 		Assert.Contains("[FFFFFF]Rook", Labels("NamePanel"));
@@ -36,7 +22,7 @@ public class TravelTests
 	// The Map button: the area map lists the map's NPC, the world map both maps; Nav walks to the NPC (1011) and opens
 	// his screen.
 	[Fact]
-	public void MapScreensListTheMapsAndWalkToTheirNpc() => Play(s =>
+	public void MapScreensListTheMapsAndWalkToTheirNpc() => Drive.Play("scenario.json", s =>
 	{
 		Drive.Click("MainPanel/RightUp/Map");
 		Assert.Contains("Elder Rowan", Labels("MapNavPanel/AreaMap/Left_GameObejct"));
@@ -49,7 +35,7 @@ public class TravelTests
 	// The Ferryman of Stonebridge chosen on its area map: no gate leads there, so the NPC transport (1015 b:0) and the
 	// new map (2009); there the gate to Deepwood is refused (2001) and the gate to Greenvale carries the player back.
 	[Fact]
-	public void NpcTransportAndGatesChangeTheMap() => Play(s =>
+	public void NpcTransportAndGatesChangeTheMap() => Drive.Play("scenario.json", s =>
 	{
 		Drive.Click("MainPanel/RightUp/Map");
 		Drive.Click("MapNavPanel/OutSideChangeBtn_Btn");
@@ -68,7 +54,7 @@ public class TravelTests
 
 	// The avatar's Guai asks for the enemy list.
 	[Fact]
-	public void GuaiAsksForTheEnemyList() => Play(s =>
+	public void GuaiAsksForTheEnemyList() => Drive.Play("scenario.json", s =>
 	{
 		Drive.Click("MainPanel/MainViewPanel/Avatar/Guai");
 		Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- 7003 "), 5));
