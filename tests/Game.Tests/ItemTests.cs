@@ -96,4 +96,18 @@ public class ItemTests
 			Assert.Single(Drive.Got(s, 1401));
 		});
 	}
+
+	// The decompose page lists the bag's equipment; the sword ticked shows the Hone Stones it gives, Make sends 1402
+	// with its fid and 2020 takes it off the list.
+	[Fact]
+	public void DecomposeBreaksTheTickedSword() => Drive.InGame(s =>
+	{
+		Drive.Click("MainPanel/RightDown/5_Intensify");
+		Drive.Click("IntensifyPanel/Tabs/T2");
+		Drive.Click("IntensifyPanel/Decompose/Equip/Scroll/grid/0/Check");
+		Assert.Equal("Hone Stone", GameUIDecompose_Gem.Instance.objList[0].GetComponent<Equip_Contents>().name.text);
+		Drive.Click("IntensifyPanel/Decompose/Make");
+		Assert.Equal(new[] { "game <- 1402 b:1 i:18501" }, Drive.Got(s, 1402));
+		Assert.True(Drive.RunUntil(() => GameUIDecompose_Equip.Instance.objList.Count == 2, 5));
+	});
 }
