@@ -9,7 +9,7 @@ using UnityEngine;
 public static class Player
 {
 	const string Usage = "options: --data DIR --channel ID --account ID --login URL --assets URL --commands FILE --fps N";
-	const string Commands = "commands: click PATH | type PATH TEXT | key KEYCODE | mouse X Z | frames N | wait SECONDS | until PATH [SECONDS] | show [PATH] | quit";
+	const string Commands = "commands: click PATH [X Y] | type PATH TEXT | key KEYCODE | mouse X Z | frames N | wait SECONDS | until PATH [SECONDS] | show [PATH] | quit";
 	public static float deltaTime = 1f / 30f;
 	static string lastScreen;
 	static Thread main;
