@@ -34,6 +34,21 @@ static class Drive
 		return RunUntil(() => ServerPanel.Instance.gameObject.activeSelf, 20);
 	}
 
+	// From the start into the game (servers with the shipped scenario), then the job.
+	public static void InGame(Action<Servers> job)
+	{
+		using Servers s = Servers();
+		try
+		{
+			Assert.True(EnterGame(s));
+			job(s);
+		}
+		finally
+		{
+			NetWorkManager.Instance?.DisConnect();
+		}
+	}
+
 	// Signs in on s and enters the game with a new role, Wren, as enter.txt does; true once the map has loaded (1013).
 	public static bool Enter(Servers s)
 	{
@@ -95,8 +110,8 @@ static class Drive
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
 		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
 		// An account with no role makes one; one with a role enters at once.
-		if (!RunUntil(() => GControl.nowState != GControl.gameState.Login || CreatePanel.Instance.GetShow(), 20)) return false;
-		if (GControl.nowState == GControl.gameState.Login)
+		if (!RunUntil(() => s.Log.Any(t => t.StartsWith("game <- 1004 ")) || CreatePanel.Instance.GetShow(), 20)) return false;
+		if (!s.Log.Any(t => t.StartsWith("game <- 1004 ")))
 		{
 			UICamera.Type(Find("CreatePanel/NameInput"), "Wren");
 			Click("CreatePanel/Create");
