@@ -12,10 +12,8 @@ public class ChatTests
 	[Fact]
 	public void LineGoesOutOnWorldAndTheServersLinesShow()
 	{
-		using Servers s = Drive.Servers();
-		try
+		Drive.InGame(s =>
 		{
-			Assert.True(Drive.EnterGame(s));
 			Drive.Click("MainPanel/MainViewPanel/SmallChatBar/m_showObj/Open");
 			Drive.Click("ChatPanel/Send");
 			Assert.True(UICamera.Type(Drive.Find("ChatPanel/inputRoot"), "Hello all"));
@@ -26,11 +24,7 @@ public class ChatTests
 			Assert.Contains(rook, Text("ChatPanel/Scroll/Panel_1/Text"));
 			Assert.Contains(rook, Text("MainPanel/Left/SmallChat/Text"));
 			Assert.True(Drive.RunUntil(() => Text("MainPanel/SystemNotice/label") == "[00A0EE]Rook[-] reached level 10!", 5));
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
+		});
 	}
 
 	// A click on the item link in Rook's line asks for the item (1040) and its tips open with the answer (2020); a
@@ -38,10 +32,8 @@ public class ChatTests
 	[Fact]
 	public void ItemLinkOpensItsTipsAndTheNameMenuMutes()
 	{
-		using Servers s = Drive.Servers();
-		try
+		Drive.InGame(s =>
 		{
-			Assert.True(Drive.EnterGame(s));
 			Drive.Click("MainPanel/Left/SmallChat");
 			Assert.True(UICamera.Type(Drive.Find("ChatPanel/inputRoot"), "Hello all"));
 			Drive.Click("ChatPanel/Send");
@@ -63,10 +55,6 @@ public class ChatTests
 			Assert.True(Drive.RunUntil(() => Text("ChatPanel/Scroll/Panel_1/Text").Contains("Anyone near?"), 10));
 			Drive.Wait(0.5);
 			Assert.DoesNotContain("Right behind you.", Text("ChatPanel/Scroll/Panel_1/Text"));
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
+		});
 	}
 }

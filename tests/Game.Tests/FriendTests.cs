@@ -15,10 +15,8 @@ public class FriendTests
 	[Fact]
 	public void FriendsAreListedAskedAnsweredAndDeleted()
 	{
-		using Servers s = Drive.Servers();
-		try
+		Drive.InGame(s =>
 		{
-			Assert.True(Drive.EnterGame(s));
 			Drive.Click("MainPanel/RightDown/16_Friend");
 			Assert.True(Drive.RunUntil(() => Names().Length == 2, 5));
 			Assert.Equal(new[] { "Moss", "Sage" }, Names());
@@ -40,10 +38,6 @@ public class FriendTests
 			Assert.Equal(new[] { "game <- 11004 s:\"Rook\"" }, Drive.Got(s, 11004));
 			Assert.True(Drive.RunUntil(() => Names().Length == 3, 5));
 			Assert.DoesNotContain("Rook", Names());
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
+		});
 	}
 }

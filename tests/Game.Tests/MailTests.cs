@@ -12,10 +12,8 @@ public class MailTests
 	[Fact]
 	public void MailIsReadItsAttachmentTakenAndALetterSent()
 	{
-		using Servers s = Drive.Servers();
-		try
+		Drive.InGame(s =>
 		{
-			Assert.True(Drive.EnterGame(s));
 			Drive.Click("MainPanel/RightDown/20_Mail");
 			Assert.True(Drive.RunUntil(() => GameUIMail.Instance.objList.Count == 2, 5));
 			Drive.Click("MailPanel/MailList/Panel/Grid/0");
@@ -42,10 +40,6 @@ public class MailTests
 			Assert.True(UICamera.Type(Drive.Find("MailPanel/SendMail/Content/InputContent"), "Yes please!"));
 			Drive.Click("MailPanel/SendMail/Send");
 			Assert.Equal(new[] { "game <- 9001 s:\"Rook\" s:\"Re: the sword\" s:\"Yes please!\" i:0 b:0" }, Drive.Got(s, 9001));
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
+		});
 	}
 }
