@@ -81,7 +81,7 @@ public class ItemTests
 	[Fact]
 	public void StrengthenRaisesTheWeaponAndIsRefusedForWantOfGold()
 	{
-		InGame(s =>
+		Drive.InGame(s =>
 		{
 			Drive.Click("MainPanel/RightDown/5_Intensify");
 			Assert.True(GameUIStrengthen.Instance.GetShow());
