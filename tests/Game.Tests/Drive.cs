@@ -35,9 +35,12 @@ static class Drive
 	}
 
 	// From the start into the game (servers with the shipped scenario), then the job.
-	public static void InGame(Action<Servers> job)
+	public static void InGame(Action<Servers> job) { Play("scenario.json", job); }
+
+	// Enters the game on the servers of a scenario of stubs/Servers and runs the job there; the connection closes after.
+	public static void Play(string scenario, Action<Servers> job)
 	{
-		using Servers s = Servers();
+		using Servers s = Servers(scenario);
 		try
 		{
 			Assert.True(EnterGame(s));
@@ -47,21 +50,6 @@ static class Drive
 		{
 			NetWorkManager.Instance?.DisConnect();
 		}
-	}
-
-	// Signs in on s and enters the game with a new role, Wren, as enter.txt does; true once the map has loaded (1013).
-	public static bool Enter(Servers s)
-	{
-		if (!SignIn(s)) return false;
-		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-		Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-		if (!RunUntil(() => CreatePanel.Instance.GetShow(), 20)) return false;
-		Click("CreatePanel/ZS");
-		Assert.True(UICamera.Type(Find("CreatePanel/NameInput"), "Wren"));
-		Click("CreatePanel/Create");
-		if (!RunUntil(() => GControl.nowState == GControl.gameState.Game && s.Log.Contains("game <- 1013 ") && MainPanel.Instance != null && MainPanel.Instance.gameObject.activeInHierarchy, 60)) return false;
-		for (int i = 0; i < 60; i++) Player.Frame(false);
-		return true;
 	}
 
 	// A press on the map's ground at (x, z), as the Player's mouse command and a click on the main screen make it.
