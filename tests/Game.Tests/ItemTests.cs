@@ -68,7 +68,7 @@ public class ItemTests
 			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 			Drive.Click("NewNpcPanel/Function");
 			Assert.True(Drive.RunUntil(() => StoragePanel.Instance.GetShow(), 5));
-			Assert.Equal(("7/30", "0/30"), (StoragePanel.Instance.PackageCountNum.text, StoragePanel.Instance.StorageCountNum.text));
+			Assert.Equal(("8/30", "0/30"), (StoragePanel.Instance.PackageCountNum.text, StoragePanel.Instance.StorageCountNum.text));
 			Drive.Click("StoragePanel/QuickStoreCB");
 			Drive.Click("StoragePanel/PackagePanel(Clone)/ItemGrid/4");
 			Assert.Equal(new[] { "game <- 1030 b:2 h:4 b:4" }, Drive.Got(s, 1030));
@@ -109,5 +109,25 @@ public class ItemTests
 		Drive.Click("IntensifyPanel/Decompose/Make");
 		Assert.Equal(new[] { "game <- 1402 b:1 i:18501" }, Drive.Got(s, 1402));
 		Assert.True(Drive.RunUntil(() => GameUIDecompose_Equip.Instance.objList.Count == 2, 5));
+	});
+
+	// The gem page: the sword chosen, Make with no gem is refused; socket 1 and a Ruby chosen, Make sends 1404 and 2020
+	// shows the Ruby there; Make again sends 1405 (socket 1) and the socket is empty.
+	[Fact]
+	public void GemIsInlaidAndRemoved() => Drive.InGame(s =>
+	{
+		Drive.Click("MainPanel/RightDown/5_Intensify");
+		Drive.Click("IntensifyPanel/Tabs/T1");
+		Drive.Click("IntensifyPanel/Gems/Equip/Scroll/grid/0");
+		Drive.Click("IntensifyPanel/Gems/Fun/Make");
+		Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "Choose a gem first."), 5));
+		Drive.Click("IntensifyPanel/Gems/Gem/Slots/0");
+		Drive.Click("IntensifyPanel/Gems/Item/Scroll/grid/0");
+		Drive.Click("IntensifyPanel/Gems/Fun/Make");
+		Assert.Equal(new[] { "game <- 1404 i:18501 i:24501" }, Drive.Got(s, 1404));
+		Assert.True(Drive.RunUntil(() => GameUIIntensify_Gem.Instance.iconNameList[0].text.Contains("Ruby"), 5));
+		Drive.Click("IntensifyPanel/Gems/Fun/Make");
+		Assert.Equal(new[] { "game <- 1405 i:18501 b:1" }, Drive.Got(s, 1405));
+		Assert.True(Drive.RunUntil(() => GameUIIntensify_Gem.Instance.iconNameList[0].text == "Empty socket", 5));
 	});
 }
