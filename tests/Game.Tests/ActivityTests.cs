@@ -40,7 +40,7 @@ public class ActivityTests
 		Run(s =>
 		{
 			Assert.Single(Drive.Got(s, 29001));
-			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 4, 5));
+			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 5, 5));
 			Assert.Equal(("Mercenary Quests", "1/5"), (Text("ActivityPanel/ScrollPanel/Grid/1/Name"), Text("ActivityPanel/ScrollPanel/Grid/1/Limit")));
 			Drive.Click("ActivityPanel/ScrollPanel/Grid/4/EnterBut");
 			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == "30级开启。"), 2));
@@ -53,7 +53,7 @@ public class ActivityTests
 	{
 		Run(s =>
 		{
-			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 4, 5));
+			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 5, 5));
 			Drive.Click("ActivityPanel/ScrollPanel/Grid/2/EnterBut");
 			Assert.Single(Drive.Got(s, 1090));
 			Assert.False(Drive.Find("WantedTaskPanel/ScrollPanel/Grid/2602/But").GetComponent<ImageButton>().isEnabled);
@@ -74,7 +74,7 @@ public class ActivityTests
 	{
 		Run(s =>
 		{
-			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 4, 5));
+			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 5, 5));
 			Drive.Click("ActivityPanel/ScrollPanel/Grid/1/EnterBut");
 			Drive.Click("MercenaryQuestPanel/ScrollPanel/Grid/2651/Recive");
 			Assert.True(Drive.RunUntil(() => Shown("2651/Giveup"), 5));
@@ -107,7 +107,7 @@ public class ActivityTests
 	{
 		Run(s =>
 		{
-			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 4, 5));
+			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 5, 5));
 			Drive.Click("ActivityPanel/ScrollPanel/Grid/3/EnterBut");
 			Drive.Click("InstancePanel/NodeRoot/Grid/2");
 			Assert.Equal(new[] { "game <- 21004 b:2" }, Drive.Got(s, 21004));

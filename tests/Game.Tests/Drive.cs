@@ -34,10 +34,10 @@ static class Drive
 		return RunUntil(() => ServerPanel.Instance.gameObject.activeSelf, 20);
 	}
 
-	// From the start into the game (servers with the shipped scenario), then the job.
-	public static void InGame(Action<Servers> job)
+	// From the start into the game (servers with the shipped scenario, or another of stubs/Servers), then the job.
+	public static void InGame(Action<Servers> job, string file = "scenario.json")
 	{
-		using Servers s = Servers();
+		using Servers s = Servers(file);
 		try
 		{
 			Assert.True(EnterGame(s));

@@ -22,4 +22,19 @@ public class SettingTests
 		Assert.True(GameUISetting.Instance.HuaZhi[2].isChecked);
 		Assert.Equal(0.8f, GameUISetting.Instance.musicBox.GetComponent<UISlider>().sliderValue, 3);
 	});
+
+	// The activity list's quiz (trials.json): 10301 asks, 10401's question shows from questionsTemplate; an answer
+	// goes out in 10302 and the next question follows the wrong one of 10402.
+	[Fact]
+	public void QuizShowsTheQuestionAndSendsTheAnswer() => Drive.InGame(s =>
+	{
+		Drive.Click("MainPanel/RightUp/Activity");
+		Drive.Click("ActivityPanel/ScrollPanel/Grid/5/EnterBut");
+		Assert.True(Drive.RunUntil(() => GameUIQuestion.Instance.Content.text == "Which river runs by Greenvale?", 10));
+		Assert.Equal("The Ash", GameUIQuestion.Instance.Answers[1].text);
+		Drive.Click("QuestionPanel/2");
+		Assert.True(Drive.RunUntil(() => GameUIQuestion.Instance.Title.text == "2/2", 10));
+		Assert.Equal("[FF0000]回答错误[-]", GameUIQuestion.Instance.Result.text);
+		Assert.Contains("game <- 10302 b:0 b:2", s.Log);
+	}, "trials.json");
 }
