@@ -26,7 +26,7 @@ public class SettingTests
 	// The activity list's quiz (trials.json): 10301 asks, 10401's question shows from questionsTemplate; an answer
 	// goes out in 10302 and the next question follows the wrong one of 10402.
 	[Fact]
-	public void QuizShowsTheQuestionAndSendsTheAnswer() => Drive.InGame(s =>
+	public void QuizShowsTheQuestionAndSendsTheAnswer() => Drive.Play("trials.json", s =>
 	{
 		Drive.Click("MainPanel/RightUp/Activity");
 		Drive.Click("ActivityPanel/ScrollPanel/Grid/5/EnterBut");
@@ -36,5 +36,5 @@ public class SettingTests
 		Assert.True(Drive.RunUntil(() => GameUIQuestion.Instance.Title.text == "2/2", 10));
 		Assert.Equal("[FF0000]回答错误[-]", GameUIQuestion.Instance.Result.text);
 		Assert.Contains("game <- 10302 b:0 b:2", s.Log);
-	}, "trials.json");
+	});
 }
