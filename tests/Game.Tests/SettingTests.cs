@@ -29,6 +29,7 @@ public class SettingTests
 	public void QuizShowsTheQuestionAndSendsTheAnswer() => Drive.Play("trials.json", s =>
 	{
 		Drive.Click("MainPanel/RightUp/Activity");
+		Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.Find("5") != null, 5));
 		Drive.Click("ActivityPanel/ScrollPanel/Grid/5/EnterBut");
 		Assert.True(Drive.RunUntil(() => GameUIQuestion.Instance.Content.text == "Which river runs by Greenvale?", 10));
 		Assert.Equal("The Ash", GameUIQuestion.Instance.Answers[1].text);
