@@ -96,4 +96,17 @@ public class RewardTests
 		Drive.Click("RewardPanel/ContinuesLogin/ScrollPanel/Grid/2/But");
 		Assert.Equal(new[] { "game <- 17001 b:1" }, Drive.Got(s, 17001));
 	});
+
+	// The targets of 10801: the one under way takes no Get; the reached one's Get sends 10701 and the taken target
+	// leaves the list.
+	[Fact]
+	public void TargetRewardIsTakenWhenReached() => Drive.InGame(s =>
+	{
+		Drive.Click("MainPanel/RightUp/Target");
+		Assert.Equal("Win 10 fights(3/10)", Drive.Find("TargetSystemPanel/List/Grid/1/title").GetComponent<UILabel>().text);
+		Assert.False(UICamera.Click(Drive.Find("TargetSystemPanel/List/Grid/1/Get")));
+		Drive.Click("TargetSystemPanel/List/Grid/0/Get");
+		Assert.Equal(new[] { "game <- 10701 i:2701" }, Drive.Got(s, 10701));
+		Assert.True(Drive.RunUntil(() => Drive.Find("TargetSystemPanel/List/Grid").transform.childCount == 1, 5));
+	});
 }
