@@ -40,4 +40,23 @@ public class DuelTests
 		Assert.Single(s.Log, "game <- 5009 ");
 		Assert.Contains("game <- 5008 ", s.Log);
 	});
+
+	// In Stonebridge (by the Ferryman, 1015), the Bandit Chief, an enemy NPC whose killBoss quest is under way: his
+	// screen's Fight asks for the fight (5005), which starts.
+	[Fact]
+	public void EnemyNpcWithItsQuestUnderWayIsFought() => Drive.Play("duel.json", s =>
+	{
+		Drive.Click("MainPanel/RightUp/Map");
+		Drive.Click("MapNavPanel/OutSideChangeBtn_Btn");
+		Drive.Click("MapNavPanel/WorldMap/BG_Panel/1002");
+		Drive.Click("MapNavPanel/AreaMap/Left_GameObejct/Widgets_GameObject/Item_Panel/Grid/0|1002|3|2004");
+		Drive.Click("MapNavPanel/AreaMap/Top_GameObejct/Nav_Btn");
+		Assert.True(Drive.RunUntil(() => MainPanel.Instance != null && MainPanel.Instance.MapName.text == "Stonebridge" && GControl.nowState == GControl.gameState.Game, 30));
+		Drive.Wait(1);
+		Drive.Press(25f, 28f);
+		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance != null && NewNpcPanel.Instance.gameObject.activeSelf && InputControl.focusID == 2005, 10));
+		Drive.Click("NewNpcPanel/KillNpc");
+		Assert.True(Drive.RunUntil(() => NewBattlePanel.Instance != null && NewBattlePanel.Instance.gameObject.activeInHierarchy, 10));
+		Assert.Contains("game <- 5005 i:0 i:2005", s.Log);
+	});
 }
