@@ -46,12 +46,7 @@ public class DuelTests
 	[Fact]
 	public void EnemyNpcWithItsQuestUnderWayIsFought() => Drive.Play("duel.json", s =>
 	{
-		Drive.Click("MainPanel/RightUp/Map");
-		Drive.Click("MapNavPanel/OutSideChangeBtn_Btn");
-		Drive.Click("MapNavPanel/WorldMap/BG_Panel/1002");
-		Drive.Click("MapNavPanel/AreaMap/Left_GameObejct/Widgets_GameObject/Item_Panel/Grid/0|1002|3|2004");
-		Drive.Click("MapNavPanel/AreaMap/Top_GameObejct/Nav_Btn");
-		Assert.True(Drive.RunUntil(() => MainPanel.Instance != null && MainPanel.Instance.MapName.text == "Stonebridge" && GControl.nowState == GControl.gameState.Game, 30));
+		TravelTests.ByFerrymanToStonebridge();
 		Drive.Wait(1);
 		Drive.Press(25f, 28f);
 		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance != null && NewNpcPanel.Instance.gameObject.activeSelf && InputControl.focusID == 2005, 10));

@@ -32,10 +32,8 @@ public class TravelTests
 		Assert.Contains(s.Log, l => l.StartsWith("game <- 1011 "));
 	});
 
-	// The Ferryman of Stonebridge chosen on its area map: no gate leads there, so the NPC transport (1015 b:0) and the
-	// new map (2009); there the gate to Deepwood is refused (2001) and the gate to Greenvale carries the player back.
-	[Fact]
-	public void NpcTransportAndGatesChangeTheMap() => Drive.Play("scenario.json", s =>
+	// The map screen's world map, Stonebridge's area map, its Ferryman and Nav: the walk and the load of Stonebridge.
+	internal static void ByFerrymanToStonebridge()
 	{
 		Drive.Click("MainPanel/RightUp/Map");
 		Drive.Click("MapNavPanel/OutSideChangeBtn_Btn");
@@ -43,6 +41,14 @@ public class TravelTests
 		Drive.Click("MapNavPanel/AreaMap/Left_GameObejct/Widgets_GameObject/Item_Panel/Grid/0|1002|3|2004");
 		Drive.Click("MapNavPanel/AreaMap/Top_GameObejct/Nav_Btn");
 		Assert.True(Drive.RunUntil(() => MainPanel.Instance != null && MainPanel.Instance.MapName.text == "Stonebridge" && GControl.nowState == GControl.gameState.Game, 30));
+	}
+
+	// The Ferryman of Stonebridge chosen on its area map: no gate leads there, so the NPC transport (1015 b:0) and the
+	// new map (2009); there the gate to Deepwood is refused (2001) and the gate to Greenvale carries the player back.
+	[Fact]
+	public void NpcTransportAndGatesChangeTheMap() => Drive.Play("scenario.json", s =>
+	{
+		ByFerrymanToStonebridge();
 		Assert.Contains("game <- 1015 b:0 i:1002 hex:000007D4", s.Log);
 		Drive.Press(50f, 10f);
 		Assert.True(Drive.RunUntil(() => Labels("ShowGetItemPanel").Contains("Your level is too low."), 15));
