@@ -248,6 +248,7 @@ public class UIManager : MonoBehaviour {
         GuildPanel = 12,    //公会
         StoragePanel = 12,  //仓库
         RolePanel = 12,     //角色
+        RoleInfoPanel = 12, //角色信息 (the avatar's and the menu's character window)
         AuctionPanel=12,    //拍卖行
         MailPanel = 12,     //邮箱
         IntensifyPanel=12,  //强化

@@ -57,6 +57,19 @@ public class ItemTests
 		});
 	}
 
+	// The main screen's avatar opens RoleInfoPanel on its basic info: the role's name, class, level and experience.
+	[Fact]
+	public void AvatarOpensTheRoleInfoWithTheBasicInfo()
+	{
+		Drive.InGame(s =>
+		{
+			Drive.Click("MainPanel/MainViewPanel/Avatar/Ava");
+			RoleInfo_BasicInfoPanel b = RoleInfo_BasicInfoPanel.Instance;
+			Assert.True(b.GetShow());
+			Assert.Equal(("Wren", "Warrior", "5", "0 / 1400", "Strength"), (b.NameLb.text, b.CareerLb.text, b.LvLb.text, b.ExpLb.text, b.AttrTitleGroup1Lb[0].text));
+		});
+	}
+
 	// The storekeeper's Storage button opens StoragePanel; with quick store ticked a bag item's click moves it
 	// (1030) and 2020 puts it in the storage, whose count shows it.
 	[Fact]
