@@ -8,17 +8,11 @@ public class ActivityTests
 {
 	static void Run(Action<Servers> job)
 	{
-		using Servers s = Drive.Servers("trials.json");
-		try
+		Drive.Play("trials.json", s =>
 		{
-			Assert.True(Drive.EnterGame(s));
 			Drive.Click("MainPanel/RightUp/Activity");
 			job(s);
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
+		});
 	}
 
 	// A mercenary quest's button, when its cell is there (the list is built anew on each 2060).

@@ -116,9 +116,6 @@ static class Drive
 		RunUntil(() => clock.Elapsed.TotalSeconds >= seconds, seconds + 1);
 	}
 
-	// A click in the world on the ground's point (x, z), as `mouse X Z`, `click MainPanel`, `key Mouse0` give it.
-	public static void ClickWorld(float x, float z) { Press(x, z); }
-
 	// The lines that the servers logged for a protocol number, once at least one has come.
 	public static string[] Got(Servers s, int protocol)
 	{

@@ -1,6 +1,4 @@
 using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -13,13 +11,7 @@ public class EnterGameTests
 	[Fact]
 	public void NewRoleEntersTheMapAndTheMainScreen()
 	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		string scenario = Path.Combine(Directory.CreateTempSubdirectory("enter-").FullName, "scenario.json");
-		File.WriteAllText(scenario, File.ReadAllText(Servers.Scenario).Replace("\"sport\": 18090", "\"sport\": " + port));
-		using Servers s = Servers.Start(scenario, 0, 0, port);
+		using Servers s = Drive.Servers();
 		try
 		{
 			Assert.True(Drive.SignIn(s));

@@ -77,7 +77,7 @@ public class ItemTests
 	{
 		Drive.InGame(s =>
 		{
-			Drive.ClickWorld(33, 20);
+			Drive.Press(33, 20);
 			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 			Drive.Click("NewNpcPanel/Function");
 			Assert.True(Drive.RunUntil(() => StoragePanel.Instance.GetShow(), 5));

@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -11,20 +9,11 @@ public class PetTests
 	// Starts the servers and the game, enters with Wren and opens the screen by the main screen's button (if any).
 	internal static Servers Enter(string button)
 	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		string scenario = Path.Combine(Directory.CreateTempSubdirectory("pets-").FullName, "pets.json");
-		File.WriteAllText(scenario, File.ReadAllText(Path.Combine(Path.GetDirectoryName(Servers.Scenario), "pets.json")).Replace("\"sport\": 18090", "\"sport\": " + port));
-		Servers s = Servers.Start(scenario, 0, 0, port);
+		Servers s = Drive.Servers("pets.json");
 		NetData.MD.Clear(); // the pets of an earlier start in this process
 		NetData.player = new PlayerData();
-		Assert.True(Drive.SignIn(s));
-		Drive.Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-		Drive.Click("ServerPanel/Normal/ServerList/ServerPrefab(Clone)/1|0");
-		Assert.True(Drive.RunUntil(() => MainPanel.Instance != null && MainPanel.Instance.gameObject.activeInHierarchy && NetData.MD.Count == 3
-			&& DownloadManager.downList.Count == 0 && TexturePanel.Instance == null, 60));
+		Assert.True(Drive.EnterGame(s));
+		Assert.True(Drive.RunUntil(() => NetData.MD.Count == 3, 10));
 		if (button != null) Drive.Click(button);
 		return s;
 	}

@@ -6,23 +6,9 @@ using Xunit;
 [Collection("Engine")]
 public class QuestTests
 {
-	static void Run(Action<Servers> job)
-	{
-		using Servers s = Drive.Servers();
-		try
-		{
-			Assert.True(Drive.EnterGame(s));
-			job(s);
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
-	}
-
 	static void Talk(int x, int z)
 	{
-		Drive.ClickWorld(x, z);
+		Drive.Press(x, z);
 		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 	}
 
@@ -36,7 +22,7 @@ public class QuestTests
 	[Fact]
 	public void QuestLogGivesUpAQuest()
 	{
-		Run(s =>
+		Drive.InGame(s =>
 		{
 			Drive.Click("MainPanel/RightUp/Task");
 			Drive.Click("TaskViewPanel/ListPanel/TaskList/ScrollPanel/Grid/0");
@@ -61,7 +47,7 @@ public class QuestTests
 	[Fact]
 	public void ElderGivesQuestsAndTakesThemBack()
 	{
-		Run(s =>
+		Drive.InGame(s =>
 		{
 			Talk(25, 35);
 			Drive.Click("NewNpcPanel/TaskList/ScrollPanel/Grid/101/But");
@@ -77,7 +63,7 @@ public class QuestTests
 			for (int i = 0; i < 3; i++)
 				Drive.Click("NewNpcPanel/Dialog/Continue");
 			Assert.Equal("game <- 1063 i:101 b:0", Drive.Got(s, 1063)[0]);
-			Drive.ClickWorld(15, 35);
+			Drive.Press(15, 35);
 			Assert.True(Drive.RunUntil(() => Drive.Got(s, 1063).Length == 2, 15));
 			Assert.Equal("game <- 1063 i:102 b:0", Drive.Got(s, 1063)[1]);
 			Assert.True(Drive.RunUntil(() => NetData.player.quest[102] == StateData.questState.COMPLETE, 5));
@@ -103,7 +89,7 @@ public class QuestTests
 	[Fact]
 	public void MarkerOverTheElderFollowsTheQuests()
 	{
-		Run(s =>
+		Drive.InGame(s =>
 		{
 			Transform elder = GameObject.Find("Game").transform.Find("2001");
 			Assert.NotNull(elder.Find("Task1(Clone)"));
@@ -127,9 +113,9 @@ public class QuestTests
 	[Fact]
 	public void CollectPointIsGathered()
 	{
-		Run(s =>
+		Drive.InGame(s =>
 		{
-			Drive.ClickWorld(20, 20);
+			Drive.Press(20, 20);
 			Assert.True(Drive.RunUntil(() => GameUICollectPanel.Instance.startRoot.activeInHierarchy, 10));
 			Drive.Click("MainPanel/Collect/startRoot");
 			Assert.Equal(new[] { "game <- 1301 i:2101" }, Drive.Got(s, 1301));
@@ -137,7 +123,7 @@ public class QuestTests
 			Assert.True(Drive.RunUntil(() => Head().Contains("Learnt Herbalism."), 5));
 			Drive.Click("MainPanel/Collect/ingRoot/Stop");
 			Assert.Single(Drive.Got(s, 1302));
-			Drive.ClickWorld(25, 20);
+			Drive.Press(25, 20);
 			Drive.Wait(3);
 			Assert.False(GameUICollectPanel.Instance.startRoot.GetComponent<ImageButton>().isEnabled);
 			Assert.Equal("[FF0000]Herbalism\nLv.3", GameUICollectPanel.Instance.startMsgRoot.GetComponentInChildren<UILabel>().text);

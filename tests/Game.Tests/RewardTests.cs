@@ -6,71 +6,44 @@ public class RewardTests
 	// The main screen's online reward: the reward of 5 s becomes ready, its button sends 17001 type 2 with its
 	// seconds and 18001 shows it taken; the reward of an hour takes no click.
 	[Fact]
-	public void OnlineRewardIsTakenOnceItsTimeHasCome()
+	public void OnlineRewardIsTakenOnceItsTimeHasCome() => Drive.InGame(s =>
 	{
-		using Servers s = Drive.Servers();
-		try
-		{
-			Assert.True(Drive.EnterGame(s));
-			Drive.Click("MainPanel/RightUp/OnlineReward");
-			Assert.False(UICamera.Click(Drive.Find("OnlineTimeRewardPanel/ScrollPanel/Grid/3600/Reward_ImageBtn")));
-			Assert.True(Drive.RunUntil(() => UICamera.Click(Drive.Find("OnlineTimeRewardPanel/ScrollPanel/Grid/5/Reward_ImageBtn")), 10));
-			Assert.Equal(new[] { "game <- 17001 b:2 hex:0100000005" }, Drive.Got(s, 17001));
-			Assert.True(Drive.RunUntil(() => Drive.Find("OnlineTimeRewardPanel/ScrollPanel/Grid/5/TimeCount_Label").GetComponent<UILabel>().text == "Taken", 5));
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
-	}
+		Drive.Click("MainPanel/RightUp/OnlineReward");
+		Assert.False(UICamera.Click(Drive.Find("OnlineTimeRewardPanel/ScrollPanel/Grid/3600/Reward_ImageBtn")));
+		Assert.True(Drive.RunUntil(() => UICamera.Click(Drive.Find("OnlineTimeRewardPanel/ScrollPanel/Grid/5/Reward_ImageBtn")), 10));
+		Assert.Equal(new[] { "game <- 17001 b:2 hex:0100000005" }, Drive.Got(s, 17001));
+		Assert.True(Drive.RunUntil(() => Drive.Find("OnlineTimeRewardPanel/ScrollPanel/Grid/5/TimeCount_Label").GetComponent<UILabel>().text == "Taken", 5));
+	});
 
 	// The sign-in asks for the week (1601); 1701 makes the 3rd day today: a later day takes no click, today's Get
 	// sends 1602 and the day shows signed.
 	[Fact]
-	public void SignInTakesTodaysReward()
+	public void SignInTakesTodaysReward() => Drive.InGame(s =>
 	{
-		using Servers s = Drive.Servers();
-		try
-		{
-			Assert.True(Drive.EnterGame(s));
-			Drive.Click("MainPanel/RightUp/SignIn");
-			Assert.True(Drive.RunUntil(() => Drive.Find("SignInPanel/Days/2/Get").GetComponent<ImageButton>().isEnabled, 5));
-			Assert.Single(Drive.Got(s, 1601));
-			Assert.False(UICamera.Click(Drive.Find("SignInPanel/Days/4/Get")));
-			Drive.Click("SignInPanel/Days/2/Get");
-			Assert.Equal(new[] { "game <- 1602 b:1" }, Drive.Got(s, 1602));
-			Assert.True(Drive.RunUntil(() => Drive.Find("SignInPanel/Days/2/Signed").activeSelf, 5));
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
-	}
+		Drive.Click("MainPanel/RightUp/SignIn");
+		Assert.True(Drive.RunUntil(() => Drive.Find("SignInPanel/Days/2/Get").GetComponent<ImageButton>().isEnabled, 5));
+		Assert.Single(Drive.Got(s, 1601));
+		Assert.False(UICamera.Click(Drive.Find("SignInPanel/Days/4/Get")));
+		Drive.Click("SignInPanel/Days/2/Get");
+		Assert.Equal(new[] { "game <- 1602 b:1" }, Drive.Got(s, 1602));
+		Assert.True(Drive.RunUntil(() => Drive.Find("SignInPanel/Days/2/Signed").activeSelf, 5));
+	});
 
 	// The money tree asks for its hammers (10102); a shake plays its effect, then sends 10101 with the wooden hammer
 	// and shows 10202's money; with no shake left the next is refused and nothing goes out.
 	[Fact]
-	public void MoneyTreeShakesOnceAndThenRefuses()
+	public void MoneyTreeShakesOnceAndThenRefuses() => Drive.InGame(s =>
 	{
-		using Servers s = Drive.Servers();
-		try
-		{
-			Assert.True(Drive.EnterGame(s));
-			Drive.Click("MainPanel/RightUp/MoneyTree");
-			Assert.True(Drive.RunUntil(() => GameUIMoneyTree.Instance.rootGet_Num.text == "1", 5));
-			Drive.Click("MoneyTreePanel/rootGet/Get");
-			Assert.Equal(new[] { "game <- 10101 i:1" }, Drive.Got(s, 10101));
-			Assert.True(Drive.RunUntil(() => GameUIMoneyTree.Instance.resultMoney.text == "x50" && GameUIMoneyTree.Instance.rootGet_Num.text == "0", 5));
-			Drive.Click("MoneyTreePanel/rootEffect/effectResult/Close");
-			Drive.Click("MoneyTreePanel/rootGet/Get");
-			Drive.Wait(3);
-			Assert.Single(Drive.Got(s, 10101));
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
-	}
+		Drive.Click("MainPanel/RightUp/MoneyTree");
+		Assert.True(Drive.RunUntil(() => GameUIMoneyTree.Instance.rootGet_Num.text == "1", 5));
+		Drive.Click("MoneyTreePanel/rootGet/Get");
+		Assert.Equal(new[] { "game <- 10101 i:1" }, Drive.Got(s, 10101));
+		Assert.True(Drive.RunUntil(() => GameUIMoneyTree.Instance.resultMoney.text == "x50" && GameUIMoneyTree.Instance.rootGet_Num.text == "0", 5));
+		Drive.Click("MoneyTreePanel/rootEffect/effectResult/Close");
+		Drive.Click("MoneyTreePanel/rootGet/Get");
+		Drive.Wait(3);
+		Assert.Single(Drive.Got(s, 10101));
+	});
 
 	// A gift code of 5 characters leaves the button off; one of 8 goes out as 17001 type 3.
 	[Fact]

@@ -6,95 +6,68 @@ public class ShopTests
 	// Mabel's Shop button opens her goods; a good chosen, 3 of it bought (1050 with her id), the bag holds it and
 	// the gold is what 2050 says; ticked on the Sell tab and sold (1051), its slot is empty.
 	[Fact]
-	public void NpcShopBuysIntoTheBagAndSellsFromIt()
+	public void NpcShopBuysIntoTheBagAndSellsFromIt() => Drive.InGame(s =>
 	{
-		using Servers s = Drive.Servers();
-		try
-		{
-			Assert.True(Drive.EnterGame(s));
-			Drive.Press(14, 30);
-			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
-			Drive.Click("NewNpcPanel/Function");
-			Assert.True(Drive.RunUntil(() => StorePanel.Instance.GetShow(), 5));
-			Drive.Click("StorePanel/BuyGroup/SubTitleGrid/08");
-			Drive.Click("StorePanel/BuyGroup/Grid/19001");
-			Drive.Click("StorePanel/BuyGroup/Add");
-			Drive.Click("StorePanel/BuyGroup/Add");
-			Drive.Click("StorePanel/BuyGroup/Buy");
-			Assert.Equal(new[] { "game <- 1050 i:19001 b:3 b:6 hex:000007E3" }, Drive.Got(s, 1050));
-			Assert.True(Drive.RunUntil(() => Store_BuyGroup.Instance.Gold.text == "70", 5));
-			Assert.Equal((19001, 3), (NetData.player.bag[0].itemid, NetData.player.bag[0].count));
+		Drive.Press(14, 30);
+		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
+		Drive.Click("NewNpcPanel/Function");
+		Assert.True(Drive.RunUntil(() => StorePanel.Instance.GetShow(), 5));
+		Drive.Click("StorePanel/BuyGroup/SubTitleGrid/08");
+		Drive.Click("StorePanel/BuyGroup/Grid/19001");
+		Drive.Click("StorePanel/BuyGroup/Add");
+		Drive.Click("StorePanel/BuyGroup/Add");
+		Drive.Click("StorePanel/BuyGroup/Buy");
+		Assert.Equal(new[] { "game <- 1050 i:19001 b:3 b:6 hex:000007E3" }, Drive.Got(s, 1050));
+		Assert.True(Drive.RunUntil(() => Store_BuyGroup.Instance.Gold.text == "70", 5));
+		Assert.Equal((19001, 3), (NetData.player.bag[0].itemid, NetData.player.bag[0].count));
 
-			Drive.Click("StorePanel/TitleGrid/3");
-			Drive.Click("StorePanel/SellGroup/Grid/501/Check");
-			Drive.Click("StorePanel/SellGroup/Sell");
-			Assert.Equal(new[] { "game <- 1051 b:1 h:0 hex:000007E3" }, Drive.Got(s, 1051));
-			Assert.True(Drive.RunUntil(() => !NetData.player.bag.ContainsKey(0) && Store_SellGroup.Instance.Grid.transform.Find("501") == null, 5));
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
-	}
+		Drive.Click("StorePanel/TitleGrid/3");
+		Drive.Click("StorePanel/SellGroup/Grid/501/Check");
+		Drive.Click("StorePanel/SellGroup/Sell");
+		Assert.Equal(new[] { "game <- 1051 b:1 h:0 hex:000007E3" }, Drive.Got(s, 1051));
+		Assert.True(Drive.RunUntil(() => !NetData.player.bag.ContainsKey(0) && Store_SellGroup.Instance.Grid.transform.Find("501") == null, 5));
+	});
 
 	// The main screen's Mall: the Medicine tab's goods; a Buy opens the quick-buy box, whose + makes the price
 	// 2 x 20 x 80%; Yes sends 1050 as a VipShop buy; the Box tab's dear good is refused.
 	[Fact]
-	public void MallBuysThroughTheQuickBuyBox()
+	public void MallBuysThroughTheQuickBuyBox() => Drive.InGame(s =>
 	{
-		using Servers s = Drive.Servers();
-		try
-		{
-			Assert.True(Drive.EnterGame(s));
-			Drive.Click("MainPanel/RightUp/Mall");
-			Drive.Click("ShopPanel/Tabs/3");
-			Drive.Click("ShopPanel/List/Grid/1/Buy");
-			Assert.False(GameUIMessageBox.Instance.GetShow());
-			Drive.Click("ShopPanel/Tabs/0");
-			Drive.Click("ShopPanel/List/Grid/1/Buy");
-			Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Add");
-			Assert.Equal("[00FF00]50[-]/32", Drive.Find("MessageBoxPanel/quickBuyRoot(Clone)/pay").GetComponent<UILabel>().text);
-			Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Yes");
-			Assert.Equal(new[] { "game <- 1050 i:19002 b:2 b:7" }, Drive.Got(s, 1050));
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
-	}
+		Drive.Click("MainPanel/RightUp/Mall");
+		Drive.Click("ShopPanel/Tabs/3");
+		Drive.Click("ShopPanel/List/Grid/1/Buy");
+		Assert.False(GameUIMessageBox.Instance.GetShow());
+		Drive.Click("ShopPanel/Tabs/0");
+		Drive.Click("ShopPanel/List/Grid/1/Buy");
+		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Add");
+		Assert.Equal("[00FF00]50[-]/32", Drive.Find("MessageBoxPanel/quickBuyRoot(Clone)/pay").GetComponent<UILabel>().text);
+		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Yes");
+		Assert.Equal(new[] { "game <- 1050 i:19002 b:2 b:7" }, Drive.Got(s, 1050));
+	});
 
 	// Sage (veteran.json, level 20) opens the auction from the main screen: the search (19003) lists two goods; the
 	// first bought after the yes/no box (19002), the list searched again; the bag's ore put up at 40 gold (19001); my
 	// sales (19007) list it and CanelBuy takes it back (19006).
 	[Fact]
-	public void AuctionSearchesBuysSellsAndTakesBack()
+	public void AuctionSearchesBuysSellsAndTakesBack() => Drive.Play("veteran.json", s =>
 	{
-		using Servers s = Drive.Servers("veteran.json");
-		try
-		{
-			Assert.True(Drive.EnterGame(s));
-			Drive.Click("MainPanel/RightDown/10_Auction");
-			Assert.True(Drive.RunUntil(() => Drive.Find("AuctionPanel/Search/List/Grid").transform.childCount == 2, 5));
-			Assert.Equal("[40FF40]Blue Potion", Drive.Find("AuctionPanel/Search/List/Grid/0/name").GetComponent<UILabel>().text);
-			Drive.Click("AuctionPanel/Search/List/Grid/0/Buy");
-			Drive.Click("MessageBoxPanel/But_Result/Yes");
-			Assert.Equal(new[] { "game <- 19002 i:7001" }, Drive.Got(s, 19002));
-			Assert.True(Drive.RunUntil(() => s.Log.Count(t => t.StartsWith("game <- 19003 ")) == 2, 5));
+		Drive.Click("MainPanel/RightDown/10_Auction");
+		Assert.True(Drive.RunUntil(() => Drive.Find("AuctionPanel/Search/List/Grid").transform.childCount == 2, 5));
+		Assert.Equal("[40FF40]Blue Potion", Drive.Find("AuctionPanel/Search/List/Grid/0/name").GetComponent<UILabel>().text);
+		Drive.Click("AuctionPanel/Search/List/Grid/0/Buy");
+		Drive.Click("MessageBoxPanel/But_Result/Yes");
+		Assert.Equal(new[] { "game <- 19002 i:7001" }, Drive.Got(s, 19002));
+		Assert.True(Drive.RunUntil(() => s.Log.Count(t => t.StartsWith("game <- 19003 ")) == 2, 5));
 
-			Drive.Click("AuctionPanel/Choose/Grid/1");
-			Drive.Click("AuctionPanel/Sell/RootBag/PackagePanel(Clone)/ItemGrid/0");
-			Assert.True(UICamera.Type(Drive.Find("AuctionPanel/Sell/Price"), "40"));
-			Drive.Click("AuctionPanel/Sell/Sell");
-			Assert.Equal(new[] { "game <- 19001 i:601 b:1 i:40" }, Drive.Got(s, 19001));
+		Drive.Click("AuctionPanel/Choose/Grid/1");
+		Drive.Click("AuctionPanel/Sell/RootBag/PackagePanel(Clone)/ItemGrid/0");
+		Assert.True(UICamera.Type(Drive.Find("AuctionPanel/Sell/Price"), "40"));
+		Drive.Click("AuctionPanel/Sell/Sell");
+		Assert.Equal(new[] { "game <- 19001 i:601 b:1 i:40" }, Drive.Got(s, 19001));
 
-			Drive.Click("AuctionPanel/Choose/Grid/2");
-			Assert.True(Drive.RunUntil(() => Drive.Find("AuctionPanel/Mine/List/Grid").transform.childCount == 1, 5));
-			Drive.Click("AuctionPanel/Mine/List/Grid/0/CanelBuy");
-			Assert.Equal(new[] { "game <- 19006 i:7003" }, Drive.Got(s, 19006));
-		}
-		finally
-		{
-			NetWorkManager.Instance?.DisConnect();
-		}
-	}
+		Drive.Click("AuctionPanel/Choose/Grid/2");
+		Assert.True(Drive.RunUntil(() => Drive.Find("AuctionPanel/Mine/List/Grid").transform.childCount == 1, 5));
+		Drive.Click("AuctionPanel/Mine/List/Grid/0/CanelBuy");
+		Assert.Equal(new[] { "game <- 19006 i:7003" }, Drive.Got(s, 19006));
+	});
 }
