@@ -81,7 +81,7 @@ public class ItemTests
 			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 			Drive.Click("NewNpcPanel/Function");
 			Assert.True(Drive.RunUntil(() => StoragePanel.Instance.GetShow(), 5));
-			Assert.Equal(("8/30", "0/30"), (StoragePanel.Instance.PackageCountNum.text, StoragePanel.Instance.StorageCountNum.text));
+			Assert.Equal(("10/30", "0/30"), (StoragePanel.Instance.PackageCountNum.text, StoragePanel.Instance.StorageCountNum.text));
 			Drive.Click("StoragePanel/QuickStoreCB");
 			Drive.Click("StoragePanel/PackagePanel(Clone)/ItemGrid/4");
 			Assert.Equal(new[] { "game <- 1030 b:2 h:4 b:4" }, Drive.Got(s, 1030));
