@@ -54,4 +54,28 @@ public class DuelTests
 		Assert.True(Drive.RunUntil(() => NewBattlePanel.Instance != null && NewBattlePanel.Instance.gameObject.activeInHierarchy, 10));
 		Assert.Contains("game <- 5005 i:0 i:2005", s.Log);
 	});
+	// The main screen's Arena: one's own page (1102 b:0, 2150), the honour taken (1104); the ranking (1102 b:1, 2151)
+	// with Rook first and JumpMyRank to Wren's page; Rook's team (1103, 2152); a challenge (5010) starts the arena fight.
+	[Fact]
+	public void ArenaShowsTheRankingAndATeamAndStartsAChallenge() => Drive.Play("duel.json", s =>
+	{
+		Drive.Click("MainPanel/RightUp/Arena");
+		Assert.True(Drive.RunUntil(() => ArenaPanel.Instance.Honor.text == "荣誉值：40" && ArenaPanel.Instance.Title.text == "Contender", 5));
+		Drive.Click("ArenaPanel/Arena/GetHonor");
+		Assert.True(Drive.RunUntil(() => ArenaPanel.Instance.Honor.text == "荣誉值：60", 5));
+		Drive.Click("ArenaPanel/Arena/OpenRank");
+		Assert.True(Drive.RunUntil(() => Drive.Find("ArenaPanel/Hero/List/1/Name").GetComponent<UILabel>().text == "Rook", 5));
+		Drive.Click("ArenaPanel/Hero/List/1/HeroSelect");
+		Drive.Click("ArenaPanel/Hero/ShowInfo");
+		Assert.True(Drive.RunUntil(() => Drive.Find("ArenaPanel/Info/2/Name").GetComponent<UILabel>().text == "Bandit Chief", 5));
+		Drive.Click("ArenaPanel/Close");
+		Drive.Click("ArenaPanel/Hero/JumpMyRank");
+		Assert.Equal(("4/10", "Wren"), (ArenaPanel.Instance.Page.text, Drive.Find("ArenaPanel/Hero/List/35/Name").GetComponent<UILabel>().text));
+		Drive.Click("ArenaPanel/Close");
+		Drive.Click("ArenaPanel/Arena/StartChallenge");
+		Assert.True(Drive.RunUntil(() => NewBattlePanel.Instance != null && NewBattlePanel.Instance.gameObject.activeInHierarchy, 10));
+		Assert.Equal(Battle.battleType.Arena, Battle.battleData.type);
+		Assert.Equal(new[] { "game <- 1102 b:0", "game <- 1104 ", "game <- 1102 b:1", "game <- 1103 i:10002", "game <- 5010 " },
+			s.Log.Where(t => t.StartsWith("game <- 110") || t.StartsWith("game <- 5010")));
+	});
 }

@@ -45,6 +45,25 @@ public class ShopTests
 		Assert.Equal(new[] { "game <- 1050 i:19002 b:2 b:7" }, Drive.Got(s, 1050));
 	});
 
+	// The arena's honour shop (duel.json: Wren, 40 honour): the Medicine tab's good at 90 honour is refused; two Red
+	// Potions at 10 through the quick-buy box are sent as a HonorShop buy (1050) and land in the bag.
+	[Fact]
+	public void HonourShopPaysInHonour() => Drive.Play("duel.json", s =>
+	{
+		Drive.Click("MainPanel/RightUp/Arena");
+		Drive.Click("ArenaPanel/Arena/OpenShop");
+		Drive.Click("ShopPanel/Tabs/1");
+		Drive.Click("ShopPanel/List/Grid/1/Buy");
+		Assert.True(Drive.RunUntil(() => Drive.Find("ShowGetItemPanel").GetComponentsInChildren<UILabel>().Any(l => l.text == "荣誉值不足"), 5));
+		Drive.Click("ShopPanel/Tabs/0");
+		Drive.Click("ShopPanel/List/Grid/1/Buy");
+		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Add");
+		Assert.Equal("[00FF00]40[-]/20", Drive.Find("MessageBoxPanel/quickBuyRoot(Clone)/pay").GetComponent<UILabel>().text);
+		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Yes");
+		Assert.Equal(new[] { "game <- 1050 i:19001 b:2 b:8" }, Drive.Got(s, 1050));
+		Assert.True(Drive.RunUntil(() => NetData.player.bag.ContainsKey(0) && NetData.player.bag[0].itemid == 19001, 5));
+	});
+
 	// Sage (veteran.json, level 20) opens the auction from the main screen: the search (19003) lists two goods; the
 	// first bought after the yes/no box (19002), the list searched again; the bag's ore put up at 40 gold (19001); my
 	// sales (19007) list it and CanelBuy takes it back (19006).
