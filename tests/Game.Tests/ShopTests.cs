@@ -37,11 +37,7 @@ public class ShopTests
 		Drive.Click("ShopPanel/Tabs/3");
 		Drive.Click("ShopPanel/List/Grid/1/Buy");
 		Assert.False(GameUIMessageBox.Instance.GetShow());
-		Drive.Click("ShopPanel/Tabs/0");
-		Drive.Click("ShopPanel/List/Grid/1/Buy");
-		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Add");
-		Assert.Equal("[00FF00]50[-]/32", Drive.Find("MessageBoxPanel/quickBuyRoot(Clone)/pay").GetComponent<UILabel>().text);
-		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Yes");
+		BuyTwoOfTheFirstTabsGood("[00FF00]50[-]/32");
 		Assert.Equal(new[] { "game <- 1050 i:19002 b:2 b:7" }, Drive.Got(s, 1050));
 	});
 
@@ -55,14 +51,20 @@ public class ShopTests
 		Drive.Click("ShopPanel/Tabs/1");
 		Drive.Click("ShopPanel/List/Grid/1/Buy");
 		Assert.True(Drive.RunUntil(() => Drive.Find("ShowGetItemPanel").GetComponentsInChildren<UILabel>().Any(l => l.text == "荣誉值不足"), 5));
-		Drive.Click("ShopPanel/Tabs/0");
-		Drive.Click("ShopPanel/List/Grid/1/Buy");
-		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Add");
-		Assert.Equal("[00FF00]40[-]/20", Drive.Find("MessageBoxPanel/quickBuyRoot(Clone)/pay").GetComponent<UILabel>().text);
-		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Yes");
+		BuyTwoOfTheFirstTabsGood("[00FF00]40[-]/20");
 		Assert.Equal(new[] { "game <- 1050 i:19001 b:2 b:8" }, Drive.Got(s, 1050));
 		Assert.True(Drive.RunUntil(() => NetData.player.bag.ContainsKey(0) && NetData.player.bag[0].itemid == 19001, 5));
 	});
+
+	// The shop's first tab: its first good's Buy, + in the quick-buy box, which shows pay, and Yes.
+	static void BuyTwoOfTheFirstTabsGood(string pay)
+	{
+		Drive.Click("ShopPanel/Tabs/0");
+		Drive.Click("ShopPanel/List/Grid/1/Buy");
+		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Add");
+		Assert.Equal(pay, Drive.Find("MessageBoxPanel/quickBuyRoot(Clone)/pay").GetComponent<UILabel>().text);
+		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Yes");
+	}
 
 	// Sage (veteran.json, level 20) opens the auction from the main screen: the search (19003) lists two goods; the
 	// first bought after the yes/no box (19002), the list searched again; the bag's ore put up at 40 gold (19001); my
