@@ -724,6 +724,12 @@ public class MainPanel : MonoBehaviour {
         MapNavPanel.Instance.SetShow(true);
     }
     /// <summary>
+    /// 材料兑换界面 (functionOpen type 15, the type that GameUIExchange checks)
+    /// </summary>
+    private void OpenExchange() {
+        GameUIExchange.Instance.SetShow(true);
+    }
+    /// <summary>
     /// 打字界面
     /// </summary>
     public void OpenChat(){

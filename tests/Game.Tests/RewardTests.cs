@@ -82,4 +82,38 @@ public class RewardTests
 		Assert.Equal(new[] { "game <- 10701 i:2701" }, Drive.Got(s, 10701));
 		Assert.True(Drive.RunUntil(() => Drive.Find("TargetSystemPanel/List/Grid").transform.childCount == 1, 5));
 	});
+
+	// Sage (veteran.json, level 20) opens the function bar's exchange: 31001, and 32001's two exchanges; the potions'
+	// Get is refused (one held, two needed), the ore's sends 31002 and the count left goes down.
+	[Fact]
+	public void ExchangeHandsInOnlyWhatTheBagHolds() => Drive.Play("veteran.json", s =>
+	{
+		Drive.Click("MainPanel/RightDown/15_Exchange");
+		Assert.True(Drive.RunUntil(() => Drive.Find("ExchangePanel/grid").transform.childCount == 2, 5));
+		Assert.Single(Drive.Got(s, 31001));
+		Assert.Equal("[FF0000]2", PetTests.Text("ExchangePanel/grid/1/num"));
+		Drive.Click("ExchangePanel/grid/1/Get");
+		Assert.True(Drive.RunUntil(() => PetTests.Refusal() == "道具数量不足。", 5));
+		Drive.Click("ExchangePanel/grid/0/Get");
+		Assert.Equal(new[] { "game <- 31002 i:3301" }, Drive.Got(s, 31002));
+		Assert.True(Drive.RunUntil(() => GameUIExchange.Instance.label.text.EndsWith("69 / 100"), 5));
+	});
+
+	// Sage's prize draw: 11001's bronze chest has its free draws; one draw sends 10901 1 1 and 11002's reward shows
+	// with Again, which sends the same draw; the gold chest's draw is refused by the server (not enough money).
+	[Fact]
+	public void PrizeDrawShowsTheRewardAndDrawsAgain() => Drive.Play("veteran.json", s =>
+	{
+		Drive.Click("MainPanel/RightUp/PrizeDraw");
+		Assert.Equal("Free draws 3/3", PetTests.Text("PrizeDrawPanel/m_BoxBronzeTipsLabel"));
+		Drive.Click("PrizeDrawPanel/positionLeftObj/Buy1");
+		Assert.True(Drive.RunUntil(() => Drive.Find("PrizeDrawPanel/m_AgainPrizeDrawBtn").activeSelf, 5));
+		Assert.Equal(1, Drive.Find("PrizeDrawPanel/m_RewardItemGrid").transform.childCount);
+		Drive.Click("PrizeDrawPanel/m_AgainPrizeDrawBtn");
+		Assert.True(Drive.RunUntil(() => Drive.Got(s, 10901).Length == 2, 5));
+		Assert.True(Drive.RunUntil(() => PetTests.Text("PrizeDrawPanel/m_BoxBronzeTipsLabel") == "Free draws 1/3", 5));
+		Drive.Click("PrizeDrawPanel/positionRightObj/Buy1");
+		Assert.True(Drive.RunUntil(() => PetTests.Refusal() == "Not enough money.", 5));
+		Assert.Equal(new[] { "game <- 10901 b:1 b:1", "game <- 10901 b:1 b:1", "game <- 10901 b:2 b:1" }, Drive.Got(s, 10901));
+	});
 }
