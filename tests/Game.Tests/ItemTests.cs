@@ -143,4 +143,30 @@ public class ItemTests
 		Assert.Equal(new[] { "game <- 1405 i:18501 b:1" }, Drive.Got(s, 1405));
 		Assert.True(Drive.RunUntil(() => GameUIIntensify_Gem.Instance.iconNameList[0].text == "Empty socket", 5));
 	});
+	// The menu's Package opens the equipment page, whose Fix opens the repair window on the worn coat: chosen, its
+	// cost and durability show; the perfect repair of all shows the missing stone in red and Confirm sends 1407
+	// (perfect, buying it), which mends the coat; the bag's sword chosen, Fix sends 1406.
+	[Fact]
+	public void RepairMendsAllWornPerfectlyAndTheSwordAlone() => Drive.InGame(s =>
+	{
+		Drive.Click("MainPanel/MainViewPanel/MenuBut");
+		Drive.Wait(0.5);
+		Drive.Click("MainPanel/MainViewPanel/MainMenuPanel/Menu");
+		Drive.Wait(0.5);
+		Drive.Click("MainPanel/MainViewPanel/MainMenuPanel/Package");
+		Drive.Click("RoleInfoPanel/Equipment/Fix");
+		Drive.Click("NewFixPanel/BagGroup/Grid/2/Cell");
+		Assert.Equal(("Gold:  [20ff20]50[-]", "[FFFF00]50[-] / 100"), (NewFixPanel.Instance.GoldTitle.text,
+			Drive.Find("NewFixPanel/Info/Group/Info(Clone)/OneDurableRoot/OneDurable").GetComponent<UILabel>().text));
+		Drive.Click("NewFixPanel/Perfect");
+		Drive.Click("NewFixPanel/FixAll");
+		Assert.Equal("Mending Stones: [ff0f0f]1 / 0[-]", NewFixAllPanel.Instance.StoneCount.text);
+		Drive.Click("NewFixAllPanel/Confirm");
+		Assert.Equal(new[] { "game <- 1407 b:0 b:1 b:1" }, Drive.Got(s, 1407));
+		Drive.Click("NewFixPanel/Perfect");
+		Drive.Click("NewFixPanel/Tabs/2");
+		Drive.Click("NewFixPanel/BagGroup/Grid/2/Cell");
+		Drive.Click("NewFixPanel/Fix");
+		Assert.Equal(new[] { "game <- 1406 i:18501 b:0" }, Drive.Got(s, 1406));
+	});
 }
