@@ -59,6 +59,7 @@ public class MainViewPanel : MonoBehaviour
 		UIManager.AddEvent( UIManager.UIEvent.MainView_Request_Normal_PVP_Room , Request_Normal_PVP_Room );
 		UIManager.AddEvent( UIManager.UIEvent.RefreshTime , CheckOnlineReward );
 		UIManager.AddEvent( UIManager.UIEvent.MainView_TeamInvite , Team_Invite_Add );
+		UIManager.AddEvent( UIManager.UIEvent.CanDoMsg_Check , CanDoMsg_Check );
 		CheckOnlineReward();
 
         TestCountGroup.SetActive( false );
@@ -243,6 +244,12 @@ public class MainViewPanel : MonoBehaviour
             }
         }
 	}
+
+    // The can-do button shows while any of the hints' functions can be used.
+    void CanDoMsg_Check( Message msg = null )
+    {
+        SetButtonCanDoMsg( GameUICanDoMsg.Instance.CanDoMsgCheck( msg ) );
+    }
 
     public void SetButtonCanDoMsg( bool value )
     {
