@@ -70,6 +70,38 @@ public class ItemTests
 		});
 	}
 
+	// The main menu's Package opens RoleInfoPanel's equipment page: the worn coat in its slot and the bag; the sword's
+	// tips offer Equip, which uses it (1020) and 2020 puts it into the weapon's slot.
+	[Fact]
+	public void PackageShowsTheEquipmentPageAndEquipPutsTheSwordOn() => Drive.InGame(s =>
+	{
+		Drive.Click("MainPanel/MainViewPanel/MenuBut");
+		Drive.Wait(0.5);
+		Drive.Click("MainPanel/MainViewPanel/MainMenuPanel/Package");
+		RoleInfoPanel_EquipmentPanel e = RoleInfoPanel_EquipmentPanel.Instance;
+		Assert.Equal(("18504", "8/30", "100"), (e.EquipIcon[1].transform.parent.name, e.Capacity.text, e.Money1.text));
+		Drive.Click("RoleInfoPanel/Equipment/Bag/Grid/2/Bg");
+		Drive.Click("TipsPanel/Buttons/Equip");
+		Assert.Equal(new[] { "game <- 1020 i:18501 b:1 i:10001" }, Drive.Got(s, 1020));
+		Assert.True(Drive.RunUntil(() => e.EquipIcon[4].transform.parent.name == "18501", 5));
+	});
+
+	// At level 10 the skill button opens RoleInfoPanel's skill page on Cleave: Learn sends 5501 and 6501 gives it
+	// level 1; the next level's gold shows red and the server's refusal (2001) shows in the notice.
+	[Fact]
+	public void SkillPageLearnsCleaveAndShowsTheRefusalForWantOfGold() => Drive.Play("trials.json", s =>
+	{
+		Drive.Click("MainPanel/RightDown/1_Skill");
+		Assert.Equal("[0FFF0F]50[-]", RoleInfo_SkillGroup.Instance.RequireGold.text);
+		Drive.Click("RoleInfoPanel/Skill/Learn");
+		Assert.Equal(new[] { "game <- 5501 i:18101 b:1" }, Drive.Got(s, 5501));
+		Assert.True(Drive.RunUntil(() => NetData.player.skill.ContainsKey(18101), 5));
+		Drive.Click("RoleInfoPanel/Skill/ListGroup/ScrollPanel/Grid/0/Grid/0");
+		Assert.Equal(("1", "[FF0f0f]500[-]"), (RoleInfo_SkillGroup.Instance.SkillLv.text, RoleInfo_SkillGroup.Instance.RequireGold.text));
+		Drive.Click("RoleInfoPanel/Skill/Learn");
+		Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "Not enough gold."), 5));
+	});
+
 	// The storekeeper's Storage button opens StoragePanel; with quick store ticked a bag item's click moves it
 	// (1030) and 2020 puts it in the storage, whose count shows it.
 	[Fact]
