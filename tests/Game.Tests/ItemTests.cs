@@ -79,7 +79,7 @@ public class ItemTests
 		Drive.Wait(0.5);
 		Drive.Click("MainPanel/MainViewPanel/MainMenuPanel/Package");
 		RoleInfoPanel_EquipmentPanel e = RoleInfoPanel_EquipmentPanel.Instance;
-		Assert.Equal(("18504", "8/30", "100"), (e.EquipIcon[1].transform.parent.name, e.Capacity.text, e.Money1.text));
+		Assert.Equal(("18504", "10/30", "100"), (e.EquipIcon[1].transform.parent.name, e.Capacity.text, e.Money1.text));
 		Drive.Click("RoleInfoPanel/Equipment/Bag/Grid/2/Bg");
 		Drive.Click("TipsPanel/Buttons/Equip");
 		Assert.Equal(new[] { "game <- 1020 i:18501 b:1 i:10001" }, Drive.Got(s, 1020));
