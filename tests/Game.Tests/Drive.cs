@@ -12,11 +12,13 @@ static class Drive
 	public static string Notice;
 
 	// Starts the game as a new player process would, though the tests start it more than once in one process:
-	// the engine, the game's tables, message queues and download queue empty, the arena's data cleared.
+	// the engine, the game's tables, message queues and download queue empty, the arena's data cleared, the main menu
+	// folded.
 	public static void Start(string login, string assets, string data = null)
 	{
 		Engine.Reset();
 		ArenaPanel.ClearData();
+		MainMenuPanel.openState = 0;
 		foreach (Type t in new[] { typeof(XmlData), typeof(GControl), typeof(UIManager), typeof(DownloadManager) })
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
 				if (f.GetValue(null) is IDictionary d) d.Clear();
