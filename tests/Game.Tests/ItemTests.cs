@@ -70,6 +70,38 @@ public class ItemTests
 		});
 	}
 
+	// The main menu's Package opens RoleInfoPanel's equipment page: the worn coat in its slot and the bag; the sword's
+	// tips offer Equip, which uses it (1020) and 2020 puts it into the weapon's slot.
+	[Fact]
+	public void PackageShowsTheEquipmentPageAndEquipPutsTheSwordOn() => Drive.InGame(s =>
+	{
+		Drive.Click("MainPanel/MainViewPanel/MenuBut");
+		Drive.Wait(0.5);
+		Drive.Click("MainPanel/MainViewPanel/MainMenuPanel/Package");
+		RoleInfoPanel_EquipmentPanel e = RoleInfoPanel_EquipmentPanel.Instance;
+		Assert.Equal(("18504", "10/30", "100"), (e.EquipIcon[1].transform.parent.name, e.Capacity.text, e.Money1.text));
+		Drive.Click("RoleInfoPanel/Equipment/Bag/Grid/2/Bg");
+		Drive.Click("TipsPanel/Buttons/Equip");
+		Assert.Equal(new[] { "game <- 1020 i:18501 b:1 i:10001" }, Drive.Got(s, 1020));
+		Assert.True(Drive.RunUntil(() => e.EquipIcon[4].transform.parent.name == "18501", 5));
+	});
+
+	// At level 10 the skill button opens RoleInfoPanel's skill page on Cleave: Learn sends 5501 and 6501 gives it
+	// level 1; the next level's gold shows red and the server's refusal (2001) shows in the notice.
+	[Fact]
+	public void SkillPageLearnsCleaveAndShowsTheRefusalForWantOfGold() => Drive.Play("trials.json", s =>
+	{
+		Drive.Click("MainPanel/RightDown/1_Skill");
+		Assert.Equal("[0FFF0F]50[-]", RoleInfo_SkillGroup.Instance.RequireGold.text);
+		Drive.Click("RoleInfoPanel/Skill/Learn");
+		Assert.Equal(new[] { "game <- 5501 i:18101 b:1" }, Drive.Got(s, 5501));
+		Assert.True(Drive.RunUntil(() => NetData.player.skill.ContainsKey(18101), 5));
+		Drive.Click("RoleInfoPanel/Skill/ListGroup/ScrollPanel/Grid/0/Grid/0");
+		Assert.Equal(("1", "[FF0f0f]500[-]"), (RoleInfo_SkillGroup.Instance.SkillLv.text, RoleInfo_SkillGroup.Instance.RequireGold.text));
+		Drive.Click("RoleInfoPanel/Skill/Learn");
+		Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "Not enough gold."), 5));
+	});
+
 	// The storekeeper's Storage button opens StoragePanel; with quick store ticked a bag item's click moves it
 	// (1030) and 2020 puts it in the storage, whose count shows it.
 	[Fact]
@@ -81,7 +113,7 @@ public class ItemTests
 			Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
 			Drive.Click("NewNpcPanel/Function");
 			Assert.True(Drive.RunUntil(() => StoragePanel.Instance.GetShow(), 5));
-			Assert.Equal(("8/30", "0/30"), (StoragePanel.Instance.PackageCountNum.text, StoragePanel.Instance.StorageCountNum.text));
+			Assert.Equal(("10/30", "0/30"), (StoragePanel.Instance.PackageCountNum.text, StoragePanel.Instance.StorageCountNum.text));
 			Drive.Click("StoragePanel/QuickStoreCB");
 			Drive.Click("StoragePanel/PackagePanel(Clone)/ItemGrid/4");
 			Assert.Equal(new[] { "game <- 1030 b:2 h:4 b:4" }, Drive.Got(s, 1030));
@@ -142,5 +174,31 @@ public class ItemTests
 		Drive.Click("IntensifyPanel/Gems/Fun/Make");
 		Assert.Equal(new[] { "game <- 1405 i:18501 b:1" }, Drive.Got(s, 1405));
 		Assert.True(Drive.RunUntil(() => GameUIIntensify_Gem.Instance.iconNameList[0].text == "Empty socket", 5));
+	});
+	// The menu's Package opens the equipment page, whose Fix opens the repair window on the worn coat: chosen, its
+	// cost and durability show; the perfect repair of all shows the missing stone in red and Confirm sends 1407
+	// (perfect, buying it), which mends the coat; the bag's sword chosen, Fix sends 1406.
+	[Fact]
+	public void RepairMendsAllWornPerfectlyAndTheSwordAlone() => Drive.InGame(s =>
+	{
+		Drive.Click("MainPanel/MainViewPanel/MenuBut");
+		Drive.Wait(0.5);
+		Drive.Click("MainPanel/MainViewPanel/MainMenuPanel/Menu");
+		Drive.Wait(0.5);
+		Drive.Click("MainPanel/MainViewPanel/MainMenuPanel/Package");
+		Drive.Click("RoleInfoPanel/Equipment/Fix");
+		Drive.Click("NewFixPanel/BagGroup/Grid/2/Cell");
+		Assert.Equal(("Gold:  [20ff20]50[-]", "[FFFF00]50[-] / 100"), (NewFixPanel.Instance.GoldTitle.text,
+			Drive.Find("NewFixPanel/Info/Group/Info(Clone)/OneDurableRoot/OneDurable").GetComponent<UILabel>().text));
+		Drive.Click("NewFixPanel/Perfect");
+		Drive.Click("NewFixPanel/FixAll");
+		Assert.Equal("Mending Stones: [ff0f0f]1 / 0[-]", NewFixAllPanel.Instance.StoneCount.text);
+		Drive.Click("NewFixAllPanel/Confirm");
+		Assert.Equal(new[] { "game <- 1407 b:0 b:1 b:1" }, Drive.Got(s, 1407));
+		Drive.Click("NewFixPanel/Perfect");
+		Drive.Click("NewFixPanel/Tabs/2");
+		Drive.Click("NewFixPanel/BagGroup/Grid/2/Cell");
+		Drive.Click("NewFixPanel/Fix");
+		Assert.Equal(new[] { "game <- 1406 i:18501 b:0" }, Drive.Got(s, 1406));
 	});
 }
