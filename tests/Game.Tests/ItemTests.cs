@@ -195,6 +195,7 @@ public class ItemTests
 		Assert.Equal("Mending Stones: [ff0f0f]1 / 0[-]", NewFixAllPanel.Instance.StoneCount.text);
 		Drive.Click("NewFixAllPanel/Confirm");
 		Assert.Equal(new[] { "game <- 1407 b:0 b:1 b:1" }, Drive.Got(s, 1407));
+		Assert.True(Drive.RunUntil(() => NewFixPanel_BagGroup.Instance.DataList.Count == 0, 5));
 		Drive.Click("NewFixPanel/Perfect");
 		Drive.Click("NewFixPanel/Tabs/2");
 		Drive.Click("NewFixPanel/BagGroup/Grid/2/Cell");
