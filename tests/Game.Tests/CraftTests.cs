@@ -25,51 +25,41 @@ public class CraftTests
 	// A craft above the player's level is refused; Forging is learnt (1300) and shown, then forgotten after the
 	// question (1306).
 	[Fact]
-	public void CrafterTeachesAndForgetsACraft()
+	public void CrafterTeachesAndForgetsACraft() => PetTests.Play(null, s =>
 	{
-		Servers s = PetTests.Enter(null);
-		try
-		{
-			LearnForging(s, true);
-			Assert.Equal(("Forging", "Novice"), (PetTests.Text("LiveSkillLearn/root/Grid/1/Name/Name"), PetTests.Text("LiveSkillLearn/root/Grid/1/Name/Lv")));
-			Drive.Click("LiveSkillLearn/root/Grid/1/ButtonForget");
-			Drive.Click("MessageBoxPanel/pForgetResult/Yes");
-			PetTests.Sent(s, "1306 i:4 i:22");
-			Assert.Equal(0, NetData.player.produceSkill.level);
-		}
-		finally { PetTests.Leave(s); }
-	}
+		LearnForging(s, true);
+		Assert.Equal(("Forging", "Novice"), (PetTests.Text("LiveSkillLearn/root/Grid/1/Name/Name"), PetTests.Text("LiveSkillLearn/root/Grid/1/Name/Lv")));
+		Drive.Click("LiveSkillLearn/root/Grid/1/ButtonForget");
+		Drive.Click("MessageBoxPanel/pForgetResult/Yes");
+		PetTests.Sent(s, "1306 i:4 i:22");
+		Assert.Equal(0, NetData.player.produceSkill.level);
+	});
 
 	// With Forging learnt, a recipe without its materials is refused; two rings go out as two 1303 a bar apart and
 	// come into the bag; two gems stopped after the first send one 1305.
 	[Fact]
-	public void ProductionMakesTheCountOneABarAndStopEndsIt()
+	public void ProductionMakesTheCountOneABarAndStopEndsIt() => PetTests.Play(null, s =>
 	{
-		Servers s = PetTests.Enter(null);
-		try
-		{
-			LearnForging(s, false);
-			Drive.Click("LiveSkillLearn/root/Grid/1/ButtonMake");
-			Drive.Click("ProductionPanel/Forge/Left/Table/0/Open");
-			Drive.Click("ProductionPanel/Forge/Left/Table/0/grid/8203");
-			Drive.Click("ProductionPanel/Forge/Root/Make");
-			Assert.True(Drive.RunUntil(() => PetTests.Refusal() == "Not enough gold or materials.", 5));
-			Drive.Click("ProductionPanel/Forge/Left/Table/0/grid/8202");
-			Drive.Click("ProductionPanel/Forge/Root/PageDown");
-			Assert.Equal("[00FF00]4[-]/4", PetTests.Text("ProductionPanel/Forge/Root/Mat0/Num"));
-			Drive.Click("ProductionPanel/Forge/Root/Make");
-			Assert.True(Drive.RunUntil(() => Drive.Got(s, 1303).Length == 2 && NetData.player.bag[6].count == 2, 10));
-			Drive.Click("ProductionPanel/Tabs/Compound");
-			Drive.Click("ProductionPanel/Compound/Left/Table/0/Open");
-			Drive.Click("ProductionPanel/Compound/Left/Table/0/grid/8201");
-			Drive.Click("ProductionPanel/Compound/Root/PageDown");
-			Drive.Click("ProductionPanel/Compound/Root/Make");
-			PetTests.Sent(s, "1305 i:8201 i:1");
-			Drive.Click("ProductionPanel/Ing/Stop");
-			Drive.Wait(3.5);
-			Assert.Single(Drive.Got(s, 1305));
-			Assert.Equal(8211, NetData.player.bag[7].itemid);
-		}
-		finally { PetTests.Leave(s); }
-	}
+		LearnForging(s, false);
+		Drive.Click("LiveSkillLearn/root/Grid/1/ButtonMake");
+		Drive.Click("ProductionPanel/Forge/Left/Table/0/Open");
+		Drive.Click("ProductionPanel/Forge/Left/Table/0/grid/8203");
+		Drive.Click("ProductionPanel/Forge/Root/Make");
+		Assert.True(Drive.RunUntil(() => PetTests.Refusal() == "Not enough gold or materials.", 5));
+		Drive.Click("ProductionPanel/Forge/Left/Table/0/grid/8202");
+		Drive.Click("ProductionPanel/Forge/Root/PageDown");
+		Assert.Equal("[00FF00]4[-]/4", PetTests.Text("ProductionPanel/Forge/Root/Mat0/Num"));
+		Drive.Click("ProductionPanel/Forge/Root/Make");
+		Assert.True(Drive.RunUntil(() => Drive.Got(s, 1303).Length == 2 && NetData.player.bag[6].count == 2, 10));
+		Drive.Click("ProductionPanel/Tabs/Compound");
+		Drive.Click("ProductionPanel/Compound/Left/Table/0/Open");
+		Drive.Click("ProductionPanel/Compound/Left/Table/0/grid/8201");
+		Drive.Click("ProductionPanel/Compound/Root/PageDown");
+		Drive.Click("ProductionPanel/Compound/Root/Make");
+		PetTests.Sent(s, "1305 i:8201 i:1");
+		Drive.Click("ProductionPanel/Ing/Stop");
+		Drive.Wait(3.5);
+		Assert.Single(Drive.Got(s, 1305));
+		Assert.Equal(8211, NetData.player.bag[7].itemid);
+	});
 }

@@ -7,20 +7,15 @@ public class HintBoxTests
 	// The free bar's Up (pets.json): the hints list what can be done first (a skill to learn, the pet's quality up),
 	// the rest dimmed; a hint opens its screen.
 	[Fact]
-	public void HintsListWhatCanBeDoneAndOpenItsScreen()
+	public void HintsListWhatCanBeDoneAndOpenItsScreen() => PetTests.Play("MainPanel/RightUp/Up", s =>
 	{
-		Servers s = PetTests.Enter("MainPanel/RightUp/Up");
-		try
-		{
-			Assert.Equal(new[] { "技能可学习", "宠物可培养", "装备可强化", "宠物可训练" },
-				GameUICanDoMsg.Instance.objList.Select(o => o.transform.Find("Label").GetComponent<UILabel>().text));
-			Assert.Equal(0.6f, GameUICanDoMsg.Instance.objList[2].transform.Find("Label").GetComponent<UILabel>().alpha);
-			Drive.Click("CanDoMsgPanel/Grid/1");
-			Assert.False(GameUICanDoMsg.Instance.GetShow());
-			Assert.True(GameUIPetPanel.Instance.GetShow());
-		}
-		finally { PetTests.Leave(s); }
-	}
+		Assert.Equal(new[] { "技能可学习", "宠物可培养", "装备可强化", "宠物可训练" },
+			GameUICanDoMsg.Instance.objList.Select(o => o.transform.Find("Label").GetComponent<UILabel>().text));
+		Assert.Equal(0.6f, GameUICanDoMsg.Instance.objList[2].transform.Find("Label").GetComponent<UILabel>().alpha);
+		Drive.Click("CanDoMsgPanel/Grid/1");
+		Assert.False(GameUICanDoMsg.Instance.GetShow());
+		Assert.True(GameUIPetPanel.Instance.GetShow());
+	});
 
 	// boxes.json: the level-up (2003) shows the surprise; the heartbeat's 404 forces Fern off line: the OK box,
 	// then the login screen.
