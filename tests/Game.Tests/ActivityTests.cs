@@ -22,10 +22,6 @@ public class ActivityTests
 		return t != null && t.gameObject.activeInHierarchy;
 	}
 
-	static string Text(string path)
-	{
-		return Drive.Find(path).GetComponent<UILabel>().text;
-	}
 
 	// The Events button asks for the list (29001) and 30001 fills it with the counts; the courier run wants level 30.
 	[Fact]
@@ -35,7 +31,7 @@ public class ActivityTests
 		{
 			Assert.Single(Drive.Got(s, 29001));
 			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 5, 5));
-			Assert.Equal(("Mercenary Quests", "1/5"), (Text("ActivityPanel/ScrollPanel/Grid/1/Name"), Text("ActivityPanel/ScrollPanel/Grid/1/Limit")));
+			Assert.Equal(("Mercenary Quests", "1/5"), (Drive.Text("ActivityPanel/ScrollPanel/Grid/1/Name"), Drive.Text("ActivityPanel/ScrollPanel/Grid/1/Limit")));
 			Drive.Click("ActivityPanel/ScrollPanel/Grid/4/EnterBut");
 			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == "30级开启。"), 2));
 		});
@@ -54,10 +50,10 @@ public class ActivityTests
 			Drive.Click("WantedTaskPanel/ScrollPanel/Grid/2601/But");
 			Assert.Equal(new[] { "game <- 1061 b:1 i:2601 i:0" }, Drive.Got(s, 1061));
 			Assert.True(Drive.RunUntil(() => NetData.player.bag.Count == 1 && NetData.player.bag[0].itemid == 26001, 5));
-			Assert.True(Drive.RunUntil(() => Text("WantedTaskPanel/ScrollPanel/Grid/2602/But/Text") == "Accept", 5));
+			Assert.True(Drive.RunUntil(() => Drive.Text("WantedTaskPanel/ScrollPanel/Grid/2602/But/Text") == "Accept", 5));
 			Drive.Click("WantedTaskPanel/ScrollPanel/Grid/2602/But");
 			Assert.StartsWith("game <- 1060 b:1 i:2602 i:", Assert.Single(Drive.Got(s, 1060))); // with the NPC in focus, if any
-			Assert.True(Drive.RunUntil(() => Text("WantedTaskPanel/ScrollPanel/Grid/2602/But/Text") == "Hunting", 5));
+			Assert.True(Drive.RunUntil(() => Drive.Text("WantedTaskPanel/ScrollPanel/Grid/2602/But/Text") == "Hunting", 5));
 		});
 	}
 
@@ -106,7 +102,7 @@ public class ActivityTests
 			Drive.Click("InstancePanel/NodeRoot/Grid/2");
 			Assert.Equal(new[] { "game <- 21004 b:2" }, Drive.Got(s, 21004));
 			Assert.True(Drive.RunUntil(() => Instance_RankGroup.Instance.Grid.transform.childCount == 1, 5));
-			Assert.Equal("Rook", Text("InstancePanel/RankGroup/Grid/0/Name"));
+			Assert.Equal("Rook", Drive.Text("InstancePanel/RankGroup/Grid/0/Name"));
 			Drive.Click("InstancePanel/Enter");
 			Assert.True(Drive.RunUntil(() => NewBattlePanel.Instance != null && NewBattlePanel.Instance.GetShow(), 30));
 			Drive.Wait(1);

@@ -4,8 +4,6 @@ using Xunit;
 [Collection("Engine")]
 public class ChatTests
 {
-	static string Text(string path) { return Drive.Find(path).GetComponent<UILabel>().text; }
-
 	// From the main screen's small chat bar: an empty line sends nothing, a line goes out on World (1100); the
 	// lines that come back show in the chat and the small chat, the other's sensitive word masked, and the
 	// notices as a system line and the marquee.
@@ -19,11 +17,11 @@ public class ChatTests
 			Assert.True(UICamera.Type(Drive.Find("ChatPanel/inputRoot"), "Hello all"));
 			Drive.Click("ChatPanel/Send");
 			const string rook = "[FF9000](World) [-][00A0EE][g00000]Rook[-][FF9000]: Hi Wren! Ask the ***** about [40FF40][i00001]<Iron Sword>[-].[-]";
-			Assert.True(Drive.RunUntil(() => Text("ChatPanel/Scroll/Panel_1/Text").Contains("The arena opens at eight."), 10));
+			Assert.True(Drive.RunUntil(() => Drive.Text("ChatPanel/Scroll/Panel_1/Text").Contains("The arena opens at eight."), 10));
 			Assert.Equal(new[] { "game <- 1100 b:1 s:\"Hello all\"" }, s.Log.Where(t => t.StartsWith("game <- 110")));
-			Assert.Contains(rook, Text("ChatPanel/Scroll/Panel_1/Text"));
-			Assert.Contains(rook, Text("MainPanel/Left/SmallChat/Text"));
-			Assert.True(Drive.RunUntil(() => Text("MainPanel/SystemNotice/label") == "[00A0EE]Rook[-] reached level 10!", 5));
+			Assert.Contains(rook, Drive.Text("ChatPanel/Scroll/Panel_1/Text"));
+			Assert.Contains(rook, Drive.Text("MainPanel/Left/SmallChat/Text"));
+			Assert.True(Drive.RunUntil(() => Drive.Text("MainPanel/SystemNotice/label") == "[00A0EE]Rook[-] reached level 10!", 5));
 		});
 	}
 
@@ -37,12 +35,12 @@ public class ChatTests
 			Drive.Click("MainPanel/Left/SmallChat");
 			Assert.True(UICamera.Type(Drive.Find("ChatPanel/inputRoot"), "Hello all"));
 			Drive.Click("ChatPanel/Send");
-			Assert.True(Drive.RunUntil(() => Text("ChatPanel/Scroll/Panel_1/Text").Contains("<Iron Sword>"), 10));
+			Assert.True(Drive.RunUntil(() => Drive.Text("ChatPanel/Scroll/Panel_1/Text").Contains("<Iron Sword>"), 10));
 			GameObject lines = Drive.Find("ChatPanel/Scroll/Panel_1/Text");
 			Assert.True(UICamera.Click(lines, 930, 30)); // line 2, the 47th character
 			Assert.Equal(new[] { "game <- 1040 i:10002 i:7" }, Drive.Got(s, 1040));
 			Assert.True(Drive.RunUntil(() => GameUITips.Instance.GetShow(), 5));
-			Assert.Equal("[40FF40]Iron Sword", Text("TipsPanel/OneTipsObj/TipsInlinePanel/OneItemName"));
+			Assert.Equal("[40FF40]Iron Sword", Drive.Text("TipsPanel/OneTipsObj/TipsInlinePanel/OneItemName"));
 
 			Assert.True(UICamera.Click(lines, 190, 30)); // his name
 			Assert.Equal("Rook", GameUINameMenu.Instance.name.text);
@@ -52,9 +50,9 @@ public class ChatTests
 			Drive.Click("ChatPanel/m_ChannelRoot/Locate");
 			Assert.True(UICamera.Type(Drive.Find("ChatPanel/inputRoot"), "Anyone near?"));
 			Drive.Click("ChatPanel/Send");
-			Assert.True(Drive.RunUntil(() => Text("ChatPanel/Scroll/Panel_1/Text").Contains("Anyone near?"), 10));
+			Assert.True(Drive.RunUntil(() => Drive.Text("ChatPanel/Scroll/Panel_1/Text").Contains("Anyone near?"), 10));
 			Drive.Wait(0.5);
-			Assert.DoesNotContain("Right behind you.", Text("ChatPanel/Scroll/Panel_1/Text"));
+			Assert.DoesNotContain("Right behind you.", Drive.Text("ChatPanel/Scroll/Panel_1/Text"));
 		});
 	}
 }

@@ -28,7 +28,7 @@ public class CraftTests
 	public void CrafterTeachesAndForgetsACraft() => PetTests.Play(null, s =>
 	{
 		LearnForging(s, true);
-		Assert.Equal(("Forging", "Novice"), (PetTests.Text("LiveSkillLearn/root/Grid/1/Name/Name"), PetTests.Text("LiveSkillLearn/root/Grid/1/Name/Lv")));
+		Assert.Equal(("Forging", "Novice"), (Drive.Text("LiveSkillLearn/root/Grid/1/Name/Name"), Drive.Text("LiveSkillLearn/root/Grid/1/Name/Lv")));
 		Drive.Click("LiveSkillLearn/root/Grid/1/ButtonForget");
 		Drive.Click("MessageBoxPanel/pForgetResult/Yes");
 		PetTests.Sent(s, "1306 i:4 i:22");
@@ -48,7 +48,7 @@ public class CraftTests
 		Assert.True(Drive.RunUntil(() => PetTests.Refusal() == "Not enough gold or materials.", 5));
 		Drive.Click("ProductionPanel/Forge/Left/Table/0/grid/8202");
 		Drive.Click("ProductionPanel/Forge/Root/PageDown");
-		Assert.Equal("[00FF00]4[-]/4", PetTests.Text("ProductionPanel/Forge/Root/Mat0/Num"));
+		Assert.Equal("[00FF00]4[-]/4", Drive.Text("ProductionPanel/Forge/Root/Mat0/Num"));
 		Drive.Click("ProductionPanel/Forge/Root/Make");
 		Assert.True(Drive.RunUntil(() => Drive.Got(s, 1303).Length == 2 && NetData.player.bag[6].count == 2, 10));
 		Drive.Click("ProductionPanel/Tabs/Compound");

@@ -128,6 +128,9 @@ static class Drive
 
 	public static GameObject Find(string path) { return UIManager.UIMainCamera.Find(path).gameObject; }
 
+	// The text of the label at path.
+	public static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+
 	public static void Click(string path)
 	{
 		Assert.True(UICamera.Click(Find(path)));

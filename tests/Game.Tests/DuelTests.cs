@@ -64,13 +64,13 @@ public class DuelTests
 		Drive.Click("ArenaPanel/Arena/GetHonor");
 		Assert.True(Drive.RunUntil(() => ArenaPanel.Instance.Honor.text == "荣誉值：60", 5));
 		Drive.Click("ArenaPanel/Arena/OpenRank");
-		Assert.True(Drive.RunUntil(() => Drive.Find("ArenaPanel/Hero/List/1/Name").GetComponent<UILabel>().text == "Rook", 5));
+		Assert.True(Drive.RunUntil(() => Drive.Text("ArenaPanel/Hero/List/1/Name") == "Rook", 5));
 		Drive.Click("ArenaPanel/Hero/List/1/HeroSelect");
 		Drive.Click("ArenaPanel/Hero/ShowInfo");
-		Assert.True(Drive.RunUntil(() => Drive.Find("ArenaPanel/Info/2/Name").GetComponent<UILabel>().text == "Bandit Chief", 5));
+		Assert.True(Drive.RunUntil(() => Drive.Text("ArenaPanel/Info/2/Name") == "Bandit Chief", 5));
 		Drive.Click("ArenaPanel/Close");
 		Drive.Click("ArenaPanel/Hero/JumpMyRank");
-		Assert.Equal(("4/10", "Wren"), (ArenaPanel.Instance.Page.text, Drive.Find("ArenaPanel/Hero/List/35/Name").GetComponent<UILabel>().text));
+		Assert.Equal(("4/10", "Wren"), (ArenaPanel.Instance.Page.text, Drive.Text("ArenaPanel/Hero/List/35/Name")));
 		Drive.Click("ArenaPanel/Close");
 		Drive.Click("ArenaPanel/Arena/StartChallenge");
 		Assert.True(Drive.RunUntil(() => NewBattlePanel.Instance != null && NewBattlePanel.Instance.gameObject.activeInHierarchy, 10));

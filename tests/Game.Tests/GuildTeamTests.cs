@@ -4,8 +4,6 @@ using Xunit;
 [Collection("Engine")]
 public class GuildTeamTests
 {
-	static string Label(string path) { return Drive.Find(path).GetComponent<UILabel>().text; }
-
 	// The main screen's guild button: without a guild, the list of 16003; an empty name is refused at Creat, then
 	// "Hearth" goes out in 15001 and the guild's view shows it.
 	[Fact]
@@ -13,7 +11,7 @@ public class GuildTeamTests
 	{
 		Drive.Click("MainPanel/RightDown/11_Union");
 		Assert.True(Drive.RunUntil(() => Drive.Find("GuildPanel/List/Grid").transform.childCount == 2, 10));
-		Assert.Equal("Riverguard", Label("GuildPanel/List/Grid/1/guildName"));
+		Assert.Equal("Riverguard", Drive.Text("GuildPanel/List/Grid/1/guildName"));
 		Drive.Click("MessageBoxPanel/Guild_InviteBoxResult/No");
 		foreach (string name in new[] { "", "Hearth" })
 		{
@@ -32,10 +30,10 @@ public class GuildTeamTests
 	{
 		Drive.Click("MainPanel/RightDown/14_Team");
 		Assert.True(Drive.RunUntil(() => Drive.Find("TeamPanel/TeamList/Scroll/grid").transform.childCount == 2, 10));
-		Assert.Equal("[ff0000]5/5", Label("TeamPanel/TeamList/Scroll/grid/1/TeamNum"));
+		Assert.Equal("[ff0000]5/5", Drive.Text("TeamPanel/TeamList/Scroll/grid/1/TeamNum"));
 		Drive.Click("TeamPanel/TeamList/Creat");
 		Assert.True(Drive.RunUntil(() => GameUITeam_Team.Instance.GetShow(), 10));
-		Assert.Equal("Wren", Label("TeamPanel/Own/Team/grid/0/Name"));
+		Assert.Equal("Wren", Drive.Text("TeamPanel/Own/Team/grid/0/Name"));
 		Assert.Contains("game <- 1208 i:0 i:0", s.Log);
 	});
 }

@@ -14,7 +14,7 @@ public class ItemTests
 			Assert.Equal(("100", "50", "20"), (RolePanel.Instance.Attribute2[2].text, RolePanel.Instance.Attribute2[11].text, RolePanel.Instance.Attribute2[4].text));
 			Assert.Equal(18001, RolePanel.Instance.BagPage.Find("Grid/2").GetComponent<MyBagItem>().bag.itemid);
 			Drive.Click("RolePanel/F2/Bag/Pages/BagPage/Grid/2");
-			Assert.Equal("[40FF40]Iron Sword", Drive.Find("TipsPanel/OneTipsObj/TipsInlinePanel/OneItemName").GetComponent<UILabel>().text);
+			Assert.Equal("[40FF40]Iron Sword", Drive.Text("TipsPanel/OneTipsObj/TipsInlinePanel/OneItemName"));
 			Drive.Click("TipsPanel/Buttons/Equip");
 			Assert.Equal(new[] { "game <- 1020 i:18501 b:1 i:10001" }, Drive.Got(s, 1020));
 			Assert.True(Drive.RunUntil(() => RolePanel.Instance.Equip[0].gameObject.activeSelf && RolePanel.Instance.Equip[0].bag.itemid == 18001, 5));
@@ -47,10 +47,10 @@ public class ItemTests
 		{
 			Drive.Click("MainPanel/RightUp/Role");
 			Drive.Click("RolePanel/Tabs/T3");
-			Assert.Equal("Cleave", Drive.Find("RolePanel/F3/Learn/Name").GetComponent<UILabel>().text);
+			Assert.Equal("Cleave", Drive.Text("RolePanel/F3/Learn/Name"));
 			Drive.Click("RolePanel/F3/Learn/Up");
 			Assert.Equal(new[] { "game <- 5501 i:18101 b:1" }, Drive.Got(s, 5501));
-			Assert.True(Drive.RunUntil(() => Drive.Find("RolePanel/F3/7/S1/LV").GetComponent<UILabel>().text == "1", 5));
+			Assert.True(Drive.RunUntil(() => Drive.Text("RolePanel/F3/7/S1/LV") == "1", 5));
 			Drive.Click("RolePanel/F3/Upgrade/Up");
 			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "金钱不足！"), 5));
 			Assert.Single(Drive.Got(s, 5501));
@@ -189,7 +189,7 @@ public class ItemTests
 		Drive.Click("RoleInfoPanel/Equipment/Fix");
 		Drive.Click("NewFixPanel/BagGroup/Grid/2/Cell");
 		Assert.Equal(("Gold:  [20ff20]50[-]", "[FFFF00]50[-] / 100"), (NewFixPanel.Instance.GoldTitle.text,
-			Drive.Find("NewFixPanel/Info/Group/Info(Clone)/OneDurableRoot/OneDurable").GetComponent<UILabel>().text));
+			Drive.Text("NewFixPanel/Info/Group/Info(Clone)/OneDurableRoot/OneDurable")));
 		Drive.Click("NewFixPanel/Perfect");
 		Drive.Click("NewFixPanel/FixAll");
 		Assert.Equal("Mending Stones: [ff0f0f]1 / 0[-]", NewFixAllPanel.Instance.StoneCount.text);

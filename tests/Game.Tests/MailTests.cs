@@ -4,8 +4,6 @@ using Xunit;
 [Collection("Engine")]
 public class MailTests
 {
-	static string Text(string path) { return Drive.Find(path).GetComponent<UILabel>().text; }
-
 	// The main screen's Mail button: the list (9002); Rook's mail read (9003), Down to the next one; the arena's prize read, its
 	// attachments taken (9005): the mail is marked taken and its items are in the bag. Then a letter to Rook by
 	// ReBack: refused without a title, sent (9001) with one.
@@ -17,17 +15,17 @@ public class MailTests
 			Drive.Click("MainPanel/RightDown/20_Mail");
 			Assert.True(Drive.RunUntil(() => GameUIMail.Instance.objList.Count == 2, 5));
 			Drive.Click("MailPanel/MailList/Panel/Grid/0");
-			Assert.True(Drive.RunUntil(() => Text("MailPanel/MailList/Content/Content/Label") == "The sword is yours if you want it.", 5));
+			Assert.True(Drive.RunUntil(() => Drive.Text("MailPanel/MailList/Content/Content/Label") == "The sword is yours if you want it.", 5));
 			Drive.Click("MailPanel/MailList/ButtonDown");
-			Assert.True(Drive.RunUntil(() => Text("MailPanel/MailList/Content/Content/Label") == "The bridge is open again.", 5));
+			Assert.True(Drive.RunUntil(() => Drive.Text("MailPanel/MailList/Content/Content/Label") == "The bridge is open again.", 5));
 
 			Drive.Click("MailPanel/MailList/Choose/Grid/1");
 			Drive.Click("MailPanel/MailList/Panel/Grid/1");
-			Assert.True(Drive.RunUntil(() => Text("MailPanel/MailList/Content/ItemGrid/0/Label") == "x3", 5));
+			Assert.True(Drive.RunUntil(() => Drive.Text("MailPanel/MailList/Content/ItemGrid/0/Label") == "x3", 5));
 			Assert.Equal(new[] { "game <- 9003 i:1", "game <- 9003 i:3", "game <- 9003 i:2" }, Drive.Got(s, 9003));
 			Drive.Click("MailPanel/MailList/Content/ButtonGetItem");
 			Assert.Equal(new[] { "game <- 9005 i:2" }, Drive.Got(s, 9005));
-			Assert.True(Drive.RunUntil(() => Text("MailPanel/MailList/Content/ItemGrid/0/Label") == "" && NetData.player.bag.ContainsKey(9), 5));
+			Assert.True(Drive.RunUntil(() => Drive.Text("MailPanel/MailList/Content/ItemGrid/0/Label") == "" && NetData.player.bag.ContainsKey(9), 5));
 			Assert.Equal(StateData.MailState.READED_GETED, NetData.player.mailList[1].state);
 			Assert.Equal((19003, 3), (NetData.player.bag[8].itemid, NetData.player.bag[8].count));
 			Assert.Equal(18002, NetData.player.bag[9].itemid);

@@ -25,14 +25,12 @@ public class PetTests
 		Drive.RunUntil(() => false, 0.3);
 	}
 
-	internal static string Text(string path) { return Drive.Find(path).GetComponent<UILabel>().text; }
-
 	internal static string Refusal() { return GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().LastOrDefault()?.text; }
 
 	[Fact]
 	public void DeployedPetFollowsOnTheMainScreenAndARestingOneIsReleasedAndAssists() => Play("MainPanel/RightDown/2_Pet", s =>
 	{
-		Assert.Equal("[FFFFFF]Stone Turtle", Text("PetPanel/List/Scroll/Grid/1/name"));
+		Assert.Equal("[FFFFFF]Stone Turtle", Drive.Text("PetPanel/List/Scroll/Grid/1/name"));
 		Drive.Click("PetPanel/List/Scroll/Grid/1/Ready");
 		Sent(s, "3001 i:902 b:1");
 		Drive.Click("PetPanel/List/Scroll/Grid/1/Fight");
@@ -52,7 +50,7 @@ public class PetTests
 		Drive.Click("PetPanel/HelpFight/Idle/0");
 		Drive.Click("PetPanel/HelpFight/Seats/0");
 		Sent(s, "3001 i:901 b:3 hex:01");
-		Assert.Equal("[FFFFFF]Ember Fox", Text("PetPanel/HelpFight/Seats/0/yesName"));
+		Assert.Equal("[FFFFFF]Ember Fox", Drive.Text("PetPanel/HelpFight/Seats/0/yesName"));
 	});
 
 	[Fact]
@@ -65,12 +63,12 @@ public class PetTests
 		Drive.Click("PetPanel/Skill/Books/Grid/0");
 		Drive.Click("PetPanel/Skill/Update");
 		Sent(s, "3009 i:901 b:6 b:1 i:501");
-		Assert.Equal("[40FF40]Flame Bite", Text("PetPanel/Skill/Have/1/name"));
+		Assert.Equal("[40FF40]Flame Bite", Drive.Text("PetPanel/Skill/Have/1/name"));
 		Assert.False(Drive.Find("PetPanel/Skill/Books/Grid/1").activeSelf);
 		Drive.Click("PetPanel/Skill/Have/0");
 		Drive.Click("PetPanel/Skill/Delete");
 		Sent(s, "3002 i:901 b:5");
-		Assert.Equal("", Text("PetPanel/Skill/Have/0/name"));
+		Assert.Equal("", Drive.Text("PetPanel/Skill/Have/0/name"));
 	});
 
 	[Fact]
@@ -80,7 +78,7 @@ public class PetTests
 		Sent(s, "3012 ");
 		Drive.Click("PetPanel/Train/0/rootDownTrain/Train");
 		Sent(s, "3007 i:901 b:1 b:1");
-		Assert.Equal("70/300", Text("PetPanel/Train/0/rootUpTrain/expLabel"));
+		Assert.Equal("70/300", Drive.Text("PetPanel/Train/0/rootUpTrain/expLabel"));
 		Drive.Click("PetPanel/Train/0/rootDownTrain/Speed");
 		Drive.Click("MessageBoxPanel/IfClearTime/Yes");
 		Sent(s, "3013 b:1");
@@ -90,7 +88,7 @@ public class PetTests
 		Drive.Click("MessageBoxPanel/OpenResule/twoBox");
 		Drive.Click("MessageBoxPanel/OpenResule/Yes");
 		Sent(s, "3008 b:4 b:1");
-		Assert.Equal("请放入宠物", Text("PetPanel/Train/2/rootUpMsg/msg"));
+		Assert.Equal("请放入宠物", Drive.Text("PetPanel/Train/2/rootUpMsg/msg"));
 	});
 
 	[Fact]
@@ -101,27 +99,27 @@ public class PetTests
 		Drive.Click("PetPanel/Plant/Up");
 		Assert.True(Drive.RunUntil(() => Refusal() == "宠物达到2级才能培养", 5));
 		Drive.Click("PetPanel/List/Scroll/Grid/0");
-		Assert.Equal("[00FF00]2", Text("PetPanel/Plant/itemNum"));
+		Assert.Equal("[00FF00]2", Drive.Text("PetPanel/Plant/itemNum"));
 		Drive.Click("PetPanel/Plant/Up");
 		Sent(s, "3005 i:901");
-		Assert.Equal(("2阶", "[FF0000]4"), (Text("PetPanel/Plant/subLabel"), Text("PetPanel/Plant/itemNum")));
+		Assert.Equal(("2阶", "[FF0000]4"), (Drive.Text("PetPanel/Plant/subLabel"), Drive.Text("PetPanel/Plant/itemNum")));
 		Drive.Click("PetPanel/Tabs/5");
-		string after = Text("PetPanel/UpQuality/New0");
+		string after = Drive.Text("PetPanel/UpQuality/New0");
 		Drive.Click("PetPanel/UpQuality/Update");
 		Assert.True(Drive.RunUntil(() => Refusal() == "请选择下方宠物或碎片", 5));
 		Drive.Click("PetPanel/UpQuality/Grid/0");
 		Drive.Click("PetPanel/UpQuality/Update");
 		Sent(s, "3003 i:901 b:1 b:0 i:903 i:1"); // the resting second fox
-		Assert.Equal(after, Text("PetPanel/UpQuality/Old0"));
+		Assert.Equal(after, Drive.Text("PetPanel/UpQuality/Old0"));
 	});
 
 	[Fact]
 	public void PetBookComposesAPetFromEnoughShards() => Play("MainPanel/RightUp/PetMap", s =>
 	{
 		const string items = "PetMapPanel/rootList/Scroll/Grid/0/New Game Object/";
-		Assert.Equal("3/10", Text(items + "0/petPartsLabel"));
+		Assert.Equal("3/10", Drive.Text(items + "0/petPartsLabel"));
 		Drive.Click("PetMapPanel/rootList/Attrs/Water");
-		Assert.Equal("[FFFFFF]Mist Heron", Text(items + "0/petName"));
+		Assert.Equal("[FFFFFF]Mist Heron", Drive.Text(items + "0/petName"));
 		Drive.Click("PetMapPanel/rootList/Attrs/All");
 		Drive.Click(items + "0/Card");
 		Drive.Click("PetMapPanel/rootShow/Change");

@@ -12,7 +12,7 @@ public class RewardTests
 		Assert.False(UICamera.Click(Drive.Find("OnlineTimeRewardPanel/ScrollPanel/Grid/3600/Reward_ImageBtn")));
 		Assert.True(Drive.RunUntil(() => UICamera.Click(Drive.Find("OnlineTimeRewardPanel/ScrollPanel/Grid/5/Reward_ImageBtn")), 10));
 		Assert.Equal(new[] { "game <- 17001 b:2 hex:0100000005" }, Drive.Got(s, 17001));
-		Assert.True(Drive.RunUntil(() => Drive.Find("OnlineTimeRewardPanel/ScrollPanel/Grid/5/TimeCount_Label").GetComponent<UILabel>().text == "Taken", 5));
+		Assert.True(Drive.RunUntil(() => Drive.Text("OnlineTimeRewardPanel/ScrollPanel/Grid/5/TimeCount_Label") == "Taken", 5));
 	});
 
 	// The sign-in asks for the week (1601); 1701 makes the 3rd day today: a later day takes no click, today's Get
@@ -76,7 +76,7 @@ public class RewardTests
 	public void TargetRewardIsTakenWhenReached() => Drive.InGame(s =>
 	{
 		Drive.Click("MainPanel/RightUp/Target");
-		Assert.Equal("Win 10 fights(3/10)", Drive.Find("TargetSystemPanel/List/Grid/1/title").GetComponent<UILabel>().text);
+		Assert.Equal("Win 10 fights(3/10)", Drive.Text("TargetSystemPanel/List/Grid/1/title"));
 		Assert.False(UICamera.Click(Drive.Find("TargetSystemPanel/List/Grid/1/Get")));
 		Drive.Click("TargetSystemPanel/List/Grid/0/Get");
 		Assert.Equal(new[] { "game <- 10701 i:2701" }, Drive.Got(s, 10701));
@@ -91,7 +91,7 @@ public class RewardTests
 		Drive.Click("MainPanel/RightDown/15_Exchange");
 		Assert.True(Drive.RunUntil(() => Drive.Find("ExchangePanel/grid").transform.childCount == 2, 5));
 		Assert.Single(Drive.Got(s, 31001));
-		Assert.Equal("[FF0000]2", PetTests.Text("ExchangePanel/grid/1/num"));
+		Assert.Equal("[FF0000]2", Drive.Text("ExchangePanel/grid/1/num"));
 		Drive.Click("ExchangePanel/grid/1/Get");
 		Assert.True(Drive.RunUntil(() => PetTests.Refusal() == "道具数量不足。", 5));
 		Drive.Click("ExchangePanel/grid/0/Get");
@@ -105,13 +105,13 @@ public class RewardTests
 	public void PrizeDrawShowsTheRewardAndDrawsAgain() => Drive.Play("veteran.json", s =>
 	{
 		Drive.Click("MainPanel/RightUp/PrizeDraw");
-		Assert.Equal("Free draws 3/3", PetTests.Text("PrizeDrawPanel/m_BoxBronzeTipsLabel"));
+		Assert.Equal("Free draws 3/3", Drive.Text("PrizeDrawPanel/m_BoxBronzeTipsLabel"));
 		Drive.Click("PrizeDrawPanel/positionLeftObj/Buy1");
 		Assert.True(Drive.RunUntil(() => Drive.Find("PrizeDrawPanel/m_AgainPrizeDrawBtn").activeSelf, 5));
 		Assert.Equal(1, Drive.Find("PrizeDrawPanel/m_RewardItemGrid").transform.childCount);
 		Drive.Click("PrizeDrawPanel/m_AgainPrizeDrawBtn");
 		Assert.True(Drive.RunUntil(() => Drive.Got(s, 10901).Length == 2, 5));
-		Assert.True(Drive.RunUntil(() => PetTests.Text("PrizeDrawPanel/m_BoxBronzeTipsLabel") == "Free draws 1/3", 5));
+		Assert.True(Drive.RunUntil(() => Drive.Text("PrizeDrawPanel/m_BoxBronzeTipsLabel") == "Free draws 1/3", 5));
 		Drive.Click("PrizeDrawPanel/positionRightObj/Buy1");
 		Assert.True(Drive.RunUntil(() => PetTests.Refusal() == "Not enough money.", 5));
 		Assert.Equal(new[] { "game <- 10901 b:1 b:1", "game <- 10901 b:1 b:1", "game <- 10901 b:2 b:1" }, Drive.Got(s, 10901));

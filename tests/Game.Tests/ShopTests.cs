@@ -62,7 +62,7 @@ public class ShopTests
 		Drive.Click("ShopPanel/Tabs/0");
 		Drive.Click("ShopPanel/List/Grid/1/Buy");
 		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Add");
-		Assert.Equal(pay, Drive.Find("MessageBoxPanel/quickBuyRoot(Clone)/pay").GetComponent<UILabel>().text);
+		Assert.Equal(pay, Drive.Text("MessageBoxPanel/quickBuyRoot(Clone)/pay"));
 		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Yes");
 	}
 
@@ -74,7 +74,7 @@ public class ShopTests
 	{
 		Drive.Click("MainPanel/RightDown/10_Auction");
 		Assert.True(Drive.RunUntil(() => Drive.Find("AuctionPanel/Search/List/Grid").transform.childCount == 2, 5));
-		Assert.Equal("[40FF40]Blue Potion", Drive.Find("AuctionPanel/Search/List/Grid/0/name").GetComponent<UILabel>().text);
+		Assert.Equal("[40FF40]Blue Potion", Drive.Text("AuctionPanel/Search/List/Grid/0/name"));
 		Drive.Click("AuctionPanel/Search/List/Grid/0/Buy");
 		Drive.Click("MessageBoxPanel/But_Result/Yes");
 		Assert.Equal(new[] { "game <- 19002 i:7001" }, Drive.Got(s, 19002));
