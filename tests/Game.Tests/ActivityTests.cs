@@ -33,7 +33,7 @@ public class ActivityTests
 			Assert.True(Drive.RunUntil(() => RewardPanel_ActivityGroup.Instance.Grid.transform.childCount == 5, 5));
 			Assert.Equal(("Mercenary Quests", "1/5"), (Drive.Text("ActivityPanel/ScrollPanel/Grid/1/Name"), Drive.Text("ActivityPanel/ScrollPanel/Grid/1/Limit")));
 			Drive.Click("ActivityPanel/ScrollPanel/Grid/4/EnterBut");
-			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == "30级开启。"), 2));
+			Assert.True(Drive.Shows("30级开启。", 2));
 		});
 	}
 

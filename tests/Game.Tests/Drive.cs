@@ -128,6 +128,9 @@ static class Drive
 
 	public static GameObject Find(string path) { return UIManager.UIMainCamera.Find(path).gameObject; }
 
+	// Whether the notice over the head (ShowGetItemPanel) shows text within the seconds.
+	public static bool Shows(string text, double seconds) { return RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(l => l.text == text), seconds); }
+
 	// The text of the label at path.
 	public static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 

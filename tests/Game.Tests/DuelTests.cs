@@ -36,7 +36,7 @@ public class DuelTests
 		Drive.Press(15f, 25f);
 		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.gameObject.activeSelf, 10));
 		Drive.Click("NewNpcPanel/Function");
-		Assert.True(Drive.RunUntil(() => Drive.Find("ShowGetItemPanel").GetComponentsInChildren<UILabel>().Any(l => l.text == "No endless challenges left today."), 5));
+		Assert.True(Drive.Shows("No endless challenges left today.", 5));
 		Assert.Single(s.Log, "game <- 5009 ");
 		Assert.Contains("game <- 5008 ", s.Log);
 	});

@@ -21,7 +21,7 @@ public class EnterGameTests
 			Drive.Click("CreatePanel/MS");
 			Assert.True(UICamera.Type(Drive.Find("CreatePanel/NameInput"), "W"));
 			Drive.Click("CreatePanel/Create");
-			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "请输入2-7个字符，不能含有非法字符。"), 5));
+			Assert.True(Drive.Shows("请输入2-7个字符，不能含有非法字符。", 5));
 			Assert.True(UICamera.Type(Drive.Find("CreatePanel/NameInput"), "Wren"));
 			Drive.Click("CreatePanel/Create");
 			Assert.True(Drive.RunUntil(() => GControl.nowState == GControl.gameState.Game && DownloadManager.downList.Count == 0 && TexturePanel.Instance == null, 60));

@@ -32,7 +32,7 @@ public class ItemTests
 			Assert.Equal(("5", "0/1400", "20"), (RolePanel.Instance.Attribute[5].text, RolePanel.Instance.Attribute[1].text, RolePanel.Instance.Attribute[8].text));
 			Drive.Click("RolePanel/F1/LevelUp");
 			Assert.Single(Drive.Got(s, 1005));
-			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "Not enough experience yet."), 5));
+			Assert.True(Drive.Shows("Not enough experience yet.", 5));
 			Drive.Click("RolePanel/F1/BattleSite");
 			Assert.Equal(new[] { "game <- 5007 b:0" }, Drive.Got(s, 5007));
 		});
@@ -52,7 +52,7 @@ public class ItemTests
 			Assert.Equal(new[] { "game <- 5501 i:18101 b:1" }, Drive.Got(s, 5501));
 			Assert.True(Drive.RunUntil(() => Drive.Text("RolePanel/F3/7/S1/LV") == "1", 5));
 			Drive.Click("RolePanel/F3/Upgrade/Up");
-			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "金钱不足！"), 5));
+			Assert.True(Drive.Shows("金钱不足！", 5));
 			Assert.Single(Drive.Got(s, 5501));
 		});
 	}
@@ -99,7 +99,7 @@ public class ItemTests
 		Drive.Click("RoleInfoPanel/Skill/ListGroup/ScrollPanel/Grid/0/Grid/0");
 		Assert.Equal(("1", "[FF0f0f]500[-]"), (RoleInfo_SkillGroup.Instance.SkillLv.text, RoleInfo_SkillGroup.Instance.RequireGold.text));
 		Drive.Click("RoleInfoPanel/Skill/Learn");
-		Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "Not enough gold."), 5));
+		Assert.True(Drive.Shows("Not enough gold.", 5));
 	});
 
 	// The storekeeper's Storage button opens StoragePanel; with quick store ticked a bag item's click moves it
@@ -137,7 +137,7 @@ public class ItemTests
 			Assert.True(Drive.RunUntil(() => GameUIStrengthen.Instance.leftLevel.text == "[FFFFFF]+1", 5));
 			Drive.Click("IntensifyPanel/Strengthen/grid/1");
 			Drive.Click("IntensifyPanel/Strengthen/Strengthen");
-			Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "Not enough gold."), 5));
+			Assert.True(Drive.Shows("Not enough gold.", 5));
 			Assert.Single(Drive.Got(s, 1401));
 		});
 	}
@@ -165,7 +165,7 @@ public class ItemTests
 		Drive.Click("IntensifyPanel/Tabs/T1");
 		Drive.Click("IntensifyPanel/Gems/Equip/Scroll/grid/0");
 		Drive.Click("IntensifyPanel/Gems/Fun/Make");
-		Assert.True(Drive.RunUntil(() => GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Any(t => t.text == "Choose a gem first."), 5));
+		Assert.True(Drive.Shows("Choose a gem first.", 5));
 		Drive.Click("IntensifyPanel/Gems/Gem/Slots/0");
 		Drive.Click("IntensifyPanel/Gems/Item/Scroll/grid/0");
 		Drive.Click("IntensifyPanel/Gems/Fun/Make");

@@ -50,7 +50,7 @@ public class ShopTests
 		Drive.Click("ArenaPanel/Arena/OpenShop");
 		Drive.Click("ShopPanel/Tabs/1");
 		Drive.Click("ShopPanel/List/Grid/1/Buy");
-		Assert.True(Drive.RunUntil(() => Drive.Find("ShowGetItemPanel").GetComponentsInChildren<UILabel>().Any(l => l.text == "荣誉值不足"), 5));
+		Assert.True(Drive.Shows("荣誉值不足", 5));
 		BuyTwoOfTheFirstTabsGood("[00FF00]40[-]/20");
 		Assert.Equal(new[] { "game <- 1050 i:19001 b:2 b:8" }, Drive.Got(s, 1050));
 		Assert.True(Drive.RunUntil(() => NetData.player.bag.ContainsKey(0) && NetData.player.bag[0].itemid == 19001, 5));
