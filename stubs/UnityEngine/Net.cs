@@ -58,10 +58,12 @@ namespace UnityEngine
 
 	// A placeholder bundle: any bytes. Its main asset is a blank object named after the file; the kind comes from
 	// the file's first word if that names one (GameObject, Texture2D, AudioClip), else from the folder in its path
-	// (icon: Texture2D, audio: AudioClip, scene: none, other: a GameObject template with an Animator).
+	// (icon: Texture2D, audio: AudioClip, scene: none, other: a GameObject template with an Animator). A model's
+	// placeholder that holds text instead is that model as a prefab (PrefabLoader's format): the children that the
+	// scripts look up on it.
 	public class AssetBundle : Object
 	{
-		string kind;
+		string kind, text;
 		Object main;
 		internal AssetBundle(string path, byte[] data)
 		{
@@ -70,13 +72,14 @@ namespace UnityEngine
 			string p = path.Replace('\\', '/');
 			kind = head.StartsWith("Texture2D") || p.Contains("/icon/") ? "Texture2D" : head.StartsWith("AudioClip") || p.Contains("/audio/") ? "AudioClip"
 				: head.StartsWith("GameObject") || !p.Contains("/scene/") ? "GameObject" : "";
+			if (kind == "GameObject" && head.Length > 0 && !head.StartsWith("GameObject")) text = Encoding.UTF8.GetString(data);
 		}
 		public Object mainAsset
 		{
 			get
 			{
 				if (main == null && !destroyed)
-					main = kind == "Texture2D" ? new Texture2D(64, 64) : kind == "AudioClip" ? new AudioClip { length = 1f } : kind == "GameObject" ? Model(name) : (Object)null;
+					main = kind == "Texture2D" ? new Texture2D(64, 64) : kind == "AudioClip" ? new AudioClip { length = 1f } : kind == "GameObject" ? (text != null ? PrefabLoader.Read(text.Split('\n')) : Model(name)) : (Object)null;
 				if (main != null) main.name = name;
 				return main;
 			}

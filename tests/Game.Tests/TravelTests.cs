@@ -58,6 +58,22 @@ public class TravelTests
 		Assert.Contains("game <- 1015 b:1 i:3002", s.Log);
 	});
 
+	// treasure.json: the chests of 26001 stand on Greenvale with their names, Stonebridge's not; a click on the Oak Chest
+	// walks up and opens it (25001): the reply's 26001 Kill takes it away, its potions land in the bag; the other stays.
+	[Fact]
+	public void AClickedChestOpensAndLeavesTheMap() => Drive.Play("treasure.json", s =>
+	{
+		Assert.True(Drive.RunUntil(() => Labels("NamePanel").Contains("[FF00FF]Iron Chest"), 10));
+		Assert.Equal(new[] { "[FF00FF]Oak Chest", "[FF00FF]Iron Chest" }, Labels("NamePanel").Where(l => l.EndsWith("Chest")));
+		Drive.Press(23f, 31f);
+		Assert.True(Drive.Shows("The Oak Chest held 3 Red Potions.", 10));
+		Assert.Contains(s.Log, l => l.StartsWith("game <- 1011 "));
+		Assert.Contains("game <- 25001 i:701", s.Log);
+		Assert.Equal(new[] { "[FF00FF]Iron Chest" }, Labels("NamePanel").Where(l => l.EndsWith("Chest")));
+		Drive.Click("MainPanel/RightUp/Bag");
+		Assert.Equal(19001, RolePanel.Instance.BagPage.Find("Grid/0").GetComponent<MyBagItem>().bag.itemid);
+	});
+
 	// The avatar's Guai asks for the enemy list.
 	[Fact]
 	public void GuaiAsksForTheEnemyList() => Drive.Play("scenario.json", s =>
