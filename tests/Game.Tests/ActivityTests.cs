@@ -116,6 +116,7 @@ public class ActivityTests
 			Assert.True(Drive.RunUntil(() => LotteryPanel.Instance.OpenCount == 1, 5));
 			Drive.Click("LotteryPanel");
 			Assert.True(Drive.RunUntil(() => InstanceRewardPanel.Instance.GetShow(), 5));
+			Assert.Equal("26001", Drive.Find("InstanceRewardPanel/ItemRoot").transform.GetChild(3).name); // card 0's badge
 			Drive.Click("InstanceRewardPanel/Exit");
 			Assert.Single(Drive.Got(s, 21003));
 			Assert.True(Drive.RunUntil(() => NetData.player.sceneID == 1001, 10));
