@@ -25,10 +25,10 @@ public class MailTests
 			Assert.Equal(new[] { "game <- 9003 i:1", "game <- 9003 i:3", "game <- 9003 i:2" }, Drive.Got(s, 9003));
 			Drive.Click("MailPanel/MailList/Content/ButtonGetItem");
 			Assert.Equal(new[] { "game <- 9005 i:2" }, Drive.Got(s, 9005));
-			Assert.True(Drive.RunUntil(() => Drive.Text("MailPanel/MailList/Content/ItemGrid/0/Label") == "" && NetData.player.bag.ContainsKey(9), 5));
+			Assert.True(Drive.RunUntil(() => Drive.Text("MailPanel/MailList/Content/ItemGrid/0/Label") == "" && NetData.player.bag.ContainsKey(14), 5));
 			Assert.Equal(StateData.MailState.READED_GETED, NetData.player.mailList[1].state);
 			Assert.Equal((19003, 3), (NetData.player.bag[8].itemid, NetData.player.bag[8].count));
-			Assert.Equal(18002, NetData.player.bag[9].itemid);
+			Assert.Equal((18002, 18021), (NetData.player.bag[14].itemid, NetData.player.bag[9].itemid));
 
 			Drive.Click("MailPanel/MailList/Choose/Grid/0");
 			Drive.Click("MailPanel/MailList/Panel/Grid/0");

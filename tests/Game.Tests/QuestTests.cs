@@ -79,6 +79,7 @@ public class QuestTests
 			Drive.Click("NewNpcPanel/GetOrFinish");
 			Assert.Equal(new[] { "game <- 1061 b:1 i:102 i:15003" }, Drive.Got(s, 1061));
 			Assert.True(Drive.RunUntil(() => Head().Contains("Got [4040FF]Healing Salve[-] x2"), 5));
+			Assert.True(Drive.RunUntil(() => Head().Contains("Exp +80"), 5));
 			Assert.False(NetData.player.quest.ContainsKey(102));
 			Assert.Equal((15003, 2), (NetData.player.bag[0].itemid, NetData.player.bag[0].count));
 		});
@@ -108,8 +109,8 @@ public class QuestTests
 		});
 	}
 
-	// Collect point 2101: Start sends 1301, 2301 runs the bar, its end sends 1304 (the herb and the skill's gain float
-	// up), Stop sends 1302; point 2102 wants a higher skill: its Start is disabled.
+	// Collect point 2101: Start sends 1301, 2301 runs the bar, its end sends 1304 (the herb floats up, the skill's gain
+	// shows no line), Stop sends 1302; point 2102 wants a higher skill: its Start is disabled.
 	[Fact]
 	public void CollectPointIsGathered()
 	{
@@ -120,7 +121,9 @@ public class QuestTests
 			Drive.Click("MainPanel/Collect/startRoot");
 			Assert.Equal(new[] { "game <- 1301 i:2101" }, Drive.Got(s, 1301));
 			Assert.True(Drive.RunUntil(() => Drive.Got(s, 1304).Length == 1, 8));
-			Assert.True(Drive.RunUntil(() => Head().Contains("Learnt Herbalism."), 5));
+			Assert.True(Drive.RunUntil(() => Head().Contains("Got [FFFFFF]Herb[-] x1"), 5));
+			Drive.Wait(0.4);
+			Assert.DoesNotContain("Learnt", Head());
 			Drive.Click("MainPanel/Collect/ingRoot/Stop");
 			Assert.Single(Drive.Got(s, 1302));
 			Drive.Press(25, 20);
