@@ -61,11 +61,11 @@ public class NewBattlePanel_PetMenuControl : MonoBehaviour
 				{
 					if(NetData.MD[id].skill != null)
 					{
-						foreach( int tmp in NetData.MD[id].skill.Keys)
+						foreach( MonsterData.skillPart tmp in NetData.MD[id].skill.Values)
 						{
-							if(XmlData.skillTemplate.ContainsKey(tmp))
+							if(XmlData.skillTemplate.ContainsKey(tmp.id))
 							{
-								if(XmlData.skillTemplate[tmp].isActive == true)
+								if(XmlData.skillTemplate[tmp.id].isActive == true)
 								{
 									skillnumber ++;
 								}

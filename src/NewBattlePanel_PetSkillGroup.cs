@@ -123,6 +123,19 @@ public class NewBattlePanel_PetSkillGroup : MonoBehaviour
         int mid = Battle.battleData.fighters[Battle.battleData.petSite].rid;
         if (NetData.MD.ContainsKey(i))
         {
+            foreach (MonsterData.skillPart part in NetData.MD[i].skill.Values)
+            {
+                if (XmlData.skillTemplate.ContainsKey(part.id) && XmlData.skillTemplate[part.id].isActive)
+                {
+                    GameObject go = Instantiate(Cell) as GameObject;
+                    go.name = string.Empty + part.id;
+                    go.GetComponent<NewBattlePanel_PetSkillCell>().Reset();
+                    go.transform.parent = Grid.transform;
+                    go.transform.localScale = Vector3.one;
+                    go.transform.localPosition = Vector3.zero;
+                    Node.Add(go);
+                }
+            }
         }
         Grid.Reposition();
         // Resetting momentum and releasing the press stops a leftover drag from moving the new
