@@ -270,11 +270,16 @@ public class BattleTests
 	{
 		World();
 		Seat();
-		// One pet, resting (ready to come out); its class's common attack is skill 8.
+		// One pet, resting (ready to come out); its class's common attack is skill 8. It holds Bite (21003, active)
+		// in slot 0 and a passive skill (21005) in slot 1.
 		NetData.player.petID = 0;
 		NetData.player.pet = new List<int> { 502 };
 		NetData.MD.Clear();
 		NetData.MD[502] = new MonsterData { id = 502, rid = 300, state = StateData.petState.READY };
+		NetData.MD[502].skill[0] = new MonsterData.skillPart { id = 21003, lv = 1 };
+		NetData.MD[502].skill[1] = new MonsterData.skillPart { id = 21005, lv = 1 };
+		XmlData.skillTemplate[21003] = new XmlData.s_skillTemplate { isActive = true, name = new List<int> { 0 } };
+		XmlData.skillTemplate[21005] = new XmlData.s_skillTemplate { name = new List<int> { 0 } };
 		XmlData.monsterTemplate[300] = new XmlData.s_monsterTemplate { prefab = "m", commonAttack = 8 };
 		using Socket peer = Connect(out TcpListener server);
 
@@ -308,20 +313,28 @@ public class BattleTests
 		Assert.Equal((5002, (byte)0, 0, 0, 0), Sent(peer));
 		Assert.Equal((byte)7, Battle.battleData.petSite);
 
-		// Each round the role defends, then the pet's menu gives the pet's order.
+		// Each round the role defends, then the pet's menu gives the pet's order. Skill lists the active skill only
+		// (on the battle screen); its cell and a seat give the order.
+		NewBattlePanel.Instance.Open();
 		var got = new List<(int, byte, int, int, int)>();
-		foreach (var b in new[] { NewBattlePanel_PetMenuControl.ButType.Def, NewBattlePanel_PetMenuControl.ButType.Protect, NewBattlePanel_PetMenuControl.ButType.ChangePosition, NewBattlePanel_PetMenuControl.ButType.Atk })
+		foreach (var b in new[] { NewBattlePanel_PetMenuControl.ButType.Def, NewBattlePanel_PetMenuControl.ButType.Protect, NewBattlePanel_PetMenuControl.ButType.ChangePosition, NewBattlePanel_PetMenuControl.ButType.Atk, NewBattlePanel_PetMenuControl.ButType.Skill })
 		{
 			Round();
 			Click(Role(NewBattlePanel_RoleMenuControl.ButType.Def));
 			Assert.Equal((5001, (byte)3, 31, 31, 0), Sent(peer));
 			Assert.Equal(StateData.fState.PETPART, Battle.battleData.state);
 			Click(Pet(b));
-			if (b == NewBattlePanel_PetMenuControl.ButType.Atk)
+			if (b == NewBattlePanel_PetMenuControl.ButType.Skill)
+			{
+				Transform grid = NewBattlePanel_PetSkillGroup.Instance.Grid.transform;
+				Assert.Equal(new[] { "21003" }, Enumerable.Range(0, grid.childCount).Select(i => grid.GetChild(i).name));
+				Click(grid.Find("21003/BG").GetComponent<NewBattlePanel_PetSkillCellControl>());
+			}
+			if (b == NewBattlePanel_PetMenuControl.ButType.Atk || b == NewBattlePanel_PetMenuControl.ButType.Skill)
 				Seat(12);
 			got.Add(Sent(peer));
 		}
-		Assert.Equal(new (int, byte, int, int, int)[] { (5001, 3, 35, 35, 0), (5001, 4, 35, 31, 0), (5001, 7, 35, 35, 0), (5001, 1, 35, 41, 8) }, got);
+		Assert.Equal(new (int, byte, int, int, int)[] { (5001, 3, 35, 35, 0), (5001, 4, 35, 31, 0), (5001, 7, 35, 35, 0), (5001, 1, 35, 41, 8), (5001, 1, 35, 41, 21003) }, got);
 		NetWorkManager.client.Close();
 		server.Stop();
 	}
