@@ -57,7 +57,8 @@ public class ItemTests
 		});
 	}
 
-	// The main screen's avatar opens RoleInfoPanel on its basic info: the role's name, class, level and experience.
+	// The main screen's avatar opens RoleInfoPanel on its basic info: the role's name, class, level and experience; its
+	// tabs show the equipment page (the money), the skill page (the class's line) and the basic info again.
 	[Fact]
 	public void AvatarOpensTheRoleInfoWithTheBasicInfo()
 	{
@@ -67,6 +68,12 @@ public class ItemTests
 			RoleInfo_BasicInfoPanel b = RoleInfo_BasicInfoPanel.Instance;
 			Assert.True(b.GetShow());
 			Assert.Equal(("Wren", "Warrior", "5", "0 / 1400", "Strength"), (b.NameLb.text, b.CareerLb.text, b.LvLb.text, b.ExpLb.text, b.AttrTitleGroup1Lb[0].text));
+			Drive.Click("RoleInfoPanel/Tabs/1");
+			Assert.Equal((false, "100"), (b.GetShow(), Drive.Text("RoleInfoPanel/Equipment/Money1")));
+			Drive.Click("RoleInfoPanel/Tabs/2");
+			Assert.True(Drive.Find("RoleInfoPanel/Skill/ListGroup/ScrollPanel/Grid/0/Grid/0").activeInHierarchy && !RoleInfoPanel_EquipmentPanel.Instance.GetShow());
+			Drive.Click("RoleInfoPanel/Tabs/0");
+			Assert.True(b.GetShow() && !RoleInfo_SkillGroup.Instance.GetShow());
 		});
 	}
 
