@@ -25,8 +25,8 @@ public class ChatTests
 		});
 	}
 
-	// A click on the item link in Rook's line asks for the item (1040) and its tips open with the answer (2020); a
-	// click on his name opens the name menu, whose NoSay mutes him: his next line is not shown.
+	// A click on the item link in Rook's line asks for the item (1040) and its tips open with the answer (2020), closed
+	// by their backdrop; a click on his name opens the name menu, whose NoSay mutes him: his next line is not shown.
 	[Fact]
 	public void ItemLinkOpensItsTipsAndTheNameMenuMutes()
 	{
@@ -41,6 +41,8 @@ public class ChatTests
 			Assert.Equal(new[] { "game <- 1040 i:10002 i:7" }, Drive.Got(s, 1040));
 			Assert.True(Drive.RunUntil(() => GameUITips.Instance.GetShow(), 5));
 			Assert.Equal("[40FF40]Iron Sword", Drive.Text("TipsPanel/OneTipsObj/TipsInlinePanel/OneItemName"));
+			Drive.Click("TipsPanel/Bg");
+			Assert.False(GameUITips.Instance.GetShow());
 
 			Assert.True(UICamera.Click(lines, 190, 30)); // his name
 			Assert.Equal("Rook", GameUINameMenu.Instance.name.text);

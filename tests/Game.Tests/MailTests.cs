@@ -4,9 +4,9 @@ using Xunit;
 [Collection("Engine")]
 public class MailTests
 {
-	// The main screen's Mail button: the list (9002); Rook's mail read (9003), Down to the next one; the arena's prize read, its
-	// attachments taken (9005): the mail is marked taken and its items are in the bag. Then a letter to Rook by
-	// ReBack: refused without a title, sent (9001) with one.
+	// The main screen's Mail button: the list (9002); Rook's mail read (9003), Down to the next one; the arena's prize read, an
+	// attachment's tips closed by their backdrop, its attachments taken (9005): the mail is marked taken and its items are
+	// in the bag. Then a letter to Rook by ReBack: refused without a title, sent (9001) with one.
 	[Fact]
 	public void MailIsReadItsAttachmentTakenAndALetterSent()
 	{
@@ -23,6 +23,10 @@ public class MailTests
 			Drive.Click("MailPanel/MailList/Panel/Grid/1");
 			Assert.True(Drive.RunUntil(() => Drive.Text("MailPanel/MailList/Content/ItemGrid/0/Label") == "x3", 5));
 			Assert.Equal(new[] { "game <- 9003 i:1", "game <- 9003 i:3", "game <- 9003 i:2" }, Drive.Got(s, 9003));
+			Drive.Click("MailPanel/MailList/Content/ItemGrid/0");
+			Assert.True(GameUITips.Instance.GetShow());
+			Drive.Click("TipsPanel/Bg");
+			Assert.False(GameUITips.Instance.GetShow());
 			Drive.Click("MailPanel/MailList/Content/ButtonGetItem");
 			Assert.Equal(new[] { "game <- 9005 i:2" }, Drive.Got(s, 9005));
 			Assert.True(Drive.RunUntil(() => Drive.Text("MailPanel/MailList/Content/ItemGrid/0/Label") == "" && NetData.player.bag.ContainsKey(9), 5));
