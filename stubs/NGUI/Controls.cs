@@ -24,6 +24,17 @@ public class UICamera : MonoBehaviour
 		return true;
 	}
 
+	// A finger's drag on go, x to the right and y down: OnPress(true), OnDrag and OnPress(false) to its scripts.
+	// False if go can't be touched (inactive, collider off).
+	public static bool Drag(GameObject go, float x, float y)
+	{
+		if (go == null || !go.activeInHierarchy || (go.collider != null && !go.collider.enabled)) return false;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnDrag", new Vector2(x, -y), SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
 	// Typing into go: an UIInput gets the text and submits it, an UISlider takes it as its value, an
 	// UIPopupList as its selection. False if go has none of them.
 	public static bool Type(GameObject go, string text)
@@ -32,8 +43,7 @@ public class UICamera : MonoBehaviour
 		if (i != null)
 		{
 			selectedObject = go;
-			i.text = i.maxChars > 0 && text.Length > i.maxChars ? text.Substring(0, i.maxChars) : text;
-			i.Submit();
+			i.Submit(i.maxChars > 0 && text.Length > i.maxChars ? text.Substring(0, i.maxChars) : text);
 			selectedObject = null;
 			return true;
 		}
@@ -171,8 +181,9 @@ public class UISlider : MonoBehaviour
 	}
 }
 
-// A text field: label shows text, or defaultText while empty. Submitting sends functionName(text) to eventReceiver
-// (or to its own object).
+// A text field: label shows text, or defaultText while empty. Typed text goes out first (functionName(text) to
+// eventReceiver, or to its own object) while the label still shows the old text, so that a receiver can tell a new
+// text from the one shown; then the label shows the text, as when the field loses the focus.
 public class UIInput : MonoBehaviour
 {
 	public enum KeyboardType { Default }
@@ -197,7 +208,12 @@ public class UIInput : MonoBehaviour
 
 	public bool selected { get { return UICamera.selectedObject == gameObject; } }
 
-	internal void Submit() { NGUITools.Send(this, eventReceiver, functionName, mText); }
+	internal void Submit(string typed)
+	{
+		mText = typed;
+		NGUITools.Send(this, eventReceiver, functionName, mText);
+		text = mText;
+	}
 }
 
 // A choice among items: textLabel shows the selection; a change sends functionName(selection) to

@@ -1,4 +1,5 @@
-// Stands in for NGUI's scrolling and list parts: UIScrollBar, UIDraggablePanel, UICenterOnChild, UIDragObject, UITextList.
+// Stands in for NGUI's scrolling and list parts: UIScrollBar, UIDraggablePanel, UIDragPanelContents, UICenterOnChild,
+// UIDragObject, UITextList.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,6 +26,14 @@ public class UIDraggablePanel : MonoBehaviour
 	// The end of a drag: the content stops.
 	public void Press(bool pressed) { if (!pressed) currentMomentum = Vector3.zero; }
 
+	// A drag by delta moves the content with the finger: the panel's object by delta, its clipped area the other way.
+	internal void Drag(Vector2 delta)
+	{
+		transform.localPosition += new Vector3(delta.x, delta.y, 0f);
+		UIPanel p = GetComponent<UIPanel>();
+		if (p != null) p.clipRange = new Vector4(p.clipRange.x - delta.x, p.clipRange.y - delta.y, p.clipRange.z, p.clipRange.w);
+	}
+
 	bool Overflows(bool horizontal)
 	{
 		UIPanel p = GetComponent<UIPanel>();
@@ -32,6 +41,21 @@ public class UIDraggablePanel : MonoBehaviour
 		if (p == null || !NGUITools.Bounds(transform, transform, out min, out max)) return false;
 		return horizontal ? max.x - min.x > p.clipRange.z : max.y - min.y > p.clipRange.w;
 	}
+}
+
+// On a widget of a scrolled list: a finger's press and drag on it go to the UIDraggablePanel above it.
+public class UIDragPanelContents : MonoBehaviour
+{
+	public UIDraggablePanel draggablePanel;
+
+	void Start()
+	{
+		for (Transform t = transform; draggablePanel == null && t != null; t = t.parent) draggablePanel = t.GetComponent<UIDraggablePanel>();
+	}
+
+	void OnPress(bool pressed) { if (draggablePanel != null) draggablePanel.Press(pressed); }
+
+	void OnDrag(Vector2 delta) { if (draggablePanel != null) draggablePanel.Drag(delta); }
 }
 
 // Keeps the child nearest to the panel's centre in the centre: when none is centred (at first, or once the

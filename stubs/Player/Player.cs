@@ -1,5 +1,5 @@
 // Stands in for the Unity player: starts the first scene, runs the frames and takes the input, one command a line
-// from a file or standard input (click, type, key, mouse, frames, wait, until, show, quit).
+// from a file or standard input (click, drag, type, key, mouse, frames, wait, until, show, quit).
 using System;
 using System.Globalization;
 using System.IO;
@@ -9,7 +9,7 @@ using UnityEngine;
 public static class Player
 {
 	const string Usage = "options: --data DIR --channel ID --account ID --login URL --assets URL --commands FILE --fps N";
-	const string Commands = "commands: click PATH [X Y] | type PATH TEXT | key KEYCODE | mouse X Z | frames N | wait SECONDS | until PATH [SECONDS] | show [PATH] | quit";
+	const string Commands = "commands: click PATH [X Y] | drag PATH X Y | type PATH TEXT | key KEYCODE | mouse X Z | frames N | wait SECONDS | until PATH [SECONDS] | show [PATH] | quit";
 	public static float deltaTime = 1f / 30f;
 	static string lastScreen;
 	static Thread main;
@@ -122,8 +122,13 @@ public static class Player
 		switch (w[0])
 		{
 			case "click":
-				float[] at = w.Length > 2 ? Array.ConvertAll(w[2].Split(' '), v => float.Parse(v, CultureInfo.InvariantCulture)) : new float[2];
+				float[] at = w.Length > 2 ? Numbers(w[2]) : new float[2];
 				if ((g = Need(arg)) != null && !UICamera.Click(g, at[0], at[1])) Console.WriteLine(arg + " takes no click now");
+				Frame(false);
+				break;
+			case "drag":
+				float[] by = Numbers(w.Length > 2 ? w[2] : "");
+				if ((g = Need(arg)) != null && !UICamera.Drag(g, by[0], by[1])) Console.WriteLine(arg + " takes no drag now");
 				Frame(false);
 				break;
 			case "type":
@@ -158,6 +163,8 @@ public static class Player
 		}
 		return true;
 	}
+
+	static float[] Numbers(string text) { return Array.ConvertAll(text.Split(' '), v => float.Parse(v, CultureInfo.InvariantCulture)); }
 
 	static GameObject Need(string path)
 	{
