@@ -394,7 +394,7 @@ public class MainPanel : MonoBehaviour {
         } else {
             BraveArea.transform.Find("ShowPart/Next").GetComponent<ImageButton>().isEnabled = false;
         }
-        BraveAbout.text = "可获得奖励次数/n";
+        BraveAbout.text = "可获得奖励次数\n";
     }
     /// <summary>
     /// 任务界面

@@ -91,7 +91,8 @@ public class ActivityTests
 	}
 
 	// The trial road: level 2's rank (21004, 22004); Enter (21001) takes Ash to the trial map and the fight; won, its
-	// cards (22002): one turned (21002, 22003), then the level's rewards, and Exit (21003) back to Greenvale.
+	// cards (22002): one turned (21002, 22003), then the level's rewards, whose Next enters level 3 (21001 b:3) and its
+	// map; the main screen's Leave there (21003) goes back to Greenvale.
 	[Fact]
 	public void TrialRoadLevelIsFoughtAndItsCardTurned()
 	{
@@ -116,7 +117,10 @@ public class ActivityTests
 			Assert.True(Drive.RunUntil(() => LotteryPanel.Instance.OpenCount == 1, 5));
 			Drive.Click("LotteryPanel");
 			Assert.True(Drive.RunUntil(() => InstanceRewardPanel.Instance.GetShow(), 5));
-			Drive.Click("InstanceRewardPanel/Exit");
+			Drive.Click("InstanceRewardPanel/Next");
+			Assert.Equal(new[] { "game <- 21001 b:2", "game <- 21001 b:3" }, Drive.Got(s, 21001));
+			Assert.True(Drive.RunUntil(() => Drive.Got(s, 1013).Length == 3 && NetData.player.sceneID == 1092, 10));
+			Drive.Click("MainPanel/Right/BraveArea/ShowPart/Leave");
 			Assert.Single(Drive.Got(s, 21003));
 			Assert.True(Drive.RunUntil(() => NetData.player.sceneID == 1001, 10));
 		});
