@@ -28,17 +28,25 @@ public class ShopTests
 		Assert.True(Drive.RunUntil(() => !NetData.player.bag.ContainsKey(0) && Store_SellGroup.Instance.Grid.transform.Find("501") == null, 5));
 	});
 
-	// The main screen's Mall: the Medicine tab's goods; a Buy opens the quick-buy box, whose + makes the price
-	// 2 x 20 x 80%; Yes sends 1050 as a VipShop buy; the Box tab's dear good is refused.
+	// The main screen's Mall: the Medicine tab's Red Potion costs 10 in the quick-buy box, and six of it, more than
+	// the 50 held, are refused; the Box tab's dear good is refused; the Hot tab's Red Potion: + makes the price
+	// 2 x 10; Yes sends 1050 as a VipShop buy.
 	[Fact]
 	public void MallBuysThroughTheQuickBuyBox() => Drive.InGame(s =>
 	{
 		Drive.Click("MainPanel/RightUp/Mall");
+		Drive.Click("ShopPanel/Tabs/1");
+		Drive.Click("ShopPanel/List/Grid/1/Buy");
+		Assert.Equal("[00FF00]50[-]/10", Drive.Text("MessageBoxPanel/quickBuyRoot(Clone)/pay"));
+		for (int i = 0; i < 5; i++)
+			Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Add");
+		Drive.Click("MessageBoxPanel/quickBuyRoot(Clone)/Yes");
+		Assert.True(Drive.Shows("Not enough money.", 5));
 		Drive.Click("ShopPanel/Tabs/3");
 		Drive.Click("ShopPanel/List/Grid/1/Buy");
 		Assert.False(GameUIMessageBox.Instance.GetShow());
-		BuyTwoOfTheFirstTabsGood("[00FF00]50[-]/32");
-		Assert.Equal(new[] { "game <- 1050 i:19002 b:2 b:7" }, Drive.Got(s, 1050));
+		BuyTwoOfTheFirstTabsGood("[00FF00]50[-]/20");
+		Assert.Equal(new[] { "game <- 1050 i:19001 b:2 b:7" }, Drive.Got(s, 1050));
 	});
 
 	// The arena's honour shop (duel.json: Wren, 40 honour): the Medicine tab's good at 90 honour is refused; two Red
