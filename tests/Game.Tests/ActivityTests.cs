@@ -91,7 +91,8 @@ public class ActivityTests
 	}
 
 	// The trial road: level 2's rank (21004, 22004); Enter (21001) takes Ash to the trial map and the fight; won, its
-	// cards (22002): one turned (21002, 22003), then the level's rewards, and Exit (21003) back to Greenvale.
+	// cards (22002): one turned (21002, 22003), then the level's rewards, whose Next enters level 3 (21001 b:3) and its
+	// map; the main screen's Leave there (21003) goes back to Greenvale.
 	[Fact]
 	public void TrialRoadLevelIsFoughtAndItsCardTurned()
 	{
@@ -117,7 +118,10 @@ public class ActivityTests
 			Drive.Click("LotteryPanel");
 			Assert.True(Drive.RunUntil(() => InstanceRewardPanel.Instance.GetShow(), 5));
 			Assert.Equal("26001", Drive.Find("InstanceRewardPanel/ItemRoot").transform.GetChild(3).name); // card 0's badge
-			Drive.Click("InstanceRewardPanel/Exit");
+			Drive.Click("InstanceRewardPanel/Next");
+			Assert.Equal(new[] { "game <- 21001 b:2", "game <- 21001 b:3" }, Drive.Got(s, 21001));
+			Assert.True(Drive.RunUntil(() => Drive.Got(s, 1013).Length == 3 && NetData.player.sceneID == 1092, 10));
+			Drive.Click("MainPanel/Right/BraveArea/ShowPart/Leave");
 			Assert.Single(Drive.Got(s, 21003));
 			Assert.True(Drive.RunUntil(() => NetData.player.sceneID == 1001, 10));
 		});
