@@ -102,7 +102,7 @@ public class ActivityTests
 			Drive.Click("ActivityPanel/ScrollPanel/Grid/3/EnterBut");
 			Drive.Click("InstancePanel/NodeRoot/Grid/2");
 			Assert.Equal(new[] { "game <- 21004 b:2" }, Drive.Got(s, 21004));
-			Assert.True(Drive.RunUntil(() => Instance_RankGroup.Instance.Grid.transform.childCount == 1, 5));
+			Assert.True(Drive.RunUntil(() => Instance_RankGroup.Instance.Grid.transform.childCount == 2, 5));
 			Assert.Equal("Rook", Drive.Text("InstancePanel/RankGroup/Grid/0/Name"));
 			Drive.Click("InstancePanel/Enter");
 			Assert.True(Drive.RunUntil(() => NewBattlePanel.Instance != null && NewBattlePanel.Instance.GetShow(), 30));
@@ -119,6 +119,7 @@ public class ActivityTests
 			Assert.True(Drive.RunUntil(() => InstanceRewardPanel.Instance.GetShow(), 5));
 			Assert.Equal("26001", Drive.Find("InstanceRewardPanel/ItemRoot").transform.GetChild(3).name); // card 0's badge
 			Drive.Click("InstanceRewardPanel/Next");
+			Assert.True(Drive.RunUntil(() => Drive.Got(s, 21001).Length == 2, 5));
 			Assert.Equal(new[] { "game <- 21001 b:2", "game <- 21001 b:3" }, Drive.Got(s, 21001));
 			Assert.True(Drive.RunUntil(() => Drive.Got(s, 1013).Length == 3 && NetData.player.sceneID == 1092, 10));
 			Drive.Click("MainPanel/Right/BraveArea/ShowPart/Leave");
