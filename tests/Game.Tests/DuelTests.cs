@@ -47,7 +47,9 @@ public class DuelTests
 	public void EnemyNpcWithItsQuestUnderWayIsFought() => Drive.Play("duel.json", s =>
 	{
 		TravelTests.ByFerrymanToStonebridge();
-		Drive.Wait(1);
+		// The walk goes on to the Ferryman, whose screen opens on arrival.
+		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance != null && NewNpcPanel.Instance.gameObject.activeSelf && InputControl.focusID == 2004, 10));
+		Drive.Click("NewNpcPanel/Exit");
 		Drive.Press(25f, 28f);
 		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance != null && NewNpcPanel.Instance.gameObject.activeSelf && InputControl.focusID == 2005, 10));
 		Drive.Click("NewNpcPanel/KillNpc");
