@@ -13,7 +13,7 @@ public class UICamera : MonoBehaviour
 	// scripts. False if go can't be clicked (inactive, collider off, button disabled).
 	public static bool Click(GameObject go, float x = 0f, float y = 0f)
 	{
-		if (go == null || !go.activeInHierarchy || (go.collider != null && !go.collider.enabled)) return false;
+		if (!Touchable(go)) return false;
 		UIImageButton b = go.GetComponent<UIImageButton>();
 		if (b != null && !b.isEnabled) return false;
 		lastHit = new RaycastHit { collider = go.collider != null ? go.collider : go.AddComponent<BoxCollider>(), point = go.transform.position + new Vector3(x, -y, 0f) };
@@ -28,12 +28,15 @@ public class UICamera : MonoBehaviour
 	// False if go can't be touched (inactive, collider off).
 	public static bool Drag(GameObject go, float x, float y)
 	{
-		if (go == null || !go.activeInHierarchy || (go.collider != null && !go.collider.enabled)) return false;
+		if (!Touchable(go)) return false;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnDrag", new Vector2(x, -y), SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		return true;
 	}
+
+	// Whether a finger reaches go: active, its collider (if any) on.
+	static bool Touchable(GameObject go) { return go != null && go.activeInHierarchy && (go.collider == null || go.collider.enabled); }
 
 	// Typing into go: an UIInput gets the text and submits it, an UISlider takes it as its value, an
 	// UIPopupList as its selection. False if go has none of them.
