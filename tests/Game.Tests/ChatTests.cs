@@ -26,7 +26,8 @@ public class ChatTests
 	}
 
 	// A click on the item link in Rook's line asks for the item (1040) and its tips open with the answer (2020), closed
-	// by their backdrop; a click on his name opens the name menu, whose NoSay mutes him: his next line is not shown.
+	// by their backdrop; his potions' tips next show no stat line; a click on his name opens the name menu, whose NoSay
+	// mutes him: his next line is not shown.
 	[Fact]
 	public void ItemLinkOpensItsTipsAndTheNameMenuMutes()
 	{
@@ -43,6 +44,12 @@ public class ChatTests
 			Assert.Equal("[40FF40]Iron Sword", Drive.Text("TipsPanel/OneTipsObj/TipsInlinePanel/OneItemName"));
 			Drive.Click("TipsPanel/Bg");
 			Assert.False(GameUITips.Instance.GetShow());
+			Assert.True(UICamera.Click(lines, 450, 50)); // line 3, his potions: the sword's stat line stays hidden
+			Assert.True(Drive.RunUntil(() => GameUITips.Instance.GetShow(), 5));
+			Assert.Equal("game <- 1040 i:10002 i:8", Drive.Got(s, 1040)[1]);
+			Assert.Equal("[FFFFFF]Blue Potion", Drive.Text("TipsPanel/OneTipsObj/TipsInlinePanel/OneItemName"));
+			Assert.False(Drive.Find("TipsPanel/OneTipsObj/TipsInlinePanel").GetComponent<GameUITipsInline>().OneBaseInfo.gameObject.activeInHierarchy);
+			Drive.Click("TipsPanel/Bg");
 
 			Assert.True(UICamera.Click(lines, 190, 30)); // his name
 			Assert.Equal("Rook", GameUINameMenu.Instance.name.text);

@@ -42,8 +42,9 @@ public class QuestTests
 		});
 	}
 
-	// At the Elder: 101's dialogue ends in Take (1060), Take all takes 102, 101's talk ends in 1063; the Herb Bush's
-	// gathering sends 1063 for 102; its hand-in is refused until a reward is chosen, then 1061 brings it to the bag.
+	// At the Elder: 101's dialogue ends in its detail, without "Choose one:", and Take (1060); Take all takes 102,
+	// 101's talk ends in 1063; the Herb Bush's gathering sends 1063 for 102; its detail says "Choose one:", its
+	// hand-in is refused until a reward is chosen, then 1061 brings it to the bag.
 	[Fact]
 	public void ElderGivesQuestsAndTakesThemBack()
 	{
@@ -52,6 +53,7 @@ public class QuestTests
 			Talk(25, 35);
 			Drive.Click("NewNpcPanel/TaskList/ScrollPanel/Grid/101/But");
 			Drive.Click("NewNpcPanel/Dialog/Continue");
+			Assert.False(NewNpc_TaskDetail.Instance.SwitchItemText.gameObject.activeInHierarchy); // 101's reward is fixed
 			Drive.Click("NewNpcPanel/GetOrFinish");
 			Assert.Equal(new[] { "game <- 1060 b:1 i:101 i:2001 b:0" }, Drive.Got(s, 1060));
 			Assert.True(Drive.RunUntil(() => NetData.player.quest[101] == StateData.questState.DOING, 5));
@@ -72,6 +74,7 @@ public class QuestTests
 			Drive.Click("NewNpcPanel/TaskList/ScrollPanel/Grid/102/But");
 			Drive.Click("NewNpcPanel/Dialog/Continue");
 			Drive.Click("NewNpcPanel/Dialog/Continue");
+			Assert.True(NewNpc_TaskDetail.Instance.SwitchItemText.gameObject.activeInHierarchy); // "Choose one:"
 			Drive.Click("NewNpcPanel/GetOrFinish");
 			Assert.True(Drive.RunUntil(() => Head().Contains("Choose a reward first."), 2));
 			Assert.Empty(Drive.Got(s, 1061));
