@@ -92,7 +92,7 @@ public class ActivityTests
 
 	// The trial road: level 2's rank (21004, 22004); Enter (21001) takes Ash to the trial map and the fight; won, its
 	// cards (22002): one turned (21002, 22003), then the level's rewards, whose Next enters level 3 (21001 b:3) and its
-	// map; the main screen's Leave there (21003) goes back to Greenvale.
+	// map, where the trial group's title names the level; the main screen's Leave there (21003) goes back to Greenvale.
 	[Fact]
 	public void TrialRoadLevelIsFoughtAndItsCardTurned()
 	{
@@ -122,6 +122,7 @@ public class ActivityTests
 			Assert.True(Drive.RunUntil(() => Drive.Got(s, 21001).Length == 2, 5));
 			Assert.Equal(new[] { "game <- 21001 b:2", "game <- 21001 b:3" }, Drive.Got(s, 21001));
 			Assert.True(Drive.RunUntil(() => Drive.Got(s, 1013).Length == 3 && NetData.player.sceneID == 1092, 10));
+			Assert.True(Drive.RunUntil(() => Drive.Text("MainPanel/MainViewPanel/InstanceGroup/Title") == "Level 3", 5));
 			Drive.Click("MainPanel/Right/BraveArea/ShowPart/Leave");
 			Assert.Single(Drive.Got(s, 21003));
 			Assert.True(Drive.RunUntil(() => NetData.player.sceneID == 1001, 10));

@@ -35,11 +35,23 @@ public class CraftTests
 		Assert.Equal(0, NetData.player.produceSkill.level);
 	});
 
-	// With Forging learnt, a recipe without its materials is refused; two rings go out as two 1303 a bar apart and
-	// come into the bag; two gems stopped after the first send one 1305.
+	// Herbalism learnt (1300) and gathered twice at point 2101 (1304): 2300 takes it to level 2. With Forging learnt,
+	// a recipe without its materials is refused; two rings go out as two 1303 a bar apart and come into the bag; two
+	// gems stopped after the first send one 1305; the Collect tab shows Herbalism at level 2.
 	[Fact]
 	public void ProductionMakesTheCountOneABarAndStopEndsIt() => PetTests.Play(null, s =>
 	{
+		Drive.Press(28, 26);
+		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance.GetShow(), 10));
+		Drive.Click("NewNpcPanel/Function");
+		Drive.Click("LiveSkillLearn/root/Grid/2/ButtonStudy");
+		Drive.Click("LiveSkillLearn/cInfoRoot/Learn");
+		PetTests.Sent(s, "1300 i:1 i:22");
+		Drive.Press(20, 20);
+		Assert.True(Drive.RunUntil(() => GameUICollectPanel.Instance.startRoot.activeInHierarchy, 10));
+		Drive.Click("MainPanel/Collect/startRoot");
+		Assert.True(Drive.RunUntil(() => NetData.player.collectSkill.level == 2, 10));
+		Drive.Click("MainPanel/Collect/ingRoot/Stop");
 		LearnForging(s, false);
 		Drive.Click("LiveSkillLearn/root/Grid/1/ButtonMake");
 		Drive.Click("ProductionPanel/Forge/Left/Table/0/Open");
@@ -61,5 +73,7 @@ public class CraftTests
 		Drive.Wait(3.5);
 		Assert.Single(Drive.Got(s, 1305));
 		Assert.Equal(8211, NetData.player.bag[7].itemid);
+		Drive.Click("ProductionPanel/Tabs/Collect");
+		Assert.Equal(("Journeyman", "20 / 200"), (Drive.Text("ProductionPanel/Collection/Skill/WordLv"), Drive.Text("ProductionPanel/Collection/Skill/NumLv")));
 	});
 }

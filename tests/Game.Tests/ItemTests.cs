@@ -3,8 +3,8 @@ using Xunit;
 [Collection("Engine")]
 public class ItemTests
 {
-	// The Bag button opens RolePanel's page 2 with the money of 2050 and the bag of 2020; the sword's tips offer
-	// Equip, which uses it (1020) and 2020 puts it on part 1.
+	// The Bag button opens RolePanel's page 2 with the money of 2050 and the bag of 2020; the Rubies' tips name their
+	// type; the sword's tips offer Equip, which uses it (1020) and 2020 puts it on part 1.
 	[Fact]
 	public void BagShowsItemsAndMoneyAndEquipPutsTheSwordOn()
 	{
@@ -13,6 +13,9 @@ public class ItemTests
 			Drive.Click("MainPanel/RightUp/Bag");
 			Assert.Equal(("100", "50", "20"), (RolePanel.Instance.Attribute2[2].text, RolePanel.Instance.Attribute2[11].text, RolePanel.Instance.Attribute2[4].text));
 			Assert.Equal(18001, RolePanel.Instance.BagPage.Find("Grid/2").GetComponent<MyBagItem>().bag.itemid);
+			Drive.Click("RolePanel/F2/Bag/Pages/BagPage/Grid/10");
+			Assert.Equal("Ruby", Drive.Text("TipsPanel/OneTipsObj/TipsInlinePanel/OneItemType"));
+			Drive.Click("TipsPanel/Bg");
 			Drive.Click("RolePanel/F2/Bag/Pages/BagPage/Grid/2");
 			Assert.Equal("[40FF40]Iron Sword", Drive.Text("TipsPanel/OneTipsObj/TipsInlinePanel/OneItemName"));
 			Drive.Click("TipsPanel/Buttons/Equip");

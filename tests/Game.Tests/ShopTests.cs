@@ -76,8 +76,9 @@ public class ShopTests
 
 	// Sage (veteran.json, level 20) opens the auction from the main screen: the search (19003) lists two goods; the
 	// first bought after the yes/no box (19002), the list searched again; the keyword "Ore" opens its menu, whose Iron
-	// Ore is chosen, and the type menu's wheel, dragged three rows on, gives Materials: the search carries both; the
-	// bag's ore put up at 40 gold (19001); my sales (19007) list it and CanelBuy takes it back (19006).
+	// Ore is chosen, and the type menu's wheel, dragged three rows on, gives Materials, whose sub-type menu names its
+	// ninth row: the search carries both; the bag's ore put up at 40 gold (19001); my sales (19007) list it and
+	// CanelBuy takes it back (19006).
 	[Fact]
 	public void AuctionSearchesBuysSellsAndTakesBack() => Drive.Play("veteran.json", s =>
 	{
@@ -95,6 +96,9 @@ public class ShopTests
 		Assert.True(UICamera.Drag(Drive.Find("ChooseMenuPanel/List/Grid/0"), 0f, -300f));
 		Drive.Click("ChooseMenuPanel/List/Grid/3");
 		Assert.True(Drive.RunUntil(() => !GameUIAuction.Instance.Search_Ing.activeSelf, 5));
+		Drive.Click("AuctionPanel/Search/TypeS");
+		Assert.Equal("Crafting material", Drive.Text("ChooseMenuPanel/List/Grid/9/Label"));
+		Drive.Click("ChooseMenuPanel/Exit");
 		Drive.Click("AuctionPanel/Search/Search");
 		Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- 19003 b:3 b:0 b:0 b:0 b:0 b:0 b:0 i:19003 h:1 b:0 b:0"), 5));
 
