@@ -46,6 +46,7 @@ public class ChatTests
 			Assert.False(GameUITips.Instance.GetShow());
 			Assert.True(UICamera.Click(lines, 450, 50)); // line 3, his potions: the sword's stat line stays hidden
 			Assert.True(Drive.RunUntil(() => GameUITips.Instance.GetShow(), 5));
+			Assert.True(Drive.RunUntil(() => Drive.Got(s, 1040).Length == 2, 5));
 			Assert.Equal("game <- 1040 i:10002 i:8", Drive.Got(s, 1040)[1]);
 			Assert.Equal("[FFFFFF]Blue Potion", Drive.Text("TipsPanel/OneTipsObj/TipsInlinePanel/OneItemName"));
 			Assert.False(Drive.Find("TipsPanel/OneTipsObj/TipsInlinePanel").GetComponent<GameUITipsInline>().OneBaseInfo.gameObject.activeInHierarchy);
