@@ -535,6 +535,19 @@ public class AreaMap : BaseMap
         m_TexAreaMap.mainTexture = (Texture2D)mainAsset;
         m_TexAreaMap.gameObject.transform.localScale = new Vector3(mainAsset.width, mainAsset.height, 1f);
         m_TexAreaMap.gameObject.SetActive(true);
+
+        if (XmlData.mapTemplate.ContainsKey(miCurAreaMapID))
+        {
+            m_fRateX = m_ObjAreaMap.transform.localScale.x / XmlData.mapTemplate[miCurAreaMapID].nWorldTerrainScale;
+            m_fRateY = m_ObjAreaMap.transform.localScale.y / XmlData.mapTemplate[miCurAreaMapID].nWorldTerrainScale;
+
+            foreach (var item in m_DicMiddleCloneModel)
+            {
+                int iIndex = int.Parse(item.Key.Split('|')[0]);
+                Vector3 vec = m_ListDataInfo[iIndex].sign == StateData.gameType.GATE ? XmlData.mapTemplate[miCurAreaMapID].gate[m_ListDataInfo[iIndex].id] : XmlData.mapTemplate[miCurAreaMapID].npc[m_ListDataInfo[iIndex].iOutSideIndex].vec;
+                item.Value.transform.localPosition = new Vector3(vec.x * m_fRateX - (m_ObjAreaMap.transform.localScale.x / 2), vec.z * m_fRateY - (m_ObjAreaMap.transform.localScale.y / 2), -3f);
+            }
+        }
     }
 
     /// <summary> 点击中间的图标 </summary>
@@ -558,6 +571,9 @@ public class AreaMap : BaseMap
         }
 
         str = obj.name.Split('|');
+
+        m_iDestType = int.Parse(str[2]);
+        m_iDestNpcID = int.Parse(str[3]);
 
         // Gates have no left-list row, so selecting one only clears the previous row selection.
         if (Convert.ToByte(int.Parse(str[2])) == Convert.ToByte(StateData.gameType.GATE))

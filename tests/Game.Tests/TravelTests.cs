@@ -43,6 +43,19 @@ public class TravelTests
 		Assert.True(Drive.RunUntil(() => MainPanel.Instance != null && MainPanel.Instance.MapName.text == "Stonebridge" && GControl.nowState == GControl.gameState.Game, 30));
 	}
 
+	// On Stonebridge's area map one click on the gate's marker makes it Nav's goal: the walk takes that gate (1015).
+	[Fact]
+	public void OneClickOnAMarkerChoosesItForNav() => Drive.Play("scenario.json", s =>
+	{
+		ByFerrymanToStonebridge();
+		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance != null && NewNpcPanel.Instance.gameObject.activeSelf && InputControl.focusID == 2004, 10));
+		Drive.Click("NewNpcPanel/Exit");
+		Drive.Click("MainPanel/MainViewPanel/Avatar/MiniMap");
+		Drive.Click("MapNavPanel/AreaMap/Middle_GameObejct/Widgets_GameObject/Item1/2|1002|12|3002");
+		Drive.Click("MapNavPanel/AreaMap/Top_GameObejct/Nav_Btn");
+		Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- 1015 b:1 i:3002"), 20));
+	});
+
 	// The Ferryman of Stonebridge chosen on its area map: no gate leads there, so the NPC transport (1015 b:0) and the
 	// new map (2009); there the gate to Deepwood is refused (2001) and the gate to Greenvale carries the player back.
 	[Fact]
