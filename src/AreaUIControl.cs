@@ -50,12 +50,12 @@ public class AreaUIControl : MonoBehaviour {
 		if( bHide ) {
 			NpcNameListGroup.transform.localPosition = new Vector3(-5000f, 0f, 0f);
 			// The negative x scale mirrors the toggle icon so it points the other way while the
-			// list is hidden; y and z are taken from localPosition, not localScale.
-			SetButtonIcon.transform.localScale = new Vector3(-Mathf.Abs(SetButtonIcon.transform.localScale.x), SetButtonIcon.transform.localPosition.y, SetButtonIcon.transform.localPosition.z);
+			// list is hidden; y and z keep their current localScale values.
+			SetButtonIcon.transform.localScale = new Vector3(-Mathf.Abs(SetButtonIcon.transform.localScale.x), SetButtonIcon.transform.localScale.y, SetButtonIcon.transform.localScale.z);
 			SetButtonGroup.transform.localPosition = new Vector3(-220f, 0f, 0f);
 		} else {
 			NpcNameListGroup.transform.localPosition = new Vector3(0f, 0f, -10f);
-			SetButtonIcon.transform.localScale = new Vector3(Mathf.Abs(SetButtonIcon.transform.localScale.x), SetButtonIcon.transform.localPosition.y, SetButtonIcon.transform.localPosition.z);
+			SetButtonIcon.transform.localScale = new Vector3(Mathf.Abs(SetButtonIcon.transform.localScale.x), SetButtonIcon.transform.localScale.y, SetButtonIcon.transform.localScale.z);
 			SetButtonGroup.transform.localPosition = new Vector3(0f, 0f, 0f);
 		}
 	}
