@@ -173,8 +173,12 @@ public class ArenaPanel : MonoBehaviour
         Title.text = LBTool.GetLanguage(GetTitle(myrank));
         // Converts the remaining seconds into an absolute deadline, e.g. 90 seconds left at
         // startup time 1000 gives ColdTime 1090.
-        ColdTime = totaltime + (int)Time.realtimeSinceStartup;
-        LastTime.text = LBTool.FormatTime(totaltime * 1000);
+        if (m != null)
+        {
+            ColdTime = totaltime + (int)Time.realtimeSinceStartup;
+        }
+        long left = ColdTime - (int)Time.realtimeSinceStartup;
+        LastTime.text = LBTool.FormatTime((left < 0 ? 0 : left) * 1000);
         BuildMark(mark);
         BuildRank(myrank);
         Fighting.text = NetData.player.BattlePower + string.Empty;
@@ -678,6 +682,7 @@ public class ArenaPanel : MonoBehaviour
         count = 0;
         challage = 0;
         totaltime = 0;
+        ColdTime = 0;
         getReward = false;
 
     }

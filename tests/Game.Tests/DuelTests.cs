@@ -56,6 +56,25 @@ public class DuelTests
 		Assert.True(Drive.RunUntil(() => NewBattlePanel.Instance != null && NewBattlePanel.Instance.gameObject.activeInHierarchy, 10));
 		Assert.Contains("game <- 5005 i:0 i:2005", s.Log);
 	});
+	// After a challenge (5010: 700 s) and its fight, the arena page made anew on another map counts on from the challenge.
+	[Fact]
+	public void ArenaCountdownGoesOnAfterAMapChange() => Drive.Play("duel.json", s =>
+	{
+		Drive.Click("MainPanel/RightUp/Arena");
+		Assert.True(Drive.RunUntil(() => ArenaPanel.Instance.Honor.text == "荣誉值：40", 5));
+		Drive.Click("ArenaPanel/Arena/StartChallenge");
+		Assert.True(Drive.RunUntil(() => NewBattlePanel.Instance != null && NewBattlePanel.Instance.gameObject.activeInHierarchy, 10));
+		Assert.True(Drive.RunUntil(() => Battle.battleData.state == StateData.fState.ROLEPART, 10));
+		NewBattlePanel_RoleMenuGroup.Instance.AtkBut.gameObject.SendMessage("OnClick");
+		UIEventListener.Get(Battle.We[12].gameObject).onClick(Battle.We[12].gameObject);
+		Assert.True(Drive.RunUntil(() => MainPanel.Instance != null && MainPanel.Instance.gameObject.activeInHierarchy, 30));
+		TravelTests.ByFerrymanToStonebridge();
+		Assert.True(Drive.RunUntil(() => NewNpcPanel.Instance != null && NewNpcPanel.Instance.gameObject.activeSelf, 10));
+		Drive.Click("NewNpcPanel/Exit");
+		Drive.Click("MainPanel/RightUp/Arena");
+		Assert.NotEqual("00:11:40", ArenaPanel.Instance.LastTime.text);
+	});
+
 	// The main screen's Arena: one's own page (1102 b:0, 2150), the honour taken (1104); the ranking (1102 b:1, 2151)
 	// with Rook first and JumpMyRank to Wren's page; Rook's team (1103, 2152); a challenge (5010) starts the arena fight.
 	[Fact]
