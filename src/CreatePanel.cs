@@ -44,10 +44,9 @@ public class CreatePanel : MonoBehaviour {
             Dictionary<int, PlayerSData> i =  (Dictionary<int, PlayerSData>)m.obj;
             if (i.Count == 0)
             {
-                // Instance is this object, so SetShow(true) followed at once by SetShow(false)
-                // leaves the panel hidden.
+                // Instance is this object, so the panel stays shown for role creation.
                 Instance.SetShow(true);
-                SetShow(false);
+                SetShow(true);
             }
             else
             {
