@@ -134,7 +134,9 @@ public class DestroyManager : MonoBehaviour
 				{
 					Destroy(NetData.RD[dd.id].open.gameObject, 3f);
 				}
+				var frame = NetData.RD[dd.id].frame;
 				yield return new WaitForSeconds(60f);
+				if (!NetData.RD.ContainsKey(dd.id) || NetData.RD[dd.id].frame != frame) yield break;
 			}
 			DestroyImmediate(NetData.RD[dd.id].frame.gameObject);
 			NetData.RD.Remove(dd.id);
@@ -165,6 +167,7 @@ public class DestroyManager : MonoBehaviour
 					// finishes in the same frame.
 					yield return null;
 				}
+				else break;
 			}
 			if (dd.complete)
 			{
