@@ -677,6 +677,7 @@ public class GameUIAuction : MonoBehaviour
         if (Search_KeyWord_Label.text.Equals(str) == false)
         {
             itemIdList.Clear();
+            Search_ItemID = 0;
             if (str.Equals(string.Empty) == false)
             {
                 List<string> names = new List<string>();
@@ -743,6 +744,8 @@ public class GameUIAuction : MonoBehaviour
             {
                 Search_KeyTypeB = index;
                 Search_KeyTypeB_Label.text = content;
+                Search_KeyTypeS = 0;
+                Search_KeyTypeS_Label.text = "全部";
                 RefreshChoose();
             }
         }

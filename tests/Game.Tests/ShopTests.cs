@@ -101,6 +101,10 @@ public class ShopTests
 		Drive.Click("ChooseMenuPanel/Exit");
 		Drive.Click("AuctionPanel/Search/Search");
 		Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- 19003 b:3 b:0 b:0 b:0 b:0 b:0 b:0 i:19003 h:1 b:0 b:0"), 5));
+		Assert.True(Drive.RunUntil(() => !GameUIAuction.Instance.Search_Ing.activeSelf, 5));
+		Assert.True(UICamera.Type(Drive.Find("AuctionPanel/Search/KeyWord"), ""));
+		Drive.Click("AuctionPanel/Search/Search");
+		Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- 19003 b:3 b:0 b:0 b:0 b:0 b:0 b:0 i:0 h:1 b:0 b:0"), 5));
 
 		Drive.Click("AuctionPanel/Choose/Grid/1");
 		Drive.Click("AuctionPanel/Sell/RootBag/PackagePanel(Clone)/ItemGrid/0");
