@@ -233,9 +233,10 @@ public class GameUIBaseInline : MonoBehaviour
             }
             //#endregion
         }
-        // Only the checkbox is set here; unlike the other Init, OnChoose0 is not called directly,
-        // so the base panel depends on the checkbox callback.
+        // Base tab is forced on and OnChoose0 called directly, as in the other Init, so the base
+        // panel refreshes even if the checkbox was already checked.
         checkList[0].isChecked = true;
+        OnChoose0(true);
 
     }
 

@@ -126,6 +126,8 @@ public class PetTests
 		Assert.True(Drive.RunUntil(() => Refusal() == "碎片数量不足", 5));
 		Drive.Click("PetMapPanel/rootShow/Back");
 		Drive.Click(items + "2/Card");
+		// The second card's base tab shows its own element (8103, water), not the first card's.
+		Assert.Equal("ShuiShuXingKuang", Drive.Find("PetMapPanel/rootShow/baseRoot/BaseInline/Base/Element1").GetComponent<UISprite>().spriteName);
 		Drive.Click("PetMapPanel/rootShow/Change");
 		Sent(s, "3017 i:8103");
 		Assert.Equal(8103, NetData.MD[904].rid);
