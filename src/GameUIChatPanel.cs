@@ -524,8 +524,8 @@ public class GameUIChatPanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// Keeps at most 5 names after the "switch" entry: when the popup holds 6 items, index 1 is
-    /// dropped from both lists, which must stay in step.
+    /// Keeps at most 5 names after the "switch" entry: when the popup holds 6 items, the oldest name
+    /// (popup index 1, saved index 0) is dropped from both lists, which must stay in step.
     /// </summary>
     void OneselfAddPrivateName(string name)
     {
@@ -535,7 +535,7 @@ public class GameUIChatPanel : MonoBehaviour {
         }
         if (m_PrivateName.items.Count > 5)
         {
-            NetData.player.chatBarManager.oneselfNameList.RemoveAt(1);
+            NetData.player.chatBarManager.oneselfNameList.RemoveAt(0);
             m_PrivateName.items.RemoveAt(1);
         }
         NetData.player.chatBarManager.oneselfNameList.Add(name);
