@@ -166,13 +166,14 @@ public class GameUIChooseMenu : MonoBehaviour {
     {
         targetIndex = index;
         targetContent = saveList[index];
-        if (onChooseEvent != null)
-        {
-            onChooseEvent(targetIndex, targetContent);//回调效力
-            // Cleared after firing so a later close does not call the caller a second time.
-            onChooseEvent = null;
-        }
+        ChooseResultHandler handler = onChooseEvent;
+        // Cleared before firing so a later close does not call the caller a second time.
+        onChooseEvent = null;
         SetShow(false);
+        if (handler != null)
+        {
+            handler(targetIndex, targetContent);//回调效力
+        }
     }
     #endregion
     #region
