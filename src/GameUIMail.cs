@@ -118,11 +118,11 @@ public class GameUIMail : MonoBehaviour {
 				continue;
 			}
 			GameObject one = Instantiate(cloneTarget) as GameObject;
-			// The row name and height use the index in the full mail list, not in the filtered
-			// list, so rows of one tab can leave gaps, e.g. indices 0 and 3 sit at y 0 and -255.
+			// The row is named by its index in the full mail list; its height uses the index within
+			// the shown tab, so rows of one tab sit 85 units apart with no gaps.
 			one.name = i.ToString();
 			one.transform.parent = rootGrid.transform;
-			one.transform.localPosition = new Vector3(0, -85 * i, 0);
+			one.transform.localPosition = new Vector3(0, -85 * objList.Count, 0);
 			one.transform.localScale = Vector3.one;
 			one.gameObject.SetActive(true);
 			one.transform.GetComponent<Mail_One>().Init(data);

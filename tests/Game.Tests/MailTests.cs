@@ -14,6 +14,7 @@ public class MailTests
 		{
 			Drive.Click("MainPanel/RightDown/20_Mail");
 			Assert.True(Drive.RunUntil(() => GameUIMail.Instance.objList.Count == 2, 5));
+			Assert.Equal(-85f, Drive.Find("MailPanel/MailList/Panel/Grid/2").transform.localPosition.y); // the tab's second row
 			Drive.Click("MailPanel/MailList/Panel/Grid/0");
 			Assert.True(Drive.RunUntil(() => Drive.Text("MailPanel/MailList/Content/Content/Label") == "The sword is yours if you want it.", 5));
 			Drive.Click("MailPanel/MailList/ButtonDown");
