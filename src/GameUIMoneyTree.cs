@@ -147,9 +147,13 @@ public class GameUIMoneyTree : MonoBehaviour
     /// </summary>
     public void ButtonGet()
     {
-        // Indexes without ContainsKey, unlike Refresh; an entry for targetID must exist. Key is
-        // remaining tries, Value is the remaining cooldown.
-        KeyValuePair<int, long> value = (KeyValuePair<int, long>)NetData.player.moneyTree[this.targetID];
+        // Like Refresh, a missing entry counts as 0 tries. Key is remaining tries, Value is the
+        // remaining cooldown.
+        KeyValuePair<int, long> value = new KeyValuePair<int, long>(0, 0);
+        if (NetData.player.moneyTree.ContainsKey(this.targetID))
+        {
+            value = (KeyValuePair<int, long>)NetData.player.moneyTree[this.targetID];
+        }
         if (value.Key <= 0)
         {
             LBTool.ShowHeadInfo("剩余次数不足。", false);
@@ -337,9 +341,9 @@ public class GameUIMoneyTree : MonoBehaviour
     {
         if (NetData.player.moneyTree.Count > 0)
         {
-            // Only tree 1 counts down here; the picker items count down their own trees while the
-            // picker is open.
-            if (NetData.player.moneyTree.ContainsKey(1))
+            // Only tree 1 counts down here, and not while the picker is open (also while CloseAll
+            // hides the panel), since the picker items count down their own trees then.
+            if (NetData.player.moneyTree.ContainsKey(1) && !this.rootChange.activeSelf)
             {
                 KeyValuePair<int, long> value = (KeyValuePair<int, long>)NetData.player.moneyTree[1];
                 long time = value.Value - 1000;
@@ -347,8 +351,8 @@ public class GameUIMoneyTree : MonoBehaviour
                 {
                     time = 0;
                 }
-                // Tree 1 also has a MoneyTreeItem when the picker is open, so its cooldown can
-                // drop by 2000 per tick then.
+                // Tree 1 also has a MoneyTreeItem when the picker is open, which counts it down
+                // instead.
                 NetData.player.moneyTree[1] = new KeyValuePair<int, long>(value.Key, time);
             }
         }
