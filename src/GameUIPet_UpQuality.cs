@@ -226,6 +226,7 @@ public class GameUIPet_UpQuality : MonoBehaviour {
     /// any rows left over are hidden rather than destroyed.
     /// </summary>
     private void RefreshPetList() {
+        CloseFocus();
         List<MonsterData> monsterList = new List<MonsterData>();
         Dictionary<int, int> partsIDNumDic = new Dictionary<int, int>();
 
