@@ -566,10 +566,12 @@ public class GameUIProduction : MonoBehaviour
             RefreshList();
 
             bool isFind = false;
-            // Skill sub-types 4, 7 and 8 are searched in the forge lists and all others in the
-            // production lists. These must agree with the sub-types RefreshList sends to
-            // Init_ForgeList.
-            if ((byte)msg.arg2 == 4 || (byte)msg.arg2 == 7 || (byte)msg.arg2 == 8)
+            // Forge, clothes, shoe and gem skill sub-types are searched in the forge lists and all
+            // others in the production lists. These must agree with the sub-types RefreshList
+            // sends to Init_ForgeList.
+            liveSKillSubType argType = (liveSKillSubType)(byte)msg.arg2;
+            if (argType == liveSKillSubType.forge || argType == liveSKillSubType.clothes
+                || argType == liveSKillSubType.shoe || argType == liveSKillSubType.gem)
             {
                 for (int i = 0; i < f_contentList.Count; i++)
                 {
