@@ -115,7 +115,7 @@ public class GameUIQuickBuyBox : MonoBehaviour
 				int count=0;
 				if(int.TryParse(input.text, out count))
 				{
-					if(count !=0)
+					if(count > 0 && count <= byte.MaxValue)
 						NetWorkManager.Send_Buy_Item(itemID, (byte)count, StateData.ShopType.HonorShop, 0);
 				}
 			}
@@ -131,7 +131,7 @@ public class GameUIQuickBuyBox : MonoBehaviour
 				int count=0;
 				if(int.TryParse(input.text, out count))
 				{
-					if(count !=0)
+					if(count > 0 && count <= byte.MaxValue)
 						NetWorkManager.Send_Buy_Item(itemID, (byte)count, StateData.ShopType.VipShop, 0);
 				}
 			}
