@@ -126,9 +126,9 @@ public class GameUIShowGetItem : MonoBehaviour
         {
             objList.Remove(tweener.gameObject);
             Destroy(tweener.gameObject);
-            // Checked right after Destroy, which takes effect later, so the child count still
-            // includes the notice just removed.
-            if (panel.transform.childCount <= 0)
+            // Checked against objList, since Destroy takes effect later and the child count would
+            // still include the notice just removed.
+            if (objList.Count <= 0)
             {
                 position = 0;
             }
