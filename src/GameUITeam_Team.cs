@@ -182,9 +182,9 @@ public class GameUITeam_Team : MonoBehaviour
         button_Quit.SetActive(true);
 
         //申请（Friend）
-        if (roleId != 0)
+        if (roleId != 0 && NetData.player.teamDetails.ContainsKey(roleId))
         {
-            // Assumes teamDetails holds the selected member; a missing entry would throw here.
+            // Only reached when teamDetails holds the selected member.
             if (UIData.IsMyFriend(NetData.player.teamDetails[roleId].name))
             {
                 button_Friend.GetComponent<ImageButton>().isEnabled = false;
