@@ -116,7 +116,7 @@ public class GameUITipsInline : MonoBehaviour
 		// Level text is green when the player's level is at least uselevel, red otherwise.
 		OneUseLv.text = (NetData.player.level >= item.uselevel ? "[00FF00]" : "[FF0000]") + item.uselevel + LBTool.GetLanguage(-131002);
 
-		if (item.bind == 0)
+		if (item.bind == 0 || item.bind == 2 || item.bind == 3)
 		{
 			if (item.bind == 3)
 			{
