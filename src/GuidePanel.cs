@@ -281,10 +281,10 @@ public class GuidePanel : MonoBehaviour
             // Example: on 1280x800, 1280*800/1280 = 800, and (800-720)*0.5 gives a 40 unit shift.
             // On wider screens the value goes negative and pulls items inward.
             float correctY = (((1280 * Screen.height / (float)Screen.width) - 720) * 0.5f);
+            sd = new showData { type = sd.type, pos = sd.pos, size = sd.size, turn = sd.turn, ps = sd.ps };
             if (sd.pos.y > 0)
             {
-                // This writes back into the shared showData, so rebuilding the same step shifts
-                // the position again.
+                // This writes into a local copy, so the shared showData keeps its loaded position.
                 sd.pos = new Vector2(sd.pos.x, sd.pos.y + correctY);
             }
             else if (sd.pos.y < 0)
