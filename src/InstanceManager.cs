@@ -579,7 +579,9 @@ public class InstanceManager : MonoBehaviour
                         Destroy(tf.GetComponent<NpcAI>());
                         Destroy(tf.GetComponent<MoveMotor>());
                         Transform ef = DownloadManager.GetDownloaded(StateData.gameType.EFFECT, Task_Collect);
-                        Transform efshow = Instantiate(ef) as Transform;
+                        // Until the effect is downloaded an empty object stands in, so FNpcAI and
+                        // GControl.RefreshFNpc always have an effectPrefab to switch.
+                        Transform efshow = ef != null ? Instantiate(ef) as Transform : new GameObject(Task_Collect).transform;
                         efshow.parent = tf;
                         efshow.localPosition = Vector3.zero;
                         efshow.localScale = Vector3.one;
