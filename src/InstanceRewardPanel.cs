@@ -125,7 +125,7 @@ public class InstanceRewardPanel : MonoBehaviour
         {
             CountDown = 0;
         }
-        else if (!NextBut.isEnabled)
+        else if (CountDown == 0 && NetData.player.teamPoint == 0 && !NextBut.isEnabled)
         {
             NextBut.isEnabled = true;
         }
