@@ -238,12 +238,12 @@ public class LBTool
         }
 
         // Ratings become rates through the level table: a rating of 300 with hitFix 1500 gives
-        // 0.2. Add throws if an item, gem or suit reward already supplied _dHit, _dDodge,
-        // _dCritical or _dToughen.
-        NetData.player.basicAttribute.Add(pAttribute._dHit, NetData.player.basicAttribute[pAttribute._dPhysicHit] / XmlData.levelFix[NetData.player.level].hitFix);
-        NetData.player.basicAttribute.Add(pAttribute._dDodge, NetData.player.basicAttribute[pAttribute._dPhysicDodge] / XmlData.levelFix[NetData.player.level].dodgeFix);
-        NetData.player.basicAttribute.Add(pAttribute._dCritical, NetData.player.basicAttribute[pAttribute._dCriticalT] / XmlData.levelFix[NetData.player.level].criticalFix);
-        NetData.player.basicAttribute.Add(pAttribute._dToughen, NetData.player.basicAttribute[pAttribute._dCriticalTToughen] / XmlData.levelFix[NetData.player.level].tenacityFix);
+        // 0.2. The rate is added to any _dHit, _dDodge, _dCritical or _dToughen an item, gem or
+        // suit reward already supplied.
+        NetData.player.basicAttribute[pAttribute._dHit] = (NetData.player.basicAttribute.ContainsKey(pAttribute._dHit) ? NetData.player.basicAttribute[pAttribute._dHit] : 0) + NetData.player.basicAttribute[pAttribute._dPhysicHit] / XmlData.levelFix[NetData.player.level].hitFix;
+        NetData.player.basicAttribute[pAttribute._dDodge] = (NetData.player.basicAttribute.ContainsKey(pAttribute._dDodge) ? NetData.player.basicAttribute[pAttribute._dDodge] : 0) + NetData.player.basicAttribute[pAttribute._dPhysicDodge] / XmlData.levelFix[NetData.player.level].dodgeFix;
+        NetData.player.basicAttribute[pAttribute._dCritical] = (NetData.player.basicAttribute.ContainsKey(pAttribute._dCritical) ? NetData.player.basicAttribute[pAttribute._dCritical] : 0) + NetData.player.basicAttribute[pAttribute._dCriticalT] / XmlData.levelFix[NetData.player.level].criticalFix;
+        NetData.player.basicAttribute[pAttribute._dToughen] = (NetData.player.basicAttribute.ContainsKey(pAttribute._dToughen) ? NetData.player.basicAttribute[pAttribute._dToughen] : 0) + NetData.player.basicAttribute[pAttribute._dCriticalTToughen] / XmlData.levelFix[NetData.player.level].tenacityFix;
         NetData.player.BattlePower = BattlePower(NetData.player.basicAttribute);
     }
     /// <summary>

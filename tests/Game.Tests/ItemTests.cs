@@ -68,6 +68,7 @@ public class ItemTests
 		Drive.InGame(s =>
 		{
 			Drive.Click("MainPanel/MainViewPanel/Avatar/Ava");
+			Assert.Equal(215, NetData.player.BattlePower); // the worn coat's hit rate (attribute 18) counts
 			RoleInfo_BasicInfoPanel b = RoleInfo_BasicInfoPanel.Instance;
 			Assert.True(b.GetShow());
 			Assert.Equal(("Wren", "Warrior", "5", "0 / 1400", "Strength"), (b.NameLb.text, b.CareerLb.text, b.LvLb.text, b.ExpLb.text, b.AttrTitleGroup1Lb[0].text));
