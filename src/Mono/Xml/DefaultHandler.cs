@@ -467,7 +467,7 @@ namespace Mono.Xml
 					// id holds the last group created. The ContainsKey check below still guards a
 					// group that appears again out of order, so rows join it and no duplicate Add
 					// happens.
-					bool flag20 = (int)value25 != id;
+					bool flag20 = (int)value25 != id || !XmlData.mallTemplate.ContainsKey((int)value25);
 					if (flag20)
 					{
 						bool flag21 = !XmlData.mallTemplate.ContainsKey((int)value25);
