@@ -3302,7 +3302,7 @@ public class NetWorkManager : MonoBehaviour {
 		string guildName = rd.getString();
 		short guildLV = rd.getShort();
 		
-		string notice = string.Format("[00A0EE]"+name+"[-] 邀请你加入 [00FF00]"+guildName+" "+guildLV+"级[-] 公会，是否加入？");
+		string notice = string.Format("[00A0EE]{0}[-] 邀请你加入 [00FF00]{1} {2}级[-] 公会，是否加入？", name, guildName, guildLV);
 		UIManager.AddMessage(UIManager.UIEvent.Guild_Invite, id, 0, notice);
 	}
 	
