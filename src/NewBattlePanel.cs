@@ -584,11 +584,11 @@ public class NewBattlePanel : MonoBehaviour
 
     /// <summary>
     /// Called when a fighter is summoned at site s. The avatar group refreshes only when s is the
-    /// player site, and a health bar and buff row are added for s.
+    /// pet site, and a health bar and buff row are added for s.
     /// </summary>
     public void PetSummonRefresh(byte s)
     {
-        if (s == Battle.battleData.playerSite)
+        if (s == Battle.battleData.petSite)
         {
             NewBattlePanel_AvatarGroup.Instance.RefreshPet();
         }
