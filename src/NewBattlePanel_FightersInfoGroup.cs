@@ -212,8 +212,6 @@ public class NewBattlePanel_FightersInfoGroup : MonoBehaviour
 	{
 		if(msg == null)	return;
 		battleData = Battle.battleData;
-		if(battleData == null)
-			return;
 		
 		byte pos = (byte)msg.arg1;
 		
