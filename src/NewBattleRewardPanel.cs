@@ -97,7 +97,7 @@ public class NewBattleRewardPanel : MonoBehaviour {
         if (bValue)
         { Refresh(); }
 
-        gameObject.SetActive(bValue);
+        gameObject.SetActive(bValue && br.type != StateData.BattleResultType.INVALID);
     }
 
     public void Open(Message msg = null)
@@ -162,8 +162,8 @@ public class NewBattleRewardPanel : MonoBehaviour {
 
         fDelta = Time.time;
         br = NetData.player.battleAward;
-        // An INVALID result hides the panel immediately. SetShow(false) here runs while the panel
-        // is being opened, so the activation that follows is overridden.
+        // An INVALID result hides the panel immediately. SetShow(true) also checks the result type,
+        // so the activation that follows keeps the panel hidden.
         if (br.type == StateData.BattleResultType.INVALID)
         {
             SetShow(false);
@@ -228,8 +228,8 @@ public class NewBattleRewardPanel : MonoBehaviour {
             VictoryGroup.SetActive(false);
             FailGroup.SetActive(true);
             ArenaExp.SetActive(false);
-            // Unlike the victory branch, this dereferences Battle.battleData without a null check.
-            if (Battle.battleData.type == Battle.battleType.Arena)
+            // Like the victory branch, this checks Battle.battleData for null before use.
+            if (Battle.battleData != null && Battle.battleData.type == Battle.battleType.Arena)
             {
                 ArenaExp.SetActive(true);
                 ArenaExp.transform.Find("Exp").GetComponent<UILabel>().text = string.Empty + br.exp;
