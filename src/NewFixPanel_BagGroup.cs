@@ -281,7 +281,7 @@ public class NewFixPanel_BagGroup : MonoBehaviour
             if (Count < EQUIP_NUM)
                 empty = EQUIP_NUM - Count;
             else
-                empty = 5 - Count % 5 + Count;
+                empty = (5 - Count % 5) % 5;
             for (int i = 0; i < empty; ++i)
             {
                 GameObject obj;
