@@ -236,14 +236,13 @@ public class NewNpcPanel : MonoBehaviour
                         if (Result == rewardType.All)
                         {
                             QuestList.Add(i);
-                            if (ItemIndexList.Count > 1)
+                            if (rewardBagItemIndex.Count != 1)
                             {
                                 ItemIndexList.Add(0);
                             }
                             else
                             {
-                                // Reads the first reward index, so an All result must come with at
-                                // least one entry.
+                                // Reads the only reward index of this quest.
                                 ItemIndexList.Add(rewardBagItemIndex[0]);
                             }
                         }
