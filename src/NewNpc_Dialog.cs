@@ -240,21 +240,22 @@ public class NewNpc_Dialog : MonoBehaviour
                 TalkList = UIDataShare.SplitStringWithChar(NpcDialogList[NpcDialogIndex], '|');
             }
         }
-        // With no lines to play, this returns and the panel state is left unchanged.
-        if (TalkList == null)
+        // With no lines to play, a quest not under way returns and the panel state is left unchanged.
+        if (TaskState != eTaskState.Doing && TalkList == null)
         {
             return;
         }
-        if (TalkList.Count == 0)
+        if (TaskState != eTaskState.Doing && TalkList.Count == 0)
         {
             return;
         }
-        // Passes through Dialog so its child panels close. Doing then moves on to TaskDetail,
-        // which leaves BackupState at Dialog.
+        // Passes through Dialog so its child panels close. Doing then moves on to this quest's
+        // TaskDetail, which leaves BackupState at Dialog.
         NewNpcPanel.Instance.ChangeState(NewNpcPanel.eState.Dialog);
         if (TaskState==eTaskState.Doing)
         {
-            NewNpcPanel.Instance.ChangeState(NewNpcPanel.eState.TaskDetail);
+            NewNpc_TaskDetail.Instance.Refresh(TaskID);
+            DialogText.text = UIDataShare.CheckSpecialString(LBTool.GetLanguage(pTask.about));
         }
         else
         {
