@@ -46,6 +46,7 @@ public class PetMapItem : MonoBehaviour
             petStar.starNum = petMonster.rareRank;
             StateData.PetElement itemElement = LBTool.GetMonsterElement(itemID);
             petAttr.spriteName = LBTool.GetMonsterElementName(itemElement);
+            petAttr.gameObject.SetActive(true);
 
             //拥有数量.
             int num = 0;
@@ -100,7 +101,7 @@ public class PetMapItem : MonoBehaviour
             petPartsLabel.text = string.Empty;
             petHead.itemID = 0;
             petStar.starNum = 0;
-            // The element icon is hidden here but never shown again in the other branch.
+            // The element icon is hidden here and shown again in the other branch.
             petAttr.gameObject.SetActive(false);
 
             petName.text = string.Empty;
