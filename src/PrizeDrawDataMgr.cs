@@ -115,27 +115,27 @@ public class PrizeDrawDataMgr
 		switch (eType)
 		{
 		case StateData.MoneyType.Gold:
-			// The comparison is strict, so a cost equal to the balance counts as unaffordable:
-			// cost 100 with 100 gold fails.
-			if (iCostValue < NetData.player.gold)
+			// A cost equal to the balance counts as affordable:
+			// cost 100 with 100 gold passes.
+			if (iCostValue <= NetData.player.gold)
 			{
 				bSend = true;
 			}
 			break;
 		case StateData.MoneyType.Money:
-			if (iCostValue < NetData.player.money)
+			if (iCostValue <= NetData.player.money)
 			{
 				bSend = true;
 			}
 			break;
 		case StateData.MoneyType.BindMoney:
-			if (iCostValue < NetData.player.bindMoney)
+			if (iCostValue <= NetData.player.bindMoney)
 			{
 				bSend = true;
 			}
 			break;
 		case StateData.MoneyType.BindGold:
-			if (iCostValue < NetData.player.bindGlod)
+			if (iCostValue <= NetData.player.bindGlod)
 			{
 				bSend = true;
 			}
