@@ -156,14 +156,17 @@ public class PrizeDrawPanel : MonoBehaviour
                     m_BronzeBoxTipSprite.spriteName = "ChouKaWenZi1";
                 }
 
-                if (0 == PrizeDrawDataMgr.GetInstance().mListBaseMsgInfo[1].isFirst)
+                if (2 <= PrizeDrawDataMgr.GetInstance().mListBaseMsgInfo.Count)
                 {
-                    m_GoldBoxTipSprite.spriteName = "ChouKaWenZi2";
-                }
+                    if (0 == PrizeDrawDataMgr.GetInstance().mListBaseMsgInfo[1].isFirst)
+                    {
+                        m_GoldBoxTipSprite.spriteName = "ChouKaWenZi2";
+                    }
 
-                else
-                {
-                    m_GoldBoxTipSprite.spriteName = "ChouKaWenZi3";
+                    else
+                    {
+                        m_GoldBoxTipSprite.spriteName = "ChouKaWenZi3";
+                    }
                 }
             }
 
