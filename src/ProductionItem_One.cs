@@ -250,6 +250,7 @@ public class ProductionItem_One : MonoBehaviour {
                 {
                     upName.text = LBTool.GetLanguage(-133112) + "\n" + LBTool.GetLanguage(-133111);
                 }
+                targetItemID = 0;
                 InitData();
             }
             else
