@@ -385,7 +385,7 @@ public class RoleInfoPanel_EquipmentPanel : MonoBehaviour
                     break;
                 }
 
-            // Counts equip items in slots 0..baglimit-1 to size the grid.
+            // Finds the highest slot in 0..baglimit-1 holding an equip item to size the grid.
             case eItemType.Equip:
                 {
                     nTemp = 0;
@@ -397,7 +397,7 @@ public class RoleInfoPanel_EquipmentPanel : MonoBehaviour
                             {
                                 if (XmlData.itemTemplate[NetData.player.bag[i].itemid].typeB == StateData.Item_Btype.Equip)
                                 {
-                                    nTemp++;
+                                    nTemp = i + 1;
                                 }
                             }
 
@@ -406,8 +406,8 @@ public class RoleInfoPanel_EquipmentPanel : MonoBehaviour
 
 
                     nCount = 0;
-                    // At least 20 cells; above 20 the count is padded to a multiple of 5. For 23
-                    // items: 5 - 23%5 = 2, giving 25. An exact multiple still gets a full extra
+                    // At least 20 cells; above 20 the count is padded to a multiple of 5. For 23:
+                    // 5 - 23%5 = 2, giving 25. An exact multiple still gets a full extra
                     // row: 25 gives 30.
                     if (nTemp > 20)
                     {
@@ -418,8 +418,8 @@ public class RoleInfoPanel_EquipmentPanel : MonoBehaviour
                         nCount = 20;
                     }
 
-                    // Cells are matched by slot index i, not by position among equip items, so an
-                    // equip in a slot at or past nCount gets no cell, while non-equip slots below
+                    // Cells are matched by slot index i, not by position among equip items, so
+                    // nCount reaches past the highest equip slot, while non-equip slots below
                     // nCount show as Empty.
                     for (short i = 0; i < nCount; i++)
                     {
@@ -472,7 +472,7 @@ public class RoleInfoPanel_EquipmentPanel : MonoBehaviour
                             {
                                 if (XmlData.itemTemplate[NetData.player.bag[i].itemid].typeB == StateData.Item_Btype.Medicine)
                                 {
-                                    nTemp++;
+                                    nTemp = i + 1;
                                 }
                             }
 
@@ -536,7 +536,7 @@ public class RoleInfoPanel_EquipmentPanel : MonoBehaviour
                         {
                             if (XmlData.itemTemplate.ContainsKey(NetData.player.bagTask[i].itemid))
                             {
-                                nTemp++;
+                                nTemp = i + 1;
                             }
                         }
                     }
