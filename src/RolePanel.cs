@@ -140,7 +140,7 @@ public class RolePanel : MonoBehaviour
     {
         // 999 acts as "none found yet". Any potion with a lower use level replaces it.
         int uselevel = 999;
-        int id = 0;
+        int id = -1;
         foreach (short k in NetData.player.bag.Keys)
         {
             XmlData.s_itemTemplate st = XmlData.itemTemplate[NetData.player.bag[k].itemid];
@@ -149,8 +149,8 @@ public class RolePanel : MonoBehaviour
             if (st.uselevel <= NetData.player.level && st.typeB == StateData.Item_Btype.Medicine && st.typeT == StateData.Item_Ttype.Food && st.nEffectId == eid && st.uselevel < uselevel)
             { uselevel = st.uselevel; id = k; if (uselevel == 0) { break; } }
         }
-        // Bag slot 0 cannot be chosen here, because id 0 means no potion was found.
-        if (id != 0) { NetWorkManager.Item_Use(NetData.player.bag[(short)id].fid, StateData.fighterType.PLAYER, NetData.player.roleID); }
+        // An id of -1 means no potion was found.
+        if (id != -1) { NetWorkManager.Item_Use(NetData.player.bag[(short)id].fid, StateData.fighterType.PLAYER, NetData.player.roleID); }
         else
         {
             if (eid == 17) { LBTool.ShowHeadInfo(LBTool.GetLanguage(-50140), false); }
@@ -304,6 +304,7 @@ public class RolePanel : MonoBehaviour
         // Page count is baglimit / 24 + 1, so an exact multiple of 24 still adds one extra page:
         // 48 slots give 3 pages, 50 slots give 3 pages.
         int pageCount = (NetData.player.baglimit / 24 + 1);
+        if (MyPageS != null) { for (int i = 1; i < MyPageS.Length; i++) { if (MyPageS[i] != null) { Destroy(MyPageS[i].gameObject); } } }
         MyPageS = new Transform[pageCount];
         MyPageS[0] = BagPage;
         for (int i = 1; i < pageCount; i++)
@@ -449,6 +450,7 @@ public class RolePanel : MonoBehaviour
         {
             if (i < oclist.Count)
             {
+                OCs[i].gameObject.SetActive(true);
                 string[] skill = XmlData.roleTemplate[oclist[i]].skillTree.Split(',');
                 // Each column is named by its class byte. ChooseSkill parses the parent name back
                 // to find the class tree.
@@ -497,10 +499,12 @@ public class RolePanel : MonoBehaviour
     {
         // Only clicks on objects whose name starts with "S" change the selection. Other checkbox
         // events pass through without effect.
-        if (b && UICamera.lastHit.transform.name.Substring(0, 1) == "S")
+        if (b && UICamera.lastHit.transform != null && UICamera.lastHit.transform.parent != null && UICamera.lastHit.transform.name.Length > 1 && UICamera.lastHit.transform.name.Substring(0, 1) == "S")
         {
-            StateData.ocType oc = (StateData.ocType)(byte)int.Parse(UICamera.lastHit.transform.parent.name);
-            CheckSkill = int.Parse(XmlData.roleTemplate[oc].skillTree.Split(',')[int.Parse(UICamera.lastHit.transform.name.Substring(1, 1)) - 1]);
+            int ocId, slot;
+            if (!int.TryParse(UICamera.lastHit.transform.parent.name, out ocId) || !int.TryParse(UICamera.lastHit.transform.name.Substring(1, 1), out slot)) { return; }
+            StateData.ocType oc = (StateData.ocType)(byte)ocId;
+            CheckSkill = int.Parse(XmlData.roleTemplate[oc].skillTree.Split(',')[slot - 1]);
             RefreshSkillAbout();
         }
     }
