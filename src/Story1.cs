@@ -60,7 +60,7 @@ public class Story1 : MonoBehaviour {
 		yield return StartCoroutine (Step1 ());
 
 		yield return new WaitForSeconds (4.0f);
-		// Move1 can also be started by camera path point 5, giving two overlapping walk-ins.
+		// Move1 can also be started by camera path point 5; only the first call runs the walk-in.
 		Move1();
 
 		yield return StartCoroutine (Fade (0.5f , true));
@@ -70,7 +70,7 @@ public class Story1 : MonoBehaviour {
 
 		yield return new WaitForSeconds (6.0f);
 
-		// Talk1 can also be started by OnAnimationFinished, so the dialogue chain may run twice.
+		// Talk1 can also be started by OnAnimationFinished; only the first call runs the dialogue chain.
 		StartCoroutine (Talk1 ());
 	}
 
@@ -93,7 +93,14 @@ public class Story1 : MonoBehaviour {
 		}
 	}
 
+	private bool moveStarted;
+	private bool talkStarted;
+
 	void Move1(){
+		if (moveStarted) {
+			return;
+		}
+		moveStarted = true;
 		float time = 5.5f;
 		StartCoroutine(Goto(Player , new Vector3(15.0f , 20.0f , 20.0f) , new Vector3(21.4f , 20.0f, 22.8f) , time));
 		StartCoroutine(DoAct(Player , StateData.pAct.Run, time));
@@ -108,6 +115,10 @@ public class Story1 : MonoBehaviour {
 	}
 
 	IEnumerator Talk1(){
+		if (talkStarted) {
+			yield break;
+		}
+		talkStarted = true;
 		// Arguments are offset, language id, colour, bubble direction, anchor, height above
 		// anchor, auto flag, text size.
 		yield return StartCoroutine(DoTalk(Vector3.zero , 120031 , Color.white , 2 , SR , 1.2f, 0.0f , 30));
