@@ -244,6 +244,10 @@ public class TaskTracePanel : MonoBehaviour
 		// This must run after the cells are rebuilt, because it compares Node.Count with the saved
 		// NodeCount and checks the new cells to restore focus.
 		RecoverTaskTracePanel();
+		if(!bShowTaskTrace)
+		{
+			ListPanel.gameObject.transform.localPosition = new Vector3(2000,0,0);
+		}
 	}
 	
 	void addAllTask(List<int> list,bool bCando)
@@ -484,7 +488,7 @@ public class TaskTracePanel : MonoBehaviour
 		}
 		else if(!ti.bCount)
 		{
-			if(XmlData.questTemplate.ContainsKey(ti.id))
+			if(ti.state != StateData.questState.DOING)
 			{
 				if(NetData.player.quest.ContainsKey(ti.id))
 				{

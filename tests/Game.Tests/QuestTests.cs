@@ -17,13 +17,15 @@ public class QuestTests
 		return string.Join("|", GameUIShowGetItem.Instance.GetComponentsInChildren<UILabel>().Select(l => l.text));
 	}
 
-	// The main screen's Quests button opens the log on the quests taken: 103; its detail and Give up send 1062, and
-	// the 2060 that follows takes it off the log and the trace; on the Available tab, 101's Walk sends 1065.
+	// The quest trace names 103's end NPC. The main screen's Quests button opens the log on the quests taken: 103; its
+	// detail and Give up send 1062, and the 2060 that follows takes it off the log and the trace; on the Available tab,
+	// 101's Walk sends 1065.
 	[Fact]
 	public void QuestLogGivesUpAQuest()
 	{
 		Drive.InGame(s =>
 		{
+			Assert.Equal("Elder Rowan", Drive.Text("MainPanel/MainViewPanel/TaskTracePanel/ListPanel/Table/103/2001"));
 			Drive.Click("MainPanel/RightUp/Task");
 			Drive.Click("TaskViewPanel/ListPanel/TaskList/ScrollPanel/Grid/0");
 			Assert.Equal("A Lost Letter", TaskViewDetailPanel.Instance.TaskTitle.text);
