@@ -133,13 +133,14 @@ public class TaskViewDetailPanel : MonoBehaviour {
 		Clear();
 		TaskID = id;
         
-        // Closing does not return. The lookups of questTemplate[id] and quest[id] below still run
-        // and throw if id is missing.
+        // If id is missing, the panel closes and returns before the lookups of questTemplate[id]
+        // and quest[id] below.
         if (!XmlData.questTemplate.ContainsKey(id) ||
             !NetData.player.quest.ContainsKey(id))
             {
                 //关闭
                 NewNpcPanel.Instance.Close();
+                return;
             }
         
 		NewNpcPanel.Instance.ChangeState(NewNpcPanel.eState.TaskDetail , NewNpcPanel.eState.Ignore);
