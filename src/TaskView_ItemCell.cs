@@ -51,7 +51,12 @@ public class TaskView_ItemCell : MonoBehaviour
     }
     void OnClick()
     {
-        // Tips are always looked up by ItemID with an empty button list, even for a role reward.
+        // Tips are looked up by ItemID with an empty button list; role rewards show no item tips.
+        // Quality is a byte enum, so a role reward's -1 is held as 255 and read back signed.
+        if ((sbyte)Quality < 0)
+        {
+            return;
+        }
         GameUITips.Instance.ShowTips(ItemID, new System.Collections.Generic.List<StateData.TipsButtonType>());
     }
 }
