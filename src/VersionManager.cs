@@ -124,6 +124,12 @@ public class VersionManager : MonoBehaviour
     {
         WWW www = new WWW(path);
         yield return www;
+        if (www.error != null || string.IsNullOrEmpty(www.text))
+        {
+            Debug.LogError(www.url + "   " + www.error);
+            Close();
+            yield break;
+        }
         string v = www.text;
         Load(v);
     }
@@ -180,6 +186,7 @@ public class VersionManager : MonoBehaviour
 
     private IEnumerator DownLoadFile(Dictionary<string, FileData> nv)
     {
+        bool failed = false;
         foreach (string n in nv.Keys)
         {
             FileName.text = n;
@@ -257,6 +264,7 @@ public class VersionManager : MonoBehaviour
 
                     if (www.error != null)
                     {
+                        failed = true;
                         Debug.LogError(www.url + "   " + www.error);
                     }
                     else
@@ -272,7 +280,7 @@ public class VersionManager : MonoBehaviour
                 File.Delete(path2);
             }
         }
-        PlayerPrefs.SetString("V", "1." + VersionList.Count);
+        if (!failed) PlayerPrefs.SetString("V", "1." + VersionList.Count);
         Close();
     }
 

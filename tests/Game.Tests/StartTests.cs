@@ -35,4 +35,16 @@ public class StartTests
 		Assert.Contains("GM", XmlData.SensitiveWords);
 		Assert.Equal(DownloadData.XmlDown.Length, Directory.GetFiles(Path.Combine(data, "xml")).Length);
 	}
+
+	// A new install whose asset server has no Version file: the update waits for the next start and the tables load.
+	[Fact]
+	public void NewInstallWithoutVersionFileStillReachesLogin()
+	{
+		string scenario = Path.Combine(Directory.CreateTempSubdirectory("no-version-").FullName, "scenario.json");
+		File.WriteAllText(scenario, File.ReadAllText(Servers.Scenario).Replace("\"Version\"", "\"NoVersion\"").Replace("\"../../", "\"" + Path.GetDirectoryName(Resources.Root) + "/"));
+		using Servers s = Servers.Start(scenario);
+		Drive.Start(s.LoginUrl, s.AssetUrl, Directory.CreateTempSubdirectory("new-install-").FullName);
+		Assert.True(Drive.RunUntil(() => Application.loadedLevelName == "Login", 60));
+		Assert.Equal("", PlayerPrefs.GetString("V"));
+	}
 }
