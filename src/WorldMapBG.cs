@@ -147,9 +147,8 @@ public class WorldMapBG : MonoBehaviour
 			{
 				if( this.nSceneID[i] == sceneID )
 				{
-					// Passes the list position plus one, not the scene ID, so the area opened
-					// follows the order of mapTemplate keys.
-					GoToAreaMap(i + 1);
+					// Passes the scene ID, so the area opened is the player's own area.
+					GoToAreaMap(sceneID);
 					break;
 				}
 			}
@@ -198,6 +197,7 @@ public class WorldMapBG : MonoBehaviour
 			}
 			else
 			{
+				NowMapTextureName = "Map13";
 				DownloadManager.AddDown("Map13", StateData.gameType.load, StateData.instanceState.area, null);
 				MiniMap.mainTexture = null;
 			}
