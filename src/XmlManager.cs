@@ -26,6 +26,10 @@ public class XmlManager : MonoBehaviour
             if (www.error != null)
             {
                 Debug.LogError(www.url + "   " + www.error);
+                www.Dispose();
+                // The table is fetched again after a second; loading ends only with every table.
+                i--;
+                yield return new WaitForSeconds(1f);
             }
             else
             {
