@@ -142,9 +142,10 @@ public class NewNpc_TaskDetail : MonoBehaviour
 		if( (!XmlData.questTemplate.ContainsKey(id))
 			||  (!NetData.player.quest.ContainsKey(id)) )
 		{
-			// When the quest is unknown or not held by the player, the panel is closed, but
-			// execution continues and the dictionary lookups below still index by id.
+			// When the quest is unknown or not held by the player, the panel is closed and
+			// nothing below runs.
 			NewNpcPanel.Instance.Close();
+			return;
 		}
 		// Reset so that a choice made on an earlier quest cannot be sent as the reward of this
 		// one.
