@@ -52,6 +52,8 @@ public class MapNavDataMgr
     /// <summary> 初始显示区域id数据 </summary>
     public void InitListSceneID()
     {
+        // Each map screen made anew (one a scene) fills the list again.
+        mListSceneID.Clear();
         foreach (int item in XmlData.mapTemplate.Keys)
         {
             // Only areas with positive world coordinates are listed for the world map.
