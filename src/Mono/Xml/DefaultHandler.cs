@@ -43,8 +43,7 @@ namespace Mono.Xml
 		public void OnStartElement(string name, SmallXmlParser.IAttrList attrs, string ps)
 		{
 			// Elements with no attributes, such as the root wrapper, add nothing to any table.
-			bool flag = attrs.Length > 0;
-			if (flag)
+			if (attrs.Length > 0)
 			{
 				switch (ps)
 				{
@@ -73,8 +72,7 @@ namespace Mono.Xml
 					pAttribute pAttribute = (pAttribute)byte.Parse(attrs.GetValue("basicAtt"));
 					pAttribute pAttribute2 = (pAttribute)byte.Parse(attrs.GetValue("changeTarget"));
 					float item = float.Parse(attrs.GetValue("targetCoe1"));
-					bool flag2 = XmlData.attChange.ContainsKey(pAttribute);
-					if (flag2)
+					if (XmlData.attChange.ContainsKey(pAttribute))
 					{
 						XmlData.attChange[pAttribute].changeTarget.Add(pAttribute2);
 						XmlData.attChange[pAttribute].targetCoe.Add(item);
@@ -117,8 +115,7 @@ namespace Mono.Xml
 						s_itemTemplate.objectLimit = (ItemLimitType)byte.Parse(attrs.GetValue("objectLimit"));
 						// A sceneLimit of 1 or 2 marks the item as usable in battle. Any other
 						// value, or none, leaves battle false.
-						bool flag3 = value2 == "2" || value2 == "1";
-						if (flag3)
+						if (value2 == "2" || value2 == "1")
 						{
 							s_itemTemplate.battle = true;
 						}
@@ -126,8 +123,7 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flag4 = name == "effect";
-						if (flag4)
+						if (name == "effect")
 						{
 							// The template is read, changed and written back. That step is needed
 							// when s_itemTemplate is a struct, because changing a copy would not
@@ -162,8 +158,7 @@ namespace Mono.Xml
 						s_itemTemplate3.bind = byte.Parse(attrs.GetValue("bindType"));
 						string value4 = attrs.GetValue("useJob");
 						// useJob is optional. When it is absent, useoc keeps its default value.
-						bool flag5 = value4 != null;
-						if (flag5)
+						if (value4 != null)
 						{
 							s_itemTemplate3.useoc = (ocType)byte.Parse(value4);
 						}
@@ -183,8 +178,7 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flag6 = name == "attribute";
-						if (flag6)
+						if (name == "attribute")
 						{
 							// This indexer call changes the dictionary in place, with no
 							// write-back. That works because attr is a reference held by the
@@ -204,13 +198,11 @@ namespace Mono.Xml
 					s_roleTemplate.half = attrs.GetValue("bigIcon");
 					// common_Attack is optional. When it is absent, nCommonAttack keeps its
 					// default.
-					bool flag7 = attrs.GetValue("common_Attack") != null;
-					if (flag7)
+					if (attrs.GetValue("common_Attack") != null)
 					{
 						s_roleTemplate.nCommonAttack = int.Parse(attrs.GetValue("common_Attack"));
 					}
-					bool flag8 = attrs.GetValue("ocIcon") != null;
-					if (flag8)
+					if (attrs.GetValue("ocIcon") != null)
 					{
 						// ocIcon must hold at least three parts separated by '|': class icon, back
 						// icon and name icon. With fewer parts, the index throws.
@@ -236,8 +228,7 @@ namespace Mono.Xml
 					float value6 = float.Parse(attrs.GetValue("byCatch"));
 					// Any nonzero byCatch value, including a negative one, makes the monster
 					// catchable.
-					bool flag9 = value6 != 0f;
-					if (flag9)
+					if (value6 != 0f)
 					{
 						s_monsterTemplate.canCatch = true;
 					}
@@ -282,8 +273,7 @@ namespace Mono.Xml
 					byte value9 = 0;
 					byte.TryParse(attrs.GetValue("rare"), out value9);
 					// Only an exact 1 sets isRare. Any other value, or none, leaves it false.
-					bool flag10 = value9 == 1;
-					if (flag10)
+					if (value9 == 1)
 					{
 						s_monsterTemplate.isRare = true;
 					}
@@ -309,8 +299,7 @@ namespace Mono.Xml
 					s_mapTemplate.maxLevel = list[list.Count - 1];
 					s_mapTemplate.nSound = attrs.GetValue("sound");
 					s_mapTemplate.bSound = attrs.GetValue("bSound");
-					bool flag11 = attrs.GetValue("gateIds") != null;
-					if (flag11)
+					if (attrs.GetValue("gateIds") != null)
 					{
 						// gateIds and gatePositions are parallel '|' lists, so gatePositions needs
 						// at least as many entries as gateIds. Each position is "x,y,z" divided by
@@ -324,8 +313,7 @@ namespace Mono.Xml
 							s_mapTemplate.gate.Add(int.Parse(array5[i]), new Vector3(float.Parse(array7[0]) / 100f, float.Parse(array7[1]) / 100f, float.Parse(array7[2]) / 100f));
 						}
 					}
-					bool flag12 = attrs.GetValue("npcIds") != null;
-					if (flag12)
+					if (attrs.GetValue("npcIds") != null)
 					{
 						// npcIds, npcPositions and rotate are parallel '|' lists of equal length.
 						// Positions are scaled by 0.01, the same as gates.
@@ -345,8 +333,7 @@ namespace Mono.Xml
 							s_mapTemplate.npc.Add(item2);
 						}
 					}
-					bool flag13 = attrs.GetValue("collectNpcIds") != null;
-					if (flag13)
+					if (attrs.GetValue("collectNpcIds") != null)
 					{
 						string[] array12 = attrs.GetValue("collectNpcIds").Split(new char[]{'|'});
 						string[] array13 = attrs.GetValue("collectNpcPositions").Split(new char[]{'|'});
@@ -366,8 +353,7 @@ namespace Mono.Xml
 							s_mapTemplate.collect.Add(item3);
 						}
 					}
-					bool flag14 = attrs.GetValue("wayPositions") != null;
-					if (flag14)
+					if (attrs.GetValue("wayPositions") != null)
 					{
 						// A path of '|'-separated "x,y,z" points, each scaled by 0.01.
 						string[] array16 = attrs.GetValue("wayPositions").Split(new char[]{'|'});
@@ -380,10 +366,9 @@ namespace Mono.Xml
 					}
 					s_mapTemplate.sBattleMap = attrs.GetValue("battleScenes");
 					string value17 = attrs.GetValue("worldMapAreaPosition");
-					bool flag15 = value17 != null;
 					// When worldMapAreaPosition is absent, (-1,-1) is stored as the "no world map
 					// position" value.
-					if (flag15)
+					if (value17 != null)
 					{
 						string[] array18 = value17.Split(new char[]{','});
 						s_mapTemplate.worldPosition = new Vector2(float.Parse(array18[0]), float.Parse(array18[1]));
@@ -400,8 +385,7 @@ namespace Mono.Xml
 					// here.
 					s_mapTemplate.drop = new List<int>();
 					string value18 = attrs.GetValue("dropItembag");
-					bool flag16 = value18 != null;
-					if (flag16)
+					if (value18 != null)
 					{
 						// Entries look like "itemId:x|itemId:x". Only the part before ':' is kept,
 						// and duplicates are dropped. For example, "7:1|7:3|9:2" gives [7, 9].
@@ -410,8 +394,7 @@ namespace Mono.Xml
 						{
 							string[] array20 = array19[i].Split(new char[]{':'});
 							int item4 = int.Parse(array20[0]);
-							bool flag17 = !s_mapTemplate.drop.Contains(item4);
-							if (flag17)
+							if (!s_mapTemplate.drop.Contains(item4))
 							{
 								s_mapTemplate.drop.Add(item4);
 							}
@@ -421,8 +404,7 @@ namespace Mono.Xml
 					// attributes are optional.
 					s_mapTemplate.monsterId = new List<int>();
 					string value19 = attrs.GetValue("monsterId");
-					bool flag18 = value19 != null;
-					if (flag18)
+					if (value19 != null)
 					{
 						string[] array21 = value19.Split(new char[]{','});
 						for (int i = 0; i < array21.Length; i++)
@@ -432,8 +414,7 @@ namespace Mono.Xml
 						}
 					}
 					string value20 = attrs.GetValue("rareMonsterId");
-					bool flag19 = value20 != null;
-					if (flag19)
+					if (value20 != null)
 					{
 						string[] array22 = value20.Split(new char[]{','});
 						for (int i = 0; i < array22.Length; i++)
@@ -467,11 +448,9 @@ namespace Mono.Xml
 					// id holds the last group created. The ContainsKey check below still guards a
 					// group that appears again out of order, so rows join it and no duplicate Add
 					// happens.
-					bool flag20 = (int)value25 != id || !XmlData.mallTemplate.ContainsKey((int)value25);
-					if (flag20)
+					if ((int)value25 != id || !XmlData.mallTemplate.ContainsKey((int)value25))
 					{
-						bool flag21 = !XmlData.mallTemplate.ContainsKey((int)value25);
-						if (flag21)
+						if (!XmlData.mallTemplate.ContainsKey((int)value25))
 						{
 							XmlData.s_mallTemplate s_mallTemplate = new XmlData.s_mallTemplate();
 							s_mallTemplate.id = new List<int>();
@@ -506,8 +485,7 @@ namespace Mono.Xml
 					s_petTemplate.skillID = new List<int>();
 					s_petTemplate.skillLv = new List<int>();
 					string value27 = attrs.GetValue("skill");
-					bool flag22 = value27 != null;
-					if (flag22)
+					if (value27 != null)
 					{
 						// skill is "id,level;id,level", for example "101,1;205,3". It fills
 						// skillID and skillLv as parallel lists.
@@ -530,8 +508,7 @@ namespace Mono.Xml
 					// Same layout as attChange, but the coefficient attribute is named targetCoe,
 					// not targetCoe1.
 					float item7 = float.Parse(attrs.GetValue("targetCoe"));
-					bool flag23 = XmlData.petAttChange.ContainsKey(pAttribute2);
-					if (flag23)
+					if (XmlData.petAttChange.ContainsKey(pAttribute2))
 					{
 						XmlData.petAttChange[pAttribute2].changeTarget.Add(pAttribute3);
 						XmlData.petAttChange[pAttribute2].targetCoe.Add(item7);
@@ -549,14 +526,12 @@ namespace Mono.Xml
 				}
 				case "npcTemplate":
 				{
-					bool flag24 = name == "npc";
-					if (flag24)
+					if (name == "npc")
 					{
 						id = int.Parse(attrs.GetValue("id"));
 						XmlData.s_npcTemplate s_npcTemplate = new XmlData.s_npcTemplate();
 						// name and title are optional and become 0 when absent.
-						bool flag25 = attrs.GetValue("name") != null;
-						if (flag25)
+						if (attrs.GetValue("name") != null)
 						{
 							s_npcTemplate.name = int.Parse(attrs.GetValue("name"));
 						}
@@ -564,8 +539,7 @@ namespace Mono.Xml
 						{
 							s_npcTemplate.name = 0;
 						}
-						bool flag26 = attrs.GetValue("title") != null;
-						if (flag26)
+						if (attrs.GetValue("title") != null)
 						{
 							s_npcTemplate.title = int.Parse(attrs.GetValue("title"));
 						}
@@ -583,8 +557,7 @@ namespace Mono.Xml
 						// task is optional. When it is absent, bindTask stays null rather than
 						// becoming an empty list.
 						string value31 = attrs.GetValue("task");
-						bool flag27 = value31 != null;
-						if (flag27)
+						if (value31 != null)
 						{
 							string[] array27 = value31.Split(new char[]{','});
 							s_npcTemplate.bindTask = new List<int>();
@@ -601,8 +574,7 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flag28 = name == "limit";
-						if (flag28)
+						if (name == "limit")
 						{
 							XmlData.npcTemplate[id].limitType.Add((questLimitType)byte.Parse(attrs.GetValue("limitType")));
 							XmlData.npcTemplate[id].limitValue.Add(int.Parse(attrs.GetValue("limitValue")));
@@ -615,13 +587,11 @@ namespace Mono.Xml
 					// Each skills row is one level of a skill. The first row for an id creates the
 					// template and its per-level lists, and later rows for the same id add one
 					// entry to each list.
-					bool flag29 = name == "skills";
-					if (flag29)
+					if (name == "skills")
 					{
 						XmlData.s_skillTemplate s_skillTemplate = new XmlData.s_skillTemplate();
 						int key = int.Parse(attrs.GetValue("id"));
-						bool flag30 = !XmlData.skillTemplate.ContainsKey(key);
-						if (flag30)
+						if (!XmlData.skillTemplate.ContainsKey(key))
 						{
 							s_skillTemplate.level = new List<int>();
 							s_skillTemplate.name = new List<int>();
@@ -657,15 +627,13 @@ namespace Mono.Xml
 							// Cost type is taken from the first level only. Cost is added only on
 							// levels that have consumeType, so cost can hold fewer entries than
 							// level.
-							bool flag31 = value35 != null;
-							if (flag31)
+							if (value35 != null)
 							{
 								s_skillTemplate.costType = (Battle.hurtType)((byte)Enum.Parse(typeof(Battle.hurtType), value35));
 								s_skillTemplate.cost.Add(int.Parse(attrs.GetValue("consumeValue")));
 							}
 							string value36 = attrs.GetValue("skillTargetType");
-							bool flag32 = value36 != null;
-							if (flag32)
+							if (value36 != null)
 							{
 								s_skillTemplate.target = (targetType)((byte)Enum.Parse(typeof(targetType), value36));
 							}
@@ -687,8 +655,7 @@ namespace Mono.Xml
 							int.TryParse(attrs.GetValue("skillcolor"), out value37);
 							XmlData.skillTemplate[key].quality.Add((Quality)((byte)value37));
 							string value38 = attrs.GetValue("consumeType");
-							bool flag33 = value38 != null;
-							if (flag33)
+							if (value38 != null)
 							{
 								XmlData.skillTemplate[key].cost.Add(int.Parse(attrs.GetValue("consumeValue")));
 							}
@@ -699,8 +666,7 @@ namespace Mono.Xml
 				}
 				case "missionItemTemplate":
 				{
-					bool flag34 = name == "item";
-					if (flag34)
+					if (name == "item")
 					{
 						id = int.Parse(attrs.GetValue("id"));
 						XmlData.s_itemTemplate s_itemTemplate4 = new XmlData.s_itemTemplate();
@@ -721,8 +687,7 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flag35 = name == "effect";
-						if (flag35)
+						if (name == "effect")
 						{
 							XmlData.s_itemTemplate s_itemTemplate5 = XmlData.itemTemplate[id];
 							int.TryParse(attrs.GetValue("effectId"), out s_itemTemplate5.nEffectId);
@@ -742,14 +707,12 @@ namespace Mono.Xml
 				}
 				case "buffTemplate":
 				{
-					bool flag36 = name == "buff";
-					if (flag36)
+					if (name == "buff")
 					{
 						id = int.Parse(attrs.GetValue("buffId"));
 						// Several buff rows with the same buffId each add one level. The attribute
 						// rows that follow attach to the newest level.
-						bool flag37 = XmlData.buffTemplate.ContainsKey(id);
-						if (flag37)
+						if (XmlData.buffTemplate.ContainsKey(id))
 						{
 							XmlData.s_buffTemplate s_buffTemplate = XmlData.buffTemplate[id];
 							XmlData.s_buffTemplate_Basic item8 = new XmlData.s_buffTemplate_Basic
@@ -784,8 +747,7 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flag38 = name == "attribute";
-						if (flag38)
+						if (name == "attribute")
 						{
 							XmlData.s_buffTemplate s_buffTemplate3 = XmlData.buffTemplate[id];
 							// Takes the last level added for the current buff.
@@ -810,9 +772,7 @@ namespace Mono.Xml
 				case "legendQuestTemplate":
 				case "mercenaryQuestTemplate":
 				{
-					bool flag39 = name == "quest";
-					bool flag40 = flag39;
-					if (flag40)
+					if (name == "quest")
 					{
 						id = int.Parse(attrs.GetValue("id"));
 						XmlData.s_questTemplate s_questTemplate = new XmlData.s_questTemplate();
@@ -839,23 +799,18 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flag41 = name == "limit";
-						bool flag42 = flag41;
-						if (flag42)
+						if (name == "limit")
 						{
 							// When a limit type appears again under one quest, the first value is
 							// kept and the later one is ignored.
-							bool flag43 = !XmlData.questTemplate[id].limit.ContainsKey((questLimitType)byte.Parse(attrs.GetValue("limitType")));
-							if (flag43)
+							if (!XmlData.questTemplate[id].limit.ContainsKey((questLimitType)byte.Parse(attrs.GetValue("limitType"))))
 							{
 								XmlData.questTemplate[id].limit.Add((questLimitType)byte.Parse(attrs.GetValue("limitType")), int.Parse(attrs.GetValue("limitValue")));
 							}
 						}
 						else
 						{
-							bool flag44 = name == "rewards";
-							bool flag45 = flag44;
-							if (flag45)
+							if (name == "rewards")
 							{
 								XmlData.s_questTemplate s_questTemplate2 = XmlData.questTemplate[id];
 								s_questTemplate2.money = int.Parse(attrs.GetValue("rewardMoney"));
@@ -864,9 +819,7 @@ namespace Mono.Xml
 							}
 							else
 							{
-								bool flag46 = name == "target";
-								bool flag47 = flag46;
-								if (flag47)
+								if (name == "target")
 								{
 									XmlData.s_questTemplate_target item13 = new XmlData.s_questTemplate_target
 									{
@@ -878,9 +831,7 @@ namespace Mono.Xml
 								}
 								else
 								{
-									bool flag48 = name == "rewardItem";
-									bool flag49 = flag48;
-									if (flag49)
+									if (name == "rewardItem")
 									{
 										XmlData.s_questTemplate s_questTemplate3 = XmlData.questTemplate[id];
 										s_questTemplate3.reward_Type = (rewardType)byte.Parse(attrs.GetValue("rewardItemType"));
@@ -897,8 +848,7 @@ namespace Mono.Xml
 										{
 											string[] array30 = array28[i].Split(new char[]{'-'});
 											s_questTemplate3.reward_ID.Add(int.Parse(array30[0]));
-											bool flag50 = array30.Length == 2;
-											if (flag50)
+											if (array30.Length == 2)
 											{
 												s_questTemplate3.reward_Quality.Add((Quality)byte.Parse(array30[1]));
 											}
@@ -920,13 +870,11 @@ namespace Mono.Xml
 				{
 					// Shares skillTemplate with the skills rows, and uses buffId in place of
 					// range, scope and so on. An id used in both files grows the same entry.
-					bool flag51 = name == "skill";
-					if (flag51)
+					if (name == "skill")
 					{
 						XmlData.s_skillTemplate s_skillTemplate2 = new XmlData.s_skillTemplate();
 						int key3 = int.Parse(attrs.GetValue("id"));
-						bool flag52 = !XmlData.skillTemplate.ContainsKey(key3);
-						if (flag52)
+						if (!XmlData.skillTemplate.ContainsKey(key3))
 						{
 							s_skillTemplate2.name = new List<int>();
 							s_skillTemplate2.level = new List<int>();
@@ -951,8 +899,7 @@ namespace Mono.Xml
 				}
 				case "sellNpcTemplate":
 				{
-					bool flag53 = name == "sellNpc";
-					if (flag53)
+					if (name == "sellNpc")
 					{
 						XmlData.s_shopTemplate item14 = new XmlData.s_shopTemplate();
 						item14.bMoneyType = byte.Parse(attrs.GetValue("moneyType"));
@@ -961,8 +908,7 @@ namespace Mono.Xml
 						int item15 = int.Parse(attrs.GetValue("npcId"));
 						// Each NPC id maps to the list of goods that NPC sells, kept in file
 						// order.
-						bool flag54 = XmlData.shop.ContainsKey(item15);
-						if (flag54)
+						if (XmlData.shop.ContainsKey(item15))
 						{
 							XmlData.shop[item15].Add(item14);
 						}
@@ -977,8 +923,7 @@ namespace Mono.Xml
 				}
 				case "skillLearnTemplate":
 				{
-					bool flag55 = name == "learnExpend";
-					if (flag55)
+					if (name == "learnExpend")
 					{
 						XmlData.s_skillLearnTemplate item16 = new XmlData.s_skillLearnTemplate();
 						item16.nExpend = int.Parse(attrs.GetValue("expend"));
@@ -987,8 +932,7 @@ namespace Mono.Xml
 						item16.nExp = int.Parse(attrs.GetValue("expConsume"));
 						int item17 = int.Parse(attrs.GetValue("skillId"));
 						// Each skill id maps to its learn costs, one per row, kept in file order.
-						bool flag56 = XmlData.skillLearnTemplate.ContainsKey(item17);
-						if (flag56)
+						if (XmlData.skillLearnTemplate.ContainsKey(item17))
 						{
 							XmlData.skillLearnTemplate[item17].Add(item16);
 						}
@@ -1003,8 +947,7 @@ namespace Mono.Xml
 				}
 				case "stoneTemplate":
 				{
-					bool flag57 = name == "item";
-					if (flag57)
+					if (name == "item")
 					{
 						id = int.Parse(attrs.GetValue("id"));
 						XmlData.s_itemTemplate s_itemTemplate6 = new XmlData.s_itemTemplate();
@@ -1027,8 +970,7 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flag58 = name == "stone";
-						if (flag58)
+						if (name == "stone")
 						{
 							XmlData.s_itemTemplate s_itemTemplate7 = XmlData.itemTemplate[id];
 							s_itemTemplate7.nEffectId = int.Parse(attrs.GetValue("stoneLevel"));
@@ -1059,8 +1001,7 @@ namespace Mono.Xml
 				}
 				case "materialTemplate":
 				{
-					bool flag59 = name == "item";
-					if (flag59)
+					if (name == "item")
 					{
 						XmlData.s_itemTemplate s_itemTemplate8 = new XmlData.s_itemTemplate();
 						s_itemTemplate8.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
@@ -1090,8 +1031,7 @@ namespace Mono.Xml
 					// Each row is one level of a life skill. The icon, type, name, cost and ps
 					// come from the first row for a subType only.
 					liveSKillSubType liveSKillSubType = (liveSKillSubType)byte.Parse(attrs.GetValue("subType"));
-					bool flag60 = XmlData.liveSkillTemplate.ContainsKey(liveSKillSubType);
-					if (flag60)
+					if (XmlData.liveSkillTemplate.ContainsKey(liveSKillSubType))
 					{
 						XmlData.liveSkillTemplate[liveSKillSubType].title.Add(int.Parse(attrs.GetValue("title")));
 						XmlData.liveSkillTemplate[liveSKillSubType].maxExp.Add(int.Parse(attrs.GetValue("maxExp")));
@@ -1117,8 +1057,7 @@ namespace Mono.Xml
 				}
 				case "productionItemTemplate":
 				{
-					bool flag61 = name == "productionItem";
-					if (flag61)
+					if (name == "productionItem")
 					{
 						XmlData.s_productionItemTemp s_productionItemTemp = new XmlData.s_productionItemTemp();
 						s_productionItemTemp.outid = int.Parse(attrs.GetValue("outItem"));
@@ -1132,8 +1071,7 @@ namespace Mono.Xml
 						// outItemQuality is "key:b,b;key:b,b", for example "1:10,20;2:5" gives
 						// {1:[10,20], 2:[5]}. A repeated key throws.
 						string value44 = attrs.GetValue("outItemQuality");
-						bool flag62 = value44 != null;
-						if (flag62)
+						if (value44 != null)
 						{
 							string[] array34 = value44.Split(new char[]{';'});
 							for (int i = 0; i < array34.Length; i++)
@@ -1153,8 +1091,7 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flag63 = name == "recipe";
-						if (flag63)
+						if (name == "recipe")
 						{
 							// Recipe rows add ingredient ids and counts as parallel lists under
 							// the last production item.
@@ -1191,8 +1128,7 @@ namespace Mono.Xml
 					List<int> list5 = UIDataShare.DateToInt(attrs.GetValue("StartDate"));
 					s_cycleQuestTemplate.StartDate = new DateTime(list5[0], list5[1], list5[2]);
 					list5 = UIDataShare.DateToInt(attrs.GetValue("EndDate"));
-					bool flag64 = list5 != null;
-					if (flag64)
+					if (list5 != null)
 					{
 						s_cycleQuestTemplate.EndDate = new DateTime(list5[0], list5[1], list5[2]);
 					}
@@ -1201,8 +1137,7 @@ namespace Mono.Xml
 						s_cycleQuestTemplate.EndDate = DateTime.MinValue;
 					}
 					list5 = UIDataShare.TimeToInt(attrs.GetValue("StartTime1"));
-					bool flag65 = list5 != null;
-					if (flag65)
+					if (list5 != null)
 					{
 						// Times keep only hour, minute and second, on date 1/1/1. MinValue means
 						// the slot is not used.
@@ -1213,8 +1148,7 @@ namespace Mono.Xml
 						s_cycleQuestTemplate.StartTime1 = DateTime.MinValue;
 					}
 					list5 = UIDataShare.TimeToInt(attrs.GetValue("EndTime1"));
-					bool flag66 = list5 != null;
-					if (flag66)
+					if (list5 != null)
 					{
 						s_cycleQuestTemplate.EndTime1 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
 					}
@@ -1223,8 +1157,7 @@ namespace Mono.Xml
 						s_cycleQuestTemplate.EndTime1 = DateTime.MinValue;
 					}
 					list5 = UIDataShare.TimeToInt(attrs.GetValue("StartTime2"));
-					bool flag67 = list5 != null;
-					if (flag67)
+					if (list5 != null)
 					{
 						s_cycleQuestTemplate.StartTime2 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
 					}
@@ -1233,8 +1166,7 @@ namespace Mono.Xml
 						s_cycleQuestTemplate.StartTime2 = DateTime.MinValue;
 					}
 					list5 = UIDataShare.TimeToInt(attrs.GetValue("EndTime2"));
-					bool flag68 = list5 != null;
-					if (flag68)
+					if (list5 != null)
 					{
 						s_cycleQuestTemplate.EndTime2 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
 					}
@@ -1243,8 +1175,7 @@ namespace Mono.Xml
 						s_cycleQuestTemplate.EndTime2 = DateTime.MinValue;
 					}
 					list5 = UIDataShare.TimeToInt(attrs.GetValue("StartTime3"));
-					bool flag69 = list5 != null;
-					if (flag69)
+					if (list5 != null)
 					{
 						s_cycleQuestTemplate.StartTime3 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
 					}
@@ -1253,8 +1184,7 @@ namespace Mono.Xml
 						s_cycleQuestTemplate.StartTime3 = DateTime.MinValue;
 					}
 					list5 = UIDataShare.TimeToInt(attrs.GetValue("EndTime3"));
-					bool flag70 = list5 != null;
-					if (flag70)
+					if (list5 != null)
 					{
 						s_cycleQuestTemplate.EndTime3 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
 					}
@@ -1265,8 +1195,7 @@ namespace Mono.Xml
 					string value45 = attrs.GetValue("RewardItem");
 					// An empty RewardItem is treated the same as a missing one, and the list stays
 					// null.
-					bool flag71 = value45 != null && !value45.Equals(string.Empty);
-					if (flag71)
+					if (value45 != null && !value45.Equals(string.Empty))
 					{
 						string[] array37 = value45.Split(new char[]{'|'});
 						s_cycleQuestTemplate.RewardItem = new List<int>();
@@ -1276,8 +1205,7 @@ namespace Mono.Xml
 						}
 					}
 					// When a cycle quest id appears again, the first row is kept.
-					bool flag72 = !XmlData.cycleQuestTemplate.ContainsKey(s_cycleQuestTemplate.id);
-					if (flag72)
+					if (!XmlData.cycleQuestTemplate.ContainsKey(s_cycleQuestTemplate.id))
 					{
 						XmlData.cycleQuestTemplate.Add(s_cycleQuestTemplate.id, s_cycleQuestTemplate);
 					}
@@ -1288,8 +1216,7 @@ namespace Mono.Xml
 					id = int.Parse(attrs.GetValue("id"));
 					// The attribute name is spelled baseArawd.
 					int item20 = int.Parse(attrs.GetValue("baseArawd"));
-					bool flag73 = XmlData.questBaseAward.ContainsKey(id);
-					if (flag73)
+					if (XmlData.questBaseAward.ContainsKey(id))
 					{
 						XmlData.questBaseAward[id].Add(item20);
 					}
@@ -1325,8 +1252,7 @@ namespace Mono.Xml
 					string value46 = attrs.GetValue("word");
 					// Words that contain '+' go to a separate list. All other words go into the
 					// plain list.
-					bool flag74 = value46.IndexOf('+') == -1;
-					if (flag74)
+					if (value46.IndexOf('+') == -1)
 					{
 						XmlData.SensitiveWords.Add(value46);
 					}
@@ -1377,8 +1303,7 @@ namespace Mono.Xml
 						s_propertiesRewardTemplates_Basic.rewardProperties.Add((pAttribute)byte.Parse(attrs.GetValue("rewardProperties" + i)));
 						s_propertiesRewardTemplates_Basic.rewardValues.Add(int.Parse(attrs.GetValue("rewardValue" + i)));
 					}
-					bool flag75 = XmlData.propertiesRewardTemplates.ContainsKey(key5);
-					if (flag75)
+					if (XmlData.propertiesRewardTemplates.ContainsKey(key5))
 					{
 						XmlData.s_propertiesRewardTemplates s_propertiesRewardTemplates = XmlData.propertiesRewardTemplates[key5];
 						// Grouped by reward type and then keyed by rewardterms. A repeated term
@@ -1409,8 +1334,7 @@ namespace Mono.Xml
 					{
 						// Ids of 0 or less are skipped.
 						int num = int.Parse(array38[i]);
-						bool flag76 = num > 0;
-						if (flag76)
+						if (num > 0)
 						{
 							s_Award.itemId.Add(num);
 						}
@@ -1422,29 +1346,24 @@ namespace Mono.Xml
 						// with itemId after skipping. This needs itemNum to have no more entries
 						// than itemId.
 						int num3 = int.Parse(array38[num2]);
-						bool flag77 = num3 > 0;
-						if (flag77)
+						if (num3 > 0)
 						{
 							s_Award.itemNum.Add(int.Parse(array39[num2]));
 						}
 					}
-					bool flag78 = ps == "onlineAward";
-					if (flag78)
+					if (ps == "onlineAward")
 					{
 						XmlData.onlineAward.Add(int.Parse(attrs.GetValue("time")), s_Award);
 					}
 					else
 					{
-						bool flag80 = ps == "activationAward";
-						bool flag81 = flag80;
-						if (flag81)
+						if (ps == "activationAward")
 						{
 							XmlData.activationAward.Add(int.Parse(attrs.GetValue("keyType")), s_Award);
 						}
 						else
 						{
-							bool flag82 = ps == "continuousLoginAward";
-							if (flag82)
+							if (ps == "continuousLoginAward")
 							{
 								XmlData.continuousLoginAward.Add(int.Parse(attrs.GetValue("day")), s_Award);
 							}
@@ -1479,14 +1398,12 @@ namespace Mono.Xml
 				}
 				case "petGridOpen":
 				{
-					bool flagGridOpen = name == "gridOpen";
-					if (flagGridOpen)
+					if (name == "gridOpen")
 					{
 						id = int.Parse(attrs.GetValue("gridType"));
 						// Each gridOpen row adds one grid under its type. gridOpenTerm rows after
 						// it fill that grid's costs by order.
-						bool flagGridExists = XmlData.petGridOpen.ContainsKey((OpenGridType)id);
-						if (flagGridExists)
+						if (XmlData.petGridOpen.ContainsKey((OpenGridType)id))
 						{
 							XmlData.s_petGridOpen s_petGridOpen = XmlData.petGridOpen[(OpenGridType)id];
 							XmlData.s_petGridOpen_Basic s_petGridOpen_Basic = new XmlData.s_petGridOpen_Basic();
@@ -1505,8 +1422,7 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flagGridOpenTerm = name == "gridOpenTerm";
-						if (flagGridOpenTerm)
+						if (name == "gridOpenTerm")
 						{
 							List<XmlData.s_petGridOpen_Basic> gridIndex = XmlData.petGridOpen[(OpenGridType)id].gridIndex;
 							// The grid entry is copied out, changed and written back. That is
@@ -1572,21 +1488,19 @@ namespace Mono.Xml
 				{
 					int item21 = int.Parse(attrs.GetValue("type"));
 					int item22 = int.Parse(attrs.GetValue("index"));
-					bool flag83 = false;
+					bool found = false;
 					// A list of pairs rather than a dictionary, so types keep the order they first
 					// appear in. Each type collects its index values in file order.
 					for (int i = 0; i < XmlData.teamKey.Count; i++)
 					{
-						bool flag84 = XmlData.teamKey[i].Key == item21;
-						if (flag84)
+						if (XmlData.teamKey[i].Key == item21)
 						{
-							flag83 = true;
+							found = true;
 							XmlData.teamKey[i].Value.Add(item22);
 							break;
 						}
 					}
-					bool flag85 = !flag83;
-					if (flag85)
+					if (!found)
 					{
 						List<int> list7 = new List<int>();
 						list7.Add(item22);
@@ -1655,8 +1569,7 @@ namespace Mono.Xml
 					string value47 = attrs.GetValue("tips");
 					// tips is read as reward ids only when it contains a comma. A single id with
 					// no comma gives an empty list.
-					bool flag86 = value47 != null && value47.Contains(",");
-					if (flag86)
+					if (value47 != null && value47.Contains(","))
 					{
 						string[] array40 = value47.Split(new char[]{','});
 						for (int i = 0; i < array40.Length; i++)
@@ -1665,8 +1578,7 @@ namespace Mono.Xml
 						}
 					}
 					// A repeated floor id is logged and skipped instead of throwing.
-					bool flag87 = XmlData.honestRoadTemplate.ContainsKey(s_honestRoadTemplate.id);
-					if (flag87)
+					if (XmlData.honestRoadTemplate.ContainsKey(s_honestRoadTemplate.id))
 					{
 						Debug.Log("honestRoadTemplate same key :" + s_honestRoadTemplate.id);
 					}
@@ -1729,13 +1641,11 @@ namespace Mono.Xml
 					s_monsterBinTemplate_Basic.pDef = int.Parse(attrs.GetValue("mAtk"));
 					s_monsterBinTemplate_Basic.mDef = int.Parse(attrs.GetValue("mDef"));
 					s_monsterBinTemplate_Basic.speed = int.Parse(attrs.GetValue("speed"));
-					bool flag88 = XmlData.monsterBinTemplate.ContainsKey(id);
-					if (flag88)
+					if (XmlData.monsterBinTemplate.ContainsKey(id))
 					{
 						XmlData.s_monsterBinTemplate s_monsterBinTemplate = XmlData.monsterBinTemplate[id];
 						// When a monType and level pair appears again, the first row is kept.
-						bool flag89 = !s_monsterBinTemplate.level.ContainsKey(item24);
-						if (flag89)
+						if (!s_monsterBinTemplate.level.ContainsKey(item24))
 						{
 							s_monsterBinTemplate.level.Add(item24, s_monsterBinTemplate_Basic);
 						}
@@ -1808,8 +1718,7 @@ namespace Mono.Xml
 				}
 				case "moneyTreeTemplate":
 				{
-					bool flag90 = name == "moneyTree";
-					if (flag90)
+					if (name == "moneyTree")
 					{
 						XmlData.s_moneyTreeTemplate s_moneyTreeTemplate = new XmlData.s_moneyTreeTemplate();
 						s_moneyTreeTemplate.icon = attrs.GetValue("icon");
@@ -1819,8 +1728,7 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flag91 = name == "cost";
-						if (flag91)
+						if (name == "cost")
 						{
 							XmlData.s_moneyTreeTemplate s_moneyTreeTemplate2 = XmlData.moneyTreeTemplate[id];
 							s_moneyTreeTemplate2.costType = (MoneyType)((byte)int.Parse(attrs.GetValue("costType")));
@@ -1885,12 +1793,10 @@ namespace Mono.Xml
 					byte b2 = byte.Parse(attrs.GetValue("gridType"));
 					// gridType, then gridIndex, gives the open level. When a pair appears again,
 					// the later row overwrites the earlier one.
-					bool flag92 = XmlData.petBattleTemplate.ContainsKey(b2);
-					if (flag92)
+					if (XmlData.petBattleTemplate.ContainsKey(b2))
 					{
 						XmlData.s_petBattleTemplate s_petBattleTemplate = XmlData.petBattleTemplate[b2];
-						bool flag93 = s_petBattleTemplate.open.ContainsKey(item29);
-						if (flag93)
+						if (s_petBattleTemplate.open.ContainsKey(item29))
 						{
 							s_petBattleTemplate.open[item29] = item30;
 						}
@@ -1910,8 +1816,7 @@ namespace Mono.Xml
 				}
 				case "targetTemplate":
 				{
-					bool flag94 = name == "quest";
-					if (flag94)
+					if (name == "quest")
 					{
 						XmlData.s_targetTemplate s_targetTemplate = new XmlData.s_targetTemplate();
 						s_targetTemplate.name = int.Parse(attrs.GetValue("name"));
@@ -1922,8 +1827,7 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flag95 = name == "target";
-						if (flag95)
+						if (name == "target")
 						{
 							XmlData.s_targetTemplate s_targetTemplate2 = XmlData.targetTemplate[id];
 							s_targetTemplate2.targetCount = short.Parse(attrs.GetValue("targetCount"));
@@ -1931,8 +1835,7 @@ namespace Mono.Xml
 						}
 						else
 						{
-							bool flag96 = name == "rewardItem";
-							if (flag96)
+							if (name == "rewardItem")
 							{
 								XmlData.s_targetTemplate s_targetTemplate3 = XmlData.targetTemplate[id];
 								s_targetTemplate3.rewardItemCount = new List<int>();
@@ -2011,8 +1914,7 @@ namespace Mono.Xml
 				case "chestTemplate":
 				{
 					// When a box type id appears again, the first row is kept.
-					bool flag97 = !XmlData.parzeDrawTemplateDic.ContainsKey(int.Parse(attrs.GetValue("boxTypeId")));
-					if (flag97)
+					if (!XmlData.parzeDrawTemplateDic.ContainsKey(int.Parse(attrs.GetValue("boxTypeId"))))
 					{
 						XmlData.s_parzeDrawTemplate item35 = new XmlData.s_parzeDrawTemplate
 						{
@@ -2050,8 +1952,7 @@ namespace Mono.Xml
 				}
 				case "bookskillTemplate":
 				{
-					bool flag98 = name == "item";
-					if (flag98)
+					if (name == "item")
 					{
 						XmlData.s_itemTemplate s_itemTemplate9 = new XmlData.s_itemTemplate();
 						s_itemTemplate9.typeB = (Item_Btype)((byte)int.Parse(attrs.GetValue("bType")));
@@ -2073,8 +1974,7 @@ namespace Mono.Xml
 					}
 					else
 					{
-						bool flag99 = name == "effect";
-						if (flag99)
+						if (name == "effect")
 						{
 							XmlData.s_itemTemplate s_itemTemplate10 = XmlData.itemTemplate[id];
 							s_itemTemplate10.effectValue = attrs.GetValue("effectValue");
@@ -2085,8 +1985,7 @@ namespace Mono.Xml
 				}
 				case "petFragmentTemplate":
 				{
-					bool flag100 = name == "item";
-					if (flag100)
+					if (name == "item")
 					{
 						XmlData.s_itemTemplate s_itemTemplate11 = new XmlData.s_itemTemplate();
 						s_itemTemplate11.typeB = (Item_Btype)((byte)int.Parse(attrs.GetValue("bType")));
