@@ -443,30 +443,29 @@ namespace Mono.Xml
 				{
 					// Rows for mallTemplate and honorshop share one table, grouped by group. Rows
 					// from both files with the same group number land in the same lists.
-					byte b = byte.Parse(attrs.GetValue("group"));
-					byte value25 = b;
+					byte group = byte.Parse(attrs.GetValue("group"));
 					// id holds the last group created. The ContainsKey check below still guards a
 					// group that appears again out of order, so rows join it and no duplicate Add
 					// happens.
-					if ((int)value25 != id || !XmlData.mallTemplate.ContainsKey((int)value25))
+					if (group != id || !XmlData.mallTemplate.ContainsKey(group))
 					{
-						if (!XmlData.mallTemplate.ContainsKey((int)value25))
+						if (!XmlData.mallTemplate.ContainsKey(group))
 						{
 							XmlData.s_mallTemplate s_mallTemplate = new XmlData.s_mallTemplate();
 							s_mallTemplate.id = new List<int>();
 							s_mallTemplate.price = new List<int>();
 							s_mallTemplate.abatement = new List<byte>();
 							s_mallTemplate.MoneyType = new List<byte>();
-							XmlData.mallTemplate.Add((int)value25, s_mallTemplate);
-							id = (int)value25;
+							XmlData.mallTemplate.Add(group, s_mallTemplate);
+							id = group;
 						}
 					}
 					// The four lists are parallel, so index i across id, price, abatement and
 					// MoneyType describes one shop entry.
-					XmlData.mallTemplate[(int)value25].id.Add(int.Parse(attrs.GetValue("id")));
-					XmlData.mallTemplate[(int)value25].price.Add(int.Parse(attrs.GetValue("price")));
-					XmlData.mallTemplate[(int)value25].abatement.Add(byte.Parse(attrs.GetValue("abatement")));
-					XmlData.mallTemplate[(int)value25].MoneyType.Add(byte.Parse(attrs.GetValue("moneyType")));
+					XmlData.mallTemplate[group].id.Add(int.Parse(attrs.GetValue("id")));
+					XmlData.mallTemplate[group].price.Add(int.Parse(attrs.GetValue("price")));
+					XmlData.mallTemplate[group].abatement.Add(byte.Parse(attrs.GetValue("abatement")));
+					XmlData.mallTemplate[group].MoneyType.Add(byte.Parse(attrs.GetValue("moneyType")));
 					break;
 				}
 				case "petTemplate":
