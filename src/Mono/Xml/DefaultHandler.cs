@@ -853,7 +853,7 @@ namespace Mono.Xml
 											}
 											else
 											{
-												s_questTemplate3.reward_Quality.Add((Quality)1);
+												s_questTemplate3.reward_Quality.Add(Quality.WHITE);
 											}
 											s_questTemplate3.reward_Count.Add(byte.Parse(array29[i]));
 										}
