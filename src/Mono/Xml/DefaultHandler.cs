@@ -69,22 +69,22 @@ namespace Mono.Xml
 				// matching coefficients.
 				case "attChange":
 				{
-					pAttribute pAttribute = (pAttribute)byte.Parse(attrs.GetValue("basicAtt"));
-					pAttribute pAttribute2 = (pAttribute)byte.Parse(attrs.GetValue("changeTarget"));
-					float item = float.Parse(attrs.GetValue("targetCoe1"));
-					if (XmlData.attChange.ContainsKey(pAttribute))
+					pAttribute basicAtt = (pAttribute)byte.Parse(attrs.GetValue("basicAtt"));
+					pAttribute changeTarget = (pAttribute)byte.Parse(attrs.GetValue("changeTarget"));
+					float targetCoe = float.Parse(attrs.GetValue("targetCoe1"));
+					if (XmlData.attChange.ContainsKey(basicAtt))
 					{
-						XmlData.attChange[pAttribute].changeTarget.Add(pAttribute2);
-						XmlData.attChange[pAttribute].targetCoe.Add(item);
+						XmlData.attChange[basicAtt].changeTarget.Add(changeTarget);
+						XmlData.attChange[basicAtt].targetCoe.Add(targetCoe);
 					}
 					else
 					{
 						XmlData.s_attChange s_attChange = new XmlData.s_attChange();
 						s_attChange.changeTarget = new List<pAttribute>();
-						s_attChange.changeTarget.Add(pAttribute2);
+						s_attChange.changeTarget.Add(changeTarget);
 						s_attChange.targetCoe = new List<float>();
-						s_attChange.targetCoe.Add(item);
-						XmlData.attChange.Add(pAttribute, s_attChange);
+						s_attChange.targetCoe.Add(targetCoe);
+						XmlData.attChange.Add(basicAtt, s_attChange);
 					}
 					break;
 				}
@@ -95,31 +95,31 @@ namespace Mono.Xml
 					if (name == "item")
 					{
 						id = int.Parse(attrs.GetValue("id"));
-						XmlData.s_itemTemplate s_itemTemplate = new XmlData.s_itemTemplate();
-						s_itemTemplate.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
-						s_itemTemplate.typeS = byte.Parse(attrs.GetValue("sType"));
-						byte value = 0;
-						// tType is optional. When it is missing or bad, value stays 0, so typeT
+						XmlData.s_itemTemplate medicine = new XmlData.s_itemTemplate();
+						medicine.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
+						medicine.typeS = byte.Parse(attrs.GetValue("sType"));
+						byte medicineTypeT = 0;
+						// tType is optional. When it is missing or bad, medicineTypeT stays 0, so typeT
 						// becomes the enum member with value 0.
-						byte.TryParse(attrs.GetValue("tType"), out value);
-						s_itemTemplate.typeT = (Item_Ttype)value;
-						s_itemTemplate.name = int.Parse(attrs.GetValue("name"));
-						s_itemTemplate.uselevel = byte.Parse(attrs.GetValue("uselevel"));
-						s_itemTemplate.sell = int.Parse(attrs.GetValue("sellMoney"));
-						s_itemTemplate.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
-						s_itemTemplate.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
-						s_itemTemplate.description = int.Parse(attrs.GetValue("description"));
-						s_itemTemplate.icon = attrs.GetValue("icon");
-						s_itemTemplate.useoc = ocType.NONE;
-						string value2 = attrs.GetValue("sceneLimit");
-						s_itemTemplate.objectLimit = (ItemLimitType)byte.Parse(attrs.GetValue("objectLimit"));
+						byte.TryParse(attrs.GetValue("tType"), out medicineTypeT);
+						medicine.typeT = (Item_Ttype)medicineTypeT;
+						medicine.name = int.Parse(attrs.GetValue("name"));
+						medicine.uselevel = byte.Parse(attrs.GetValue("uselevel"));
+						medicine.sell = int.Parse(attrs.GetValue("sellMoney"));
+						medicine.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						medicine.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						medicine.description = int.Parse(attrs.GetValue("description"));
+						medicine.icon = attrs.GetValue("icon");
+						medicine.useoc = ocType.NONE;
+						string sceneLimit = attrs.GetValue("sceneLimit");
+						medicine.objectLimit = (ItemLimitType)byte.Parse(attrs.GetValue("objectLimit"));
 						// A sceneLimit of 1 or 2 marks the item as usable in battle. Any other
 						// value, or none, leaves battle false.
-						if (value2 == "2" || value2 == "1")
+						if (sceneLimit == "2" || sceneLimit == "1")
 						{
-							s_itemTemplate.battle = true;
+							medicine.battle = true;
 						}
-						XmlData.itemTemplate.Add(id, s_itemTemplate);
+						XmlData.itemTemplate.Add(id, medicine);
 					}
 					else
 					{
@@ -129,10 +129,10 @@ namespace Mono.Xml
 							// when s_itemTemplate is a struct, because changing a copy would not
 							// reach the table. It also throws KeyNotFound if no item row came
 							// first.
-							XmlData.s_itemTemplate s_itemTemplate2 = XmlData.itemTemplate[id];
-							int.TryParse(attrs.GetValue("effectId"), out s_itemTemplate2.nEffectId);
-							s_itemTemplate2.effectValue = attrs.GetValue("effectValue");
-							XmlData.itemTemplate[id] = s_itemTemplate2;
+							XmlData.s_itemTemplate storedMedicine = XmlData.itemTemplate[id];
+							int.TryParse(attrs.GetValue("effectId"), out storedMedicine.nEffectId);
+							storedMedicine.effectValue = attrs.GetValue("effectValue");
+							XmlData.itemTemplate[id] = storedMedicine;
 						}
 					}
 					break;
@@ -142,39 +142,39 @@ namespace Mono.Xml
 					if (name == "item")
 					{
 						id = int.Parse(attrs.GetValue("id"));
-						XmlData.s_itemTemplate s_itemTemplate3 = new XmlData.s_itemTemplate();
+						XmlData.s_itemTemplate equipment = new XmlData.s_itemTemplate();
 						// Equipment never stacks, so accumulate is fixed at 1 and no
 						// maxAccumulationNum is read.
-						s_itemTemplate3.accumulate = 1;
-						s_itemTemplate3.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
-						s_itemTemplate3.typeS = byte.Parse(attrs.GetValue("sType"));
-						byte value3 = 0;
-						byte.TryParse(attrs.GetValue("tType"), out value3);
-						s_itemTemplate3.typeT = (Item_Ttype)value3;
-						s_itemTemplate3.name = int.Parse(attrs.GetValue("name"));
-						s_itemTemplate3.uselevel = byte.Parse(attrs.GetValue("uselevel"));
-						s_itemTemplate3.sell = int.Parse(attrs.GetValue("sellMoney"));
-						s_itemTemplate3.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
-						s_itemTemplate3.bind = byte.Parse(attrs.GetValue("bindType"));
-						string value4 = attrs.GetValue("useJob");
+						equipment.accumulate = 1;
+						equipment.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
+						equipment.typeS = byte.Parse(attrs.GetValue("sType"));
+						byte equipmentTypeT = 0;
+						byte.TryParse(attrs.GetValue("tType"), out equipmentTypeT);
+						equipment.typeT = (Item_Ttype)equipmentTypeT;
+						equipment.name = int.Parse(attrs.GetValue("name"));
+						equipment.uselevel = byte.Parse(attrs.GetValue("uselevel"));
+						equipment.sell = int.Parse(attrs.GetValue("sellMoney"));
+						equipment.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						equipment.bind = byte.Parse(attrs.GetValue("bindType"));
+						string useJob = attrs.GetValue("useJob");
 						// useJob is optional. When it is absent, useoc keeps its default value.
-						if (value4 != null)
+						if (useJob != null)
 						{
-							s_itemTemplate3.useoc = (ocType)byte.Parse(value4);
+							equipment.useoc = (ocType)byte.Parse(useJob);
 						}
-						s_itemTemplate3.description = int.Parse(attrs.GetValue("description"));
-						s_itemTemplate3.icon = attrs.GetValue("icon");
-						s_itemTemplate3.PR = attrs.GetValue("preinstall");
-						s_itemTemplate3.ME = attrs.GetValue("model");
-						s_itemTemplate3.MA = attrs.GetValue("chartlet");
-						s_itemTemplate3.equipmentEffect = attrs.GetValue("equipmentEffect");
+						equipment.description = int.Parse(attrs.GetValue("description"));
+						equipment.icon = attrs.GetValue("icon");
+						equipment.PR = attrs.GetValue("preinstall");
+						equipment.ME = attrs.GetValue("model");
+						equipment.MA = attrs.GetValue("chartlet");
+						equipment.equipmentEffect = attrs.GetValue("equipmentEffect");
 						// The attribute rows under this equipment item add into this dictionary. A
 						// repeated attrId under one item throws.
-						s_itemTemplate3.attr = new Dictionary<pAttribute, int>();
-						s_itemTemplate3.objectLimit = ItemLimitType.Player;
-						s_itemTemplate3.nMaxDurableValue = int.Parse(attrs.GetValue("durableValueUp"));
-						s_itemTemplate3.bMaxRepairFailCount = byte.Parse(attrs.GetValue("repairFailCountUp"));
-						XmlData.itemTemplate.Add(id, s_itemTemplate3);
+						equipment.attr = new Dictionary<pAttribute, int>();
+						equipment.objectLimit = ItemLimitType.Player;
+						equipment.nMaxDurableValue = int.Parse(attrs.GetValue("durableValueUp"));
+						equipment.bMaxRepairFailCount = byte.Parse(attrs.GetValue("repairFailCountUp"));
+						XmlData.itemTemplate.Add(id, equipment);
 					}
 					else
 					{
@@ -206,17 +206,17 @@ namespace Mono.Xml
 					{
 						// ocIcon must hold at least three parts separated by '|': class icon, back
 						// icon and name icon. With fewer parts, the index throws.
-						string[] array = attrs.GetValue("ocIcon").Split(new char[]{'|'});
-						s_roleTemplate.ocIcon = array[0];
-						s_roleTemplate.backIcon = array[1];
-						s_roleTemplate.nameIcon = array[2];
+						string[] ocIconParts = attrs.GetValue("ocIcon").Split(new char[]{'|'});
+						s_roleTemplate.ocIcon = ocIconParts[0];
+						s_roleTemplate.backIcon = ocIconParts[1];
+						s_roleTemplate.nameIcon = ocIconParts[2];
 					}
 					s_roleTemplate.about = int.Parse(attrs.GetValue("professionalIntroduction"));
-					byte value5 = 0;
+					byte exOc = 0;
 					// ex is optional. When it is absent or bad, exoc becomes the ocType with value
 					// 0.
-					byte.TryParse(attrs.GetValue("ex"), out value5);
-					s_roleTemplate.exoc = (ocType)value5;
+					byte.TryParse(attrs.GetValue("ex"), out exOc);
+					s_roleTemplate.exoc = (ocType)exOc;
 					XmlData.roleTemplate.Add((ocType)byte.Parse(attrs.GetValue("type")), s_roleTemplate);
 					break;
 				}
@@ -225,20 +225,20 @@ namespace Mono.Xml
 					XmlData.s_monsterTemplate s_monsterTemplate = new XmlData.s_monsterTemplate();
 					s_monsterTemplate.name = int.Parse(attrs.GetValue("name"));
 					s_monsterTemplate.monsterType = int.Parse(attrs.GetValue("sType"));
-					float value6 = float.Parse(attrs.GetValue("byCatch"));
+					float byCatch = float.Parse(attrs.GetValue("byCatch"));
 					// Any nonzero byCatch value, including a negative one, makes the monster
 					// catchable.
-					if (value6 != 0f)
+					if (byCatch != 0f)
 					{
 						s_monsterTemplate.canCatch = true;
 					}
 					// element needs four '|'-separated ints in the order land, water, fire, air,
 					// for example "10|0|5|0".
-					string[] array2 = attrs.GetValue("element").Split(new char[]{'|'});
-					s_monsterTemplate.element_land = int.Parse(array2[0]);
-					s_monsterTemplate.element_water = int.Parse(array2[1]);
-					s_monsterTemplate.element_fire = int.Parse(array2[2]);
-					s_monsterTemplate.element_air = int.Parse(array2[3]);
+					string[] elements = attrs.GetValue("element").Split(new char[]{'|'});
+					s_monsterTemplate.element_land = int.Parse(elements[0]);
+					s_monsterTemplate.element_water = int.Parse(elements[1]);
+					s_monsterTemplate.element_fire = int.Parse(elements[2]);
+					s_monsterTemplate.element_air = int.Parse(elements[3]);
 					s_monsterTemplate.hpR = float.Parse(attrs.GetValue("maxHP"));
 					s_monsterTemplate.mpR = float.Parse(attrs.GetValue("maxMp"));
 					s_monsterTemplate.pAtkR = float.Parse(attrs.GetValue("pAtk"));
@@ -248,19 +248,19 @@ namespace Mono.Xml
 					s_monsterTemplate.speedR = float.Parse(attrs.GetValue("speed"));
 					// bhw is two comma-separated floats, for example "1.2,0.8" gives Vector2(1.2,
 					// 0.8).
-					string[] array3 = attrs.GetValue("bhw").Split(new char[]{','});
-					s_monsterTemplate.bhw = new Vector2(float.Parse(array3[0]), float.Parse(array3[1]));
+					string[] bhw = attrs.GetValue("bhw").Split(new char[]{','});
+					s_monsterTemplate.bhw = new Vector2(float.Parse(bhw[0]), float.Parse(bhw[1]));
 					s_monsterTemplate.species = int.Parse(attrs.GetValue("raceId"));
 					s_monsterTemplate.volume = float.Parse(attrs.GetValue("volume"));
 					s_monsterTemplate.commonAttack = int.Parse(attrs.GetValue("commonAttack"));
 					s_monsterTemplate.prefab = attrs.GetValue("prefab");
 					s_monsterTemplate.icon = attrs.GetValue("icon");
-					int value7 = 0;
-					int.TryParse(attrs.GetValue("fraExc"), out value7);
-					s_monsterTemplate.fraExc = value7;
-					int value8 = 0;
-					int.TryParse(attrs.GetValue("petFragment"), out value8);
-					s_monsterTemplate.petFragment = value8;
+					int fraExc = 0;
+					int.TryParse(attrs.GetValue("fraExc"), out fraExc);
+					s_monsterTemplate.fraExc = fraExc;
+					int petFragment = 0;
+					int.TryParse(attrs.GetValue("petFragment"), out petFragment);
+					s_monsterTemplate.petFragment = petFragment;
 					s_monsterTemplate.growType = int.Parse(attrs.GetValue("change"));
 					s_monsterTemplate.petTie = int.Parse(attrs.GetValue("petDepartment"));
 					// Parsed as int and then cast to byte, which keeps only the low 8 bits. A
@@ -270,10 +270,10 @@ namespace Mono.Xml
 					// rareRank is optional. A failed parse leaves it at 0, since TryParse writes 0
 					// on failure.
 					byte.TryParse(attrs.GetValue("rareRank"), out s_monsterTemplate.rareRank);
-					byte value9 = 0;
-					byte.TryParse(attrs.GetValue("rare"), out value9);
+					byte rare = 0;
+					byte.TryParse(attrs.GetValue("rare"), out rare);
 					// Only an exact 1 sets isRare. Any other value, or none, leaves it false.
-					if (value9 == 1)
+					if (rare == 1)
 					{
 						s_monsterTemplate.isRare = true;
 					}
@@ -287,16 +287,16 @@ namespace Mono.Xml
 					s_mapTemplate.name = int.Parse(attrs.GetValue("name"));
 					s_mapTemplate.infor = attrs.GetValue("information");
 					s_mapTemplate.prefab = attrs.GetValue("resources");
-					List<int> list = new List<int>();
+					List<int> sceneLevels = new List<int>();
 					// sceneLevel is a comma list. Only the first and last entries are kept, as min
 					// and max. A single value such as "30" gives min = max = 30.
-					string[] array4 = attrs.GetValue("sceneLevel").Split(new char[]{','});
-					for (int i = 0; i < array4.Length; i++)
+					string[] sceneLevelParts = attrs.GetValue("sceneLevel").Split(new char[]{','});
+					for (int i = 0; i < sceneLevelParts.Length; i++)
 					{
-						list.Add(int.Parse(array4[i]));
+						sceneLevels.Add(int.Parse(sceneLevelParts[i]));
 					}
-					s_mapTemplate.minLevel = list[0];
-					s_mapTemplate.maxLevel = list[list.Count - 1];
+					s_mapTemplate.minLevel = sceneLevels[0];
+					s_mapTemplate.maxLevel = sceneLevels[sceneLevels.Count - 1];
 					s_mapTemplate.nSound = attrs.GetValue("sound");
 					s_mapTemplate.bSound = attrs.GetValue("bSound");
 					if (attrs.GetValue("gateIds") != null)
@@ -304,74 +304,74 @@ namespace Mono.Xml
 						// gateIds and gatePositions are parallel '|' lists, so gatePositions needs
 						// at least as many entries as gateIds. Each position is "x,y,z" divided by
 						// 100. For example, "150,0,-300" gives (1.5, 0, -3).
-						string[] array5 = attrs.GetValue("gateIds").Split(new char[]{'|'});
-						string[] array6 = attrs.GetValue("gatePositions").Split(new char[]{'|'});
+						string[] gateIds = attrs.GetValue("gateIds").Split(new char[]{'|'});
+						string[] gatePositions = attrs.GetValue("gatePositions").Split(new char[]{'|'});
 						s_mapTemplate.gate = new Dictionary<int, Vector3>();
-						for (int i = 0; i < array5.Length; i++)
+						for (int i = 0; i < gateIds.Length; i++)
 						{
-							string[] array7 = array6[i].Split(new char[]{','});
-							s_mapTemplate.gate.Add(int.Parse(array5[i]), new Vector3(float.Parse(array7[0]) / 100f, float.Parse(array7[1]) / 100f, float.Parse(array7[2]) / 100f));
+							string[] gatePos = gatePositions[i].Split(new char[]{','});
+							s_mapTemplate.gate.Add(int.Parse(gateIds[i]), new Vector3(float.Parse(gatePos[0]) / 100f, float.Parse(gatePos[1]) / 100f, float.Parse(gatePos[2]) / 100f));
 						}
 					}
 					if (attrs.GetValue("npcIds") != null)
 					{
 						// npcIds, npcPositions and rotate are parallel '|' lists of equal length.
 						// Positions are scaled by 0.01, the same as gates.
-						string[] array8 = attrs.GetValue("npcIds").Split(new char[]{'|'});
-						string[] array9 = attrs.GetValue("npcPositions").Split(new char[]{'|'});
-						string[] array10 = attrs.GetValue("rotate").Split(new char[]{'|'});
+						string[] npcIds = attrs.GetValue("npcIds").Split(new char[]{'|'});
+						string[] npcPositions = attrs.GetValue("npcPositions").Split(new char[]{'|'});
+						string[] npcRotations = attrs.GetValue("rotate").Split(new char[]{'|'});
 						s_mapTemplate.npc = new List<XmlData.s_npcInfo>();
-						for (int i = 0; i < array8.Length; i++)
+						for (int i = 0; i < npcIds.Length; i++)
 						{
-							string[] array11 = array9[i].Split(new char[]{','});
-							XmlData.s_npcInfo item2 = new XmlData.s_npcInfo
+							string[] npcPos = npcPositions[i].Split(new char[]{','});
+							XmlData.s_npcInfo npcInfo = new XmlData.s_npcInfo
 							{
-								id = int.Parse(array8[i]),
-								vec = new Vector3(float.Parse(array11[0]), float.Parse(array11[1]), float.Parse(array11[2])) * 0.01f,
-								nRotate = int.Parse(array10[i])
+								id = int.Parse(npcIds[i]),
+								vec = new Vector3(float.Parse(npcPos[0]), float.Parse(npcPos[1]), float.Parse(npcPos[2])) * 0.01f,
+								nRotate = int.Parse(npcRotations[i])
 							};
-							s_mapTemplate.npc.Add(item2);
+							s_mapTemplate.npc.Add(npcInfo);
 						}
 					}
 					if (attrs.GetValue("collectNpcIds") != null)
 					{
-						string[] array12 = attrs.GetValue("collectNpcIds").Split(new char[]{'|'});
-						string[] array13 = attrs.GetValue("collectNpcPositions").Split(new char[]{'|'});
+						string[] collectNpcIds = attrs.GetValue("collectNpcIds").Split(new char[]{'|'});
+						string[] collectNpcPositions = attrs.GetValue("collectNpcPositions").Split(new char[]{'|'});
 						// The attribute name really is clooectRange. Ranges are scaled by 0.01
 						// like positions, so 250 gives 2.5.
-						string[] array14 = attrs.GetValue("clooectRange").Split(new char[]{'|'});
+						string[] collectRanges = attrs.GetValue("clooectRange").Split(new char[]{'|'});
 						s_mapTemplate.collect = new List<XmlData.s_collectInfo>();
-						for (int i = 0; i < array12.Length; i++)
+						for (int i = 0; i < collectNpcIds.Length; i++)
 						{
-							string[] array15 = array13[i].Split(new char[]{','});
-							XmlData.s_collectInfo item3 = new XmlData.s_collectInfo
+							string[] collectPos = collectNpcPositions[i].Split(new char[]{','});
+							XmlData.s_collectInfo collectInfo = new XmlData.s_collectInfo
 							{
-								id = int.Parse(array12[i]),
-								vec = new Vector3(float.Parse(array15[0]), float.Parse(array15[1]), float.Parse(array15[2])) * 0.01f,
-								range = float.Parse(array14[i]) * 0.01f
+								id = int.Parse(collectNpcIds[i]),
+								vec = new Vector3(float.Parse(collectPos[0]), float.Parse(collectPos[1]), float.Parse(collectPos[2])) * 0.01f,
+								range = float.Parse(collectRanges[i]) * 0.01f
 							};
-							s_mapTemplate.collect.Add(item3);
+							s_mapTemplate.collect.Add(collectInfo);
 						}
 					}
 					if (attrs.GetValue("wayPositions") != null)
 					{
 						// A path of '|'-separated "x,y,z" points, each scaled by 0.01.
-						string[] array16 = attrs.GetValue("wayPositions").Split(new char[]{'|'});
+						string[] wayPositions = attrs.GetValue("wayPositions").Split(new char[]{'|'});
 						s_mapTemplate.way = new List<Vector3>();
-						for (int i = 0; i < array16.Length; i++)
+						for (int i = 0; i < wayPositions.Length; i++)
 						{
-							string[] array17 = array16[i].Split(new char[]{','});
-							s_mapTemplate.way.Add(new Vector3(float.Parse(array17[0]), float.Parse(array17[1]), float.Parse(array17[2])) * 0.01f);
+							string[] wayPos = wayPositions[i].Split(new char[]{','});
+							s_mapTemplate.way.Add(new Vector3(float.Parse(wayPos[0]), float.Parse(wayPos[1]), float.Parse(wayPos[2])) * 0.01f);
 						}
 					}
 					s_mapTemplate.sBattleMap = attrs.GetValue("battleScenes");
-					string value17 = attrs.GetValue("worldMapAreaPosition");
+					string worldMapAreaPosition = attrs.GetValue("worldMapAreaPosition");
 					// When worldMapAreaPosition is absent, (-1,-1) is stored as the "no world map
 					// position" value.
-					if (value17 != null)
+					if (worldMapAreaPosition != null)
 					{
-						string[] array18 = value17.Split(new char[]{','});
-						s_mapTemplate.worldPosition = new Vector2(float.Parse(array18[0]), float.Parse(array18[1]));
+						string[] worldPos = worldMapAreaPosition.Split(new char[]{','});
+						s_mapTemplate.worldPosition = new Vector2(float.Parse(worldPos[0]), float.Parse(worldPos[1]));
 					}
 					else
 					{
@@ -384,43 +384,43 @@ namespace Mono.Xml
 					// drop is always created, even with no attribute, so readers never see null
 					// here.
 					s_mapTemplate.drop = new List<int>();
-					string value18 = attrs.GetValue("dropItembag");
-					if (value18 != null)
+					string dropItembag = attrs.GetValue("dropItembag");
+					if (dropItembag != null)
 					{
 						// Entries look like "itemId:x|itemId:x". Only the part before ':' is kept,
 						// and duplicates are dropped. For example, "7:1|7:3|9:2" gives [7, 9].
-						string[] array19 = value18.Split(new char[]{'|'});
-						for (int i = 0; i < array19.Length; i++)
+						string[] dropEntries = dropItembag.Split(new char[]{'|'});
+						for (int i = 0; i < dropEntries.Length; i++)
 						{
-							string[] array20 = array19[i].Split(new char[]{':'});
-							int item4 = int.Parse(array20[0]);
-							if (!s_mapTemplate.drop.Contains(item4))
+							string[] dropParts = dropEntries[i].Split(new char[]{':'});
+							int dropItemId = int.Parse(dropParts[0]);
+							if (!s_mapTemplate.drop.Contains(dropItemId))
 							{
-								s_mapTemplate.drop.Add(item4);
+								s_mapTemplate.drop.Add(dropItemId);
 							}
 						}
 					}
 					// Normal monster ids come first, then rare monster ids, in one list. Both
 					// attributes are optional.
 					s_mapTemplate.monsterId = new List<int>();
-					string value19 = attrs.GetValue("monsterId");
-					if (value19 != null)
+					string monsterIds = attrs.GetValue("monsterId");
+					if (monsterIds != null)
 					{
-						string[] array21 = value19.Split(new char[]{','});
-						for (int i = 0; i < array21.Length; i++)
+						string[] monsterIdParts = monsterIds.Split(new char[]{','});
+						for (int i = 0; i < monsterIdParts.Length; i++)
 						{
-							int item5 = int.Parse(array21[i]);
-							s_mapTemplate.monsterId.Add(item5);
+							int monsterId = int.Parse(monsterIdParts[i]);
+							s_mapTemplate.monsterId.Add(monsterId);
 						}
 					}
-					string value20 = attrs.GetValue("rareMonsterId");
-					if (value20 != null)
+					string rareMonsterIds = attrs.GetValue("rareMonsterId");
+					if (rareMonsterIds != null)
 					{
-						string[] array22 = value20.Split(new char[]{','});
-						for (int i = 0; i < array22.Length; i++)
+						string[] rareMonsterIdParts = rareMonsterIds.Split(new char[]{','});
+						for (int i = 0; i < rareMonsterIdParts.Length; i++)
 						{
-							int item6 = int.Parse(array22[i]);
-							s_mapTemplate.monsterId.Add(item6);
+							int rareMonsterId = int.Parse(rareMonsterIdParts[i]);
+							s_mapTemplate.monsterId.Add(rareMonsterId);
 						}
 					}
 					XmlData.mapTemplate.Add(int.Parse(attrs.GetValue("mapId")), s_mapTemplate);
@@ -432,8 +432,8 @@ namespace Mono.Xml
 					s_gateTemplate.targetMapId = int.Parse(attrs.GetValue("targetMapId"));
 					// The attribute name is spelled targetPosion. Unlike map gates, this position
 					// is not divided by 100.
-					string[] array23 = attrs.GetValue("targetPosion").Split(new char[]{','});
-					s_gateTemplate.targetPosition = new Vector3(float.Parse(array23[0]), float.Parse(array23[1]), float.Parse(array23[2]));
+					string[] targetPos = attrs.GetValue("targetPosion").Split(new char[]{','});
+					s_gateTemplate.targetPosition = new Vector3(float.Parse(targetPos[0]), float.Parse(targetPos[1]), float.Parse(targetPos[2]));
 					s_gateTemplate.infor = int.Parse(attrs.GetValue("ps"));
 					XmlData.gateTemplate.Add(int.Parse(attrs.GetValue("gateId")), s_gateTemplate);
 					break;
@@ -483,17 +483,17 @@ namespace Mono.Xml
 					s_petTemplate.dexUpLevel = float.Parse(attrs.GetValue("dexUpLevel"));
 					s_petTemplate.skillID = new List<int>();
 					s_petTemplate.skillLv = new List<int>();
-					string value27 = attrs.GetValue("skill");
-					if (value27 != null)
+					string skill = attrs.GetValue("skill");
+					if (skill != null)
 					{
 						// skill is "id,level;id,level", for example "101,1;205,3". It fills
 						// skillID and skillLv as parallel lists.
-						string[] array24 = value27.Split(new char[]{';'});
-						for (int i = 0; i < array24.Length; i++)
+						string[] skillEntries = skill.Split(new char[]{';'});
+						for (int i = 0; i < skillEntries.Length; i++)
 						{
-							string[] array25 = array24[i].Split(new char[]{','});
-							s_petTemplate.skillID.Add(int.Parse(array25[0]));
-							s_petTemplate.skillLv.Add(int.Parse(array25[1]));
+							string[] skillParts = skillEntries[i].Split(new char[]{','});
+							s_petTemplate.skillID.Add(int.Parse(skillParts[0]));
+							s_petTemplate.skillLv.Add(int.Parse(skillParts[1]));
 						}
 					}
 					s_petTemplate.warLevel = int.Parse(attrs.GetValue("warLevel"));
