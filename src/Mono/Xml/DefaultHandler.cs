@@ -502,24 +502,24 @@ namespace Mono.Xml
 				}
 				case "petAttChange":
 				{
-					pAttribute pAttribute2 = (pAttribute)byte.Parse(attrs.GetValue("basicAtt"));
-					pAttribute pAttribute3 = (pAttribute)byte.Parse(attrs.GetValue("changeTarget"));
+					pAttribute petBasicAtt = (pAttribute)byte.Parse(attrs.GetValue("basicAtt"));
+					pAttribute petChangeTarget = (pAttribute)byte.Parse(attrs.GetValue("changeTarget"));
 					// Same layout as attChange, but the coefficient attribute is named targetCoe,
 					// not targetCoe1.
-					float item7 = float.Parse(attrs.GetValue("targetCoe"));
-					if (XmlData.petAttChange.ContainsKey(pAttribute2))
+					float petTargetCoe = float.Parse(attrs.GetValue("targetCoe"));
+					if (XmlData.petAttChange.ContainsKey(petBasicAtt))
 					{
-						XmlData.petAttChange[pAttribute2].changeTarget.Add(pAttribute3);
-						XmlData.petAttChange[pAttribute2].targetCoe.Add(item7);
+						XmlData.petAttChange[petBasicAtt].changeTarget.Add(petChangeTarget);
+						XmlData.petAttChange[petBasicAtt].targetCoe.Add(petTargetCoe);
 					}
 					else
 					{
-						XmlData.s_attChange s_attChange2 = new XmlData.s_attChange();
-						s_attChange2.changeTarget = new List<pAttribute>();
-						s_attChange2.changeTarget.Add(pAttribute3);
-						s_attChange2.targetCoe = new List<float>();
-						s_attChange2.targetCoe.Add(item7);
-						XmlData.petAttChange.Add(pAttribute2, s_attChange2);
+						XmlData.s_attChange petAttChange = new XmlData.s_attChange();
+						petAttChange.changeTarget = new List<pAttribute>();
+						petAttChange.changeTarget.Add(petChangeTarget);
+						petAttChange.targetCoe = new List<float>();
+						petAttChange.targetCoe.Add(petTargetCoe);
+						XmlData.petAttChange.Add(petBasicAtt, petAttChange);
 					}
 					break;
 				}
@@ -551,18 +551,18 @@ namespace Mono.Xml
 						s_npcTemplate.icon = attrs.GetValue("headImg");
 						s_npcTemplate.bigicon = attrs.GetValue("bigIcon");
 						s_npcTemplate.talk = int.Parse(attrs.GetValue("talk"));
-						string[] array26 = attrs.GetValue("bwh").Split(new char[]{','});
-						s_npcTemplate.bhw = new Vector2(float.Parse(array26[0]), float.Parse(array26[1]));
+						string[] npcBhw = attrs.GetValue("bwh").Split(new char[]{','});
+						s_npcTemplate.bhw = new Vector2(float.Parse(npcBhw[0]), float.Parse(npcBhw[1]));
 						// task is optional. When it is absent, bindTask stays null rather than
 						// becoming an empty list.
-						string value31 = attrs.GetValue("task");
-						if (value31 != null)
+						string task = attrs.GetValue("task");
+						if (task != null)
 						{
-							string[] array27 = value31.Split(new char[]{','});
+							string[] taskIds = task.Split(new char[]{','});
 							s_npcTemplate.bindTask = new List<int>();
-							for (int i = 0; i < array27.Length; i++)
+							for (int i = 0; i < taskIds.Length; i++)
 							{
-								s_npcTemplate.bindTask.Add(int.Parse(array27[i]));
+								s_npcTemplate.bindTask.Add(int.Parse(taskIds[i]));
 							}
 						}
 						// Filled by the limit rows that follow under this NPC. limitType and
@@ -589,8 +589,8 @@ namespace Mono.Xml
 					if (name == "skills")
 					{
 						XmlData.s_skillTemplate s_skillTemplate = new XmlData.s_skillTemplate();
-						int key = int.Parse(attrs.GetValue("id"));
-						if (!XmlData.skillTemplate.ContainsKey(key))
+						int skillId = int.Parse(attrs.GetValue("id"));
+						if (!XmlData.skillTemplate.ContainsKey(skillId))
 						{
 							s_skillTemplate.level = new List<int>();
 							s_skillTemplate.name = new List<int>();
@@ -615,50 +615,50 @@ namespace Mono.Xml
 							// The 1 placed before TryParse does not survive a failed parse,
 							// because TryParse sets the out value to 0 on failure. So a missing
 							// skillcolor gives quality 0.
-							int value33 = 1;
-							int.TryParse(attrs.GetValue("skillcolor"), out value33);
-							s_skillTemplate.quality.Add((Quality)((byte)value33));
-							int value34 = 0;
-							int.TryParse(attrs.GetValue("des"), out value34);
-							s_skillTemplate.describe.Add(value34);
+							int skillColor = 1;
+							int.TryParse(attrs.GetValue("skillcolor"), out skillColor);
+							s_skillTemplate.quality.Add((Quality)((byte)skillColor));
+							int des = 0;
+							int.TryParse(attrs.GetValue("des"), out des);
+							s_skillTemplate.describe.Add(des);
 							s_skillTemplate.limitlevel.Add(int.Parse(attrs.GetValue("limitLevel")));
-							string value35 = attrs.GetValue("consumeType");
+							string consumeType = attrs.GetValue("consumeType");
 							// Cost type is taken from the first level only. Cost is added only on
 							// levels that have consumeType, so cost can hold fewer entries than
 							// level.
-							if (value35 != null)
+							if (consumeType != null)
 							{
-								s_skillTemplate.costType = (Battle.hurtType)((byte)Enum.Parse(typeof(Battle.hurtType), value35));
+								s_skillTemplate.costType = (Battle.hurtType)((byte)Enum.Parse(typeof(Battle.hurtType), consumeType));
 								s_skillTemplate.cost.Add(int.Parse(attrs.GetValue("consumeValue")));
 							}
-							string value36 = attrs.GetValue("skillTargetType");
-							if (value36 != null)
+							string skillTargetType = attrs.GetValue("skillTargetType");
+							if (skillTargetType != null)
 							{
-								s_skillTemplate.target = (targetType)((byte)Enum.Parse(typeof(targetType), value36));
+								s_skillTemplate.target = (targetType)((byte)Enum.Parse(typeof(targetType), skillTargetType));
 							}
 							s_skillTemplate.flow.Add(attrs.GetValue("movements"));
 							XmlData.skillTemplate.Add(int.Parse(attrs.GetValue("id")), s_skillTemplate);
 						}
 						else
 						{
-							XmlData.skillTemplate[key].range.Add((sRange)Enum.Parse(typeof(sRange), attrs.GetValue("skillRange")));
-							XmlData.skillTemplate[key].scope.Add((sScope)Enum.Parse(typeof(sScope), attrs.GetValue("skillScope")));
-							XmlData.skillTemplate[key].level.Add(int.Parse(attrs.GetValue("level")));
+							XmlData.skillTemplate[skillId].range.Add((sRange)Enum.Parse(typeof(sRange), attrs.GetValue("skillRange")));
+							XmlData.skillTemplate[skillId].scope.Add((sScope)Enum.Parse(typeof(sScope), attrs.GetValue("skillScope")));
+							XmlData.skillTemplate[skillId].level.Add(int.Parse(attrs.GetValue("level")));
 							// On later levels des uses int.Parse, not TryParse. A level row with
 							// no des attribute throws here, while the first row would not.
-							XmlData.skillTemplate[key].describe.Add(int.Parse(attrs.GetValue("des")));
-							XmlData.skillTemplate[key].limitlevel.Add(int.Parse(attrs.GetValue("limitLevel")));
-							XmlData.skillTemplate[key].levelexp.Add(int.Parse(attrs.GetValue("levelexp")));
-							XmlData.skillTemplate[key].name.Add(int.Parse(attrs.GetValue("name")));
-							int value37 = 1;
-							int.TryParse(attrs.GetValue("skillcolor"), out value37);
-							XmlData.skillTemplate[key].quality.Add((Quality)((byte)value37));
-							string value38 = attrs.GetValue("consumeType");
-							if (value38 != null)
+							XmlData.skillTemplate[skillId].describe.Add(int.Parse(attrs.GetValue("des")));
+							XmlData.skillTemplate[skillId].limitlevel.Add(int.Parse(attrs.GetValue("limitLevel")));
+							XmlData.skillTemplate[skillId].levelexp.Add(int.Parse(attrs.GetValue("levelexp")));
+							XmlData.skillTemplate[skillId].name.Add(int.Parse(attrs.GetValue("name")));
+							int laterSkillColor = 1;
+							int.TryParse(attrs.GetValue("skillcolor"), out laterSkillColor);
+							XmlData.skillTemplate[skillId].quality.Add((Quality)((byte)laterSkillColor));
+							string laterConsumeType = attrs.GetValue("consumeType");
+							if (laterConsumeType != null)
 							{
-								XmlData.skillTemplate[key].cost.Add(int.Parse(attrs.GetValue("consumeValue")));
+								XmlData.skillTemplate[skillId].cost.Add(int.Parse(attrs.GetValue("consumeValue")));
 							}
-							XmlData.skillTemplate[key].flow.Add(attrs.GetValue("movements"));
+							XmlData.skillTemplate[skillId].flow.Add(attrs.GetValue("movements"));
 						}
 					}
 					break;
@@ -668,29 +668,29 @@ namespace Mono.Xml
 					if (name == "item")
 					{
 						id = int.Parse(attrs.GetValue("id"));
-						XmlData.s_itemTemplate s_itemTemplate4 = new XmlData.s_itemTemplate();
-						s_itemTemplate4.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
-						s_itemTemplate4.typeS = byte.Parse(attrs.GetValue("sType"));
-						byte value39 = 0;
-						byte.TryParse(attrs.GetValue("tType"), out value39);
-						s_itemTemplate4.typeT = (Item_Ttype)value39;
-						s_itemTemplate4.name = int.Parse(attrs.GetValue("name"));
-						s_itemTemplate4.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
-						s_itemTemplate4.description = int.Parse(attrs.GetValue("description"));
-						s_itemTemplate4.icon = attrs.GetValue("icon");
-						s_itemTemplate4.useoc = ocType.NONE;
-						s_itemTemplate4.uselevel = 1;
+						XmlData.s_itemTemplate missionItem = new XmlData.s_itemTemplate();
+						missionItem.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
+						missionItem.typeS = byte.Parse(attrs.GetValue("sType"));
+						byte missionItemTypeT = 0;
+						byte.TryParse(attrs.GetValue("tType"), out missionItemTypeT);
+						missionItem.typeT = (Item_Ttype)missionItemTypeT;
+						missionItem.name = int.Parse(attrs.GetValue("name"));
+						missionItem.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						missionItem.description = int.Parse(attrs.GetValue("description"));
+						missionItem.icon = attrs.GetValue("icon");
+						missionItem.useoc = ocType.NONE;
+						missionItem.uselevel = 1;
 						// The key is parsed again from id, and gives the same value as the id
 						// field set above.
-						XmlData.itemTemplate.Add(int.Parse(attrs.GetValue("id")), s_itemTemplate4);
+						XmlData.itemTemplate.Add(int.Parse(attrs.GetValue("id")), missionItem);
 					}
 					else
 					{
 						if (name == "effect")
 						{
-							XmlData.s_itemTemplate s_itemTemplate5 = XmlData.itemTemplate[id];
-							int.TryParse(attrs.GetValue("effectId"), out s_itemTemplate5.nEffectId);
-							XmlData.itemTemplate[id] = s_itemTemplate5;
+							XmlData.s_itemTemplate storedMissionItem = XmlData.itemTemplate[id];
+							int.TryParse(attrs.GetValue("effectId"), out storedMissionItem.nEffectId);
+							XmlData.itemTemplate[id] = storedMissionItem;
 						}
 					}
 					break;
@@ -698,10 +698,10 @@ namespace Mono.Xml
 				case "language":
 				case "language2":
 				{
-					int key2 = int.Parse(attrs.GetValue("id"));
+					int textId = int.Parse(attrs.GetValue("id"));
 					// Turns a literal backslash-n sequence in the text into a real newline.
-					string value41 = attrs.GetValue("content").Replace("\\n", "\n");
-					XmlData.language.Add(key2, value41);
+					string text = attrs.GetValue("content").Replace("\\n", "\n");
+					XmlData.language.Add(textId, text);
 					break;
 				}
 				case "buffTemplate":
@@ -713,8 +713,8 @@ namespace Mono.Xml
 						// rows that follow attach to the newest level.
 						if (XmlData.buffTemplate.ContainsKey(id))
 						{
-							XmlData.s_buffTemplate s_buffTemplate = XmlData.buffTemplate[id];
-							XmlData.s_buffTemplate_Basic item8 = new XmlData.s_buffTemplate_Basic
+							XmlData.s_buffTemplate storedBuff = XmlData.buffTemplate[id];
+							XmlData.s_buffTemplate_Basic buffLevel = new XmlData.s_buffTemplate_Basic
 							{
 								name = int.Parse(attrs.GetValue("buffName")),
 								mode = (buffMode)byte.Parse(attrs.GetValue("continuousMode")),
@@ -724,13 +724,13 @@ namespace Mono.Xml
 								attr = new List<pAttribute>(),
 								attrValue = new List<int>()
 							};
-							s_buffTemplate.level.Add(item8);
+							storedBuff.level.Add(buffLevel);
 						}
 						else
 						{
-							XmlData.s_buffTemplate s_buffTemplate2 = new XmlData.s_buffTemplate();
-							s_buffTemplate2.level = new List<XmlData.s_buffTemplate_Basic>();
-							XmlData.s_buffTemplate_Basic item9 = new XmlData.s_buffTemplate_Basic
+							XmlData.s_buffTemplate newBuff = new XmlData.s_buffTemplate();
+							newBuff.level = new List<XmlData.s_buffTemplate_Basic>();
+							XmlData.s_buffTemplate_Basic newBuffLevel = new XmlData.s_buffTemplate_Basic
 							{
 								name = int.Parse(attrs.GetValue("buffName")),
 								mode = (buffMode)byte.Parse(attrs.GetValue("continuousMode")),
@@ -740,25 +740,25 @@ namespace Mono.Xml
 								attr = new List<pAttribute>(),
 								attrValue = new List<int>()
 							};
-							s_buffTemplate2.level.Add(item9);
-							XmlData.buffTemplate.Add(id, s_buffTemplate2);
+							newBuff.level.Add(newBuffLevel);
+							XmlData.buffTemplate.Add(id, newBuff);
 						}
 					}
 					else
 					{
 						if (name == "attribute")
 						{
-							XmlData.s_buffTemplate s_buffTemplate3 = XmlData.buffTemplate[id];
+							XmlData.s_buffTemplate ownerBuff = XmlData.buffTemplate[id];
 							// Takes the last level added for the current buff.
 							// s_buffTemplate_Basic holds list references, so adding to its lists
 							// changes the stored level without a write-back.
-							XmlData.s_buffTemplate_Basic s_buffTemplate_Basic = s_buffTemplate3.level[s_buffTemplate3.level.Count - 1];
-							valueType item10 = (valueType)((byte)Enum.Parse(typeof(valueType), attrs.GetValue("attributeValueType")));
-							pAttribute item11 = (pAttribute)((byte)Enum.Parse(typeof(pAttribute), attrs.GetValue("attributeId")));
-							int item12 = int.Parse(attrs.GetValue("attributeValue"));
-							s_buffTemplate_Basic.valueType.Add(item10);
-							s_buffTemplate_Basic.attr.Add(item11);
-							s_buffTemplate_Basic.attrValue.Add(item12);
+							XmlData.s_buffTemplate_Basic lastLevel = ownerBuff.level[ownerBuff.level.Count - 1];
+							valueType attrValueType = (valueType)((byte)Enum.Parse(typeof(valueType), attrs.GetValue("attributeValueType")));
+							pAttribute attrId = (pAttribute)((byte)Enum.Parse(typeof(pAttribute), attrs.GetValue("attributeId")));
+							int attrValue = int.Parse(attrs.GetValue("attributeValue"));
+							lastLevel.valueType.Add(attrValueType);
+							lastLevel.attr.Add(attrId);
+							lastLevel.attrValue.Add(attrValue);
 						}
 					}
 					break;
@@ -774,27 +774,27 @@ namespace Mono.Xml
 					if (name == "quest")
 					{
 						id = int.Parse(attrs.GetValue("id"));
-						XmlData.s_questTemplate s_questTemplate = new XmlData.s_questTemplate();
+						XmlData.s_questTemplate quest = new XmlData.s_questTemplate();
 						// The quest's NPC, scene, dialogue, tracking and name fields are optional.
 						// Each one becomes 0 when it is missing or bad.
-						int.TryParse(attrs.GetValue("startNpc"), out s_questTemplate.startNpc);
-						int.TryParse(attrs.GetValue("startScene"), out s_questTemplate.startNpcScene);
-						int.TryParse(attrs.GetValue("endNpc"), out s_questTemplate.endNpc);
-						int.TryParse(attrs.GetValue("endScene"), out s_questTemplate.endNpcScene);
-						int.TryParse(attrs.GetValue("startDialogue"), out s_questTemplate.startTalk);
-						int.TryParse(attrs.GetValue("endDialogue"), out s_questTemplate.endTalk);
-						int.TryParse(attrs.GetValue("durDialogue"), out s_questTemplate.middleTalk);
-						int.TryParse(attrs.GetValue("about"), out s_questTemplate.about);
-						int.TryParse(attrs.GetValue("name"), out s_questTemplate.name);
-						int.TryParse(attrs.GetValue("TheTaskOfTracking"), out s_questTemplate.beforeTrack);
-						int.TryParse(attrs.GetValue("ATargetTracking"), out s_questTemplate.endTrack);
+						int.TryParse(attrs.GetValue("startNpc"), out quest.startNpc);
+						int.TryParse(attrs.GetValue("startScene"), out quest.startNpcScene);
+						int.TryParse(attrs.GetValue("endNpc"), out quest.endNpc);
+						int.TryParse(attrs.GetValue("endScene"), out quest.endNpcScene);
+						int.TryParse(attrs.GetValue("startDialogue"), out quest.startTalk);
+						int.TryParse(attrs.GetValue("endDialogue"), out quest.endTalk);
+						int.TryParse(attrs.GetValue("durDialogue"), out quest.middleTalk);
+						int.TryParse(attrs.GetValue("about"), out quest.about);
+						int.TryParse(attrs.GetValue("name"), out quest.name);
+						int.TryParse(attrs.GetValue("TheTaskOfTracking"), out quest.beforeTrack);
+						int.TryParse(attrs.GetValue("ATargetTracking"), out quest.endTrack);
 						// label is parsed as int and cast to byte, so only the low 8 bits are
 						// kept.
-						s_questTemplate.label = (questLabel)((byte)int.Parse(attrs.GetValue("label")));
-						s_questTemplate.type = (questType)byte.Parse(attrs.GetValue("type"));
-						s_questTemplate.limit = new Dictionary<questLimitType, int>();
-						s_questTemplate.target = new List<XmlData.s_questTemplate_target>();
-						XmlData.questTemplate.Add(id, s_questTemplate);
+						quest.label = (questLabel)((byte)int.Parse(attrs.GetValue("label")));
+						quest.type = (questType)byte.Parse(attrs.GetValue("type"));
+						quest.limit = new Dictionary<questLimitType, int>();
+						quest.target = new List<XmlData.s_questTemplate_target>();
+						XmlData.questTemplate.Add(id, quest);
 					}
 					else
 					{
@@ -811,53 +811,53 @@ namespace Mono.Xml
 						{
 							if (name == "rewards")
 							{
-								XmlData.s_questTemplate s_questTemplate2 = XmlData.questTemplate[id];
-								s_questTemplate2.money = int.Parse(attrs.GetValue("rewardMoney"));
-								s_questTemplate2.exp = int.Parse(attrs.GetValue("rewardExp"));
-								XmlData.questTemplate[id] = s_questTemplate2;
+								XmlData.s_questTemplate rewardsQuest = XmlData.questTemplate[id];
+								rewardsQuest.money = int.Parse(attrs.GetValue("rewardMoney"));
+								rewardsQuest.exp = int.Parse(attrs.GetValue("rewardExp"));
+								XmlData.questTemplate[id] = rewardsQuest;
 							}
 							else
 							{
 								if (name == "target")
 								{
-									XmlData.s_questTemplate_target item13 = new XmlData.s_questTemplate_target
+									XmlData.s_questTemplate_target questTarget = new XmlData.s_questTemplate_target
 									{
 										id = int.Parse(attrs.GetValue("targetId")),
 										max = byte.Parse(attrs.GetValue("targetCount"))
 									};
-									int.TryParse(attrs.GetValue("targetScene"), out item13.scene);
-									XmlData.questTemplate[id].target.Add(item13);
+									int.TryParse(attrs.GetValue("targetScene"), out questTarget.scene);
+									XmlData.questTemplate[id].target.Add(questTarget);
 								}
 								else
 								{
 									if (name == "rewardItem")
 									{
-										XmlData.s_questTemplate s_questTemplate3 = XmlData.questTemplate[id];
-										s_questTemplate3.reward_Type = (rewardType)byte.Parse(attrs.GetValue("rewardItemType"));
-										s_questTemplate3.reward_ID = new List<int>();
-										s_questTemplate3.reward_Count = new List<byte>();
-										s_questTemplate3.reward_Quality = new List<Quality>();
+										XmlData.s_questTemplate rewardItemQuest = XmlData.questTemplate[id];
+										rewardItemQuest.reward_Type = (rewardType)byte.Parse(attrs.GetValue("rewardItemType"));
+										rewardItemQuest.reward_ID = new List<int>();
+										rewardItemQuest.reward_Count = new List<byte>();
+										rewardItemQuest.reward_Quality = new List<Quality>();
 										// rewardItemId entries are "id" or "id-quality", for
 										// example "3001-4,3002". The second gives quality 1 by
 										// default. rewardItemCount has to match rewardItemId entry
 										// for entry, and each count must fit in a byte.
-										string[] array28 = attrs.GetValue("rewardItemId").Split(new char[]{','});
-										string[] array29 = attrs.GetValue("rewardItemCount").Split(new char[]{','});
-										for (int i = 0; i < array28.Length; i++)
+										string[] rewardItemIds = attrs.GetValue("rewardItemId").Split(new char[]{','});
+										string[] rewardItemCounts = attrs.GetValue("rewardItemCount").Split(new char[]{','});
+										for (int i = 0; i < rewardItemIds.Length; i++)
 										{
-											string[] array30 = array28[i].Split(new char[]{'-'});
-											s_questTemplate3.reward_ID.Add(int.Parse(array30[0]));
-											if (array30.Length == 2)
+											string[] rewardParts = rewardItemIds[i].Split(new char[]{'-'});
+											rewardItemQuest.reward_ID.Add(int.Parse(rewardParts[0]));
+											if (rewardParts.Length == 2)
 											{
-												s_questTemplate3.reward_Quality.Add((Quality)byte.Parse(array30[1]));
+												rewardItemQuest.reward_Quality.Add((Quality)byte.Parse(rewardParts[1]));
 											}
 											else
 											{
-												s_questTemplate3.reward_Quality.Add(Quality.WHITE);
+												rewardItemQuest.reward_Quality.Add(Quality.WHITE);
 											}
-											s_questTemplate3.reward_Count.Add(byte.Parse(array29[i]));
+											rewardItemQuest.reward_Count.Add(byte.Parse(rewardItemCounts[i]));
 										}
-										XmlData.questTemplate[id] = s_questTemplate3;
+										XmlData.questTemplate[id] = rewardItemQuest;
 									}
 								}
 							}
@@ -871,27 +871,27 @@ namespace Mono.Xml
 					// range, scope and so on. An id used in both files grows the same entry.
 					if (name == "skill")
 					{
-						XmlData.s_skillTemplate s_skillTemplate2 = new XmlData.s_skillTemplate();
-						int key3 = int.Parse(attrs.GetValue("id"));
-						if (!XmlData.skillTemplate.ContainsKey(key3))
+						XmlData.s_skillTemplate pSkillTemplate = new XmlData.s_skillTemplate();
+						int pSkillId = int.Parse(attrs.GetValue("id"));
+						if (!XmlData.skillTemplate.ContainsKey(pSkillId))
 						{
-							s_skillTemplate2.name = new List<int>();
-							s_skillTemplate2.level = new List<int>();
-							s_skillTemplate2.buffId = new List<int>();
-							s_skillTemplate2.describe = new List<int>();
-							s_skillTemplate2.name.Add(int.Parse(attrs.GetValue("name")));
-							s_skillTemplate2.icon = attrs.GetValue("icon");
-							s_skillTemplate2.level.Add(int.Parse(attrs.GetValue("level")));
-							s_skillTemplate2.buffId.Add(int.Parse(attrs.GetValue("effectId")));
-							s_skillTemplate2.describe.Add(int.Parse(attrs.GetValue("des")));
-							XmlData.skillTemplate.Add(int.Parse(attrs.GetValue("id")), s_skillTemplate2);
+							pSkillTemplate.name = new List<int>();
+							pSkillTemplate.level = new List<int>();
+							pSkillTemplate.buffId = new List<int>();
+							pSkillTemplate.describe = new List<int>();
+							pSkillTemplate.name.Add(int.Parse(attrs.GetValue("name")));
+							pSkillTemplate.icon = attrs.GetValue("icon");
+							pSkillTemplate.level.Add(int.Parse(attrs.GetValue("level")));
+							pSkillTemplate.buffId.Add(int.Parse(attrs.GetValue("effectId")));
+							pSkillTemplate.describe.Add(int.Parse(attrs.GetValue("des")));
+							XmlData.skillTemplate.Add(int.Parse(attrs.GetValue("id")), pSkillTemplate);
 						}
 						else
 						{
-							XmlData.skillTemplate[key3].level.Add(int.Parse(attrs.GetValue("level")));
-							XmlData.skillTemplate[key3].buffId.Add(int.Parse(attrs.GetValue("effectId")));
-							XmlData.skillTemplate[key3].describe.Add(int.Parse(attrs.GetValue("des")));
-							XmlData.skillTemplate[key3].name.Add(int.Parse(attrs.GetValue("name")));
+							XmlData.skillTemplate[pSkillId].level.Add(int.Parse(attrs.GetValue("level")));
+							XmlData.skillTemplate[pSkillId].buffId.Add(int.Parse(attrs.GetValue("effectId")));
+							XmlData.skillTemplate[pSkillId].describe.Add(int.Parse(attrs.GetValue("des")));
+							XmlData.skillTemplate[pSkillId].name.Add(int.Parse(attrs.GetValue("name")));
 						}
 					}
 					break;
