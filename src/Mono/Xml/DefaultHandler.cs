@@ -900,22 +900,22 @@ namespace Mono.Xml
 				{
 					if (name == "sellNpc")
 					{
-						XmlData.s_shopTemplate item14 = new XmlData.s_shopTemplate();
-						item14.bMoneyType = byte.Parse(attrs.GetValue("moneyType"));
-						item14.nGoodValue = int.Parse(attrs.GetValue("goodValue"));
-						item14.nGoodId = int.Parse(attrs.GetValue("goodsId"));
-						int item15 = int.Parse(attrs.GetValue("npcId"));
+						XmlData.s_shopTemplate goods = new XmlData.s_shopTemplate();
+						goods.bMoneyType = byte.Parse(attrs.GetValue("moneyType"));
+						goods.nGoodValue = int.Parse(attrs.GetValue("goodValue"));
+						goods.nGoodId = int.Parse(attrs.GetValue("goodsId"));
+						int sellNpcId = int.Parse(attrs.GetValue("npcId"));
 						// Each NPC id maps to the list of goods that NPC sells, kept in file
 						// order.
-						if (XmlData.shop.ContainsKey(item15))
+						if (XmlData.shop.ContainsKey(sellNpcId))
 						{
-							XmlData.shop[item15].Add(item14);
+							XmlData.shop[sellNpcId].Add(goods);
 						}
 						else
 						{
-							List<XmlData.s_shopTemplate> list2 = new List<XmlData.s_shopTemplate>();
-							list2.Add(item14);
-							XmlData.shop.Add(item15, list2);
+							List<XmlData.s_shopTemplate> goodsList = new List<XmlData.s_shopTemplate>();
+							goodsList.Add(goods);
+							XmlData.shop.Add(sellNpcId, goodsList);
 						}
 					}
 					break;
@@ -924,22 +924,22 @@ namespace Mono.Xml
 				{
 					if (name == "learnExpend")
 					{
-						XmlData.s_skillLearnTemplate item16 = new XmlData.s_skillLearnTemplate();
-						item16.nExpend = int.Parse(attrs.GetValue("expend"));
-						item16.bLimitLevel = byte.Parse(attrs.GetValue("limitLevel"));
-						item16.bLevel = byte.Parse(attrs.GetValue("skillLevel"));
-						item16.nExp = int.Parse(attrs.GetValue("expConsume"));
-						int item17 = int.Parse(attrs.GetValue("skillId"));
+						XmlData.s_skillLearnTemplate learnCost = new XmlData.s_skillLearnTemplate();
+						learnCost.nExpend = int.Parse(attrs.GetValue("expend"));
+						learnCost.bLimitLevel = byte.Parse(attrs.GetValue("limitLevel"));
+						learnCost.bLevel = byte.Parse(attrs.GetValue("skillLevel"));
+						learnCost.nExp = int.Parse(attrs.GetValue("expConsume"));
+						int learnSkillId = int.Parse(attrs.GetValue("skillId"));
 						// Each skill id maps to its learn costs, one per row, kept in file order.
-						if (XmlData.skillLearnTemplate.ContainsKey(item17))
+						if (XmlData.skillLearnTemplate.ContainsKey(learnSkillId))
 						{
-							XmlData.skillLearnTemplate[item17].Add(item16);
+							XmlData.skillLearnTemplate[learnSkillId].Add(learnCost);
 						}
 						else
 						{
-							List<XmlData.s_skillLearnTemplate> list3 = new List<XmlData.s_skillLearnTemplate>();
-							list3.Add(item16);
-							XmlData.skillLearnTemplate.Add(item17, list3);
+							List<XmlData.s_skillLearnTemplate> learnCosts = new List<XmlData.s_skillLearnTemplate>();
+							learnCosts.Add(learnCost);
+							XmlData.skillLearnTemplate.Add(learnSkillId, learnCosts);
 						}
 					}
 					break;
@@ -949,34 +949,34 @@ namespace Mono.Xml
 					if (name == "item")
 					{
 						id = int.Parse(attrs.GetValue("id"));
-						XmlData.s_itemTemplate s_itemTemplate6 = new XmlData.s_itemTemplate();
-						s_itemTemplate6.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
-						s_itemTemplate6.typeS = byte.Parse(attrs.GetValue("sType"));
-						byte value42 = 0;
-						byte.TryParse(attrs.GetValue("tType"), out value42);
-						s_itemTemplate6.uselevel = 1;
-						s_itemTemplate6.typeT = (Item_Ttype)value42;
-						s_itemTemplate6.name = int.Parse(attrs.GetValue("name"));
-						s_itemTemplate6.sell = int.Parse(attrs.GetValue("sellMoney"));
-						s_itemTemplate6.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
-						s_itemTemplate6.description = int.Parse(attrs.GetValue("description"));
-						s_itemTemplate6.icon = attrs.GetValue("icon");
-						s_itemTemplate6.useoc = ocType.NONE;
-						s_itemTemplate6.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
-						s_itemTemplate6.objectLimit = ItemLimitType.Player;
-						s_itemTemplate6.attr = new Dictionary<pAttribute, int>();
-						XmlData.itemTemplate.Add(id, s_itemTemplate6);
+						XmlData.s_itemTemplate stone = new XmlData.s_itemTemplate();
+						stone.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
+						stone.typeS = byte.Parse(attrs.GetValue("sType"));
+						byte stoneTypeT = 0;
+						byte.TryParse(attrs.GetValue("tType"), out stoneTypeT);
+						stone.uselevel = 1;
+						stone.typeT = (Item_Ttype)stoneTypeT;
+						stone.name = int.Parse(attrs.GetValue("name"));
+						stone.sell = int.Parse(attrs.GetValue("sellMoney"));
+						stone.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						stone.description = int.Parse(attrs.GetValue("description"));
+						stone.icon = attrs.GetValue("icon");
+						stone.useoc = ocType.NONE;
+						stone.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						stone.objectLimit = ItemLimitType.Player;
+						stone.attr = new Dictionary<pAttribute, int>();
+						XmlData.itemTemplate.Add(id, stone);
 					}
 					else
 					{
 						if (name == "stone")
 						{
-							XmlData.s_itemTemplate s_itemTemplate7 = XmlData.itemTemplate[id];
-							s_itemTemplate7.nEffectId = int.Parse(attrs.GetValue("stoneLevel"));
+							XmlData.s_itemTemplate storedStone = XmlData.itemTemplate[id];
+							storedStone.nEffectId = int.Parse(attrs.GetValue("stoneLevel"));
 							// The attr dictionary is shared by reference. A second stone row with
 							// the same attribute under one item throws.
-							s_itemTemplate7.attr.Add((pAttribute)byte.Parse(attrs.GetValue("stoneAttribute")), int.Parse(attrs.GetValue("stoneValue")));
-							XmlData.itemTemplate[id] = s_itemTemplate7;
+							storedStone.attr.Add((pAttribute)byte.Parse(attrs.GetValue("stoneAttribute")), int.Parse(attrs.GetValue("stoneValue")));
+							XmlData.itemTemplate[id] = storedStone;
 						}
 					}
 					break;
@@ -988,12 +988,12 @@ namespace Mono.Xml
 					s_collectTemplate.type = (liveSKillSubType)byte.Parse(attrs.GetValue("type"));
 					s_collectTemplate.workRatio = float.Parse(attrs.GetValue("workRatio"));
 					// getItem is "id:x|id:x". Only the ids are kept.
-					string[] array32 = attrs.GetValue("getItem").Split(new char[]{'|'});
+					string[] getItems = attrs.GetValue("getItem").Split(new char[]{'|'});
 					s_collectTemplate.itemIDList = new List<int>();
-					for (int i = 0; i < array32.Length; i++)
+					for (int i = 0; i < getItems.Length; i++)
 					{
-						string[] array33 = array32[i].Split(new char[]{':'});
-						s_collectTemplate.itemIDList.Add(int.Parse(array33[0]));
+						string[] getItemParts = getItems[i].Split(new char[]{':'});
+						s_collectTemplate.itemIDList.Add(int.Parse(getItemParts[0]));
 					}
 					XmlData.collectTemplate.Add(int.Parse(attrs.GetValue("npcId")), s_collectTemplate);
 					break;
@@ -1002,26 +1002,26 @@ namespace Mono.Xml
 				{
 					if (name == "item")
 					{
-						XmlData.s_itemTemplate s_itemTemplate8 = new XmlData.s_itemTemplate();
-						s_itemTemplate8.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
-						s_itemTemplate8.typeS = byte.Parse(attrs.GetValue("sType"));
-						byte value43 = 0;
-						byte.TryParse(attrs.GetValue("tType"), out value43);
-						s_itemTemplate8.typeT = (Item_Ttype)value43;
-						s_itemTemplate8.name = int.Parse(attrs.GetValue("name"));
-						s_itemTemplate8.sell = int.Parse(attrs.GetValue("sellMoney"));
-						s_itemTemplate8.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
-						s_itemTemplate8.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
-						s_itemTemplate8.description = int.Parse(attrs.GetValue("description"));
-						s_itemTemplate8.icon = attrs.GetValue("icon");
+						XmlData.s_itemTemplate material = new XmlData.s_itemTemplate();
+						material.typeB = (Item_Btype)byte.Parse(attrs.GetValue("bType"));
+						material.typeS = byte.Parse(attrs.GetValue("sType"));
+						byte materialTypeT = 0;
+						byte.TryParse(attrs.GetValue("tType"), out materialTypeT);
+						material.typeT = (Item_Ttype)materialTypeT;
+						material.name = int.Parse(attrs.GetValue("name"));
+						material.sell = int.Parse(attrs.GetValue("sellMoney"));
+						material.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						material.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						material.description = int.Parse(attrs.GetValue("description"));
+						material.icon = attrs.GetValue("icon");
 						// maxAccumulationNum is read twice and gives the same value both times.
-						s_itemTemplate8.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
-						s_itemTemplate8.uselevel = 1;
+						material.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						material.uselevel = 1;
 						// Materials keep their value attribute in nEffectId. It becomes 0 when
 						// absent.
-						int.TryParse(attrs.GetValue("value"), out s_itemTemplate8.nEffectId);
+						int.TryParse(attrs.GetValue("value"), out material.nEffectId);
 						// This branch does not set id. Nested rows for materials are not handled.
-						XmlData.itemTemplate.Add(int.Parse(attrs.GetValue("id")), s_itemTemplate8);
+						XmlData.itemTemplate.Add(int.Parse(attrs.GetValue("id")), material);
 					}
 					break;
 				}
@@ -1069,21 +1069,21 @@ namespace Mono.Xml
 						s_productionItemTemp.gold = int.Parse(attrs.GetValue("gold"));
 						// outItemQuality is "key:b,b;key:b,b", for example "1:10,20;2:5" gives
 						// {1:[10,20], 2:[5]}. A repeated key throws.
-						string value44 = attrs.GetValue("outItemQuality");
-						if (value44 != null)
+						string outItemQuality = attrs.GetValue("outItemQuality");
+						if (outItemQuality != null)
 						{
-							string[] array34 = value44.Split(new char[]{';'});
-							for (int i = 0; i < array34.Length; i++)
+							string[] qualityEntries = outItemQuality.Split(new char[]{';'});
+							for (int i = 0; i < qualityEntries.Length; i++)
 							{
-								string[] array35 = array34[i].Split(new char[]{':'});
-								int item18 = int.Parse(array35[0]);
-								string[] array36 = array35[1].Split(new char[]{','});
-								List<byte> list4 = new List<byte>();
-								for (int j = 0; j < array36.Length; j++)
+								string[] qualityParts = qualityEntries[i].Split(new char[]{':'});
+								int qualityKey = int.Parse(qualityParts[0]);
+								string[] qualityValueParts = qualityParts[1].Split(new char[]{','});
+								List<byte> qualityValues = new List<byte>();
+								for (int j = 0; j < qualityValueParts.Length; j++)
 								{
-									list4.Add(byte.Parse(array36[j]));
+									qualityValues.Add(byte.Parse(qualityValueParts[j]));
 								}
-								s_productionItemTemp.up.Add(item18, list4);
+								s_productionItemTemp.up.Add(qualityKey, qualityValues);
 							}
 						}
 						XmlData.productionItemTemp.Add(id, s_productionItemTemp);
@@ -1102,13 +1102,13 @@ namespace Mono.Xml
 				}
 				case "equipmentQualitys":
 				{
-					Quality key4 = (Quality)byte.Parse(attrs.GetValue("equipmentQuality"));
-					XmlData.s_equipmentQuality item19 = new XmlData.s_equipmentQuality
+					Quality equipQuality = (Quality)byte.Parse(attrs.GetValue("equipmentQuality"));
+					XmlData.s_equipmentQuality qualityFix = new XmlData.s_equipmentQuality
 					{
 						basic = float.Parse(attrs.GetValue("baseAttFix")),
 						durable = float.Parse(attrs.GetValue("durableFix"))
 					};
-					XmlData.equipmentQuality.Add(key4, item19);
+					XmlData.equipmentQuality.Add(equipQuality, qualityFix);
 					break;
 				}
 				case "cycleQuestTemplate":
@@ -1124,83 +1124,83 @@ namespace Mono.Xml
 					s_cycleQuestTemplate.DailyLimit = int.Parse(attrs.GetValue("loopCount"));
 					// StartDate is required. When the UIDataShare helper returns null, indexing it throws,
 					// unlike the other date fields, which fall back to DateTime.MinValue.
-					List<int> list5 = UIDataShare.DateToInt(attrs.GetValue("StartDate"));
-					s_cycleQuestTemplate.StartDate = new DateTime(list5[0], list5[1], list5[2]);
-					list5 = UIDataShare.DateToInt(attrs.GetValue("EndDate"));
-					if (list5 != null)
+					List<int> dateTimeParts = UIDataShare.DateToInt(attrs.GetValue("StartDate"));
+					s_cycleQuestTemplate.StartDate = new DateTime(dateTimeParts[0], dateTimeParts[1], dateTimeParts[2]);
+					dateTimeParts = UIDataShare.DateToInt(attrs.GetValue("EndDate"));
+					if (dateTimeParts != null)
 					{
-						s_cycleQuestTemplate.EndDate = new DateTime(list5[0], list5[1], list5[2]);
+						s_cycleQuestTemplate.EndDate = new DateTime(dateTimeParts[0], dateTimeParts[1], dateTimeParts[2]);
 					}
 					else
 					{
 						s_cycleQuestTemplate.EndDate = DateTime.MinValue;
 					}
-					list5 = UIDataShare.TimeToInt(attrs.GetValue("StartTime1"));
-					if (list5 != null)
+					dateTimeParts = UIDataShare.TimeToInt(attrs.GetValue("StartTime1"));
+					if (dateTimeParts != null)
 					{
 						// Times keep only hour, minute and second, on date 1/1/1. MinValue means
 						// the slot is not used.
-						s_cycleQuestTemplate.StartTime1 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+						s_cycleQuestTemplate.StartTime1 = new DateTime(1, 1, 1, dateTimeParts[0], dateTimeParts[1], dateTimeParts[2]);
 					}
 					else
 					{
 						s_cycleQuestTemplate.StartTime1 = DateTime.MinValue;
 					}
-					list5 = UIDataShare.TimeToInt(attrs.GetValue("EndTime1"));
-					if (list5 != null)
+					dateTimeParts = UIDataShare.TimeToInt(attrs.GetValue("EndTime1"));
+					if (dateTimeParts != null)
 					{
-						s_cycleQuestTemplate.EndTime1 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+						s_cycleQuestTemplate.EndTime1 = new DateTime(1, 1, 1, dateTimeParts[0], dateTimeParts[1], dateTimeParts[2]);
 					}
 					else
 					{
 						s_cycleQuestTemplate.EndTime1 = DateTime.MinValue;
 					}
-					list5 = UIDataShare.TimeToInt(attrs.GetValue("StartTime2"));
-					if (list5 != null)
+					dateTimeParts = UIDataShare.TimeToInt(attrs.GetValue("StartTime2"));
+					if (dateTimeParts != null)
 					{
-						s_cycleQuestTemplate.StartTime2 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+						s_cycleQuestTemplate.StartTime2 = new DateTime(1, 1, 1, dateTimeParts[0], dateTimeParts[1], dateTimeParts[2]);
 					}
 					else
 					{
 						s_cycleQuestTemplate.StartTime2 = DateTime.MinValue;
 					}
-					list5 = UIDataShare.TimeToInt(attrs.GetValue("EndTime2"));
-					if (list5 != null)
+					dateTimeParts = UIDataShare.TimeToInt(attrs.GetValue("EndTime2"));
+					if (dateTimeParts != null)
 					{
-						s_cycleQuestTemplate.EndTime2 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+						s_cycleQuestTemplate.EndTime2 = new DateTime(1, 1, 1, dateTimeParts[0], dateTimeParts[1], dateTimeParts[2]);
 					}
 					else
 					{
 						s_cycleQuestTemplate.EndTime2 = DateTime.MinValue;
 					}
-					list5 = UIDataShare.TimeToInt(attrs.GetValue("StartTime3"));
-					if (list5 != null)
+					dateTimeParts = UIDataShare.TimeToInt(attrs.GetValue("StartTime3"));
+					if (dateTimeParts != null)
 					{
-						s_cycleQuestTemplate.StartTime3 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+						s_cycleQuestTemplate.StartTime3 = new DateTime(1, 1, 1, dateTimeParts[0], dateTimeParts[1], dateTimeParts[2]);
 					}
 					else
 					{
 						s_cycleQuestTemplate.StartTime3 = DateTime.MinValue;
 					}
-					list5 = UIDataShare.TimeToInt(attrs.GetValue("EndTime3"));
-					if (list5 != null)
+					dateTimeParts = UIDataShare.TimeToInt(attrs.GetValue("EndTime3"));
+					if (dateTimeParts != null)
 					{
-						s_cycleQuestTemplate.EndTime3 = new DateTime(1, 1, 1, list5[0], list5[1], list5[2]);
+						s_cycleQuestTemplate.EndTime3 = new DateTime(1, 1, 1, dateTimeParts[0], dateTimeParts[1], dateTimeParts[2]);
 					}
 					else
 					{
 						s_cycleQuestTemplate.EndTime3 = DateTime.MinValue;
 					}
-					string value45 = attrs.GetValue("RewardItem");
+					string cycleRewardItem = attrs.GetValue("RewardItem");
 					// An empty RewardItem is treated the same as a missing one, and the list stays
 					// null.
-					if (value45 != null && !value45.Equals(string.Empty))
+					if (cycleRewardItem != null && !cycleRewardItem.Equals(string.Empty))
 					{
-						string[] array37 = value45.Split(new char[]{'|'});
+						string[] cycleRewardIds = cycleRewardItem.Split(new char[]{'|'});
 						s_cycleQuestTemplate.RewardItem = new List<int>();
-						for (int i = 0; i < array37.Length; i++)
+						for (int i = 0; i < cycleRewardIds.Length; i++)
 						{
-							s_cycleQuestTemplate.RewardItem.Add(int.Parse(array37[i]));
+							s_cycleQuestTemplate.RewardItem.Add(int.Parse(cycleRewardIds[i]));
 						}
 					}
 					// When a cycle quest id appears again, the first row is kept.
@@ -1214,19 +1214,19 @@ namespace Mono.Xml
 				{
 					id = int.Parse(attrs.GetValue("id"));
 					// The attribute name is spelled baseArawd.
-					int item20 = int.Parse(attrs.GetValue("baseArawd"));
+					int baseAward = int.Parse(attrs.GetValue("baseArawd"));
 					if (XmlData.questBaseAward.ContainsKey(id))
 					{
-						XmlData.questBaseAward[id].Add(item20);
+						XmlData.questBaseAward[id].Add(baseAward);
 					}
 					else
 					{
-						List<int> list6 = new List<int>();
+						List<int> baseAwards = new List<int>();
 						// Index 0 is padding, so the first award for a quest sits at index 1. For
 						// example, rows 50 and 80 for one id give [0, 50, 80].
-						list6.Add(0);
-						list6.Add(item20);
-						XmlData.questBaseAward.Add(id, list6);
+						baseAwards.Add(0);
+						baseAwards.Add(baseAward);
+						XmlData.questBaseAward.Add(id, baseAwards);
 					}
 					break;
 				}
@@ -1248,16 +1248,16 @@ namespace Mono.Xml
 				}
 				case "sensitiveWords":
 				{
-					string value46 = attrs.GetValue("word");
+					string word = attrs.GetValue("word");
 					// Words that contain '+' go to a separate list. All other words go into the
 					// plain list.
-					if (value46.IndexOf('+') == -1)
+					if (word.IndexOf('+') == -1)
 					{
-						XmlData.SensitiveWords.Add(value46);
+						XmlData.SensitiveWords.Add(word);
 					}
 					else
 					{
-						XmlData.SomeSensitiveWords.Add(value46);
+						XmlData.SomeSensitiveWords.Add(word);
 					}
 					break;
 				}
@@ -1291,7 +1291,7 @@ namespace Mono.Xml
 				}
 				case "propertiesRewardTemplates":
 				{
-					strengthenRewardType key5 = (strengthenRewardType)byte.Parse(attrs.GetValue("rewardTemplate"));
+					strengthenRewardType rewardKind = (strengthenRewardType)byte.Parse(attrs.GetValue("rewardTemplate"));
 					XmlData.s_propertiesRewardTemplates_Basic s_propertiesRewardTemplates_Basic = new XmlData.s_propertiesRewardTemplates_Basic();
 					s_propertiesRewardTemplates_Basic.rewardProperties = new List<pAttribute>();
 					s_propertiesRewardTemplates_Basic.rewardValues = new List<int>();
@@ -1302,19 +1302,19 @@ namespace Mono.Xml
 						s_propertiesRewardTemplates_Basic.rewardProperties.Add((pAttribute)byte.Parse(attrs.GetValue("rewardProperties" + i)));
 						s_propertiesRewardTemplates_Basic.rewardValues.Add(int.Parse(attrs.GetValue("rewardValue" + i)));
 					}
-					if (XmlData.propertiesRewardTemplates.ContainsKey(key5))
+					if (XmlData.propertiesRewardTemplates.ContainsKey(rewardKind))
 					{
-						XmlData.s_propertiesRewardTemplates s_propertiesRewardTemplates = XmlData.propertiesRewardTemplates[key5];
+						XmlData.s_propertiesRewardTemplates storedRewards = XmlData.propertiesRewardTemplates[rewardKind];
 						// Grouped by reward type and then keyed by rewardterms. A repeated term
 						// within a type throws.
-						s_propertiesRewardTemplates.condition.Add(int.Parse(attrs.GetValue("rewardterms")), s_propertiesRewardTemplates_Basic);
+						storedRewards.condition.Add(int.Parse(attrs.GetValue("rewardterms")), s_propertiesRewardTemplates_Basic);
 					}
 					else
 					{
-						XmlData.s_propertiesRewardTemplates s_propertiesRewardTemplates2 = new XmlData.s_propertiesRewardTemplates();
-						s_propertiesRewardTemplates2.condition = new Dictionary<int, XmlData.s_propertiesRewardTemplates_Basic>();
-						s_propertiesRewardTemplates2.condition.Add(int.Parse(attrs.GetValue("rewardterms")), s_propertiesRewardTemplates_Basic);
-						XmlData.propertiesRewardTemplates.Add(key5, s_propertiesRewardTemplates2);
+						XmlData.s_propertiesRewardTemplates newRewards = new XmlData.s_propertiesRewardTemplates();
+						newRewards.condition = new Dictionary<int, XmlData.s_propertiesRewardTemplates_Basic>();
+						newRewards.condition.Add(int.Parse(attrs.GetValue("rewardterms")), s_propertiesRewardTemplates_Basic);
+						XmlData.propertiesRewardTemplates.Add(rewardKind, newRewards);
 					}
 					break;
 				}
@@ -1328,26 +1328,26 @@ namespace Mono.Xml
 					s_Award.bindMoney = int.Parse(attrs.GetValue("money"));
 					s_Award.itemId = new List<int>();
 					s_Award.itemNum = new List<int>();
-					string[] array38 = attrs.GetValue("itemId").Split(new char[]{'|'});
-					for (int i = 0; i < array38.Length; i++)
+					string[] awardItemIds = attrs.GetValue("itemId").Split(new char[]{'|'});
+					for (int i = 0; i < awardItemIds.Length; i++)
 					{
 						// Ids of 0 or less are skipped.
-						int num = int.Parse(array38[i]);
-						if (num > 0)
+						int awardItemId = int.Parse(awardItemIds[i]);
+						if (awardItemId > 0)
 						{
-							s_Award.itemId.Add(num);
+							s_Award.itemId.Add(awardItemId);
 						}
 					}
-					string[] array39 = attrs.GetValue("itemNum").Split(new char[]{'|'});
-					for (int num2 = 0; num2 < array39.Length; num2++)
+					string[] awardItemNums = attrs.GetValue("itemNum").Split(new char[]{'|'});
+					for (int index = 0; index < awardItemNums.Length; index++)
 					{
 						// Counts are filtered by the id at the same index, so itemNum lines up
 						// with itemId after skipping. This needs itemNum to have no more entries
 						// than itemId.
-						int num3 = int.Parse(array38[num2]);
-						if (num3 > 0)
+						int matchingItemId = int.Parse(awardItemIds[index]);
+						if (matchingItemId > 0)
 						{
-							s_Award.itemNum.Add(int.Parse(array39[num2]));
+							s_Award.itemNum.Add(int.Parse(awardItemNums[index]));
 						}
 					}
 					if (ps == "onlineAward")
