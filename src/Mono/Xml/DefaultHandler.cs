@@ -1404,19 +1404,19 @@ namespace Mono.Xml
 						// it fill that grid's costs by order.
 						if (XmlData.petGridOpen.ContainsKey((OpenGridType)id))
 						{
-							XmlData.s_petGridOpen s_petGridOpen = XmlData.petGridOpen[(OpenGridType)id];
-							XmlData.s_petGridOpen_Basic s_petGridOpen_Basic = new XmlData.s_petGridOpen_Basic();
-							s_petGridOpen_Basic.status = byte.Parse(attrs.GetValue("status"));
-							s_petGridOpen.gridIndex.Add(s_petGridOpen_Basic);
+							XmlData.s_petGridOpen storedGridOpen = XmlData.petGridOpen[(OpenGridType)id];
+							XmlData.s_petGridOpen_Basic grid = new XmlData.s_petGridOpen_Basic();
+							grid.status = byte.Parse(attrs.GetValue("status"));
+							storedGridOpen.gridIndex.Add(grid);
 						}
 						else
 						{
-							XmlData.s_petGridOpen s_petGridOpen2 = new XmlData.s_petGridOpen();
-							s_petGridOpen2.gridIndex = new List<XmlData.s_petGridOpen_Basic>();
-							XmlData.s_petGridOpen_Basic s_petGridOpen_Basic2 = new XmlData.s_petGridOpen_Basic();
-							s_petGridOpen_Basic2.status = byte.Parse(attrs.GetValue("status"));
-							s_petGridOpen2.gridIndex.Add(s_petGridOpen_Basic2);
-							XmlData.petGridOpen.Add((OpenGridType)id, s_petGridOpen2);
+							XmlData.s_petGridOpen newGridOpen = new XmlData.s_petGridOpen();
+							newGridOpen.gridIndex = new List<XmlData.s_petGridOpen_Basic>();
+							XmlData.s_petGridOpen_Basic firstGrid = new XmlData.s_petGridOpen_Basic();
+							firstGrid.status = byte.Parse(attrs.GetValue("status"));
+							newGridOpen.gridIndex.Add(firstGrid);
+							XmlData.petGridOpen.Add((OpenGridType)id, newGridOpen);
 						}
 					}
 					else
@@ -1427,25 +1427,25 @@ namespace Mono.Xml
 							// The grid entry is copied out, changed and written back. That is
 							// needed when the basic type is a struct. An order other than 1, 2 or
 							// 3 changes nothing.
-							XmlData.s_petGridOpen_Basic s_petGridOpen_Basic3 = gridIndex[gridIndex.Count - 1];
+							XmlData.s_petGridOpen_Basic lastGrid = gridIndex[gridIndex.Count - 1];
 							byte order = byte.Parse(attrs.GetValue("order"));
 							if (order == 1)
 							{
-								s_petGridOpen_Basic3.level_one = byte.Parse(attrs.GetValue("level"));
-								s_petGridOpen_Basic3.gold_one = int.Parse(attrs.GetValue("gold"));
+								lastGrid.level_one = byte.Parse(attrs.GetValue("level"));
+								lastGrid.gold_one = int.Parse(attrs.GetValue("gold"));
 							}
 							else if (order == 2)
 							{
-								s_petGridOpen_Basic3.level_two = byte.Parse(attrs.GetValue("level"));
-								s_petGridOpen_Basic3.money_two = int.Parse(attrs.GetValue("money"));
+								lastGrid.level_two = byte.Parse(attrs.GetValue("level"));
+								lastGrid.money_two = int.Parse(attrs.GetValue("money"));
 							}
 							else if (order == 3)
 							{
-								s_petGridOpen_Basic3.level_three = byte.Parse(attrs.GetValue("level"));
-								s_petGridOpen_Basic3.item_three = int.Parse(attrs.GetValue("itemId"));
-								s_petGridOpen_Basic3.itemNum_three = byte.Parse(attrs.GetValue("itemNum"));
+								lastGrid.level_three = byte.Parse(attrs.GetValue("level"));
+								lastGrid.item_three = int.Parse(attrs.GetValue("itemId"));
+								lastGrid.itemNum_three = byte.Parse(attrs.GetValue("itemNum"));
 							}
-							gridIndex[gridIndex.Count - 1] = s_petGridOpen_Basic3;
+							gridIndex[gridIndex.Count - 1] = lastGrid;
 						}
 					}
 					break;
@@ -1485,25 +1485,25 @@ namespace Mono.Xml
 				}
 				case "teamKey":
 				{
-					int item21 = int.Parse(attrs.GetValue("type"));
-					int item22 = int.Parse(attrs.GetValue("index"));
+					int teamType = int.Parse(attrs.GetValue("type"));
+					int teamIndex = int.Parse(attrs.GetValue("index"));
 					bool found = false;
 					// A list of pairs rather than a dictionary, so types keep the order they first
 					// appear in. Each type collects its index values in file order.
 					for (int i = 0; i < XmlData.teamKey.Count; i++)
 					{
-						if (XmlData.teamKey[i].Key == item21)
+						if (XmlData.teamKey[i].Key == teamType)
 						{
 							found = true;
-							XmlData.teamKey[i].Value.Add(item22);
+							XmlData.teamKey[i].Value.Add(teamIndex);
 							break;
 						}
 					}
 					if (!found)
 					{
-						List<int> list7 = new List<int>();
-						list7.Add(item22);
-						XmlData.teamKey.Add(new KeyValuePair<int, List<int>>(item21, list7));
+						List<int> teamIndexes = new List<int>();
+						teamIndexes.Add(teamIndex);
+						XmlData.teamKey.Add(new KeyValuePair<int, List<int>>(teamType, teamIndexes));
 					}
 					break;
 				}
@@ -1535,7 +1535,7 @@ namespace Mono.Xml
 				}
 				case "rankAddQua":
 				{
-					XmlData.s_rankAddQua item23 = new XmlData.s_rankAddQua
+					XmlData.s_rankAddQua rankQua = new XmlData.s_rankAddQua
 					{
 						lvlimit = int.Parse(attrs.GetValue("lvlimit")),
 						attr = float.Parse(attrs.GetValue("attribute")),
@@ -1544,7 +1544,7 @@ namespace Mono.Xml
 						itemNum = int.Parse(attrs.GetValue("num")),
 						costGold = int.Parse(attrs.GetValue("costValue"))
 					};
-					XmlData.rankAddQua.Add(byte.Parse(attrs.GetValue("rankLv")), item23);
+					XmlData.rankAddQua.Add(byte.Parse(attrs.GetValue("rankLv")), rankQua);
 					break;
 				}
 				case "refreshQuality":
@@ -1565,15 +1565,15 @@ namespace Mono.Xml
 					s_honestRoadTemplate.limit.Add((limitType)((byte)int.Parse(attrs.GetValue("limitType"))), int.Parse(attrs.GetValue("limitValue")));
 					s_honestRoadTemplate.mapId = int.Parse(attrs.GetValue("mapId"));
 					s_honestRoadTemplate.reward = new List<int>();
-					string value47 = attrs.GetValue("tips");
+					string tips = attrs.GetValue("tips");
 					// tips is read as reward ids only when it contains a comma. A single id with
 					// no comma gives an empty list.
-					if (value47 != null && value47.Contains(","))
+					if (tips != null && tips.Contains(","))
 					{
-						string[] array40 = value47.Split(new char[]{','});
-						for (int i = 0; i < array40.Length; i++)
+						string[] honestRewardIds = tips.Split(new char[]{','});
+						for (int i = 0; i < honestRewardIds.Length; i++)
 						{
-							s_honestRoadTemplate.reward.Add(int.Parse(array40[i]));
+							s_honestRoadTemplate.reward.Add(int.Parse(honestRewardIds[i]));
 						}
 					}
 					// A repeated floor id is logged and skipped instead of throwing.
@@ -1630,7 +1630,7 @@ namespace Mono.Xml
 				case "monsterBinTemplate":
 				{
 					id = int.Parse(attrs.GetValue("monType"));
-					int item24 = int.Parse(attrs.GetValue("level"));
+					int monsterLevel = int.Parse(attrs.GetValue("level"));
 					XmlData.s_monsterBinTemplate_Basic s_monsterBinTemplate_Basic = new XmlData.s_monsterBinTemplate_Basic();
 					s_monsterBinTemplate_Basic.hp = int.Parse(attrs.GetValue("maxHP"));
 					s_monsterBinTemplate_Basic.mp = int.Parse(attrs.GetValue("maxMp"));
@@ -1642,19 +1642,19 @@ namespace Mono.Xml
 					s_monsterBinTemplate_Basic.speed = int.Parse(attrs.GetValue("speed"));
 					if (XmlData.monsterBinTemplate.ContainsKey(id))
 					{
-						XmlData.s_monsterBinTemplate s_monsterBinTemplate = XmlData.monsterBinTemplate[id];
+						XmlData.s_monsterBinTemplate storedMonsterBin = XmlData.monsterBinTemplate[id];
 						// When a monType and level pair appears again, the first row is kept.
-						if (!s_monsterBinTemplate.level.ContainsKey(item24))
+						if (!storedMonsterBin.level.ContainsKey(monsterLevel))
 						{
-							s_monsterBinTemplate.level.Add(item24, s_monsterBinTemplate_Basic);
+							storedMonsterBin.level.Add(monsterLevel, s_monsterBinTemplate_Basic);
 						}
 					}
 					else
 					{
-						XmlData.s_monsterBinTemplate s_monsterBinTemplate2 = new XmlData.s_monsterBinTemplate();
-						s_monsterBinTemplate2.level = new Dictionary<int, XmlData.s_monsterBinTemplate_Basic>();
-						s_monsterBinTemplate2.level.Add(item24, s_monsterBinTemplate_Basic);
-						XmlData.monsterBinTemplate.Add(id, s_monsterBinTemplate2);
+						XmlData.s_monsterBinTemplate newMonsterBin = new XmlData.s_monsterBinTemplate();
+						newMonsterBin.level = new Dictionary<int, XmlData.s_monsterBinTemplate_Basic>();
+						newMonsterBin.level.Add(monsterLevel, s_monsterBinTemplate_Basic);
+						XmlData.monsterBinTemplate.Add(id, newMonsterBin);
 					}
 					break;
 				}
@@ -1696,13 +1696,13 @@ namespace Mono.Xml
 				}
 				case "functionOpen":
 				{
-					XmlData.s_funtionOpen item25 = new XmlData.s_funtionOpen
+					XmlData.s_funtionOpen functionOpen = new XmlData.s_funtionOpen
 					{
 						conditionType = int.Parse(attrs.GetValue("conditionType")),
 						conditionValue = int.Parse(attrs.GetValue("conditionValue")),
 						Relevance = int.Parse(attrs.GetValue("Relevance"))
 					};
-					XmlData.functionOpen.Add(int.Parse(attrs.GetValue("functionType")), item25);
+					XmlData.functionOpen.Add(int.Parse(attrs.GetValue("functionType")), functionOpen);
 					break;
 				}
 				case "materialCollectTemplate":
@@ -1719,20 +1719,20 @@ namespace Mono.Xml
 				{
 					if (name == "moneyTree")
 					{
-						XmlData.s_moneyTreeTemplate s_moneyTreeTemplate = new XmlData.s_moneyTreeTemplate();
-						s_moneyTreeTemplate.icon = attrs.GetValue("icon");
-						s_moneyTreeTemplate.info = int.Parse(attrs.GetValue("tips"));
+						XmlData.s_moneyTreeTemplate moneyTree = new XmlData.s_moneyTreeTemplate();
+						moneyTree.icon = attrs.GetValue("icon");
+						moneyTree.info = int.Parse(attrs.GetValue("tips"));
 						id = int.Parse(attrs.GetValue("id"));
-						XmlData.moneyTreeTemplate.Add(id, s_moneyTreeTemplate);
+						XmlData.moneyTreeTemplate.Add(id, moneyTree);
 					}
 					else
 					{
 						if (name == "cost")
 						{
-							XmlData.s_moneyTreeTemplate s_moneyTreeTemplate2 = XmlData.moneyTreeTemplate[id];
-							s_moneyTreeTemplate2.costType = (MoneyType)((byte)int.Parse(attrs.GetValue("costType")));
-							s_moneyTreeTemplate2.costValue = int.Parse(attrs.GetValue("costValue"));
-							XmlData.moneyTreeTemplate[id] = s_moneyTreeTemplate2;
+							XmlData.s_moneyTreeTemplate storedMoneyTree = XmlData.moneyTreeTemplate[id];
+							storedMoneyTree.costType = (MoneyType)((byte)int.Parse(attrs.GetValue("costType")));
+							storedMoneyTree.costValue = int.Parse(attrs.GetValue("costValue"));
+							XmlData.moneyTreeTemplate[id] = storedMoneyTree;
 						}
 					}
 					break;
@@ -1751,7 +1751,7 @@ namespace Mono.Xml
 				}
 				case "trusteeshipbasis":
 				{
-					XmlData.s_hangBasic item26 = new XmlData.s_hangBasic
+					XmlData.s_hangBasic hangBasic = new XmlData.s_hangBasic
 					{
 						exp = int.Parse(attrs.GetValue("exp")),
 						maxtime = int.Parse(attrs.GetValue("maxtime")),
@@ -1759,57 +1759,57 @@ namespace Mono.Xml
 						doubleitem = int.Parse(attrs.GetValue("doubleitem")),
 						fiveitemMaxCount = int.Parse(attrs.GetValue("quintupleitem"))
 					};
-					XmlData.hangBasic.Add(int.Parse(attrs.GetValue("id")), item26);
+					XmlData.hangBasic.Add(int.Parse(attrs.GetValue("id")), hangBasic);
 					break;
 				}
 				case "award":
 				{
-					XmlData.s_hangAward item27 = new XmlData.s_hangAward
+					XmlData.s_hangAward hangAward = new XmlData.s_hangAward
 					{
 						leveldown = int.Parse(attrs.GetValue("leveldown")),
 						levelup = int.Parse(attrs.GetValue("levelup")),
 						itemid = int.Parse(attrs.GetValue("timeid"))
 					};
-					XmlData.hangAward.Add(int.Parse(attrs.GetValue("id")), item27);
+					XmlData.hangAward.Add(int.Parse(attrs.GetValue("id")), hangAward);
 					break;
 				}
 				case "transmit":
 				{
-					XmlData.s_hangMap item28 = new XmlData.s_hangMap
+					XmlData.s_hangMap hangMap = new XmlData.s_hangMap
 					{
 						leveldown = int.Parse(attrs.GetValue("leveldown")),
 						levelup = int.Parse(attrs.GetValue("levelup")),
 						mapid = attrs.GetValue("mapid"),
 						underid = attrs.GetValue("undergroundid")
 					};
-					XmlData.hangMap.Add(int.Parse(attrs.GetValue("id")), item28);
+					XmlData.hangMap.Add(int.Parse(attrs.GetValue("id")), hangMap);
 					break;
 				}
 				case "petBattleTemplate":
 				{
-					byte item29 = byte.Parse(attrs.GetValue("gridIndex"));
-					byte item30 = byte.Parse(attrs.GetValue("startOpenLevel"));
-					byte b2 = byte.Parse(attrs.GetValue("gridType"));
+					byte battleGridIndex = byte.Parse(attrs.GetValue("gridIndex"));
+					byte startOpenLevel = byte.Parse(attrs.GetValue("startOpenLevel"));
+					byte battleGridType = byte.Parse(attrs.GetValue("gridType"));
 					// gridType, then gridIndex, gives the open level. When a pair appears again,
 					// the later row overwrites the earlier one.
-					if (XmlData.petBattleTemplate.ContainsKey(b2))
+					if (XmlData.petBattleTemplate.ContainsKey(battleGridType))
 					{
-						XmlData.s_petBattleTemplate s_petBattleTemplate = XmlData.petBattleTemplate[b2];
-						if (s_petBattleTemplate.open.ContainsKey(item29))
+						XmlData.s_petBattleTemplate storedPetBattle = XmlData.petBattleTemplate[battleGridType];
+						if (storedPetBattle.open.ContainsKey(battleGridIndex))
 						{
-							s_petBattleTemplate.open[item29] = item30;
+							storedPetBattle.open[battleGridIndex] = startOpenLevel;
 						}
 						else
 						{
-							s_petBattleTemplate.open.Add(item29, item30);
+							storedPetBattle.open.Add(battleGridIndex, startOpenLevel);
 						}
 					}
 					else
 					{
-						XmlData.s_petBattleTemplate s_petBattleTemplate2 = new XmlData.s_petBattleTemplate();
-						s_petBattleTemplate2.open = new Dictionary<byte, byte>();
-						s_petBattleTemplate2.open.Add(item29, item30);
-						XmlData.petBattleTemplate.Add(b2, s_petBattleTemplate2);
+						XmlData.s_petBattleTemplate newPetBattle = new XmlData.s_petBattleTemplate();
+						newPetBattle.open = new Dictionary<byte, byte>();
+						newPetBattle.open.Add(battleGridIndex, startOpenLevel);
+						XmlData.petBattleTemplate.Add(battleGridType, newPetBattle);
 					}
 					break;
 				}
@@ -1817,43 +1817,43 @@ namespace Mono.Xml
 				{
 					if (name == "quest")
 					{
-						XmlData.s_targetTemplate s_targetTemplate = new XmlData.s_targetTemplate();
-						s_targetTemplate.name = int.Parse(attrs.GetValue("name"));
-						s_targetTemplate.about = int.Parse(attrs.GetValue("about"));
-						s_targetTemplate.icon = attrs.GetValue("icon");
+						XmlData.s_targetTemplate newTarget = new XmlData.s_targetTemplate();
+						newTarget.name = int.Parse(attrs.GetValue("name"));
+						newTarget.about = int.Parse(attrs.GetValue("about"));
+						newTarget.icon = attrs.GetValue("icon");
 						id = int.Parse(attrs.GetValue("id"));
-						XmlData.targetTemplate.Add(id, s_targetTemplate);
+						XmlData.targetTemplate.Add(id, newTarget);
 					}
 					else
 					{
 						if (name == "target")
 						{
-							XmlData.s_targetTemplate s_targetTemplate2 = XmlData.targetTemplate[id];
-							s_targetTemplate2.targetCount = short.Parse(attrs.GetValue("targetCount"));
-							XmlData.targetTemplate[id] = s_targetTemplate2;
+							XmlData.s_targetTemplate storedTarget = XmlData.targetTemplate[id];
+							storedTarget.targetCount = short.Parse(attrs.GetValue("targetCount"));
+							XmlData.targetTemplate[id] = storedTarget;
 						}
 						else
 						{
 							if (name == "rewardItem")
 							{
-								XmlData.s_targetTemplate s_targetTemplate3 = XmlData.targetTemplate[id];
-								s_targetTemplate3.rewardItemCount = new List<int>();
-								s_targetTemplate3.rewardItemId = new List<int>();
+								XmlData.s_targetTemplate rewardTarget = XmlData.targetTemplate[id];
+								rewardTarget.rewardItemCount = new List<int>();
+								rewardTarget.rewardItemId = new List<int>();
 								// rewardItemId and rewardItemCount are parsed as separate lists.
 								// Their lengths are not checked against each other.
-								string[] array41 = attrs.GetValue("rewardItemId").Split(new char[]{','});
-								for (int i = 0; i < array41.Length; i++)
+								string[] targetRewardValues = attrs.GetValue("rewardItemId").Split(new char[]{','});
+								for (int i = 0; i < targetRewardValues.Length; i++)
 								{
-									int item31 = int.Parse(array41[i]);
-									s_targetTemplate3.rewardItemId.Add(item31);
+									int targetRewardId = int.Parse(targetRewardValues[i]);
+									rewardTarget.rewardItemId.Add(targetRewardId);
 								}
-								array41 = attrs.GetValue("rewardItemCount").Split(new char[]{','});
-								for (int i = 0; i < array41.Length; i++)
+								targetRewardValues = attrs.GetValue("rewardItemCount").Split(new char[]{','});
+								for (int i = 0; i < targetRewardValues.Length; i++)
 								{
-									int item32 = int.Parse(array41[i]);
-									s_targetTemplate3.rewardItemCount.Add(item32);
+									int targetRewardCount = int.Parse(targetRewardValues[i]);
+									rewardTarget.rewardItemCount.Add(targetRewardCount);
 								}
-								XmlData.targetTemplate[id] = s_targetTemplate3;
+								XmlData.targetTemplate[id] = rewardTarget;
 							}
 						}
 					}
@@ -1870,24 +1870,24 @@ namespace Mono.Xml
 				}
 				case "arenagrid":
 				{
-					XmlData.s_arenagrid item33 = new XmlData.s_arenagrid
+					XmlData.s_arenagrid arenaGrid = new XmlData.s_arenagrid
 					{
 						rankUp = int.Parse(attrs.GetValue("rankingup")),
 						rankDown = int.Parse(attrs.GetValue("rankingdown")),
 						title = int.Parse(attrs.GetValue("title"))
 					};
-					XmlData.arenagrid.Add(item33);
+					XmlData.arenagrid.Add(arenaGrid);
 					break;
 				}
 				case "arenas":
 				{
-					XmlData.s_arenas item34 = new XmlData.s_arenas
+					XmlData.s_arenas arenaStage = new XmlData.s_arenas
 					{
 						rankDown = int.Parse(attrs.GetValue("rankingStageFloor")),
 						rankUp = int.Parse(attrs.GetValue("rankingStageUpper")),
 						award = int.Parse(attrs.GetValue("honorAward"))
 					};
-					XmlData.arenas.Add(item34);
+					XmlData.arenas.Add(arenaStage);
 					break;
 				}
 				case "arenacoefficient":
@@ -1915,7 +1915,7 @@ namespace Mono.Xml
 					// When a box type id appears again, the first row is kept.
 					if (!XmlData.parzeDrawTemplateDic.ContainsKey(int.Parse(attrs.GetValue("boxTypeId"))))
 					{
-						XmlData.s_parzeDrawTemplate item35 = new XmlData.s_parzeDrawTemplate
+						XmlData.s_parzeDrawTemplate chest = new XmlData.s_parzeDrawTemplate
 						{
 							iBoxTypeId = int.Parse(attrs.GetValue("boxTypeId")),
 							iBoxStrNameID = int.Parse(attrs.GetValue("name")),
@@ -1927,7 +1927,7 @@ namespace Mono.Xml
 							iResetState = int.Parse(attrs.GetValue("freeResetState")),
 							fDiscount = float.Parse(attrs.GetValue("discount"))
 						};
-						XmlData.parzeDrawTemplateDic.Add(item35.iBoxTypeId, item35);
+						XmlData.parzeDrawTemplateDic.Add(chest.iBoxTypeId, chest);
 					}
 					break;
 				}
@@ -1938,7 +1938,7 @@ namespace Mono.Xml
 				}
 				case "petQuaTemplate":
 				{
-					XmlData.s_petQuaTemplate item36 = new XmlData.s_petQuaTemplate
+					XmlData.s_petQuaTemplate petQuality = new XmlData.s_petQuaTemplate
 					{
 						quality = (Quality)byte.Parse(attrs.GetValue("quality")),
 						qualitylv = int.Parse(attrs.GetValue("qualityLv")),
@@ -1946,38 +1946,38 @@ namespace Mono.Xml
 						quaFix = float.Parse(attrs.GetValue("quaFix")),
 						expCost = int.Parse(attrs.GetValue("expCost"))
 					};
-					XmlData.petQuaTemplate.Add(int.Parse(attrs.GetValue("id")), item36);
+					XmlData.petQuaTemplate.Add(int.Parse(attrs.GetValue("id")), petQuality);
 					break;
 				}
 				case "bookskillTemplate":
 				{
 					if (name == "item")
 					{
-						XmlData.s_itemTemplate s_itemTemplate9 = new XmlData.s_itemTemplate();
-						s_itemTemplate9.typeB = (Item_Btype)((byte)int.Parse(attrs.GetValue("bType")));
-						s_itemTemplate9.typeS = byte.Parse(attrs.GetValue("sType"));
-						s_itemTemplate9.name = int.Parse(attrs.GetValue("name"));
-						s_itemTemplate9.uselevel = byte.Parse(attrs.GetValue("uselevel"));
-						s_itemTemplate9.sell = int.Parse(attrs.GetValue("sellMoney"));
-						s_itemTemplate9.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
-						s_itemTemplate9.objectLimit = (ItemLimitType)byte.Parse(attrs.GetValue("objectLimit"));
-						s_itemTemplate9.bind = byte.Parse(attrs.GetValue("bindType"));
-						s_itemTemplate9.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
+						XmlData.s_itemTemplate book = new XmlData.s_itemTemplate();
+						book.typeB = (Item_Btype)((byte)int.Parse(attrs.GetValue("bType")));
+						book.typeS = byte.Parse(attrs.GetValue("sType"));
+						book.name = int.Parse(attrs.GetValue("name"));
+						book.uselevel = byte.Parse(attrs.GetValue("uselevel"));
+						book.sell = int.Parse(attrs.GetValue("sellMoney"));
+						book.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						book.objectLimit = (ItemLimitType)byte.Parse(attrs.GetValue("objectLimit"));
+						book.bind = byte.Parse(attrs.GetValue("bindType"));
+						book.accumulate = int.Parse(attrs.GetValue("maxAccumulationNum"));
 						// skill is "skillId,level", and level must fit in a byte.
-						string[] array42 = attrs.GetValue("skill").Split(new char[]{','});
-						s_itemTemplate9.skill = new KeyValuePair<int, byte>(int.Parse(array42[0]), byte.Parse(array42[1]));
-						s_itemTemplate9.description = int.Parse(attrs.GetValue("description"));
-						s_itemTemplate9.icon = attrs.GetValue("icon");
+						string[] bookSkill = attrs.GetValue("skill").Split(new char[]{','});
+						book.skill = new KeyValuePair<int, byte>(int.Parse(bookSkill[0]), byte.Parse(bookSkill[1]));
+						book.description = int.Parse(attrs.GetValue("description"));
+						book.icon = attrs.GetValue("icon");
 						id = int.Parse(attrs.GetValue("id"));
-						XmlData.itemTemplate.Add(id, s_itemTemplate9);
+						XmlData.itemTemplate.Add(id, book);
 					}
 					else
 					{
 						if (name == "effect")
 						{
-							XmlData.s_itemTemplate s_itemTemplate10 = XmlData.itemTemplate[id];
-							s_itemTemplate10.effectValue = attrs.GetValue("effectValue");
-							XmlData.itemTemplate[id] = s_itemTemplate10;
+							XmlData.s_itemTemplate storedBook = XmlData.itemTemplate[id];
+							storedBook.effectValue = attrs.GetValue("effectValue");
+							XmlData.itemTemplate[id] = storedBook;
 						}
 					}
 					break;
@@ -1986,16 +1986,16 @@ namespace Mono.Xml
 				{
 					if (name == "item")
 					{
-						XmlData.s_itemTemplate s_itemTemplate11 = new XmlData.s_itemTemplate();
-						s_itemTemplate11.typeB = (Item_Btype)((byte)int.Parse(attrs.GetValue("bType")));
-						s_itemTemplate11.typeS = byte.Parse(attrs.GetValue("sType"));
-						s_itemTemplate11.name = int.Parse(attrs.GetValue("name"));
-						s_itemTemplate11.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
-						s_itemTemplate11.description = int.Parse(attrs.GetValue("description"));
-						s_itemTemplate11.icon = attrs.GetValue("icon");
-						s_itemTemplate11.petid = int.Parse(attrs.GetValue("petid"));
+						XmlData.s_itemTemplate fragment = new XmlData.s_itemTemplate();
+						fragment.typeB = (Item_Btype)((byte)int.Parse(attrs.GetValue("bType")));
+						fragment.typeS = byte.Parse(attrs.GetValue("sType"));
+						fragment.name = int.Parse(attrs.GetValue("name"));
+						fragment.quality = (Quality)byte.Parse(attrs.GetValue("quality"));
+						fragment.description = int.Parse(attrs.GetValue("description"));
+						fragment.icon = attrs.GetValue("icon");
+						fragment.petid = int.Parse(attrs.GetValue("petid"));
 						id = int.Parse(attrs.GetValue("id"));
-						XmlData.itemTemplate.Add(id, s_itemTemplate11);
+						XmlData.itemTemplate.Add(id, fragment);
 					}
 					break;
 				}
