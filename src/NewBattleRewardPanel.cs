@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// children); a parent's own T is never collected. Results are appended to TList, which must
 /// already be non-null.
 /// </summary>
-public class w4e1<T> where T : Component
+public class LeafComponentFinder<T> where T : Component
 {
     public static void FindObjInObj(ref List<T> TList, GameObject o)
     {

@@ -1803,7 +1803,7 @@ public static class UIDataShare
             return;
         }
         List<UISprite> listTemp = new List<UISprite>();
-        w4e1<UISprite>.FindObjInObj(ref listTemp, o);
+        LeafComponentFinder<UISprite>.FindObjInObj(ref listTemp, o);
         for(int i = 0; i< listTemp.Count; i++)
         {
             UISprite sp = listTemp[i];
