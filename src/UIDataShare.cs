@@ -993,7 +993,7 @@ public static class UIDataShare
     /// <summary>
     /// Returns its argument unchanged. Every early result in BattleCommandCheck passes through it.
     /// </summary>
-    public static eBattleCommandCheck XXXX(eBattleCommandCheck ret)
+    public static eBattleCommandCheck CommandCheckResult(eBattleCommandCheck ret)
     {
         return ret;
     }
@@ -1009,13 +1009,13 @@ public static class UIDataShare
             if (roleID != NetData.player.roleID)
             {
                 ret = eBattleCommandCheck.Role_ID_Wrong;
-                return XXXX(ret);
+                return CommandCheckResult(ret);
             }
             // The role's common attack passes without any skill check. Any other skill must be
             // learned and present in skillTemplate.
             if (SkillID == XmlData.roleTemplate[NetData.player.oc].nCommonAttack)
             {
-                return XXXX(ret);
+                return CommandCheckResult(ret);
             }
             if (NetData.player.skill != null)
             {
@@ -1024,19 +1024,19 @@ public static class UIDataShare
                     if (XmlData.skillTemplate.ContainsKey(SkillID) == false)
                     {
                         ret = eBattleCommandCheck.Role_Skill_ID_Wrong;
-                        return XXXX(ret);
+                        return CommandCheckResult(ret);
                     }
                 }
                 else
                 {
                     ret = eBattleCommandCheck.Role_Skill_ID_Wrong;
-                    return XXXX(ret);
+                    return CommandCheckResult(ret);
                 }
             }
             else
             {
                 ret = eBattleCommandCheck.Role_Skill_Empty;
-                return XXXX(ret);
+                return CommandCheckResult(ret);
             }
         }
         else if (WhichPart == StateData.fState.PETPART)
@@ -1049,13 +1049,13 @@ public static class UIDataShare
                 if (XmlData.monsterTemplate.ContainsKey(monsterid) == false)
                 {
                     ret = eBattleCommandCheck.Pet_ID_Wrong;
-                    return XXXX(ret);
+                    return CommandCheckResult(ret);
                 }
                 // The pet's common attack passes at once; otherwise the pet needs a non-null skill
                 // list.
                 if (SkillID == XmlData.monsterTemplate[monsterid].commonAttack)
                 {
-                    return XXXX(ret);
+                    return CommandCheckResult(ret);
                 }
                 if (NetData.MD[roleID].skill != null)
                 {
@@ -1063,20 +1063,20 @@ public static class UIDataShare
                 else
                 {
                     ret = eBattleCommandCheck.Pet_Skill_Empty;
-                    return XXXX(ret);
+                    return CommandCheckResult(ret);
                 }
             }
             else
             {
                 ret = eBattleCommandCheck.Pet_ID_Wrong;
-                return XXXX(ret);
+                return CommandCheckResult(ret);
             }
         }
         else
         {
             // Any part other than ROLEPART or PETPART gives Wrong_State.
             ret = eBattleCommandCheck.Wrong_State;
-            return XXXX(ret);
+            return CommandCheckResult(ret);
         }
 
         return ret;
