@@ -78,16 +78,16 @@ public class GameUIStrengthen: MonoBehaviour {
         // Equip_Strengthen, UICheckbox and a "Label" child.
         for (int i = 0; i < 7;++i)
         {
-            Transform T75S = grid.transform.FindChild(i.ToString());
-            Equip_Strengthen equip = T75S.GetComponent<Equip_Strengthen>();
+            Transform slot = grid.transform.FindChild(i.ToString());
+            Equip_Strengthen equip = slot.GetComponent<Equip_Strengthen>();
 
-            Transform T75SLabel = T75S.transform.FindChild("Label");
-            UILabel label = T75SLabel.GetComponent<UILabel>();
+            Transform slotLabel = slot.transform.FindChild("Label");
+            UILabel label = slotLabel.GetComponent<UILabel>();
             int level = LBTool.GetPlayerStrengthenLevel(equip.type);
             label.text = UIData.ColorToString(UIDataShare.GetQualityColor(LBTool.GetStrengthenQuality(level))) + "+" + level.ToString(); 
 
 
-            UICheckbox chechbox = T75S.GetComponent<UICheckbox>();
+            UICheckbox chechbox = slot.GetComponent<UICheckbox>();
             // Any slot left checked from the last visit is unchecked so no part starts selected,
             // matching choosePart being EQUIP_NONE.
             if (chechbox.isChecked)
@@ -244,16 +244,16 @@ public class GameUIStrengthen: MonoBehaviour {
 
         for (int i = 0; i < 7; ++i)
         {
-            Transform T75S = grid.transform.FindChild(i.ToString());
-            Equip_Strengthen equip = T75S.GetComponent<Equip_Strengthen>();
+            Transform slot = grid.transform.FindChild(i.ToString());
+            Equip_Strengthen equip = slot.GetComponent<Equip_Strengthen>();
 
-            Transform T75SLabel = T75S.transform.FindChild("Label");
-            UILabel label = T75SLabel.GetComponent<UILabel>();
+            Transform slotLabel = slot.transform.FindChild("Label");
+            UILabel label = slotLabel.GetComponent<UILabel>();
             int level = LBTool.GetPlayerStrengthenLevel(equip.type);
             label.text = UIData.ColorToString(UIDataShare.GetQualityColor(LBTool.GetStrengthenQuality(level))) + "+" + level.ToString(); 
 
-            Transform T75SQuality = T75S.transform.FindChild("Quality");
-            UISprite quality = T75SQuality.GetComponent<UISprite>();
+            Transform slotQuality = slot.transform.FindChild("Quality");
+            UISprite quality = slotQuality.GetComponent<UISprite>();
             LBTool.SetQuality(quality, LBTool.GetStrengthenQuality(level));
         }
 
