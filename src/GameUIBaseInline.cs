@@ -327,7 +327,7 @@ public class GameUIBaseInline : MonoBehaviour
         if (itemId != itemID)
             return; // 若不为用户查看的宠物，则不刷新
         // arg2 of 2 marks a model refresh; other refresh types are ignored here.
-        if ((byte)refreshType != 2)
+        if ((StateData.MODRefresh)refreshType != StateData.MODRefresh.PetModel)
             return; // 非模型刷新
         InstanceManager.InstanceTemp(itemID, StateData.gameType.MONSTER, avatar.transform, string.Empty);
         avatar.transform.localEulerAngles = new Vector3(0, 135, 0);

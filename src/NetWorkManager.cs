@@ -1596,13 +1596,13 @@ public class NetWorkManager : MonoBehaviour {
 			byte bind = rd.getByte();
 			short count = rd.getShort();
 			
-			if(ss == 1)
+			if((StateData.spaceType)ss == StateData.spaceType.EQUIP)
 			{
 				isAttributeChange = true;
 			}
 			
-			// Only slot 1 of the equipment space changes the player's visible model at once.
-			if(ss == 1 && (byte)index == 1)//装备
+			// Only the weapon slot of the equipment space changes the player's visible model at once.
+			if((StateData.spaceType)ss == StateData.spaceType.EQUIP && (StateData.equipType)(byte)index == StateData.equipType.WEAPON)//装备
 			{
 				if(count <= 0)
 				{

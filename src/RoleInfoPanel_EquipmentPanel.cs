@@ -314,16 +314,16 @@ public class RoleInfoPanel_EquipmentPanel : MonoBehaviour
 
     public void RefreshData()
     {
-        // Attributes 11 and 12 are read straight from the dictionary and the label keeps its old
+        // HP and MP are read straight from the dictionary and the label keeps its old
         // text if missing; the rest go through GetAttr, which gives 0 instead.
-        if (NetData.player.basicAttribute.ContainsKey((pAttribute)11))
+        if (NetData.player.basicAttribute.ContainsKey(pAttribute.HP))
         {
-            DataText[0].text = "" + (int)(NetData.player.basicAttribute[(pAttribute)11]);
+            DataText[0].text = "" + (int)(NetData.player.basicAttribute[pAttribute.HP]);
         }
 
-        if (NetData.player.basicAttribute.ContainsKey((pAttribute)12))
+        if (NetData.player.basicAttribute.ContainsKey(pAttribute.MP))
         {
-            DataText[1].text = "" + (int)(NetData.player.basicAttribute[(pAttribute)12]);
+            DataText[1].text = "" + (int)(NetData.player.basicAttribute[pAttribute.MP]);
         }
 
         DataText[2].text = "" + (int)RoleInfo_BasicInfoPanel.Instance.GetAttr(pAttribute.ATTACK);

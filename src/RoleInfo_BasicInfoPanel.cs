@@ -235,18 +235,18 @@ public class RoleInfo_BasicInfoPanel : MonoBehaviour
         AttrDataGroup1Lb[3].text = "" + (int)GetAttr(pAttribute._INT);
         AttrDataGroup1Lb[4].text = "" + (int)GetAttr(pAttribute.SPIRIT);
 
-        if (NetData.player.basicAttribute.ContainsKey((pAttribute)11))
+        if (NetData.player.basicAttribute.ContainsKey(pAttribute.HP))
         {
-            AttrDataGroup2Lb[0].text = "" + (int)(NetData.player.basicAttribute[(pAttribute)11]);
+            AttrDataGroup2Lb[0].text = "" + (int)(NetData.player.basicAttribute[pAttribute.HP]);
         }
 
         AttrDataGroup2Lb[1].text = "" + (int)GetAttr(pAttribute.ATTACK);
         AttrDataGroup2Lb[2].text = "" + (int)GetAttr(pAttribute.DEF);
         AttrDataGroup2Lb[3].text = "" + (int)GetAttr(pAttribute.SPEED);
 
-        if (NetData.player.basicAttribute.ContainsKey((pAttribute)12))
+        if (NetData.player.basicAttribute.ContainsKey(pAttribute.MP))
         {
-            AttrDataGroup2Lb[4].text = "" + (int)(NetData.player.basicAttribute[(pAttribute)12]);
+            AttrDataGroup2Lb[4].text = "" + (int)(NetData.player.basicAttribute[pAttribute.MP]);
         }
 
         AttrDataGroup2Lb[5].text = "" + (int)GetAttr(pAttribute.MAG_ATT);
