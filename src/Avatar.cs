@@ -85,13 +85,13 @@ public class Avatar : MonoBehaviour
 		float v = 0.0f;
 		if (NetData.player.basicAttribute.ContainsKey(StateData.pAttribute.MAXHP))
 		{
-			v = (float)NetData.player.hp / NetData.player.basicAttribute[StateData.pAttribute.MAXHP];
+			v = NetData.player.hp / NetData.player.basicAttribute[StateData.pAttribute.MAXHP];
 		}
 		this.Hp.fillAmount = v;
 		float v2 = 0.0f;
 		if (NetData.player.basicAttribute.ContainsKey(StateData.pAttribute.MAXMP))
 		{
-			v2 = (float)NetData.player.mp / NetData.player.basicAttribute[StateData.pAttribute.MAXMP];
+			v2 = NetData.player.mp / NetData.player.basicAttribute[StateData.pAttribute.MAXMP];
 		}
 		this.Mp.fillAmount = v2;
 		if (NetData.player.exp >= XmlData.expTemplate[NetData.player.level - 1])

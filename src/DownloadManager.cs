@@ -191,7 +191,7 @@ public class DownloadManager : MonoBehaviour
 			// ROBOT keys robottemplate by the fighter's id, not its rid.
 			temp = Battle.battleData.fighters[(byte)id].id;
 
-			name = XmlData.roleTemplate[(StateData.ocType)XmlData.robottemplate[temp].oc].prefab;
+			name = XmlData.roleTemplate[XmlData.robottemplate[temp].oc].prefab;
             dkind = DownloadData.Kind.alive;
             dType = DownloadData.Type.prefab;
             path = DownloadData.GetPathDown(name, dType, dkind, false);

@@ -33,19 +33,19 @@ public class GameUIBaseInline_Base : MonoBehaviour
             float max = 5f;
             // Bar value is ((up + 0.7) / 0.8 / 2) / 5; for example up = 3 gives 3.7/0.8/2 =
             // 2.3125, then 0.4625. A full bar needs up = 7.3.
-            float temp = ((float)xmlPet.strUpLevel + 0.7f) / 0.8f / 2;
+            float temp = (xmlPet.strUpLevel + 0.7f) / 0.8f / 2;
             attrsSlider[0].sliderValue = temp / max;
 
-            temp = ((float)xmlPet.dexUpLevel + 0.7f) / 0.8f / 2;
+            temp = (xmlPet.dexUpLevel + 0.7f) / 0.8f / 2;
             attrsSlider[1].sliderValue = temp / max;
 
-            temp = ((float)xmlPet.intUpLevel + 0.7f) / 0.8f / 2;
+            temp = (xmlPet.intUpLevel + 0.7f) / 0.8f / 2;
             attrsSlider[2].sliderValue = temp / max;
 
-            temp = ((float)xmlPet.spiritUpLevel + 0.7f) / 0.8f / 2;
+            temp = (xmlPet.spiritUpLevel + 0.7f) / 0.8f / 2;
             attrsSlider[3].sliderValue = temp / max;
 
-            temp = ((float)xmlPet.conUpLevel + 0.7f) / 0.8f / 2;
+            temp = (xmlPet.conUpLevel + 0.7f) / 0.8f / 2;
             attrsSlider[4].sliderValue = temp / max;
 
             #endregion

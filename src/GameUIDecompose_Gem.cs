@@ -128,7 +128,7 @@ public class GameUIDecompose_Gem : MonoBehaviour
             copy.gameObject.SetActive(true);
             Equip_Contents contents = copy.GetComponent<Equip_Contents>();
             StateData.pBag pbag = new StateData.pBag();
-            pbag.itemid = (int)material.baseItem;
+            pbag.itemid = material.baseItem;
             pbag.quality = XmlData.itemTemplate[pbag.itemid].quality;
             contents.Set(pbag, false, material.baseSize);
             objList.Add(copy);
@@ -161,7 +161,7 @@ public class GameUIDecompose_Gem : MonoBehaviour
             copy.gameObject.SetActive(true);
             Equip_Contents contents = copy.GetComponent<Equip_Contents>();
             StateData.pBag pbag = new StateData.pBag();
-            pbag.itemid = (int)material.extItem;
+            pbag.itemid = material.extItem;
             pbag.quality = XmlData.itemTemplate[pbag.itemid].quality;
             // Only the extra material passes its ratio to the row. The base material is shown
             // without one.

@@ -42,7 +42,7 @@ public class RoleInfo_SkillCell : MonoBehaviour
         if (NetData.player.skill.ContainsKey(id))
         {
             int level = NetData.player.skill[id];
-            Lv.text = "Lv." + (int)(level);
+            Lv.text = "Lv." + level;
             // Player skill levels start at 1, so name index is level - 1; at level 3 this reads
             // name[2].
             Name.text = LBTool.GetLanguage(pData.name[level - 1]);

@@ -891,7 +891,7 @@ public class NetWorkManager : MonoBehaviour {
 				}
 				else
 				{
-					AvatarManager.AddAvatar(id,0,null,(StateData.equipType)(byte)pos, DownloadData.Type.prefab);
+					AvatarManager.AddAvatar(id,0,null,(StateData.equipType)pos, DownloadData.Type.prefab);
 				}
 			}
 			break;

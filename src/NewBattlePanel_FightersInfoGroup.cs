@@ -160,7 +160,7 @@ public class NewBattlePanel_FightersInfoGroup : MonoBehaviour
 		{
 			// Init gets the position before the cell is parented, and Update runs only after
 			// parenting and scaling.
-			Info.Init((byte)pos);
+			Info.Init(pos);
 		}
 		
 		obj.transform.parent = BuffGroup.transform;

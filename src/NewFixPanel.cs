@@ -304,8 +304,7 @@ public class NewFixPanel : MonoBehaviour
                 Gold = 0;
                 if (CheckBox.isChecked)
                 {
-                    List<short> temp = NewFixPanel_BagGroup.Instance.IDList;
-                    Gold = (int)temp.Count;
+                    Gold = NewFixPanel_BagGroup.Instance.IDList.Count;
                 }
                 else
                 {

@@ -108,7 +108,7 @@ public class OnlineTimeRewardPanel : MonoBehaviour
             // Titles are numbered from 1 in the dictionary's iteration order.
             cell.FindChild("RewardTitle_Label").GetComponent<UILabel>().text = LBTool.GetLanguage(-92224) + (index + 1).ToString();
             // Integer division truncates, so a key of 90 seconds shows as 1 minute.
-            cell.FindChild("RewardConditionsTip_Label").GetComponent<UILabel>().text = LBTool.GetLanguage(-92226) + (int)(kvp.Key / 60) + LBTool.GetLanguage(-92227);
+            cell.FindChild("RewardConditionsTip_Label").GetComponent<UILabel>().text = LBTool.GetLanguage(-92226) + (kvp.Key / 60) + LBTool.GetLanguage(-92227);
             cell.FindChild("TimeCount_Label").GetComponent<UILabel>().text = "00:00:00";
             cell.FindChild("Reward_ImageBtn").GetComponent<ImageButton>().isEnabled = false;
             // Indexes itemNum with the same index, so itemNum needs at least as many entries as

@@ -78,7 +78,7 @@ public class PetAvatar : MonoBehaviour
 		Mp.fillAmount = per;
 
 		// petExp is indexed by level minus 1, so level 1 reads entry 0.
-		per = (float)NetData.MD[ petID ].exp / (float)XmlData.petExp[ NetData.MD[ petID ].level - 1 ];
+		per = NetData.MD[ petID ].exp / (float)XmlData.petExp[ NetData.MD[ petID ].level - 1 ];
 		Exp.fillAmount = per;
 		
 		if( NowPetID != petID )

@@ -145,7 +145,7 @@ public class PetTrain : MonoBehaviour
                     //如果已满级泽显示比例为0
                     if (data.level - 1 < XmlData.petExp.Count)
                     {
-                        expSlider.sliderValue = (float)data.exp / XmlData.petExp[data.level - 1];
+                        expSlider.sliderValue = data.exp / XmlData.petExp[data.level - 1];
                         expLabel.text = data.exp + "/" + XmlData.petExp[data.level - 1] ;
 
                         //如果这个宠物未休息 则不能训练
@@ -300,7 +300,7 @@ public class PetTrain : MonoBehaviour
                     //如果已满级泽显示比例为0
                     if (data.level - 1 < XmlData.petExp.Count)
                     {
-                        expSlider.sliderValue = (float)data.exp / XmlData.petExp[data.level - 1];
+                        expSlider.sliderValue = data.exp / XmlData.petExp[data.level - 1];
                         expLabel.text = data.exp + "/" + XmlData.petExp[data.level - 1];
 
                         //如果这个宠物未休息 则不能训练
