@@ -1457,8 +1457,7 @@ public class LBTool
         // The epoch is shifted into the device's local zone, so the result counts milliseconds
         // since the epoch for a local-time input.
         System.DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-        long t = (long)(time - startTime).TotalMilliseconds;
-        return t;
+        return (long)(time - startTime).TotalMilliseconds;
     }
 
     //将Unix时间戳转换为DateTime类型时间
@@ -1657,7 +1656,6 @@ public class LBTool
     /// <returns></returns>
     public static string GetDeviceInfo(int id)
     {
-        string strRet = string.Empty;
         string ip = string.Empty, model = string.Empty;
         string mac = string.Empty, root = string.Empty;
         //设备名
@@ -1666,8 +1664,7 @@ public class LBTool
         string system = SystemInfo.operatingSystem;
 
         // With ip and root empty, id 7 gives "7|||".
-        strRet = id + "||" + ip + "|" + root;
-        return strRet;
+        return id + "||" + ip + "|" + root;
     }
 
     private string intToIP(int i)

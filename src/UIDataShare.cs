@@ -1194,8 +1194,7 @@ public static class UIDataShare
         {
             int MaxDurableValue = XmlData.itemTemplate[Item.itemid].nMaxDurableValue;
             float DurableScale =XmlData.equipmentQuality[Item.quality].durable;
-            int Result = (int)(MaxDurableValue * DurableScale);
-            return Result;
+            return (int)(MaxDurableValue * DurableScale);
         }
 
         return -1;
@@ -1209,8 +1208,7 @@ public static class UIDataShare
         {
             int MaxDurableValue = XmlData.itemTemplate[Item.itemid].nMaxDurableValue;
             float DurableScale = XmlData.equipmentQuality[Item.quality].durable;
-            int Result = (int)(MaxDurableValue * DurableScale);
-            return Result;
+            return (int)(MaxDurableValue * DurableScale);
         }
 
         return -1;
@@ -1943,8 +1941,7 @@ public static class UIDataShare
         DateTime tempTime = Jan1st1970.AddMilliseconds((double)t);
         // Rebuilding the value keeps whole seconds only and resets the kind to Unspecified. t =
         // 1,500 comes out as one second past 08:00.
-        DateTime newTime = new DateTime(tempTime.Year, tempTime.Month, tempTime.Day, tempTime.Hour, tempTime.Minute, tempTime.Second);
-        return newTime;
+        return new DateTime(tempTime.Year, tempTime.Month, tempTime.Day, tempTime.Hour, tempTime.Minute, tempTime.Second);
     }
 
     public static float V2Distance(Vector2 p1, Vector2 p2)
