@@ -28,58 +28,58 @@ public class EquipNoticeGroup : MonoBehaviour
 		}
 		int iTid = msg.arg1;
 		int iIid = msg.arg2;
-		bool flag = false;
-		XmlData.s_itemTemplate s_itemTemplate = XmlData.itemTemplate[iTid];
-		StateData.pBag itemWithItemID = UIDataShare.GetItemWithItemID(iIid);
-		if (s_itemTemplate.uselevel > NetData.player.level)
+		bool showNotice = false;
+		XmlData.s_itemTemplate newTemplate = XmlData.itemTemplate[iTid];
+		StateData.pBag newItem = UIDataShare.GetItemWithItemID(iIid);
+		if (newTemplate.uselevel > NetData.player.level)
 		{
 			return;
 		}
-		if (s_itemTemplate.typeB == StateData.Item_Btype.Equip)
+		if (newTemplate.typeB == StateData.Item_Btype.Equip)
 		{
-			if (s_itemTemplate.useoc != NetData.player.oc && (byte)s_itemTemplate.useoc != 0)
+			if (newTemplate.useoc != NetData.player.oc && (byte)newTemplate.useoc != 0)
 			{
 				return;
 			}
-			if (!NetData.player.equip.ContainsKey((StateData.equipType)s_itemTemplate.typeS))
+			if (!NetData.player.equip.ContainsKey((StateData.equipType)newTemplate.typeS))
 			{
-				flag = true;
+				showNotice = true;
 			}
 			else
 			{
-				StateData.pBag p = NetData.player.equip[(StateData.equipType)s_itemTemplate.typeS];
-				XmlData.s_itemTemplate s_itemTemplate2 = XmlData.itemTemplate[p.itemid];
-				if (s_itemTemplate.uselevel < s_itemTemplate2.uselevel || (byte)itemWithItemID.quality < (byte)p.quality)
+				StateData.pBag wornItem = NetData.player.equip[(StateData.equipType)newTemplate.typeS];
+				XmlData.s_itemTemplate wornTemplate = XmlData.itemTemplate[wornItem.itemid];
+				if (newTemplate.uselevel < wornTemplate.uselevel || (byte)newItem.quality < (byte)wornItem.quality)
 				{
 					return;
 				}
-				if (s_itemTemplate.uselevel == s_itemTemplate2.uselevel && itemWithItemID.quality == p.quality)
+				if (newTemplate.uselevel == wornTemplate.uselevel && newItem.quality == wornItem.quality)
 				{
 					return;
 				}
-                flag = true;
+                showNotice = true;
 			}
 		}
-        else if (s_itemTemplate.typeB == StateData.Item_Btype.Medicine && s_itemTemplate.typeS == 2)
+        else if (newTemplate.typeB == StateData.Item_Btype.Medicine && newTemplate.typeS == 2)
         {
-        	flag = true;
+        	showNotice = true;
         }
-		else if(s_itemTemplate.typeT == StateData.Item_Ttype.Food){
-			flag = true;
+		else if(newTemplate.typeT == StateData.Item_Ttype.Food){
+			showNotice = true;
 		}
-        else if (s_itemTemplate.typeB == StateData.Item_Btype.Medicine && s_itemTemplate.typeS == 9)
+        else if (newTemplate.typeB == StateData.Item_Btype.Medicine && newTemplate.typeS == 9)
         {
-        	flag = true;
+        	showNotice = true;
         }
-		if (flag)
+		if (showNotice)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.Cell) as GameObject;
-			if (gameObject != null)
+			GameObject cellObject = UnityEngine.Object.Instantiate(this.Cell) as GameObject;
+			if (cellObject != null)
 			{
-				EquipNotice_Cell component = gameObject.GetComponent<EquipNotice_Cell>();
-				if (component != null)
+				EquipNotice_Cell cell = cellObject.GetComponent<EquipNotice_Cell>();
+				if (cell != null)
 				{
-					component.Reset(iIid, iTid, base.gameObject);
+					cell.Reset(iIid, iTid, base.gameObject);
 				}
 			}
 		}
