@@ -37,7 +37,7 @@ public class EquipNoticeGroup : MonoBehaviour
 		}
 		if (newTemplate.typeB == StateData.Item_Btype.Equip)
 		{
-			if (newTemplate.useoc != NetData.player.oc && (byte)newTemplate.useoc != 0)
+			if (newTemplate.useoc != NetData.player.oc && newTemplate.useoc != StateData.ocType.NONE)
 			{
 				return;
 			}

@@ -188,7 +188,7 @@ public class GameUIFriend : MonoBehaviour
             {
                 if ( focus.activeSelf )
                 {
-                    if ( (byte)fri.Value.online == 0 )
+                    if ( fri.Value.online == StateData.requestType.CANCEL )
                     {
                         continue;
                     }
@@ -267,7 +267,7 @@ public class GameUIFriend : MonoBehaviour
         {
             LBTool.ShowHeadInfo( "请先选择目标。", false );
         }
-        else if ( (byte)target.online == 0 )
+        else if ( target.online == StateData.requestType.CANCEL )
         {
             LBTool.ShowHeadInfo( LBTool.GetLanguage( -801015 ), false );
         }
@@ -285,7 +285,7 @@ public class GameUIFriend : MonoBehaviour
         {
             LBTool.ShowHeadInfo( "请先选择目标。", false );
         }
-        else if ( (byte)target.online == 0 )
+        else if ( target.online == StateData.requestType.CANCEL )
         {
             LBTool.ShowHeadInfo( LBTool.GetLanguage( -801015 ), false );
         }
@@ -300,7 +300,7 @@ public class GameUIFriend : MonoBehaviour
         {
             LBTool.ShowHeadInfo( "请先选择目标。", false );
         }
-        else if ( (byte)target.online == 0 )
+        else if ( target.online == StateData.requestType.CANCEL )
         {
             LBTool.ShowHeadInfo( LBTool.GetLanguage( -801015 ), false );
         }
@@ -316,7 +316,7 @@ public class GameUIFriend : MonoBehaviour
         {
             LBTool.ShowHeadInfo( "请先选择目标。", false );
         }
-        else if ( (byte)target.online == 0 )
+        else if ( target.online == StateData.requestType.CANCEL )
         {
             LBTool.ShowHeadInfo( LBTool.GetLanguage( -801015 ), false );
         }

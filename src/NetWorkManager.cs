@@ -1614,18 +1614,18 @@ public class NetWorkManager : MonoBehaviour {
 				}
 			}
 			
-			switch(ss)
+			switch((StateData.spaceType)ss)
 			{
 				// An equipment entry always clears its slot first, so the later Add cannot meet an
 				// existing key.
-				case 1://装备
+				case StateData.spaceType.EQUIP://装备
 				{
 					if(NetData.player.equip.ContainsKey((StateData.equipType)(byte)index))
 					{
 						NetData.player.equip.Remove((StateData.equipType)(byte)index);
 					}
 				}break;
-				case 2://背包
+				case StateData.spaceType.BAG://背包
 				{
 					// op 1 means a stack merge, which is not treated as a removal.
 					if(op != 1 && count <= 0 && NetData.player.bag.ContainsKey(index))
@@ -1643,21 +1643,21 @@ public class NetWorkManager : MonoBehaviour {
 						NetData.player.bag.Remove(index);
 					}
 				}break;
-				case 4://仓库
+				case StateData.spaceType.STORAGE://仓库
 				{
 					if(NetData.player.storage.ContainsKey(index))
 					{
 						NetData.player.storage.Remove(index);
 					}
 				}break;
-				case 3://任务
+				case StateData.spaceType.BAGTASK://任务
 				{
 					if(op != 1 && count <= 0 && NetData.player.bagTask.ContainsKey(index))
 					{
 						NetData.player.bagTask.Remove(index);
 					}
 				}break;
-				case 5://附件栏
+				case StateData.spaceType.MAIL://附件栏
 				{
 					for(int k = 0; k < NetData.player.mail.Count;k++)
 					{
