@@ -71,10 +71,10 @@ public class PetAvatar : MonoBehaviour
 		PetrName.text = LBTool.GetLanguage( XmlData.monsterTemplate[ NetData.MD[ petID ].rid ].name );
 		PetLv.text = NetData.MD[ petID ].level + string.Empty;
 
-		float per = (float)NetData.MD[ petID ].hp / (float)NetData.MD[ petID ].basicAttribute[  StateData.pAttribute.HP ];
+		float per = (float)NetData.MD[ petID ].hp / NetData.MD[ petID ].basicAttribute[  StateData.pAttribute.HP ];
 		Hp.fillAmount = per;
 		
-		per = (float)NetData.MD[ petID ].mp / (float)NetData.MD[ petID ].basicAttribute[ StateData.pAttribute.MP ];
+		per = (float)NetData.MD[ petID ].mp / NetData.MD[ petID ].basicAttribute[ StateData.pAttribute.MP ];
 		Mp.fillAmount = per;
 
 		// petExp is indexed by level minus 1, so level 1 reads entry 0.
