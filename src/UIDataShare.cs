@@ -283,7 +283,6 @@ public static class UIDataShare
         {
             return null;
         }
-        string taskName = null;
         string leftName = LBTool.GetLanguage(XmlData.questTemplate[id].name);
         StateData.questLabel eLabel = XmlData.questTemplate[id].label;
         string rightName = string.Empty;
@@ -374,9 +373,7 @@ public static class UIDataShare
         // Alpha is fixed at 255; only the label picks the colour.
         string colorString = UIData.ColorToString(new Color32(colorR, colorG, colorB, 255));
 
-        taskName = colorString + rightName + " " + leftName + "[-]";
-
-        return taskName;
+        return colorString + rightName + " " + leftName + "[-]";
     }
 
     /// <summary>
