@@ -2402,13 +2402,13 @@ public class NetWorkManager : MonoBehaviour {
 		if(!itemTemp.sContents.Equals(string.Empty) && !NetData.player.noSayList.Contains(itemTemp.sSenderName))
 		{
 			string resultStr = NetData.player.chatBarManager.ChangeSaveString(itemTemp);
-			bool flag = false;
+			bool show = false;
 			// A message is shown if it is in the selected channel, in System or Private, or if the
 			// selected channel is All.
 			if(itemTemp.type == NetData.player.chatBarManager.m_CheckChannel)
 			{
 				
-				flag = true;
+				show = true;
 			}
 			else
 			{
@@ -2416,19 +2416,19 @@ public class NetWorkManager : MonoBehaviour {
 				   itemTemp.type == StateData.ChannelType.Private)
 				{
 					if(itemTemp.type != StateData.ChannelType.Record)
-					flag = true;
+					show = true;
 				}
 				else 
 				{
 					if(NetData.player.chatBarManager.m_CheckChannel == StateData.ChannelType.All
 					   && itemTemp.type != StateData.ChannelType.Record)
 					{
-						flag = true;
+						show = true;
 					}
 				}
 			}
 			
-			if(flag)UIManager.AddMessage(UIManager.UIEvent.ChatBar, 0, 0, resultStr);
+			if(show)UIManager.AddMessage(UIManager.UIEvent.ChatBar, 0, 0, resultStr);
 		}
 	}
 	#endregion
@@ -4153,17 +4153,17 @@ public class NetWorkManager : MonoBehaviour {
 		}
 		else
 		{
-			bool flag = false;
+			bool alreadyListed = false;
 			foreach(StateData.pChooseList other in NetData.player.TeamChooseList)
 			{
 				if(other.id == temp.id)
 				{
-					flag = true;
+					alreadyListed = true;
 					result = 2;
 					break;
 				}
 			}
-			if(!flag)
+			if(!alreadyListed)
 			{
 				NetData.player.TeamChooseList.Add(temp);
 			}

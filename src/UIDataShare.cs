@@ -1221,7 +1221,7 @@ public static class UIDataShare
         // {name} is replaced before any tag loop runs, so a player name holding a tag prefix is
         // scanned as a tag too.
         str = str.Replace("{name}", "[0dffff]" + NetData.player.name + "[-]");
-        bool flag = false;
+        bool badToken = false;
         // Each pass either replaces one token, with every identical copy of it, or stops the loop.
         // The inserted name must not itself contain "{Item", or this loop never ends. A token is
         // the prefix, the digits and the closing brace, so "{Item1203}" is 5 + 4 + 1 = 10
@@ -1248,13 +1248,13 @@ public static class UIDataShare
                 }
                 else
                 {
-                    flag = true;
+                    badToken = true;
                     break;
                 }
             }
             else
             {
-                flag = true;
+                badToken = true;
                 break;
             }
         }
@@ -1262,10 +1262,10 @@ public static class UIDataShare
         // After a failure, every remaining "{Item" prefix becomes the red error text, valid or
         // not. Later well-formed tokens of this kind are then never resolved. The same holds for
         // the NPC, Monster and Scene passes below.
-        if (flag)
+        if (badToken)
         {
             str = str.Replace("{Item", "[FF0000]填写错误[-]");
-            flag = false;
+            badToken = false;
         }
 
         while (str.Contains("{NPC"))
@@ -1285,21 +1285,21 @@ public static class UIDataShare
                 }
                 else
                 {
-                    flag = true;
+                    badToken = true;
                     break;
                 }
             }
             else
             {
-                flag = true;
+                badToken = true;
                 break;
             }
         }
 
-        if (flag)
+        if (badToken)
         {
             str = str.Replace("{NPC", "[FF0000]填写错误[-]");
-            flag = false;
+            badToken = false;
         }
 
         while(str.Contains("{Monster"))
@@ -1319,21 +1319,21 @@ public static class UIDataShare
                 }
                 else
                 {
-                    flag = true;
+                    badToken = true;
                     break;
                 }
             }
             else
             {
-                flag = true;
+                badToken = true;
                 break;
             }
         }
 
-        if (flag)
+        if (badToken)
         {
             str = str.Replace("{Monster", "[FF0000]填写错误[-]");
-            flag = false;
+            badToken = false;
         }
 
         while (str.Contains("{Scene"))
@@ -1353,21 +1353,21 @@ public static class UIDataShare
                 }
                 else
                 {
-                    flag = true;
+                    badToken = true;
                     break;
                 }
             }
             else
             {
-                flag = true;
+                badToken = true;
                 break;
             }
         }
 
-        if (flag)
+        if (badToken)
         {
             str = str.Replace("{Scene", "[FF0000]填写错误[-]");
-            flag = false;
+            badToken = false;
         }   
 
 
