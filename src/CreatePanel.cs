@@ -46,7 +46,6 @@ public class CreatePanel : MonoBehaviour {
             {
                 // Instance is this object, so the panel stays shown for role creation.
                 Instance.SetShow(true);
-                SetShow(true);
             }
             else
             {
