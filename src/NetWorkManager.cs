@@ -323,21 +323,29 @@ public class NetWorkManager : MonoBehaviour {
 	/// </summary>
 	private void ServerReceive()
 	{
+		// The start of a packet whose end has not been read yet.
+		byte[] received = new byte[0];
 		while(true)
 		{
-			// One read holds at most 4096 bytes, and every packet found in it is parsed before the
-			// next Receive.
+			// One read holds at most 4096 bytes; every whole packet found in it, after the bytes
+			// kept from the last read, is parsed before the next Receive.
 			byte[] recvBytes = new byte[4096];
 			int bytes = 0;
 			if (client != null)
 				bytes = client.Receive(recvBytes, recvBytes.Length, 0);
 			if (bytes > 0)
 			{
+				byte[] read = new byte[received.Length + bytes];
+				received.CopyTo(read, 0);
+				Array.Copy(recvBytes, 0, read, received.Length, bytes);
+				recvBytes = read;
+				bytes = read.Length;
+				received = new byte[0];
 				try
 				{
 					// Analyse returns the length of the packet at the front of the buffer, so
 					// count is the number of bytes consumed so far.
-					int count = Analyse(recvBytes);
+					int count = 0;
 					
 					// Parsing continues while received bytes remain past the consumed ones. For
 					// example, 3 packets of 20, 30 and 50 bytes in one 100-byte read go through
@@ -350,6 +358,11 @@ public class NetWorkManager : MonoBehaviour {
 						for (int i = 0; i < bytes - count; i++)
 						{
 							analyseBytes[i] = recvBytes[count + i];
+						}
+						if (analyseBytes.Length < 6 || new ReceiveParse(analyseBytes).length > analyseBytes.Length)
+						{
+							received = analyseBytes;
+							break;
 						}
 						
 						count += Analyse(analyseBytes);

@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Xunit;
@@ -56,5 +58,29 @@ public class ProtocolTests
 		Assert.Equal(read.Length, count);
 		Assert.Equal(77, NetData.player.roleID);
 		Assert.Equal(LBTool.GetDateTime(0x018BCFE56800L), LBTool.serverDateTime);
+	}
+
+	// The receive loop on a socket: a packet whose second half comes in a later read reaches its handler whole.
+	[Fact]
+	public void APacketSplitAcrossTwoReadsReachesItsHandler()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		NetWorkManager.client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+		NetWorkManager.client.Connect((IPEndPoint)listener.LocalEndpoint);
+		using Socket server = listener.AcceptSocket();
+		listener.Stop();
+		object net = RuntimeHelpers.GetUninitializedObject(typeof(NetWorkManager));
+		MethodInfo receive = typeof(NetWorkManager).GetMethod("ServerReceive", BindingFlags.NonPublic | BindingFlags.Instance);
+		new Thread(() => { try { receive.Invoke(net, null); } catch (TargetInvocationException) { } }) { IsBackground = true }.Start();
+		SendPackaging time = new SendPackaging(28001);
+		time.addInt(0x18C);
+		time.addInt(0);
+		byte[] packet = time.getSend();
+		server.Send(packet[..5]);
+		Thread.Sleep(200);
+		server.Send(packet[5..]);
+		Assert.True(SpinWait.SpinUntil(() => LBTool.serverDateTime == LBTool.GetDateTime(0x018C00000000L), 5000));
+		NetWorkManager.client.Close();
 	}
 }
