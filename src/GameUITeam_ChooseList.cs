@@ -264,7 +264,7 @@ public class GameUITeam_ChooseList : MonoBehaviour
             LBTool.ShowHeadInfo("请先选择目标", false);
             return;
         }
-        // Rejecting only removes the entry on the client; nothing is sent here.
+        NetWorkManager.Team_Apply(targetInfo.id, StateData.requestType.CANCEL);
         Delete(targetInfo.name);
     }
 

@@ -24,7 +24,7 @@ public class GuildTeamTests
 	});
 
 	// The main screen's team button: the list of 2204 for the first target of teamKey; Creat sends 1208 with it and
-	// the team of 2202 shows its leader.
+	// the team of 2202 shows its leader; No to the applicant Tamsin (2203) answers her with 1201 b:0.
 	[Fact]
 	public void TeamListThenANewTeam() => Drive.InGame(s =>
 	{
@@ -35,5 +35,9 @@ public class GuildTeamTests
 		Assert.True(Drive.RunUntil(() => GameUITeam_Team.Instance.GetShow(), 10));
 		Assert.Equal("Wren", Drive.Text("TeamPanel/Own/Team/grid/0/Name"));
 		Assert.Contains("game <- 1208 i:0 i:0", s.Log);
+		Drive.Click("TeamPanel/Own/chooseBox");
+		Drive.Click("TeamPanel/Own/ChooseList/Scroll/grid/1");
+		Drive.Click("TeamPanel/Own/ChooseList/No");
+		Assert.True(Drive.RunUntil(() => s.Log.Contains("game <- 1201 i:10003 b:0"), 5));
 	});
 }
