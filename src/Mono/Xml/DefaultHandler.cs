@@ -1636,8 +1636,7 @@ namespace Mono.Xml
 					s_monsterBinTemplate_Basic.mp = int.Parse(attrs.GetValue("maxMp"));
 					s_monsterBinTemplate_Basic.pAtk = int.Parse(attrs.GetValue("pAtk"));
 					s_monsterBinTemplate_Basic.mAtk = int.Parse(attrs.GetValue("mAtk"));
-					// pDef is read from the mAtk attribute, not from a pDef attribute.
-					s_monsterBinTemplate_Basic.pDef = int.Parse(attrs.GetValue("mAtk"));
+					s_monsterBinTemplate_Basic.pDef = int.Parse(attrs.GetValue("pDef"));
 					s_monsterBinTemplate_Basic.mDef = int.Parse(attrs.GetValue("mDef"));
 					s_monsterBinTemplate_Basic.speed = int.Parse(attrs.GetValue("speed"));
 					if (XmlData.monsterBinTemplate.ContainsKey(id))
