@@ -434,6 +434,10 @@ public class ArenaPanel : MonoBehaviour
                     PetInfo[1].Find("Lv").gameObject.SetActive(false);
                     PetInfo[1].Find("Lvb").gameObject.SetActive(false);
                 }
+                else
+                {
+                    temp[1] = NetData.player.petID;
+                }
 
                 for (int i = 2; i < 10; i++)
                 {
@@ -446,6 +450,17 @@ public class ArenaPanel : MonoBehaviour
                         PetInfo[i].Find("Lv").gameObject.SetActive(false);
                         PetInfo[i].Find("Lvb").gameObject.SetActive(false);
                     }
+                }
+                foreach (KeyValuePair<int, int> p in temp)
+                {
+                    MonsterData pet = NetData.MD[p.Value];
+                    PetInfo[p.Key].Find("Name").GetComponent<UILabel>().text = LBTool.GetLanguage(XmlData.monsterTemplate[pet.rid].name);
+                    PetInfo[p.Key].Find("Level").GetComponent<UILabel>().text = pet.level + string.Empty;
+                    PetInfo[p.Key].Find("Icon").GetComponent<UISprite>().spriteName = XmlData.monsterTemplate[pet.rid].icon;
+                    PetInfo[p.Key].Find("Quality").gameObject.SetActive(true);
+                    PetInfo[p.Key].Find("Lv").gameObject.SetActive(true);
+                    PetInfo[p.Key].Find("Lvb").gameObject.SetActive(true);
+                    LBTool.SetQuality(PetInfo[p.Key].Find("Quality").GetComponent<UISprite>(), XmlData.petQuaTemplate[pet.qualityID].quality);
                 }
 
             }

@@ -76,7 +76,8 @@ public class DuelTests
 	});
 
 	// The main screen's Arena: one's own page (1102 b:0, 2150), the honour taken (1104); the ranking (1102 b:1, 2151)
-	// with Rook first and JumpMyRank to Wren's page; Rook's team (1103, 2152); a challenge (5010) starts the arena fight.
+	// with Rook first and JumpMyRank to Wren's page; Rook's team (1103, 2152), then Wren's own pets; a challenge (5010)
+	// starts the arena fight.
 	[Fact]
 	public void ArenaShowsTheRankingAndATeamAndStartsAChallenge() => Drive.Play("duel.json", s =>
 	{
@@ -92,6 +93,10 @@ public class DuelTests
 		Drive.Click("ArenaPanel/Close");
 		Drive.Click("ArenaPanel/Hero/JumpMyRank");
 		Assert.Equal(("4/10", "Wren"), (ArenaPanel.Instance.Page.text, Drive.Text("ArenaPanel/Hero/List/35/Name")));
+		Drive.Click("ArenaPanel/Hero/List/35/HeroSelect");
+		Drive.Click("ArenaPanel/Hero/ShowInfo");
+		Assert.Equal(("Ember Fox", "Stone Turtle"), (Drive.Text("ArenaPanel/Info/1/Name"), Drive.Text("ArenaPanel/Info/2/Name")));
+		Drive.Click("ArenaPanel/Close");
 		Drive.Click("ArenaPanel/Close");
 		Drive.Click("ArenaPanel/Arena/StartChallenge");
 		Assert.True(Drive.RunUntil(() => NewBattlePanel.Instance != null && NewBattlePanel.Instance.gameObject.activeInHierarchy, 10));
